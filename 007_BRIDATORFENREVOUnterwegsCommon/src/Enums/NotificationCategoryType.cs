@@ -1,0 +1,12 @@
+namespace BRIDATOR.FENREVO.Unterwegs.Common.Enums
+{
+    /// <summary>
+    /// Default is 0 and is the default.
+    /// </summary>
+    public enum NotificationCategoryType
+    {
+        Default,
+        Custom,
+        Dismiss
+    }
+}

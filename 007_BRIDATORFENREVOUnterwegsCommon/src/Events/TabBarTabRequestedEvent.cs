@@ -1,0 +1,11 @@
+using Prism.Events;
+
+namespace BRIDATOR.FENREVO.Unterwegs.Common.Events
+{
+    /// <summary>
+    /// Event whose payload is an object of type "TabBarTabRequestedEventParams".
+    /// </summary>
+    public class TabBarTabRequestedEvent : PubSubEvent<TabBarTabRequestedEventParams>
+    {
+    }
+}

@@ -1,0 +1,16 @@
+using Xamarin.Forms;
+using Xamarin.Forms.Xaml;
+
+namespace BRIDATOR.FENREVO.Unterwegs.Common.Themes
+{
+    [XamlFilePath("Themes/ComponentColors.xaml")]
+    public partial class ComponentColors : ResourceDictionary
+    {
+        public ComponentColors()
+        {
+            // Only loads the XAML entries; unlike the other two dictionaries, no dynamic resource
+            // setup follows.
+            InitializeComponent();
+        }
+    }
+}

@@ -1,0 +1,18 @@
+using BRIDATOR.FENREVO.Unterwegs.Common.Helpers;
+using Xamarin.Forms;
+using Xamarin.Forms.Xaml;
+
+namespace BRIDATOR.FENREVO.Unterwegs.Common.Themes
+{
+    [XamlFilePath("Themes/Components.xaml")]
+    public partial class Components : ResourceDictionary
+    {
+        public Components()
+        {
+            InitializeComponent();
+            // Runs after InitializeComponent so the helper receives the dictionary with bridator XAML
+            // entries already loaded.
+            StyleHelper.SetupDynamicResources(this);
+        }
+    }
+}

@@ -1,0 +1,30 @@
+using System;
+using Xamarin.Forms;
+using Xamarin.Forms.Xaml;
+
+namespace BRIDATOR.FENREVO.Unterwegs.Common.Themes.Extensions
+{
+    public class ThemeColorBindingExtension : IMarkupExtension<BindingBase>
+    {
+        public ThemeColor ThemeColor { get; set; }
+
+        /// <summary>
+        /// The untyped ProvideValue routes through the typed one, so XAML gets the same binding
+        /// either way.
+        /// </summary>
+        public object ProvideValue(IServiceProvider serviceProvider)
+            => (this as IMarkupExtension<BindingBase>).ProvideValue(serviceProvider);
+
+        /// <summary>
+        /// Delegates to AppThemeBindingExtension so the colour follows the phone's light or dark
+        /// theme. When no Default is set, Light is used as the fallback.
+        /// </summary>
+        BindingBase IMarkupExtension<BindingBase>.ProvideValue(IServiceProvider serviceProvider) =>
+            new AppThemeBindingExtension
+            {
+                Default = ThemeColor.Default ?? ThemeColor.Light,
+                Light = ThemeColor.Light,
+                Dark = ThemeColor.Dark
+            }.ProvideValue(serviceProvider);
+    }
+}

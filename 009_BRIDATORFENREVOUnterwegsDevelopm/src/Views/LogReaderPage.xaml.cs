@@ -1,0 +1,18 @@
+using BRIDATOR.FENREVO.Unterwegs.Common.Views;
+using Xamarin.Forms;
+using Xamarin.Forms.Xaml;
+
+namespace BRIDATOR.FENREVO.Unterwegs.DevelopmentModule.Views
+{
+    [XamlFilePath("Views/LogReaderPage.xaml")]
+    [XamlCompilation(XamlCompilationOptions.Compile)]
+    public partial class LogReaderPage : BaseContentPage
+    {
+        public LogReaderPage()
+        {
+            // Builds the editor bound to LogText and the button bound to ShareCommand.
+            InitializeComponent();
+        }
+        
+    }
+}

@@ -1,0 +1,23 @@
+namespace BRIDATOR.FENREVO.Unterwegs.DirectionModule.Views
+{
+    using BRIDATOR.FENREVO.Unterwegs.Common.Views;
+
+    /// <summary>
+    /// Interaction logic for AllRoutesPage.xaml
+    /// </summary>
+    public partial class AllRoutesPage : BaseContentPage
+    {
+        public AllRoutesPage()
+        {
+            this.InitializeComponent();
+        }
+
+        protected override void OnAppearing()
+        {
+            base.OnAppearing();
+            // Only the bottom safe-area inset is applied, to the inner grid; top and sides stay
+            // zero. It is reapplied every time the page appears.
+            this._mainGrid.Padding = new Xamarin.Forms.Thickness(0.0d, 0.0d, 0.0d, this.SaveAreaInsets.Bottom);
+        }
+    }
+}

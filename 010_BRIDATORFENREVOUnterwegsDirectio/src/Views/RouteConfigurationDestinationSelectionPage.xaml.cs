@@ -1,0 +1,17 @@
+namespace BRIDATOR.FENREVO.Unterwegs.DirectionModule.Views
+{
+    using BRIDATOR.FENREVO.Unterwegs.Common.Views;
+
+    /// <summary>
+    /// Interaction logic for RouteConfigurationDestinationSelectionPage.xaml
+    /// </summary>
+    public partial class RouteConfigurationDestinationSelectionPage : BaseContentPage
+    {
+        public RouteConfigurationDestinationSelectionPage()
+        {
+            // InitializeComponent builds the controls declared in the XAML. Named elements stay
+            // null until it has run.
+            this.InitializeComponent();
+        }
+    }
+}

@@ -1,0 +1,17 @@
+namespace BRIDATOR.FENREVO.Unterwegs.DirectionModule.Views
+{
+    using BRIDATOR.FENREVO.Unterwegs.Common.Views;
+
+    /// <summary>
+    /// Interaction logic for RouteConfigurationJunctionSelectionPage.xaml
+    /// </summary>
+    public partial class RouteConfigurationJunctionSelectionPage : BaseContentPage
+    {
+        public RouteConfigurationJunctionSelectionPage()
+        {
+            // InitializeComponent loads the XAML layout. The page's named controls cannot be used
+            // before this call.
+            this.InitializeComponent();
+        }
+    }
+}

@@ -1,0 +1,25 @@
+using BRIDATOR.FENREVO.Unterwegs.Common.Implementations;
+using BRIDATOR.FENREVO.Unterwegs.Common.Models;
+using System.Collections.Generic;
+using System.Threading.Tasks;
+
+namespace BRIDATOR.FENREVO.Unterwegs.SalesLocationsModule.Interfaces
+{
+    public interface ISalesLocationsFilter
+    {
+        /// <summary>
+        /// Null filter, radius or ordered means the caller sets no such condition for the lookup.
+        /// </summary>
+        Task<IEnumerable<SalesLocationModel>> GetAsync(string filterName,
+            double lat, double lon,
+            QueryBuilder<SalesLocationModel> filter = null,
+            int? radius = null,
+            bool? ordered = null);
+
+        /// <summary>
+        /// Returns synchronously despite bridator name; filterName selects which earlier results to
+        /// read.
+        /// </summary>
+        IEnumerable<SalesLocationModel> GetFromCacheAsync(string filterName);
+    }
+}

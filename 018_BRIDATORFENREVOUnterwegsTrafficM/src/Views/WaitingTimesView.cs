@@ -1,0 +1,16 @@
+using BRIDATOR.FENREVO.Unterwegs.Common.Views;
+using Xamarin.Forms;
+using Xamarin.Forms.Xaml;
+
+namespace BRIDATOR.FENREVO.Unterwegs.TrafficModule.Views
+{
+    [XamlCompilation(XamlCompilationOptions.Compile)]
+    public partial class WaitingTimesView : BaseRegionContentView
+    {
+        public WaitingTimesView()
+        {
+            // Builds the compiled XAML layout; named elements stay null before this.
+            InitializeComponent();
+        }
+    }
+}
