@@ -52,4 +52,11 @@ namespace BRIDATOR.FENREVO.CommonLibraries.Logging
         void Warn<T0, T1>(string message, T0 propertyValue0, T1 propertyValue1);
         void Warn<T0, T1, T2>(string message, T0 propertyValue0, T1 propertyValue1, T2 propertyValue2);
     }
+
+    /// <summary>
+    /// The same facade, bound to a category whose type name becomes the SourceContext of each event.
+    /// </summary>
+    public interface ILogger<TCategoryName> : ILogger
+    {
+    }
 }

@@ -42,7 +42,7 @@ namespace BRIDATOR.FENREVO.CommonLibraries.Logging
             // so the file sink keeps running for the process.
             LoggerFactory = new Serilog.Extensions.Logging.SerilogLoggerFactory(Serilog.Log.Logger,
                                                                                 dispose: false,
-                                                                                providers: null);
+                                                                                providerCollection: null);
         }
     }
 }
