@@ -7,8 +7,11 @@ using System.Text;
 using System.Threading.Tasks;
 using BRIDATOR.FENREVO.CommonLibraries.ApiClient;
 using BRIDATOR.FENREVO.CommonLibraries.Logging;
+using BRIDATOR.FENREVO.CommonLibraries.Settings.Implementations;
 using Serilog.Events;
 using Xunit;
+
+[assembly: CollectionBehavior(DisableTestParallelization = true)]
 
 namespace BRIDATOR.FENREVO.Unterwegs.Tests
 {
@@ -136,5 +139,42 @@ namespace BRIDATOR.FENREVO.Unterwegs.Tests
         }
 
         #endregion
-    }
+    
+
+        #region -- Settings --
+
+        private class TripSettings : ApplicationSettingsGroup
+        {
+            public TripSettings() : base(new PreferencesWrapper()) { }
+
+            public int Stops { get => GetValue<int>(); set => SetValue(value); }
+
+            public DayOfWeek Day { get => GetValue<DayOfWeek>(); set => SetValue(value); }
+
+            protected override void ApplyDefaultSettings()
+            {
+                SetDefaultValue(nameof(Stops), 3);
+                SetDefaultValue(nameof(Day), DayOfWeek.Monday);
+            }
+        }
+
+        [Fact]
+        public void SettingsGroup_StoresValues_AndDefaultsNeverOverwriteThem()
+        {
+            Environment.SetEnvironmentVariable("UNTERWEGS_DATA_DIR", System.IO.Path.Combine(System.IO.Path.GetTempPath(), Guid.NewGuid().ToString()));
+
+            var settings = new TripSettings();
+            Assert.Equal(3, settings.Stops);
+            settings.Stops = 7;
+            settings.Day = DayOfWeek.Friday;
+
+            var again = new TripSettings();
+            Assert.Equal(7, again.Stops);
+            Assert.Equal(DayOfWeek.Friday, again.Day);
+            Assert.Equal("Friday", again.GetValue<string>(nameof(TripSettings.Day)));
+            Assert.Throws<ArgumentException>(() => again.GetValue<int>("Unknown"));
+        }
+
+        #endregion
+}
 }
