@@ -1,0 +1,26 @@
+// Stands in for Syncfusion.Licensing.SyncfusionLicenseProvider; this stand-in accepts no key.
+using System.Diagnostics;
+
+namespace Syncfusion.Licensing
+{
+    /// <summary>
+    /// Licence registration for the Syncfusion controls. No key is valid here: every key is
+    /// refused and the app stays unlicensed.
+    /// </summary>
+    public static class SyncfusionLicenseProvider
+    {
+        /// <summary>
+        /// False: no registered key has made the app licensed.
+        /// </summary>
+        internal static bool IsLicensed { get; private set; }
+
+        /// <summary>
+        /// Refuses <paramref name="licenseKey"/> and records the app as unlicensed.
+        /// </summary>
+        public static void RegisterLicense(string licenseKey)
+        {
+            IsLicensed = false;
+            Debug.WriteLine("Syncfusion licence key refused: the app runs unlicensed.");
+        }
+    }
+}
