@@ -56,6 +56,45 @@ namespace BRIDATOR.FENREVO.Unterwegs.Common
         /// </summary>
         public static TimeSpan ApplicationInitializationOffsetTimeStamp { get; set; }
 
+        /// <summary>
+        /// Registers Common's services in the order their registrations depend on each other.
+        /// </summary>
+        public void RegisterTypes(IContainerRegistry containerRegistry)
+        {
+            RegisterSettings(containerRegistry);
+            RegisterIo(containerRegistry);
+            RegisterLogging(containerRegistry);
+            RegisterOtherClasses(containerRegistry);
+            containerRegistry.RegisterInstance<IMatomoStorage>(new MatomoMemoryStorage());
+            RegisterMatomoAnalytic(containerRegistry);
+            RegisterServices(containerRegistry);
+            RegisterVersionTracking(containerRegistry);
+            RegisterLocalization();
+
+            containerRegistry.RegisterInstance(LocalizationResourceManager.Current);
+            containerRegistry.RegisterSingleton<IPermissions, Xamarin.Essentials.Implementation.PermissionsImplementation>();
+            containerRegistry.RegisterSingleton<IApplicationStateManager, ApplicationStateManager>();
+            containerRegistry.RegisterSingleton<IBootstrapper, Bootstrapper>();
+            containerRegistry.RegisterSingleton<IWebCamManager, WebCamManager>();
+            containerRegistry.Register(typeof(ISearchEngine<>), typeof(SearchEngine<>));
+
+            #region -- Navigation --
+
+            containerRegistry.RegisterForNavigation<Xamarin.Forms.NavigationPage>(nameof(Xamarin.Forms.NavigationPage));
+            containerRegistry.RegisterForNavigation<Views.TabbedMainPage, ViewModels.TabbedMainPageViewModel>(Helpers.PageNames.TabbedMainPage);
+            containerRegistry.RegisterForNavigation<Views.HomePage, ViewModels.HomePageViewModel>(Helpers.PageNames.Home);
+            containerRegistry.RegisterForNavigation<Views.ShopPage, ViewModels.ShopPageViewModel>(Helpers.PageNames.Shop);
+            containerRegistry.RegisterForNavigation<Views.MenuPage, ViewModels.MenuPageViewModel>(Helpers.PageNames.Menu);
+            containerRegistry.RegisterForNavigation<Views.MapPage, ViewModels.MapPageViewModel>(Helpers.PageNames.Map);
+            containerRegistry.RegisterForNavigation<Views.AddressSelectionPage, ViewModels.AddressSelectionPageViewModel>(Helpers.PageNames.AddressSelectionPage);
+            containerRegistry.RegisterForRegionNavigation<Views.MapCloseByView, ViewModels.MapCloseByViewModel>(Helpers.PageNames.MapCloseBy);
+
+            #endregion
+
+            RegisterApplicationStateMachine();
+            RegisterCloseByMapStateMachine();
+        }
+
         public void OnInitialized(IContainerProvider containerProvider)
         {
             // Resolved outside the try, so a failure to resolve the logger is not caught here. Any

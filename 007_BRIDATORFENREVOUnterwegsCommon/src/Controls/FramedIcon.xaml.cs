@@ -1,5 +1,4 @@
 using System.Runtime.CompilerServices;
-using BRIDATOR.FENREVO.Unterwegs.Common.Resources;
 using Xamarin.Forms;
 using Xamarin.Forms.Xaml;
 

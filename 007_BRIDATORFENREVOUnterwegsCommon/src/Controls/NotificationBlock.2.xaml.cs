@@ -13,6 +13,24 @@ namespace BRIDATOR.FENREVO.Unterwegs.Common.Controls {
 	/// </summary>
     public partial class NotificationBlock : ContentView {
 
+        private Frame Main;
+        private FlexLayout _daysContainer;
+        private CustomButton BtnMonToThu;
+        private CustomButton BtnMonToFri;
+        private CustomButton BtnMonToSun;
+        private CustomButton BtnFriToSun;
+        private CustomButton BtnSatToSun;
+        private CustomButton BtnMon;
+        private CustomButton BtnTue;
+        private CustomButton BtnWed;
+        private CustomButton BtnThu;
+        private CustomButton BtnFri;
+        private CustomButton BtnSat;
+        private CustomButton BtnSun;
+        private Label TimeText;
+        private Label _deleteLabel;
+        private Label _editLabel;
+
         [System.CodeDom.Compiler.GeneratedCode("Xamarin.Forms.Build.Tasks.XamlG", "2.0.0.0")]
         private void InitializeComponent() {
             Xamarin.Forms.Internals.INameScope nameScope = Xamarin.Forms.Internals.NameScope.GetNameScope(this) ?? new Xamarin.Forms.Internals.NameScope();

@@ -3,7 +3,6 @@ using System.Diagnostics.CodeAnalysis;
 using BRIDATOR.FENREVO.Unterwegs.Common.Enums;
 using Xamarin.Forms;
 using BRIDATOR.FENREVO.Unterwegs.Common.Models;
-using BRIDATOR.FENREVO.Unterwegs.Common.ViewModelBase;
 using BRIDATOR.FENREVO.Unterwegs.Common.Helpers;
 
 namespace BRIDATOR.FENREVO.Unterwegs.Common.Controls

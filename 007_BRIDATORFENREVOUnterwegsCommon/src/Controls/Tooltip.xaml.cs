@@ -1,7 +1,9 @@
 namespace BRIDATOR.FENREVO.Unterwegs.Common.Controls;
 
+using System;
 using System.Runtime.CompilerServices;
 using System.Windows.Input;
+using Xamarin.Forms;
 using Xamarin.Forms.Shapes;
 using BRIDATOR.FENREVO.Unterwegs.Common.Extensions;
 
@@ -236,13 +238,13 @@ public partial class Tooltip : ContentView
         {
             if (IsVisible)
             {
-                // Fades in after a 200 ms delay over 100 ms, with a slight scale bounce between
+                // Fades in over 100 ms, then bounces over 200 ms with a slight scale between
                 // 0.97 and 1.03.
                 await this.DissolveAndBounceScaleAnimation(
-                    duration: 100,
-                    delay: 200,
-                    scaleOutMultiplier: 0.97,
-                    scaleInMultiplier: 1.03)!;
+                    dissolveDurationInMs: 100,
+                    bounceDurationInMs: 200,
+                    reducedScale: 0.97,
+                    bounceScale: 1.03)!;
             }
             else
             {

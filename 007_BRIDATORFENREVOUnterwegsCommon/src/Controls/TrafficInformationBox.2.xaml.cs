@@ -10,6 +10,24 @@ namespace BRIDATOR.FENREVO.Unterwegs.Common.Controls
     /// </summary>
     public partial class TrafficInformationBox: ContentView
     {
+        private Line TopLine;
+        private Line BottomLine;
+        private GroupContainer.GroupContainer LayoutNoDelay;
+        private GroupContainer.GroupContainer LayoutDelay;
+        private Label DrivingInformationTitleName;
+        private Label DelayMessageName;
+        private Label LabelTrafficCurrent;
+        private Label LabelTrafficNormal;
+        private Label LabelTrafficDelay;
+        private Label LabelNotification;
+        private StackLayout DelayInformation;
+        private StackLayout AnnouncementInformation;
+        private StackLayout HyperLinkButtonContainer;
+        private CustomImage DelayIconName;
+        private CustomImage AnnouncementInformationIcon;
+        private CustomImage TrafficImage;
+        private HyperLinkButton HyperLinkButton;
+
         /// <summary>
         /// Builds the visual tree in code.
         /// </summary>

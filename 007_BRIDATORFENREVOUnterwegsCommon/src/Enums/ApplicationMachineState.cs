@@ -7,6 +7,16 @@ namespace BRIDATOR.FENREVO.Unterwegs.Common.Enums
     {
         Unknown,
         InIdle,
-        RefreshRequired
+        RefreshRequired,
+        Initial,
+        Offline,
+        Running,
+        Background,
+        Closed,
+        WebCamStreetList,
+        AllRoutes,
+        RouteInfo,
+        SoldProducts,
+        PendingPayments
     }
 }

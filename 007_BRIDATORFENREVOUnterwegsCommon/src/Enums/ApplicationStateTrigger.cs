@@ -31,5 +31,22 @@ namespace BRIDATOR.FENREVO.Unterwegs.Common.Enums
 
         TollProductsRefreshed,
         TrafficCloseByRefreshed,
+        Loading,
+        Offline,
+        Online,
+        NetworkAvailable,
+        NetworkNotAvailable,
+        DeviceLocked,
+        DeviceUnlocked,
+        Foreground,
+        TruckProducts,
+        WebCamStreetListButtonClicked,
+        FavoriteListButtonClicked,
+        PreventAccessBack,
+        BackButtonPressed,
+        ActivateRouteNotifications,
+        StopRoute,
+        CloseTrip,
+        ConfigureAndSave,
     }
 }

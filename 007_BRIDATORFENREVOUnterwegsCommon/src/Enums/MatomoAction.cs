@@ -34,6 +34,7 @@ namespace BRIDATOR.FENREVO.Unterwegs.Common.Enums
         [Description("Traffic message details opened")] TrafficMessageDetailsOpened,
         [Description("Construction site details opened")] ConstructionSiteDetailsOpened,
         [Description("Rest area details opened")] RestAreaDetailsOpened,
-        [Description("Park&Drive details opened")] ParkAndDriveDetailsOpened
+        [Description("Park&Drive details opened")] ParkAndDriveDetailsOpened,
+        [Description("Route shown")] ShowRoute
     }
 }

@@ -10,6 +10,11 @@ namespace BRIDATOR.FENREVO.Unterwegs.Common.Enums
         [Description("Error")] Error,
         [Description("Settings")] Settings,
         [Description("Navigation")] Navigation,
-        [Description("Application usage")]  Usage
+        [Description("Application usage")]  Usage,
+        [Description("Main page")] MainPage,
+        [Description("Route")] Route,
+        [Description("Login")] Login,
+        [Description("Edit")] EDIT,
+        [Description("Click")] Click
     }
 }

@@ -69,5 +69,8 @@ namespace BRIDATOR.FENREVO.Unterwegs.Common.Enums
         DistanceCalculationSalesLocations_OD,
         DistanceCalculationRestAreas_OD,
         DistanceCalculationParkAndDrive_OD,
+        ShowAllProductsInAllProductsPage,
+        SalesLocationFilter,
+        WebcamsLocal,
     }
 }

@@ -8,5 +8,8 @@ namespace BRIDATOR.FENREVO.Unterwegs.Common.Enums
         Undefined,
         Origin,
         Destination,
+        Any,
+        MapDestination,
+        MapEndpoint,
     }
 }

@@ -7,6 +7,8 @@ namespace BRIDATOR.FENREVO.Unterwegs.Common.Enums
     {
         Undefined,
         LocationBased,
-        JunctionBased
+        JunctionBased,
+        Car,
+        Notification
     }
 }

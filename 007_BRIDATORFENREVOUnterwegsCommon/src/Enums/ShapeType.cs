@@ -7,6 +7,11 @@ namespace BRIDATOR.FENREVO.Unterwegs.Common.Enums
     {
         Undefined,
         Hexagon,
-        Rectangle
+        Rectangle,
+        AustrianStreet,
+        EuropeanStreet,
+        Square,
+        DoubleCircle,
+        CircleSquareBackground
     }
 }

@@ -7,6 +7,7 @@ namespace BRIDATOR.FENREVO.Unterwegs.Common.Enums
     {
         Highway,
         Junction,
-        Crossing
+        Crossing,
+        Zubringer
     }
 }

@@ -9,6 +9,7 @@ namespace BRIDATOR.FENREVO.Unterwegs.Common.Enums
         Car,
         PublicTransport,
         Bicycle,
-        Walk
+        Walk,
+        Lorry
     }
 }

@@ -34,7 +34,7 @@ namespace BRIDATOR.FENREVO.Unterwegs.Common.Extensions
                 OrderId = product.OrderId,
                 NotificationActivated = product.NotificationActivated,
                 HasSubscription = product.Subscription != null,
-                RemainingTransitsPerRoute = new()
+                RemainingTransitsPerRoute = new System.Collections.Generic.List<RemainingTransitsPerRouteModel>()
             };
 
             // Each backend entry is copied with a missing route id or transit count read as 0.

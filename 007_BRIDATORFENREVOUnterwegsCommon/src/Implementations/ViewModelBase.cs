@@ -591,7 +591,7 @@ namespace BRIDATOR.FENREVO.Unterwegs.Common.Implementations
         /// Runs for every property change on the page. The image reload is triggered only when the
         /// bottom sheet changes to visible.
         /// </summary>
-        public override void OnPropertyChanged(string propertyName)
+        public override void OnPropertyChanged([System.Runtime.CompilerServices.CallerMemberName] string propertyName = null)
         {
             base.OnPropertyChanged(propertyName);
             if (propertyName == nameof(IsBottomSheetVisible))
@@ -649,7 +649,7 @@ namespace BRIDATOR.FENREVO.Unterwegs.Common.Implementations
         }
 
         /// <summary>
-        /// The event is published after a delay, 1000 ms by default, and marked as queued. Only
+        /// The event is published after a delay, 1000 ms by default. Only
         /// pages that are on screen at that moment are subscribed to receive it.
         /// </summary>
         protected async Task PrepareAndPublishSnackbarEvent(string message,
@@ -659,8 +659,7 @@ namespace BRIDATOR.FENREVO.Unterwegs.Common.Implementations
         {
             var snackBarMessageParameters = new SnackBarMessageEventParams(message,
                                     commandText: commandText ?? string.Empty,
-                                    commandAction: commandAction,
-                                    isSnackbarQueued: true);
+                                    action: commandAction);
 
             await Task.Delay(publishingDelayInMs);
             _eventAggregator.GetEvent<SnackBarMessageEvent>().Publish(snackBarMessageParameters);

@@ -1,4 +1,3 @@
-using BRIDATOR.FENREVO.Unterwegs.Common.Implementations.BackendServices.MapData.Models.Parking;
 using BRIDATOR.FENREVO.Unterwegs.Common.Interfaces;
 using BRIDATOR.FENREVO.Unterwegs.Common.ViewModels;
 using System;

@@ -1,5 +1,4 @@
 using BRIDATOR.FENREVO.Unterwegs.Common.Enums;
-using BRIDATOR.FENREVO.Unterwegs.Common.Implementations.BackendServices.MapData.Models.Parking;
 using BRIDATOR.FENREVO.Unterwegs.Common.Interfaces;
 using System.Collections.Generic;
 using System.ComponentModel;

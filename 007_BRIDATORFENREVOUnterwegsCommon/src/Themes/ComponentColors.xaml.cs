@@ -3,7 +3,6 @@ using Xamarin.Forms.Xaml;
 
 namespace BRIDATOR.FENREVO.Unterwegs.Common.Themes
 {
-    [XamlFilePath("Themes/ComponentColors.xaml")]
     public partial class ComponentColors : ResourceDictionary
     {
         public ComponentColors()

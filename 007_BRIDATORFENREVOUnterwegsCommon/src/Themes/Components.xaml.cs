@@ -4,7 +4,6 @@ using Xamarin.Forms.Xaml;
 
 namespace BRIDATOR.FENREVO.Unterwegs.Common.Themes
 {
-    [XamlFilePath("Themes/Components.xaml")]
     public partial class Components : ResourceDictionary
     {
         public Components()

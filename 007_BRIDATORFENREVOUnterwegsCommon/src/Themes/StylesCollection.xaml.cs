@@ -4,7 +4,6 @@ using Xamarin.Forms.Xaml;
 
 namespace BRIDATOR.FENREVO.Unterwegs.Common.Themes
 {
-    [XamlFilePath("Themes/StylesCollection.xaml")]
     public partial class StylesCollection : ResourceDictionary
     {
         public StylesCollection()

@@ -8,10 +8,9 @@ using System.Runtime.CompilerServices;
 using System.Threading;
 using System.Threading.Tasks;
 using BRIDATOR.FENREVO.CommonLibraries.ApiClient;
-using BRIDATOR.FENREVO.Unterwegs.Common.DTO;
 using BRIDATOR.FENREVO.Unterwegs.Common.Enums;
+using BRIDATOR.FENREVO.Unterwegs.Common.Implementations;
 using BRIDATOR.FENREVO.Unterwegs.Common.Implementations.BackendServices.Rodis.Models;
-using BRIDATOR.FENREVO.Unterwegs.Common.Implementations.ViewModelBase;
 using BRIDATOR.FENREVO.Unterwegs.Common.Interfaces;
 using BRIDATOR.FENREVO.Unterwegs.Common.Interfaces.BackendServices;
 using BRIDATOR.FENREVO.Unterwegs.Common.Interfaces.Manager;
@@ -34,7 +33,7 @@ namespace BRIDATOR.FENREVO.Unterwegs.Common.ViewModels
     /// Represents the ViewModel for the AddressSelectionPage
     /// </summary>
     [Description("Address selection")]
-    public class AddressSelectionPageViewModel : Implementations.ViewModelBase.ViewModelBase
+    public class AddressSelectionPageViewModel : ViewModelBase
     {
         #region Members
 

@@ -1,3 +1,4 @@
+using BRIDATOR.FENREVO.Unterwegs.Common.Constants;
 using BRIDATOR.FENREVO.Unterwegs.Common.Enums;
 using BRIDATOR.FENREVO.Unterwegs.Common.Exceptions;
 using BRIDATOR.FENREVO.Unterwegs.Common.Helpers;
@@ -407,12 +408,12 @@ namespace BRIDATOR.FENREVO.Unterwegs.Common.ViewModels
             {
                 var navigationParams = new NavigationParameters()
                 {
-                    {Constants.WebCamModels, webcams },
-                    { Constants.WebCamClickable, true},
-                    { Constants.WebCamShowCarouselTextIndicator, false },
-                    { Constants.WebCamDetailsOrigin, origin },
-                    {Constants.DataInitialized, _bootstrapper.AppInitState.WebCamsInitialized },
-                    {Constants.WebCamEmptyText, TranslationKeys.NoCamsFoundNearby },
+                    {NavigationParameterNames.WebCamModels, webcams },
+                    { NavigationParameterNames.WebCamClickable, true},
+                    { NavigationParameterNames.WebCamShowCarouselTextIndicator, false },
+                    { NavigationParameterNames.WebCamDetailsOrigin, origin },
+                    {NavigationParameterNames.DataInitialized, _bootstrapper.AppInitState.WebCamsInitialized },
+                    {NavigationParameterNames.WebCamEmptyText, TranslationKeys.NoCamsFoundNearby },
                 };
 
                 // The carousel receives the webcams together with the bootstrapper's
@@ -434,16 +435,16 @@ namespace BRIDATOR.FENREVO.Unterwegs.Common.ViewModels
                 // exception escaping it could not be observed by the caller.
                 await StartActivityIndicator();
 
-                var selectedItem = parameters?.GetValue<T>(Constants.PointOfInterest);
+                var selectedItem = parameters?.GetValue<T>(NavigationParameterNames.PointOfInterest);
                 // Without a selected item no content is loaded at all, but the origin is still
                 // tracked below.
                 if (selectedItem != null)
                 {
-                    _allItems = parameters?.GetValue<IEnumerable<T>>(Constants.PointOfInterestNavigatorList);
+                    _allItems = parameters?.GetValue<IEnumerable<T>>(NavigationParameterNames.PointOfInterestNavigatorList);
                     _selectedItem = selectedItem as T;
                     // The map button is hidden only when the flag is explicitly true; a missing
                     // parameter leaves it visible.
-                    IsMapButtonVisible = parameters?.GetValue<bool>(Constants.DisableMapNavigationButtons) != true;
+                    IsMapButtonVisible = parameters?.GetValue<bool>(NavigationParameterNames.DisableMapNavigationButtons) != true;
 
                     // The navigator has to exist before UpdateContentAsync runs, because that
                     // method reads ItemNavigator.AvailableItems to decide navigator visibility.
@@ -486,7 +487,7 @@ namespace BRIDATOR.FENREVO.Unterwegs.Common.ViewModels
         /// <param name="parameters">The parameters.</param>
         protected void TrackOriginPage(INavigationParameters parameters)
         {
-            var pageType = parameters?.GetValue<System.Type>(Constants.OriginPageType);
+            var pageType = parameters?.GetValue<System.Type>(NavigationParameterNames.OriginPageType);
 
             // Callers that pass no origin page type produce no navigation event.
             if (pageType == null)

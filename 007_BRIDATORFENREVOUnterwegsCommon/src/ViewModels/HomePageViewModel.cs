@@ -1,27 +1,20 @@
 using BRIDATOR.FENREVO.CommonLibraries.Matomo;
+using BRIDATOR.FENREVO.Unterwegs.Common.Constants;
 using BRIDATOR.FENREVO.Unterwegs.Common.Enums;
-using BRIDATOR.FENREVO.Unterwegs.Common.Enums.ProductConfiguration;
 using BRIDATOR.FENREVO.Unterwegs.Common.Exceptions;
 using BRIDATOR.FENREVO.Unterwegs.Common.Extensions;
 using BRIDATOR.FENREVO.Unterwegs.Common.Helpers;
 using BRIDATOR.FENREVO.Unterwegs.Common.Implementations;
-using BRIDATOR.FENREVO.Unterwegs.Common.Implementations.BackendServices.Attachment.Models;
 using BRIDATOR.FENREVO.Unterwegs.Common.Implementations.BackendServices.DiVi.Models;
-using BRIDATOR.FENREVO.Unterwegs.Common.Implementations.BackendServices.Models.HomePageFile;
 using BRIDATOR.FENREVO.Unterwegs.Common.Implementations.Manager;
 using BRIDATOR.FENREVO.Unterwegs.Common.Implementations.Service;
 using BRIDATOR.FENREVO.Unterwegs.Common.Interfaces;
 using BRIDATOR.FENREVO.Unterwegs.Common.Interfaces.Manager;
-using BRIDATOR.FENREVO.Unterwegs.Common.Interfaces.Mapper;
 using BRIDATOR.FENREVO.Unterwegs.Common.Interfaces.Proxy;
 using BRIDATOR.FENREVO.Unterwegs.Common.Interfaces.Service;
 using BRIDATOR.FENREVO.Unterwegs.Common.Models;
-using BRIDATOR.FENREVO.Unterwegs.Common.Models.BackendCalls;
-using BRIDATOR.FENREVO.Unterwegs.Common.Models.BackendCalls.RoutesProducts;
 using BRIDATOR.FENREVO.Unterwegs.Common.Models.Events;
 using BRIDATOR.FENREVO.Unterwegs.Common.RESX;
-using BRIDATOR.FENREVO.Unterwegs.Common.ViewModels.ModelPreparation.Route;
-using BRIDATOR.FENREVO.Unterwegs.Common.Views.Types;
 using Prism;
 using Prism.AppModel;
 using Prism.Commands;
@@ -367,7 +360,7 @@ namespace BRIDATOR.FENREVO.Unterwegs.Common.ViewModels
             try
             {
                 await _semaphore.WaitAsync();
-                if (forceRefresh || _applicationStateManager.GetState(nameof(RequestType.Main))
+                if (forceRefresh || _applicationStateManager.GetState(StateMachineNames.Main)
                     == ApplicationMachineState.RefreshRequired)
                 {
                     RefreshAllHomeBlocks();
@@ -456,7 +449,7 @@ namespace BRIDATOR.FENREVO.Unterwegs.Common.ViewModels
         /// setter means PreparePage, the IsActiveChanged event and tab tracking run only on a real
         /// change, because the setter raises the notification only when the value differs.
         /// </summary>
-        public override void OnPropertyChanged(string propertyName)
+        public override void OnPropertyChanged([System.Runtime.CompilerServices.CallerMemberName] string propertyName = null)
         {
             base.OnPropertyChanged(propertyName);
             if (propertyName == nameof(IsActive))
@@ -492,7 +485,7 @@ namespace BRIDATOR.FENREVO.Unterwegs.Common.ViewModels
             var permissionStatus = await _permissions.CheckStatusAsync<Permissions.LocationWhenInUse>();
             if (permissionStatus == PermissionStatus.Granted)
             {
-                var locationResult = await _locationService.GetCurrentLocationAsync(setManually: false, cancelOnDisappearing: false);
+                var locationResult = await _locationService.GetCurrentLocationAsync();
                 if (locationResult.IsValid)
                 {
                     return locationResult.Location;
@@ -566,7 +559,7 @@ namespace BRIDATOR.FENREVO.Unterwegs.Common.ViewModels
         private void NavigateToEmergencyMessages()
         {
             _regionManager.RequestNavigate("TrafficMessages",
-                 nameof(EmergencyMessagePageView), RegionNavigationCallback);
+                 TrafficNames.EmergencyMessagePageView, RegionNavigationCallback);
         }
 
         /// <summary>
@@ -626,7 +619,7 @@ namespace BRIDATOR.FENREVO.Unterwegs.Common.ViewModels
                 PerformanceMetric.RegionRoutesLoadingFromBackend_DD, navigateWithoutLoadingLatestData);
 
             _regionManager.RequestNavigate("RouteInformation",
-                nameof(RouteInformationView), RegionNavigationCallback,
+                PageNames.RouteInformationView, RegionNavigationCallback,
                 PrepareNavigationParameters(navigateWithoutLoadingLatestData: navigateWithoutLoadingLatestData));
 
             _applicationStateManager.Fire(ApplicationStateTrigger.RoutesRefreshed);
@@ -641,7 +634,7 @@ namespace BRIDATOR.FENREVO.Unterwegs.Common.ViewModels
                 isTimePerObjectsResultHandlerForFirstMetric: false);
 
             _regionManager.RequestNavigate("SoldProducts",
-                 nameof(SoldProductsView), RegionNavigationCallback,
+                 PageNames.SoldProductsView, RegionNavigationCallback,
                  PrepareNavigationParameters(navigateWithoutLoadingLatestData: navigateWithoutLoadingLatestData));
 
             _applicationStateManager.Fire(ApplicationStateTrigger.TollProductsRefreshed);
@@ -685,7 +678,7 @@ namespace BRIDATOR.FENREVO.Unterwegs.Common.ViewModels
         {
             NavigateToRoutes();
 
-            if (_applicationStateManager.GetState(nameof(RequestType.TollProducts))
+            if (_applicationStateManager.GetState(StateMachineNames.TollProducts)
                    == ApplicationMachineState.RefreshRequired)
             {
                 NavigateToTollProducts();
@@ -811,14 +804,14 @@ namespace BRIDATOR.FENREVO.Unterwegs.Common.ViewModels
             }
 
             var navigationPath = currentLocation == null ? "RouteInformationDetails" : "RouteInformationDetails/AddressSelectionPage";
-            await _navigationService.NavigateAsync(navigationPath, parameters);
+            await NavigationService.NavigateAsync(navigationPath, parameters);
 
             IsQueryTooltipVisible = false;
         }
 
         private async void OpenSettingsCommandExecuted()
         {
-            await _navigationService.NavigateAsync("CustomerAccountSettings");
+            await NavigationService.NavigateAsync("CustomerAccountSettings");
         }
 
         /// <summary>

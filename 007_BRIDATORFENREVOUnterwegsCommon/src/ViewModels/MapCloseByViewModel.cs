@@ -713,6 +713,25 @@ namespace BRIDATOR.FENREVO.Unterwegs.Common.ViewModels
         /// Called from the constructor, so the templates are read from settings once per view model
         /// instance.
         /// </summary>
+        /// <summary>
+        /// Loads the traffic messages and construction sites within the search radius of the
+        /// current location, nearest first, and shows both in the announcement list.
+        /// </summary>
+        private async Task InitTrafficMessagesAsync()
+        {
+            var currentLocation = new LocationCoordinates { Latitude = _location.Location.Latitude, Longitude = _location.Location.Longitude };
+
+            var trafficMessages = _distanceCalculationService.FindObjectsInSurroundingArea(currentLocation, await _trafficManager.GetRegularTrafficMessagesAsync(), SearchRadius, true).ToList();
+            var constructionSites = (await _constructionSitesManager.FindConstructionSitesInSurroundingAreas(currentLocation, await _constructionSitesManager.GetConstructionSitesAsync(), SearchRadius, true)).ToList();
+
+            Device.BeginInvokeOnMainThread(() =>
+            {
+                TrafficMessages = trafficMessages;
+                ConstructionSites = constructionSites;
+                Announcements = new ObservableCollection<IAnnouncementHolder>(trafficMessages.Cast<IAnnouncementHolder>().Concat(constructionSites));
+            });
+        }
+
         private void InitMapTemplates()
         {
             MapTileUrlTemplates = new List<string>()

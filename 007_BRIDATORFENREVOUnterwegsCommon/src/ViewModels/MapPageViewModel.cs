@@ -569,7 +569,7 @@ namespace BRIDATOR.FENREVO.Unterwegs.Common.ViewModels
 
         private async Task<CustomPin> GetPredefinedLocationAsync()
         {
-            var locationResult = await _locationService.GetCurrentLocationAsync(logSettingsLocaionAsError: true);
+            var locationResult = await _locationService.GetCurrentLocationAsync();
             var location = locationResult;
             // A valid location from settings gets bridator own marker pin. A valid device location only
             // re-centres the map.

@@ -1,6 +1,5 @@
 namespace BRIDATOR.FENREVO.Unterwegs.Common.ViewModels
 {
-    using BRIDATOR.FENREVO.CommonLibraries.Matomo.Interfaces;
     using BRIDATOR.FENREVO.Unterwegs.Common.Enums;
     using BRIDATOR.FENREVO.Unterwegs.Common.Implementations;
     using BRIDATOR.FENREVO.Unterwegs.Common.Interfaces;
@@ -263,7 +262,7 @@ namespace BRIDATOR.FENREVO.Unterwegs.Common.ViewModels
             this.IsPushNotificationIdVisible = this._settings.Global().AllowPushNotifications && this._deviceSettingsManager.PushNotificationPermissionGranted();
         }
 
-        public override void OnPropertyChanged(string propertyName)
+        public override void OnPropertyChanged([System.Runtime.CompilerServices.CallerMemberName] string propertyName = null)
         {
             base.OnPropertyChanged(propertyName);
             // Tab activation is detected through the IsActive change notification: the page is

@@ -1,6 +1,5 @@
 namespace BRIDATOR.FENREVO.Unterwegs.Common.ViewModels
 {
-    using BRIDATOR.FENREVO.CommonLibraries.Matomo.Interfaces;
     using BRIDATOR.FENREVO.Unterwegs.Common.Implementations;
     using BRIDATOR.FENREVO.Unterwegs.Common.Interfaces;
     using BRIDATOR.FENREVO.Unterwegs.Common.Interfaces.Proxy;
@@ -77,7 +76,7 @@ namespace BRIDATOR.FENREVO.Unterwegs.Common.ViewModels
         /// </summary>
         public override void OnAppearing() => this.DiviShopUrl = this._localizationResourceManager.GetValue(TranslationKeys.FenrevoWebshopLink);
 
-        public override void OnPropertyChanged(string propertyName)
+        public override void OnPropertyChanged([System.Runtime.CompilerServices.CallerMemberName] string propertyName = null)
         {
             base.OnPropertyChanged(propertyName);
             // As on the menu tab, activation is detected through the IsActive change: the page is

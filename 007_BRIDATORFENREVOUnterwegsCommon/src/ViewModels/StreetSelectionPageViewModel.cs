@@ -413,7 +413,7 @@ namespace BRIDATOR.FENREVO.Unterwegs.Common.ViewModels
         /// the same tag back, but the setter's equality guard suppresses a second notification, so
         /// this does not recurse.
         /// </summary>
-        public override void OnPropertyChanged(string propertyName)
+        public override void OnPropertyChanged([System.Runtime.CompilerServices.CallerMemberName] string propertyName = null)
         {
             base.OnPropertyChanged(propertyName);
 

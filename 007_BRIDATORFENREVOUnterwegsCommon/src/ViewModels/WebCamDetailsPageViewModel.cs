@@ -1,5 +1,4 @@
 using System;
-using BRIDATOR.FENREVO.Unterwegs.Common.Entities.UPX;
 using BRIDATOR.FENREVO.Unterwegs.Common.Enums;
 using BRIDATOR.FENREVO.Unterwegs.Common.Events;
 using BRIDATOR.FENREVO.Unterwegs.Common.Implementations;

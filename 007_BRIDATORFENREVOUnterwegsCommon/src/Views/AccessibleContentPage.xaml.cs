@@ -344,7 +344,7 @@ namespace BRIDATOR.FENREVO.Unterwegs.Common.Views
             // Safe-area insets are read only on iOS. On other platforms SaveAreaInsets keeps
             // bridator default.
             if (Device.RuntimePlatform == Device.iOS)
-                SaveAreaInsets = PlatformPage.SafeAreaInsets(On<PlatformConfiguration.iOS>());
+                SaveAreaInsets = PlatformPage.SafeAreaInsets(On<Xamarin.Forms.PlatformConfiguration.iOS>());
             // Must follow the inset update above, because on iOS the sheet padding reads
             // SaveAreaInsets.Bottom.
             SetBottomSheetPadding();

@@ -5,11 +5,8 @@ using Xamarin.Forms.Xaml;
 
 namespace BRIDATOR.FENREVO.Unterwegs.Common.Views 
 {
-    [XamlFilePath("Views/AddressSelectionPage.xaml")]
-    public class AddressSelectionPage : BaseContentPage
+    public partial class AddressSelectionPage : BaseContentPage
     {
-        [GeneratedCode("Xamarin.Forms.Build.Tasks.XamlG", "2.0.0.0")] private InputField _inputField;
-
         public AddressSelectionPage()
         {
             InitializeComponent();
@@ -19,13 +16,6 @@ namespace BRIDATOR.FENREVO.Unterwegs.Common.Views
         {
             base.OnAppearing();
             _inputField.SetFocus();
-        }
-
-        [GeneratedCode("Xamarin.Forms.Build.Tasks.XamlG", "2.0.0.0")]
-        private void InitializeComponent()
-        {
-            this.LoadFromXaml(typeof(AddressSelectionPage));
-            _inputField = this.FindByName<InputField>("_inputField");
         }
     }
 }

@@ -133,11 +133,11 @@ namespace BRIDATOR.FENREVO.Unterwegs.Common.Views
             InitializeComponent();
             // These are string paths on the BindingContext, so renaming the view-model members
             // won't fail the build. The properties just keep their defaults.
-            SetBinding(HasNavigatorNextProperty, "ItemNavigator.HasNextItem");
-            SetBinding(HasNavigatorPreviousProperty, "ItemNavigator.HasPreviousItem");
-            SetBinding(IsNavigatorVisibleProperty, "IsNavigatorVisible");
-            SetBinding(NavigatorNextCommandProperty, "NavigatorNextCommand");
-            SetBinding(NavigatorPreviousCommandProperty, "NavigatorPreviousCommand");
+            this.SetBinding(HasNavigatorNextProperty, "ItemNavigator.HasNextItem");
+            this.SetBinding(HasNavigatorPreviousProperty, "ItemNavigator.HasPreviousItem");
+            this.SetBinding(IsNavigatorVisibleProperty, "IsNavigatorVisible");
+            this.SetBinding(NavigatorNextCommandProperty, "NavigatorNextCommand");
+            this.SetBinding(NavigatorPreviousCommandProperty, "NavigatorPreviousCommand");
         }
         protected override void OnAppearing()
         {

@@ -18,7 +18,7 @@ namespace BRIDATOR.FENREVO.Unterwegs.Common.Views
         {
             InitializeComponent();
             // Binds this property OneWay to the property of the same name on the BindingContext.
-            SetBinding(ShowProductDetailsBottomSheetProperty, nameof(ShowProductDetailsBottomSheet));
+            this.SetBinding(ShowProductDetailsBottomSheetProperty, nameof(ShowProductDetailsBottomSheet));
         }
 
         protected override void OnAppearing()

@@ -19,7 +19,7 @@ namespace BRIDATOR.FENREVO.Unterwegs.Common.Views
             InitializeComponent();
             // The view model's IsMapFiltersVisible drives this property. Because the binding is
             // two-way by default, changes made here also flow back to the view model.
-            SetBinding(IsMapFiltersVisibleProperty, nameof(IsMapFiltersVisible));
+            this.SetBinding(IsMapFiltersVisibleProperty, nameof(IsMapFiltersVisible));
         }
 
         public bool IsMapFiltersVisible

@@ -16,10 +16,10 @@ namespace BRIDATOR.FENREVO.Unterwegs.Common.Implementations.Database
 {
     public class ConstructionSiteDbService : IConstructionSiteDbService
     {
-        private readonly IDbContextFactory<CommonDbContext> _commonDbContextFactory;
+        private readonly CommonLibraries.Database.Interfaces.IDbContextFactory<CommonDbContext> _commonDbContextFactory;
         private readonly ILogger _logger;
 
-        public ConstructionSiteDbService(IDbContextFactory<CommonDbContext> commonDbContextFactory, ILogger logger)
+        public ConstructionSiteDbService(CommonLibraries.Database.Interfaces.IDbContextFactory<CommonDbContext> commonDbContextFactory, ILogger logger)
         {
             _commonDbContextFactory = commonDbContextFactory;
             _logger = logger;

@@ -16,10 +16,10 @@ namespace BRIDATOR.FENREVO.Unterwegs.Common.Implementations.Database
     /// </summary>
     public class DestinationDbService : IDestinationDbService
     {
-        private readonly IDbContextFactory<CommonDbContext> _commonDbContextFactory;
+        private readonly CommonLibraries.Database.Interfaces.IDbContextFactory<CommonDbContext> _commonDbContextFactory;
         private readonly ILogger _logger;
 
-        public DestinationDbService(ILogger logger, IDbContextFactory<CommonDbContext> commonDbContextFactory)
+        public DestinationDbService(ILogger logger, CommonLibraries.Database.Interfaces.IDbContextFactory<CommonDbContext> commonDbContextFactory)
         {
             _logger = logger;
             _commonDbContextFactory = commonDbContextFactory;

@@ -17,10 +17,10 @@ namespace BRIDATOR.FENREVO.Unterwegs.Common.Implementations.Database
     /// </summary>
     public class EChargingStationDbService : IEChargingStationDbService
     {
-        private readonly IDbContextFactory<CommonDbContext> _commonDbContext;
+        private readonly CommonLibraries.Database.Interfaces.IDbContextFactory<CommonDbContext> _commonDbContext;
         private readonly ILoggerProxy _logger;
 
-        public EChargingStationDbService(ILoggerProxy logger, IDbContextFactory<CommonDbContext> commonDbContext)
+        public EChargingStationDbService(ILoggerProxy logger, CommonLibraries.Database.Interfaces.IDbContextFactory<CommonDbContext> commonDbContext)
         {
             _logger = logger;
             _commonDbContext = commonDbContext;

@@ -17,10 +17,10 @@ namespace BRIDATOR.FENREVO.Unterwegs.Common.Implementations.Database
     public class HomeBlockDbService : IHomeBlockDbService
     {
 
-        private readonly IDbContextFactory<CommonDbContext> _commonDbContextFactory;
+        private readonly CommonLibraries.Database.Interfaces.IDbContextFactory<CommonDbContext> _commonDbContextFactory;
         private readonly ILogger _logger;
 
-        public HomeBlockDbService(ILogger logger, IDbContextFactory<CommonDbContext> commonDbContextFactory)
+        public HomeBlockDbService(ILogger logger, CommonLibraries.Database.Interfaces.IDbContextFactory<CommonDbContext> commonDbContextFactory)
         {
             _logger = logger;
             _commonDbContextFactory = commonDbContextFactory;

@@ -16,10 +16,10 @@ namespace BRIDATOR.FENREVO.Unterwegs.Common.Implementations.Database
     /// </summary>
     public class JunctionsDbService : IJunctionsDbService
     {
-        private readonly IDbContextFactory<CommonDbContext> _commonDbContextFactory;
+        private readonly CommonLibraries.Database.Interfaces.IDbContextFactory<CommonDbContext> _commonDbContextFactory;
         private readonly ILoggerProxy _logger;
 
-        public JunctionsDbService(ILoggerProxy logger, IDbContextFactory<CommonDbContext> commonDbContextFactory)
+        public JunctionsDbService(ILoggerProxy logger, CommonLibraries.Database.Interfaces.IDbContextFactory<CommonDbContext> commonDbContextFactory)
         {
             _logger = logger;
             _commonDbContextFactory = commonDbContextFactory;

@@ -16,10 +16,10 @@ namespace BRIDATOR.FENREVO.Unterwegs.Common.Implementations.Database
     /// </summary>
     public class NewsDbService : INewsDbService
     {
-        private readonly IDbContextFactory<CommonDbContext> _commonDbContextFactory;
+        private readonly CommonLibraries.Database.Interfaces.IDbContextFactory<CommonDbContext> _commonDbContextFactory;
         private readonly ILogger _logger;
 
-        public NewsDbService(IDbContextFactory<CommonDbContext> commonDbContextFactory, ILogger logger)
+        public NewsDbService(CommonLibraries.Database.Interfaces.IDbContextFactory<CommonDbContext> commonDbContextFactory, ILogger logger)
         {
             _commonDbContextFactory = commonDbContextFactory;
             _logger = logger;

@@ -17,7 +17,7 @@ namespace BRIDATOR.FENREVO.Unterwegs.Common.Implementations.Database
     /// <seealso cref="IRestStationsDbService" />
     public class RestStationsDbService : IRestStationsDbService
     {
-        private readonly IDbContextFactory<CommonDbContext> _commonDbContextFactory;
+        private readonly CommonLibraries.Database.Interfaces.IDbContextFactory<CommonDbContext> _commonDbContextFactory;
         private readonly ILogger _logger;
 
         /// <summary>
@@ -25,7 +25,7 @@ namespace BRIDATOR.FENREVO.Unterwegs.Common.Implementations.Database
         /// </summary>
         /// <param name="logger">The logger.</param>
         /// <param name="commonDbContextFactory">Factory for CommonDbContext.</param>
-        public RestStationsDbService(ILogger logger, IDbContextFactory<CommonDbContext> commonDbContextFactory)
+        public RestStationsDbService(ILogger logger, CommonLibraries.Database.Interfaces.IDbContextFactory<CommonDbContext> commonDbContextFactory)
         {
             _logger = logger;
             _commonDbContextFactory = commonDbContextFactory;

@@ -18,7 +18,7 @@ namespace BRIDATOR.FENREVO.Unterwegs.Common.Implementations.Database
     /// <seealso cref="IRoadsDbService" />
     public class RoadsDbService : IRoadsDbService
     {
-        private readonly IDbContextFactory<CommonDbContext> _commonDbContextFactory;
+        private readonly CommonLibraries.Database.Interfaces.IDbContextFactory<CommonDbContext> _commonDbContextFactory;
         private readonly ILoggerProxy _logger;
 
         /// <summary>
@@ -26,7 +26,7 @@ namespace BRIDATOR.FENREVO.Unterwegs.Common.Implementations.Database
         /// </summary>
         /// <param name="logger">The logger.</param>
         /// <param name="commonDbContextFactory">Factory for CommonDbContext.</param>
-        public RoadsDbService(ILoggerProxy logger, IDbContextFactory<CommonDbContext> commonDbContextFactory)
+        public RoadsDbService(ILoggerProxy logger, CommonLibraries.Database.Interfaces.IDbContextFactory<CommonDbContext> commonDbContextFactory)
         {
             _logger = logger;
             _commonDbContextFactory = commonDbContextFactory;

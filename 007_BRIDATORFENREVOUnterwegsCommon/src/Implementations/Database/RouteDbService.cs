@@ -19,14 +19,14 @@ namespace BRIDATOR.FENREVO.Unterwegs.Common.Implementations.Database
         /// Each method creates and disposes bridator own context, so no tracked entities are shared
         /// between calls.
         /// </summary>
-        private readonly IDbContextFactory<CommonDbContext> _commonDbContextFactory;
+        private readonly CommonLibraries.Database.Interfaces.IDbContextFactory<CommonDbContext> _commonDbContextFactory;
         private readonly ILogger _logger;
 
         /// <summary>   Initializes a new instance of the <see cref="RouteDbService"/> class. </summary>
         /// <param name="logger">                   The logger. </param>
         /// <param name="commonDbContextFactory">   The CommonDbContext factory. </param>
         public RouteDbService(ILogger logger,
-            IDbContextFactory<CommonDbContext> commonDbContextFactory)
+            CommonLibraries.Database.Interfaces.IDbContextFactory<CommonDbContext> commonDbContextFactory)
         {
             _logger = logger;
             _commonDbContextFactory = commonDbContextFactory;

@@ -16,7 +16,7 @@ namespace BRIDATOR.FENREVO.Unterwegs.Common.Implementations.Database
     /// <seealso cref="ISalesLocationDbService"/>
     public class SalesLocationDbService : ISalesLocationDbService
     {
-        private readonly IDbContextFactory<CommonDbContext> _commonDbContextFactory;
+        private readonly CommonLibraries.Database.Interfaces.IDbContextFactory<CommonDbContext> _commonDbContextFactory;
 
         private readonly ILogger _logger;
 
@@ -24,7 +24,7 @@ namespace BRIDATOR.FENREVO.Unterwegs.Common.Implementations.Database
         /// <param name="logger">                   The logger. </param>
         /// <param name="commonDbContextFactory">   The common database context factory. </param>
         public SalesLocationDbService(ILogger logger,
-            IDbContextFactory<CommonDbContext> commonDbContextFactory)
+            CommonLibraries.Database.Interfaces.IDbContextFactory<CommonDbContext> commonDbContextFactory)
         {
             _logger = logger;
             _commonDbContextFactory = commonDbContextFactory;

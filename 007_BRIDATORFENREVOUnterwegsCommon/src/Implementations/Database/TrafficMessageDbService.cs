@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using System.Linq;
 using System.Threading.Tasks;
 using EFCore.BulkExtensions;
-using BRIDATOR.FENREVO.CommonLibraries.Database.Context;
 using BRIDATOR.FENREVO.CommonLibraries.Database.Interfaces;
 using BRIDATOR.FENREVO.CommonLibraries.Logging;
 using BRIDATOR.FENREVO.Unterwegs.Common.Interfaces.Database;
@@ -20,13 +19,13 @@ namespace BRIDATOR.FENREVO.Unterwegs.Common.Implementations.Database
     {
         #region Private fields
 
-        private readonly IDbContextFactory<CommonDbContext> _commonDbContextFactory;
+        private readonly CommonLibraries.Database.Interfaces.IDbContextFactory<CommonDbContext> _commonDbContextFactory;
         private readonly ILogger _logger;
 
         #endregion
 
         #region Constructors
-        public TrafficMessageDbService(IDbContextFactory<CommonDbContext> commonDbContextFactory, ILogger logger)
+        public TrafficMessageDbService(CommonLibraries.Database.Interfaces.IDbContextFactory<CommonDbContext> commonDbContextFactory, ILogger logger)
         {
             _commonDbContextFactory = commonDbContextFactory;
             _logger = logger;

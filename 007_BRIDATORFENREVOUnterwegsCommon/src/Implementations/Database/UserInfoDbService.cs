@@ -1,7 +1,6 @@
 using System;
 using System.Threading.Tasks;
 using BRIDATOR.FENREVO.Unterwegs.Common.Constants;
-using BRIDATOR.FENREVO.CommonLibraries.Database.Context;
 using BRIDATOR.FENREVO.CommonLibraries.Database.Interfaces;
 using BRIDATOR.FENREVO.Unterwegs.Common.Interfaces.Database;
 using BRIDATOR.FENREVO.Unterwegs.Common.Interfaces.Proxy;
@@ -17,12 +16,12 @@ namespace BRIDATOR.FENREVO.Unterwegs.Common.Implementations.Database
     {
         #region Private fields
 
-        private readonly IDbContextFactory<CommonDbContext> _commonDbContextFactory;
+        private readonly CommonLibraries.Database.Interfaces.IDbContextFactory<CommonDbContext> _commonDbContextFactory;
         private readonly ILoggerProxy _logger;
 
         #endregion
 
-        public UserInfoDbService(ILoggerProxy logger, IDbContextFactory<CommonDbContext> commonDbContextFactory)
+        public UserInfoDbService(ILoggerProxy logger, CommonLibraries.Database.Interfaces.IDbContextFactory<CommonDbContext> commonDbContextFactory)
         {
             _logger = logger;
             _commonDbContextFactory = commonDbContextFactory;

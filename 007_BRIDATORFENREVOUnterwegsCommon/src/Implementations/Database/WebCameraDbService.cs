@@ -17,12 +17,12 @@ namespace BRIDATOR.FENREVO.Unterwegs.Common.Implementations.Database
     /// </summary>
     public class WebCameraDbService : IWebCameraDbService
     {
-        private readonly IDbContextFactory<CommonDbContext> _commonDbContext;
+        private readonly CommonLibraries.Database.Interfaces.IDbContextFactory<CommonDbContext> _commonDbContext;
         private readonly ILoggerProxy _logger;
 
         public WebCameraDbService(
             ILoggerProxy logger,
-            IDbContextFactory<CommonDbContext> commonDbContext)
+            CommonLibraries.Database.Interfaces.IDbContextFactory<CommonDbContext> commonDbContext)
         {
             _logger = logger;
             _commonDbContext = commonDbContext;

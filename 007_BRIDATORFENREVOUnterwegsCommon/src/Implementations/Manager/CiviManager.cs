@@ -310,8 +310,8 @@ namespace BRIDATOR.FENREVO.Unterwegs.Common.Implementations.Manager
                 // The sync runs only for a signed-in user. The login check comes before WaitAsync,
                 // so a logged-out call never takes the semaphore, and the finally block releases
                 // it only when this call acquired it.
-                var destinationsCiam = await GetDestinationsFromBackendAsync() ?? throw new NullReferenceException(nameof(destinationsCiam));
-                var destinationsDb = await GetDestinationsFromDbAsync() ?? throw new NullReferenceException(nameof(destinationsDb));
+                IEnumerable<DestinationModel> destinationsCiam = await GetDestinationsFromBackendAsync() ?? throw new NullReferenceException(nameof(destinationsCiam));
+                IEnumerable<DestinationModel> destinationsDb = await GetDestinationsFromDbAsync() ?? throw new NullReferenceException(nameof(destinationsDb));
 
                 // ToDictionary throws on a null or duplicate ExternalId. The catch below then logs
                 // the error and abandons the whole sync, so nothing is removed locally.
@@ -387,8 +387,8 @@ namespace BRIDATOR.FENREVO.Unterwegs.Common.Implementations.Manager
 
                 _loggerProxy.Info("Sync routes with the backend");
 
-                var routesCiam = await GetRoutesFromBackendAsync() ?? throw new NullReferenceException(nameof(routesCiam));
-                var routesDb = await GetRoutesFromDbAsync() ?? throw new NullReferenceException(nameof(routesDb));
+                IEnumerable<RouteModel> routesCiam = await GetRoutesFromBackendAsync() ?? throw new NullReferenceException(nameof(routesCiam));
+                IEnumerable<RouteModel> routesDb = await GetRoutesFromDbAsync() ?? throw new NullReferenceException(nameof(routesDb));
 
                 var routesCiamLookup = routesCiam.ToDictionary(x => x.ExternalId);
                 var routesDbLookup = routesDb.ToDictionary(x => x.ExternalId);

@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using System.Threading.Tasks;
-using BRIDATOR.FENREVO.CommonLibraries.ApiClient.Stats;
 using BRIDATOR.FENREVO.Unterwegs.Common.Enums;
 using BRIDATOR.FENREVO.Unterwegs.Common.Extensions;
 using BRIDATOR.FENREVO.Unterwegs.Common.Implementations.BackendServices;
@@ -23,7 +22,7 @@ namespace BRIDATOR.FENREVO.Unterwegs.Common.Implementations.Manager
     public class EChargingStationManager : IEChargingStationManager
     {
         private readonly IApplicationCache _applicationCache;
-        private readonly BackendServices _backendServices;
+        private readonly BackendServices.BackendServices _backendServices;
         private readonly IDistanceCalculationService _distanceCalculationService;
         private readonly ISearchEngine<EChargingStationModel> _searchEngine;
         private readonly IEChargingStationDbService _eChargingStationDbService;
@@ -31,7 +30,7 @@ namespace BRIDATOR.FENREVO.Unterwegs.Common.Implementations.Manager
         private readonly ILoggerProxy _logger;
         private readonly IPerformanceManager _performanceManager;
 
-        public EChargingStationManager(BackendServices backendServices, IEChargingStationDbService eChargingStationDbService,
+        public EChargingStationManager(BackendServices.BackendServices backendServices, IEChargingStationDbService eChargingStationDbService,
             ILoggerProxy logger, IApplicationCache applicationCache,
             IPerformanceManager performanceManager, IDistanceCalculationService distanceCalculationService, ISearchEngine<EChargingStationModel> searchEngine)
         {

@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using System.Threading.Tasks;
-using BRIDATOR.FENREVO.CommonLibraries.ApiClient.Stats;
 using BRIDATOR.FENREVO.Unterwegs.Common.Extensions;
 using BRIDATOR.FENREVO.Unterwegs.Common.Helpers;
 using BRIDATOR.FENREVO.Unterwegs.Common.Implementations.BackendServices;
@@ -20,11 +19,11 @@ namespace BRIDATOR.FENREVO.Unterwegs.Common.Implementations.Manager
     public class EmergencyInfoManager : IEmergencyInfoManager
     {
 
-        private readonly BackendServices _backendServices;
+        private readonly BackendServices.BackendServices _backendServices;
         private readonly IDeviceInfo _deviceInfo;
         private readonly ILoggerProxy _logger;
 
-        public EmergencyInfoManager(BackendServices backendServices, ILoggerProxy logger, IDeviceInfo deviceInfo)
+        public EmergencyInfoManager(BackendServices.BackendServices backendServices, ILoggerProxy logger, IDeviceInfo deviceInfo)
         {
             _backendServices = backendServices;
             _logger = logger;

@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using System.Threading.Tasks;
-using BRIDATOR.FENREVO.CommonLibraries.ApiClient.Stats;
 using BRIDATOR.FENREVO.Unterwegs.Common.Interfaces;
 using BRIDATOR.FENREVO.Unterwegs.Common.Interfaces.Database;
 using BRIDATOR.FENREVO.Unterwegs.Common.Interfaces.Manager;

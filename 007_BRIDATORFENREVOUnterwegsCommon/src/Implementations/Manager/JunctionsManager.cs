@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using System.Threading.Tasks;
-using BRIDATOR.FENREVO.CommonLibraries.ApiClient.Stats;
 using BRIDATOR.FENREVO.Unterwegs.Common.Enums;
 using BRIDATOR.FENREVO.Unterwegs.Common.Extensions;
 using BRIDATOR.FENREVO.Unterwegs.Common.Implementations.BackendServices;
@@ -22,14 +21,14 @@ namespace BRIDATOR.FENREVO.Unterwegs.Common.Implementations.Manager
     {
         private readonly IApplicationCache _applicationCache;
 
-        private readonly BackendServices _backendServices;
+        private readonly BackendServices.BackendServices _backendServices;
 
         private readonly IJunctionsDbService _junctionsDbService;
 
         private readonly ILoggerProxy _logger;
         private readonly IPerformanceManager _performanceManager;
 
-        public JunctionsManager(BackendServices backendServices, IJunctionsDbService junctionsDbService, ILoggerProxy logger, IPerformanceManager performanceManager, IApplicationCache applicationCache)
+        public JunctionsManager(BackendServices.BackendServices backendServices, IJunctionsDbService junctionsDbService, ILoggerProxy logger, IPerformanceManager performanceManager, IApplicationCache applicationCache)
         {
             _backendServices = backendServices;
             _junctionsDbService = junctionsDbService;

@@ -244,8 +244,8 @@ namespace BRIDATOR.FENREVO.Unterwegs.Common.Implementations.Manager
             // updateDestinations is true.
             var allCalculatedTrips = await tripManager.GetTripAsync(
                     route.DestinationFrom, route.DestinationTo, route.TravelType, 
-                    updateDestinations: updateDestinations && !route.DestinationFrom.IsCurrentUserLocation, 
-                    updateOriginalDestination: updateDestinations && !route.DestinationTo.IsCurrentUserLocation);
+                    updateDestinationFrom: updateDestinations && !route.DestinationFrom.IsCurrentUserLocation, 
+                    updateDestinationTo: updateDestinations && !route.DestinationTo.IsCurrentUserLocation);
 
             // Case where no trip found
             if (allCalculatedTrips == null || !allCalculatedTrips.Any())
@@ -327,10 +327,10 @@ namespace BRIDATOR.FENREVO.Unterwegs.Common.Implementations.Manager
             // if route with same type exist, verify time difference
             if (circledTrip != null && bestTrip != circledTrip)
             {
-                var travelTimeDeviationInMinutes = bestTrip.TotalTime.TotalMinutes - circledTrip.TotalTime.TotalMinutes;
+                var travelTimeDeviationInSeconds = circledTrip.TotalTime.TotalSeconds - bestTrip.TotalTime.TotalSeconds;
                 
                 // if the time difference is within the threshold, the user still prefers the circled route
-                if (travelTimeDeviationInMinutes <= routeComparingThresholdSeconds)
+                if (travelTimeDeviationInSeconds <= routeComparingThresholdSeconds)
                 {
                     bestTrip = circledTrip;
                 }  

@@ -82,7 +82,7 @@ public class TravelTimesManager : ITravelTimesManager
 
                 // A missing dictionary, which happens when no roads were loaded, counts as "road
                 // not found", so the notice is skipped rather than failing.
-                var road = roadsDictionary?.ContainsKey(t.RoadId.Value) is true ? roadsDictionary[t.RoadId.Value] : default;
+                var road = roadsDictionary?.ContainsKey((int)t.RoadId.Value) is true ? roadsDictionary[(int)t.RoadId.Value] : default;
 
                 if (road is null)
                 {

@@ -231,7 +231,7 @@ namespace BRIDATOR.FENREVO.Unterwegs.Common.Implementations.Manager
             // Yields null when the trip has no legs; the query is lazy, so it runs only when the
             // caller enumerates it.
             return legs?.SelectMany(x => x.PointsOfInterest)
-                        .Where(x => x.Type == PointOfInterestType.ParkingVehicle ||
+                        .Where(x => x.Type == PointOfInterestType.MotorwayStation ||
                                     x.Type == PointOfInterestType.TruckStop ||
                                     x.Type == PointOfInterestType.ChargingStation)
                         .Select(x => x.ToParkingInfoModel());

@@ -34,7 +34,7 @@ namespace BRIDATOR.FENREVO.Unterwegs.Common.Implementations.Manager
                 // empty Data may follow.
                 if (result?.IsSuccess != true && result?.StatusCode != HttpStatusCode.NotModified)
                 {
-                    _logger.Error("The {0} has finished failed.", nameof(IOdoServices.GetVInfoTileAsync));
+                    _logger.Error("The {0} has finished failed.", nameof(Interfaces.BackendServices.IOdoService.GetVInfoTileAsync));
                     return null;
                 }
                 // remove the empty vinfo from the response due the "api error" with the empty Text and Headline attributes

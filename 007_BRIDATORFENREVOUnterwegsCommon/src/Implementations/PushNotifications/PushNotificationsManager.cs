@@ -18,6 +18,7 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using System.Threading.Tasks;
+using Prism.Navigation;
 using Xamarin.Forms;
 
 namespace BRIDATOR.FENREVO.Unterwegs.Common.Implementations.PushNotifications
@@ -217,11 +218,11 @@ namespace BRIDATOR.FENREVO.Unterwegs.Common.Implementations.PushNotifications
                 if (!string.IsNullOrWhiteSpace(externalId))
                 {
                     //get ALL point-based queries for the current external id
-                    var defintions = await _backendServices.Odo.GetPushDefinitionsAsync(routeExternalId: externalId);
+                    var defintions = await _backendServices.Odo.GetPushDefinitionsAsync(null, routeId: externalId);
                     await UpdatePushIdsAsync(defintions);
 
                     //get ALL highway queries for the current external id
-                    var highwayDefintions = await _backendServices.Odo.GetPushDefinitionsForHighwaysAsync(routeExternalId: externalId);
+                    var highwayDefintions = await _backendServices.Odo.GetPushDefinitionsForHighwaysAsync(null, routeId: externalId);
 
                     await UpdatePushIdsAsync(highwayDefintions);
                 }

@@ -92,8 +92,7 @@ namespace BRIDATOR.FENREVO.Unterwegs.Common.Implementations.Service
             // Compared by translated string, so the names must be distinct.
             if (_allThemes[newTheme] == _highContrast)
             {
-                // Turning high contrast on also forces the light theme; the setting and app theme
-                // below are then set to the passed index instead.
+                // Turning high contrast on also forces the light theme, which is stored below.
                 ToggleHighContrastTheme(true);
 
                 _settings.Onboarding().UseHighContrast = true;
@@ -109,11 +108,12 @@ namespace BRIDATOR.FENREVO.Unterwegs.Common.Implementations.Service
                 }
             }
 
-            _settings.Global().CurrentTheme = newTheme;
+            var appTheme = _allThemes[newTheme] == _highContrast ? (int)OSAppTheme.Light : newTheme;
+            _settings.Global().CurrentTheme = appTheme;
 
             _applicationStateManager.Fire(ApplicationStateTrigger.ThemeChanged);
 
-            Application.Current.UserAppTheme = (OSAppTheme)Enum.ToObject(typeof(OSAppTheme), newTheme);
+            Application.Current.UserAppTheme = (OSAppTheme)Enum.ToObject(typeof(OSAppTheme), appTheme);
         }
 
         /// <summary>

@@ -1,6 +1,5 @@
 #nullable enable
 
-using BRIDATOR.FENREVO.Unterwegs.Common.Resources;
 using System.Collections.Generic;
 
 namespace BRIDATOR.FENREVO.Unterwegs.Common.Interfaces.Service

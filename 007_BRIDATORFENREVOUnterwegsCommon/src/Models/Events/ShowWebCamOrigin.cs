@@ -12,6 +12,7 @@ namespace BRIDATOR.FENREVO.Unterwegs.Common.Models.Events
         DetailsPageRestAreas,
         MapPage,
         DetailsPageTraffic,
-        DetailsPageConstructionSite
+        DetailsPageConstructionSite,
+        InvalidOrigin
     }
 }

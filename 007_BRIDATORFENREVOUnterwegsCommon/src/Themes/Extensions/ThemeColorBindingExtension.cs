@@ -20,7 +20,7 @@ namespace BRIDATOR.FENREVO.Unterwegs.Common.Themes.Extensions
         /// theme. When no Default is set, Light is used as the fallback.
         /// </summary>
         BindingBase IMarkupExtension<BindingBase>.ProvideValue(IServiceProvider serviceProvider) =>
-            new AppThemeBindingExtension
+            (BindingBase)new AppThemeBindingExtension
             {
                 Default = ThemeColor.Default ?? ThemeColor.Light,
                 Light = ThemeColor.Light,

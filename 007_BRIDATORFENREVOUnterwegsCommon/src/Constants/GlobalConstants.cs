@@ -1,0 +1,24 @@
+using BRIDATOR.FENREVO.Unterwegs.Common.Enums;
+using BRIDATOR.FENREVO.Unterwegs.Common.Models;
+
+namespace BRIDATOR.FENREVO.Unterwegs.Common.Constants
+{
+    /// <summary>
+    /// Application wide defaults.
+    /// </summary>
+    public static class GlobalConstants
+    {
+        /// <summary>
+        /// The map filter used while the user has saved none (one shared instance).
+        /// </summary>
+        public static readonly MapFiltersModel DefaultMapFilter = new MapFiltersModel
+        {
+            MapType = MapTypes.Standard,
+            ShowTrafficMessages = true,
+            ShowConstructionSites = true,
+            ShowWebcams = true,
+            ShowRestAreas = true,
+            ShowMyRoutes = true
+        };
+    }
+}
