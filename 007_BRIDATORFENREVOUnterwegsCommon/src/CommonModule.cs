@@ -80,7 +80,6 @@ namespace BRIDATOR.FENREVO.Unterwegs.Common
 
             #region -- Navigation --
 
-            containerRegistry.RegisterForNavigation<Xamarin.Forms.NavigationPage>(nameof(Xamarin.Forms.NavigationPage));
             containerRegistry.RegisterForNavigation<Views.TabbedMainPage, ViewModels.TabbedMainPageViewModel>(Helpers.PageNames.TabbedMainPage);
             containerRegistry.RegisterForNavigation<Views.HomePage, ViewModels.HomePageViewModel>(Helpers.PageNames.Home);
             containerRegistry.RegisterForNavigation<Views.ShopPage, ViewModels.ShopPageViewModel>(Helpers.PageNames.Shop);

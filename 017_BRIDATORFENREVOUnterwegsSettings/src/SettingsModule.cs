@@ -18,7 +18,7 @@ namespace BRIDATOR.FENREVO.Unterwegs.SettingsModule
 
         /// <summary>
         /// Each string is the navigation key that callers must pass, and it is matched exactly.
-        /// "DataProtectionSettingsPage" keeps bridator Page suffix while the other four keys drop it, so
+        /// "DataProtectionSettingsPage" keeps bridator Page suffix while the other keys drop it, so
         /// renaming any key breaks navigation to that page.
         /// </summary>
         public void RegisterTypes(IContainerRegistry containerRegistry)
@@ -28,6 +28,7 @@ namespace BRIDATOR.FENREVO.Unterwegs.SettingsModule
             containerRegistry.RegisterForNavigation<AccessibilitySettingsPage>("AccessibilitySettings");
             containerRegistry.RegisterForNavigation<DataProtectionSettingsPage>("DataProtectionSettingsPage");
             containerRegistry.RegisterForNavigation<CustomerAccountSettingsPage>("CustomerAccountSettings");
+            containerRegistry.RegisterForNavigation<HomepageSettingsPage>("HomepageSettings");
         }
     }
 }

@@ -122,6 +122,12 @@ namespace DryIoc
                 }
             }
 
+            if (serviceType.IsGenericType && _registrations.TryGetValue(serviceType.GetGenericTypeDefinition(), out var open))
+            {
+                // An open generic registration is closed with the asked type's arguments.
+                return Create(open.ImplementationType.MakeGenericType(serviceType.GetGenericArguments()), args, depth);
+            }
+
             if (IsConcrete(serviceType))
             {
                 return Create(serviceType, args, depth);
@@ -167,7 +173,8 @@ namespace DryIoc
 
         private bool CanResolve(Type type, IDictionary<Type, object> args, int depth)
         {
-            if ((args != null && args.ContainsKey(type)) || _registrations.ContainsKey(type))
+            if ((args != null && args.ContainsKey(type)) || _registrations.ContainsKey(type)
+                || (type.IsGenericType && _registrations.ContainsKey(type.GetGenericTypeDefinition())))
             {
                 return true;
             }

@@ -141,7 +141,7 @@ namespace BRIDATOR.FENREVO.Unterwegs.ChargingStationModule.ViewModels
 					}
 					else
 					{
-						_performanceManager.Start(PerformanceMetric.LoadNearbyChargingStations);
+						_performanceManager.Start(PerformanceMetric.ChargingStationsCloseByPageLoading_OD);
 						await StartLoadingActivityIndicator();
 						// Cache is loaded first so earlier results appear quickly; the fresh load
 						// that follows replaces them.
@@ -150,7 +150,7 @@ namespace BRIDATOR.FENREVO.Unterwegs.ChargingStationModule.ViewModels
 					}
 					// Stop runs on both branches, including when no location was found and Start
 					// was never called.
-					_performanceManager.Stop(PerformanceMetric.LoadNearbyChargingStations);
+					_performanceManager.Stop(PerformanceMetric.ChargingStationsCloseByPageLoading_OD);
 				}
 			}
 			catch (Exception ex)

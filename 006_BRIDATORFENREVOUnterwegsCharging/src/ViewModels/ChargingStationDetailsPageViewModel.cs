@@ -94,7 +94,7 @@ namespace BRIDATOR.FENREVO.Unterwegs.ChargingStationModule.ViewModels
 			OpenPricesInfoCommand = new DelegateCommand<string>(async link => await OpenBrowser(link));
 		}
 
-		public override MatomoAction MatomoTrackingAction => MatomoAction.ChargingStationDetailPage;
+		public override MatomoAction MatomoTrackingAction => MatomoAction.EChrgingStationDetailsOpened;
 
 		private DelegateCommand<string> _copyToClipboard;
 

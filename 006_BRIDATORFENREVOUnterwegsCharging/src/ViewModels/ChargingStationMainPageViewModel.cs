@@ -505,7 +505,7 @@ namespace BRIDATOR.FENREVO.Unterwegs.ChargingStationModule.ViewModels
             }
 
             // The measurement covers both the cache pass and the filtered pass.
-            _performanceManager.Start(PerformanceMetric.ChargingStationDataLoadingTime);
+            _performanceManager.Start(PerformanceMetric.ChargingStationsMainPageLoading_FX);
             if (loadFromCache)
             {
                 await Task.Run(InitCloseByChargingStationsFromCache);
@@ -514,7 +514,7 @@ namespace BRIDATOR.FENREVO.Unterwegs.ChargingStationModule.ViewModels
             // InitCloseByChargingStationsAsync.
             await Task.Run(async () => { await InitCloseByChargingStationsAsync(_location); });
 
-            _performanceManager.Stop(PerformanceMetric.ChargingStationDataLoadingTime);
+            _performanceManager.Stop(PerformanceMetric.ChargingStationsMainPageLoading_FX);
         }
 
         #endregion Private methods

@@ -1,6 +1,7 @@
 using System;
 using System.Collections.ObjectModel;
 using System.Linq;
+using System.Runtime.CompilerServices;
 using System.Threading.Tasks;
 using BRIDATOR.FENREVO.CommonLibraries.Logging;
 using BRIDATOR.FENREVO.Unterwegs.Common.Enums;
@@ -208,7 +209,7 @@ namespace BRIDATOR.FENREVO.Unterwegs.ChargingStationModule.ViewModels
         /// indicator on. async void is needed to match the override, so every failure is caught and
         /// logged here.
         /// </summary>
-        public override async void OnPropertyChanged(string propertyName)
+        public override async void OnPropertyChanged([CallerMemberName] string propertyName = null)
         {
             try
             {
@@ -297,7 +298,7 @@ namespace BRIDATOR.FENREVO.Unterwegs.ChargingStationModule.ViewModels
                     await Device.InvokeOnMainThreadAsync(StartLoadingActivityIndicator);
                 }
 
-                _performanceManager.Start(PerformanceMetric.ChargingStationSearchDuration);
+                _performanceManager.Start(PerformanceMetric.ChargingStationsSearchPageLoading_OD);
                 var eChargingStations = await _chargingStationManager.GetClosestEChargingStationsAsync(location);
 
                 // Only a non-empty fetch replaces the list and the cache, so an empty or null
@@ -336,7 +337,7 @@ namespace BRIDATOR.FENREVO.Unterwegs.ChargingStationModule.ViewModels
                                                              });
 
                     // The timer is stopped only on the path that published results.
-                    _performanceManager.Stop(PerformanceMetric.ChargingStationSearchDuration);
+                    _performanceManager.Stop(PerformanceMetric.ChargingStationsSearchPageLoading_OD);
                 }
             }
             finally

@@ -41,7 +41,7 @@ namespace BRIDATOR.FENREVO.Unterwegs.ChargingStationModule.Views
 
 			// The page's binding context supplies the station through "SelectedChargingStation",
 			// so the view model's selection drives what is shown.
-			SetBinding(DetailsProperty, "SelectedChargingStation");
+			this.SetBinding(DetailsProperty, "SelectedChargingStation");
 			// Until a station arrives, both icons show "not available" and the source note omits
 			// price information.
 			_renewableEnergyIcon.IconSource = ChargerIconHelper.GetAvailabilityIcon(false);

@@ -8,10 +8,14 @@ using Xamarin.Forms;
 namespace BRIDATOR.FENREVO.Unterwegs.Common.Controls
 {
     /// <summary>
-    /// Block header with a title and a "show all" link that runs <see cref="ShowAllCommand"/>.
+    /// Block header with a title and a "show all" link that runs <see cref="ShowAllCommand"/>,
+    /// above <see cref="BlockContent"/>.
     /// </summary>
+    [ContentProperty(nameof(BlockContent))]
     public class InformationBlock : ContentView
     {
+        public static readonly BindableProperty BlockContentProperty = BindableProperty.Create(nameof(BlockContent), typeof(View), typeof(InformationBlock));
+
         public static readonly BindableProperty TitleProperty = BindableProperty.Create(nameof(Title), typeof(string), typeof(InformationBlock));
 
         public static readonly BindableProperty ShowAllCommandProperty = BindableProperty.Create(nameof(ShowAllCommand), typeof(ICommand), typeof(InformationBlock));
@@ -46,6 +50,15 @@ namespace BRIDATOR.FENREVO.Unterwegs.Common.Controls
         }
 
         /// <summary>
+        /// The content below the header.
+        /// </summary>
+        public View BlockContent
+        {
+            get => (View)GetValue(BlockContentProperty);
+            set => SetValue(BlockContentProperty, value);
+        }
+
+        /// <summary>
         /// Builds the title and the link.
         /// </summary>
         public InformationBlock()
@@ -57,7 +70,9 @@ namespace BRIDATOR.FENREVO.Unterwegs.Common.Controls
             var tap = new TapGestureRecognizer();
             tap.Tapped += (sender, e) => ShowAllCommand?.Execute(null);
             showAll.GestureRecognizers.Add(tap);
-            Content = new StackLayout { Orientation = StackOrientation.Horizontal, Children = { title, showAll } };
+            var body = new ContentView();
+            body.SetBinding(ContentProperty, new Binding(nameof(BlockContent), source: this));
+            Content = new StackLayout { Children = { new StackLayout { Orientation = StackOrientation.Horizontal, Children = { title, showAll } }, body } };
         }
     }
 }

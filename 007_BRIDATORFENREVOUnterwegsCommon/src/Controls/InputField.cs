@@ -7,7 +7,7 @@ using Xamarin.Forms;
 namespace BRIDATOR.FENREVO.Unterwegs.Common.Controls
 {
     /// <summary>
-    /// Input field with an icon. When not editable, a tap runs <see cref="Command"/> instead of
+    /// Input field with an icon. When not editable or not active, a tap runs <see cref="Command"/> instead of
     /// opening the keyboard.
     /// </summary>
     public class InputField : ContentView
@@ -128,7 +128,7 @@ namespace BRIDATOR.FENREVO.Unterwegs.Common.Controls
             var tap = new TapGestureRecognizer();
             tap.Tapped += (sender, e) =>
             {
-                if (!IsEditable)
+                if (!IsEditable || !IsActive)
                 {
                     Command?.Execute(CommandParameter);
                 }

@@ -72,7 +72,21 @@ namespace BRIDATOR.FENREVO.Unterwegs.Common.Controls
         {
             var items = new StackLayout { Orientation = StackOrientation.Horizontal };
             items.SetBinding(BindableLayout.ItemsSourceProperty, new Binding(nameof(ItemsSource), source: this));
-            items.SetBinding(BindableLayout.ItemTemplateProperty, new Binding(nameof(ItemTemplate), source: this));
+            PropertyChanged += (sender, e) =>
+            {
+                // BindableLayout takes a template selector only through its own property.
+                if (e.PropertyName == nameof(ItemTemplate))
+                {
+                    if (ItemTemplate is DataTemplateSelector selector)
+                    {
+                        BindableLayout.SetItemTemplateSelector(items, selector);
+                    }
+                    else
+                    {
+                        BindableLayout.SetItemTemplate(items, ItemTemplate);
+                    }
+                }
+            };
             Content = new ScrollView { Orientation = ScrollOrientation.Horizontal, Content = items };
         }
     }

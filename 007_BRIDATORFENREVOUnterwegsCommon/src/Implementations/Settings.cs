@@ -10,14 +10,12 @@ namespace BRIDATOR.FENREVO.Unterwegs.Common.Implementations
     /// </summary>
     public class Settings : ISettings
     {
-        private static readonly ConcurrentDictionary<Type, object> _groups = new ConcurrentDictionary<Type, object>();
-
         /// <summary>
-        /// The settings group of type T, built by the container on first use and kept afterwards.
+        /// The settings group of type T, as the container holds it.
         /// </summary>
         public static T Instance<T>()
         {
-            return (T)_groups.GetOrAdd(typeof(T), _ => ContainerLocator.Container.Resolve<T>());
+            return ContainerLocator.Container.Resolve<T>();
         }
     }
 }

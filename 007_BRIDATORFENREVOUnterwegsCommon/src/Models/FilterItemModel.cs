@@ -42,9 +42,10 @@ namespace BRIDATOR.FENREVO.Unterwegs.Common.Models
         public string OldColor { get; set; }
 
         /// <summary>
-        /// Plain label, used when there is no translation key.
+        /// Plain label, used when there is no translation key: the name, followed by the value
+        /// when one is set (the traffic km filter shows "km from: 10").
         /// </summary>
-        public string ItemLabel { get; set; }
+        public string ItemLabel => string.IsNullOrEmpty(ItemValue) ? ItemName : $"{ItemName}: {ItemValue}";
 
         /// <summary>
         /// Name of the option.

@@ -13,12 +13,9 @@ namespace BRIDATOR.FENREVO.Unterwegs.Common.Themes
         /// </summary>
         private void InitializeComponent()
         {
-            var colors = new ResourceDictionary();
-            colors.SetAndLoadSource(
-                new Uri("Colors.xaml;assembly=BRIDATOR.FENREVO.Unterwegs.Common", UriKind.RelativeOrAbsolute),
-                "Themes/Colors.xaml",
-                typeof(ThemeColors).GetTypeInfo().Assembly,
-                null);
+            // Colors.xaml is merged as its own class: the indexer below finds the keys of a merged
+            // dictionary only when they stand in it, not in a dictionary it loads from a source.
+            var colors = new Colors();
             Add(colors);
 
             Add("ThemeTELRARAOrangeOrange", new ThemeColor

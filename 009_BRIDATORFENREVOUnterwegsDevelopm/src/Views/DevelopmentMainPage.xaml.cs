@@ -3,7 +3,6 @@ using Xamarin.Forms.Xaml;
 
 namespace BRIDATOR.FENREVO.Unterwegs.DevelopmentModule.Views
 {
-    [XamlFilePath("Views/DevelopmentMainPage.xaml")]
     public partial class DevelopmentMainPage : BaseContentPage
     {
         public DevelopmentMainPage()

@@ -4,7 +4,6 @@ using Xamarin.Forms.Xaml;
 
 namespace BRIDATOR.FENREVO.Unterwegs.DevelopmentModule.Views
 {
-    [XamlFilePath("Views/LogReaderPage.xaml")]
     [XamlCompilation(XamlCompilationOptions.Compile)]
     public partial class LogReaderPage : BaseContentPage
     {

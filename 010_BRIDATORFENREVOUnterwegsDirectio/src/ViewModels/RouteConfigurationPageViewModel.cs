@@ -6,14 +6,13 @@ using BRIDATOR.FENREVO.Unterwegs.Common.Helpers;
 using BRIDATOR.FENREVO.Unterwegs.Common.Implementations;
 using BRIDATOR.FENREVO.Unterwegs.Common.Interfaces;
 using BRIDATOR.FENREVO.Unterwegs.Common.Interfaces.Manager;
-using BRIDATOR.FENREVO.Unterwegs.Common.Interfaces.NavigationParameters;
 using BRIDATOR.FENREVO.Unterwegs.Common.Interfaces.Proxy;
 using BRIDATOR.FENREVO.Unterwegs.Common.Interfaces.PushNotificaitons;
 using BRIDATOR.FENREVO.Unterwegs.Common.Interfaces.Service;
 using BRIDATOR.FENREVO.Unterwegs.Common.Models;
-using BRIDATOR.FENREVO.Unterwegs.Common.NavigationParameters;
 using BRIDATOR.FENREVO.Unterwegs.Common.RESX;
 using BRIDATOR.FENREVO.Unterwegs.Common.SimpleTypes;
+using BRIDATOR.FENREVO.Unterwegs.DirectionModule.Helpers;
 using BRIDATOR.FENREVO.Unterwegs.DirectionModule.Views;
 using Prism.Commands;
 using Prism.Events;
@@ -649,8 +648,8 @@ namespace BRIDATOR.FENREVO.Unterwegs.DirectionModule.ViewModels
             _routeManager = routeManager;
             _locationService = locationService;
 
-            this.AddressSelectedCommand = new DelegateCommand<LocationModel>(async (location) => await this.AssignLocationAsync(location, RoutePoint.None));
-            this.OpenSearchPageCommand = new DelegateCommand<RoutePoint?>(async (routePoint) => await this.OpenSearchPageAsync(routePoint ?? RoutePoint.None));
+            this.AddressSelectedCommand = new DelegateCommand<LocationModel>(async (location) => await this.AssignLocationAsync(location, RoutePoint.Undefined));
+            this.OpenSearchPageCommand = new DelegateCommand<RoutePoint?>(async (routePoint) => await this.OpenSearchPageAsync(routePoint ?? RoutePoint.Undefined));
             this.OnSwapExecutedCommand = new DelegateCommand(async () => await this.NextStepAsync());
             this.OnContinueClickedCommand = new DelegateCommand(async () => await this.NavigateToNotificationSetupPageAsync());
             this.AddNotificationCommand = new DelegateCommand(async () => await this.AddNotificationAsync());
@@ -673,11 +672,11 @@ namespace BRIDATOR.FENREVO.Unterwegs.DirectionModule.ViewModels
                 base.OnNavigatedTo(parameters);
 
                 _ = parameters.GetNavigationMode();
-                var location = parameters.GetValue<LocationModel>(NavigationParameterKeys.Location.ToString());
-                var destination = parameters.GetValue<DestinationModel>(NavigationParameterKeys.DestinationModel.ToString());
-                var routePoint = parameters.GetValue<RoutePoint>(NavigationParameterKeys.RoutePoint.ToString());
+                var location = parameters.GetValue<LocationModel>(NavigationParameterNames.Location);
+                var destination = parameters.GetValue<DestinationModel>(NavigationParameterNames.DestinationModel);
+                var routePoint = parameters.GetValue<RoutePoint>(NavigationParameterNames.RoutePoint);
 
-                var route = parameters.GetValue<RouteModel>(NavigationParameterKeys.RouteModel.ToString());
+                var route = parameters.GetValue<RouteModel>(NavigationParameterNames.RouteModel);
                 // A route in the parameters means edit mode; it is kept as the original so
                 // endpoint changes can be detected when saving.
                 if (route != null)
@@ -768,12 +767,12 @@ namespace BRIDATOR.FENREVO.Unterwegs.DirectionModule.ViewModels
                 {
                     this.HandleSnackBarMessage(_localizationResourceManager.GetValue(TranslationKeys.DuplicateAddressNotAllowed), null, null, true);
                 }
-                else if ((LocationFrom == null && routePoint == RoutePoint.None) || routePoint == RoutePoint.From)
+                else if ((LocationFrom == null && routePoint == RoutePoint.Undefined) || routePoint == RoutePoint.Origin)
                 {
                     var destination = GetDestinationForLocation(location);
                     await Device.InvokeOnMainThreadAsync(() => LocationFrom = destination);
                 }
-                else if ((LocationTo == null && routePoint == RoutePoint.None) || routePoint == RoutePoint.To)
+                else if ((LocationTo == null && routePoint == RoutePoint.Undefined) || routePoint == RoutePoint.Destination)
                 {
                     var destination = GetDestinationForLocation(location);
                     await Device.InvokeOnMainThreadAsync(() => LocationTo = destination);
@@ -818,12 +817,12 @@ namespace BRIDATOR.FENREVO.Unterwegs.DirectionModule.ViewModels
                 // empty, so junctions and addresses are never mixed.
                 if (IsJunctionTrip || (LocationFrom == null && LocationTo == null))
                 {
-                    if ((LocationFrom == null && routePoint == RoutePoint.None) || routePoint == RoutePoint.From)
+                    if ((LocationFrom == null && routePoint == RoutePoint.Undefined) || routePoint == RoutePoint.Origin)
                     {
                         await Device.InvokeOnMainThreadAsync(() =>
                            LocationFrom = junctionDestination);
                     }
-                    else if ((LocationTo == null && routePoint == RoutePoint.None) || routePoint == RoutePoint.To)
+                    else if ((LocationTo == null && routePoint == RoutePoint.Undefined) || routePoint == RoutePoint.Destination)
                     {
                         await Device.InvokeOnMainThreadAsync(() =>
                            LocationTo = junctionDestination);
@@ -892,10 +891,10 @@ namespace BRIDATOR.FENREVO.Unterwegs.DirectionModule.ViewModels
                 DestinationModel destination = null;
                 switch (routePoint)
                 {
-                    case RoutePoint.From:
+                    case RoutePoint.Origin:
                         destination = LocationFrom;
                         break;
-                    case RoutePoint.To:
+                    case RoutePoint.Destination:
                         destination = LocationTo;
                         break;
                 }
@@ -906,16 +905,16 @@ namespace BRIDATOR.FENREVO.Unterwegs.DirectionModule.ViewModels
                 }
 
                 await Device.InvokeOnMainThreadAsync(async () =>
-                    await this.NavigationService.NavigateAsync(nameof(AddressSelectionPage), new NavigationParameters
+                    await this.NavigationService.NavigateAsync(nameof(Common.Views.AddressSelectionPage), new NavigationParameters
                     {
                         {
-                            NavigationParameterKeys.AllowHighwaySelection.ToString(),
+                            NavigationParameterNames.AllowHighwaySelection,
                             (this.LocationFrom == null && this.LocationTo == null)
                         },
-                        { NavigationParameterKeys.Location.ToString(), location },
-                        { NavigationParameterKeys.RoutePoint.ToString(), routePoint },
-                        { NavigationParameterKeys.ShowLastAddresses.ToString(), true },
-                        { NavigationParameterKeys.Title.ToString(), this.Title }
+                        { NavigationParameterNames.Location, location },
+                        { NavigationParameterNames.RoutePoint, routePoint },
+                        { NavigationParameterNames.ShowLastAddresses, true },
+                        { NavigationParameterNames.Title, this.Title }
                     }));
             }
             catch (Exception ex)
@@ -938,10 +937,10 @@ namespace BRIDATOR.FENREVO.Unterwegs.DirectionModule.ViewModels
                 DestinationModel otherDestination = null;
                 switch (routePoint)
                 {
-                    case RoutePoint.From:
+                    case RoutePoint.Origin:
                         otherDestination = LocationTo;
                         break;
-                    case RoutePoint.To:
+                    case RoutePoint.Destination:
                         otherDestination = LocationFrom;
                         break;
                 }
@@ -949,9 +948,9 @@ namespace BRIDATOR.FENREVO.Unterwegs.DirectionModule.ViewModels
                 await Device.InvokeOnMainThreadAsync(async () =>
                     await this.NavigationService.NavigateAsync("RouteConfigurationJunctionSelection", new NavigationParameters
                     {
-                        { NavigationParameterKeys.DestinationModel.ToString(), otherDestination },
-                        { NavigationParameterKeys.RoutePoint.ToString(), routePoint },
-                        { NavigationParameterKeys.OriginPageType.ToString(), this.GetType() }
+                        { NavigationParameterNames.DestinationModel, otherDestination },
+                        { NavigationParameterNames.RoutePoint, routePoint },
+                        { NavigationParameterNames.OriginPageType, this.GetType() }
                     }));
             }
             catch (Exception ex)
@@ -1006,12 +1005,7 @@ namespace BRIDATOR.FENREVO.Unterwegs.DirectionModule.ViewModels
                     this.IsTripLoading = true;
                 });
 
-                // GPS-only routing is asked for unless the start is the user's current location,
-                // and stopping at the destination unless the end is the current location.
-                var routes = await _tripManager.GetTripAsync(this.LocationFrom, this.LocationTo, TravelType.Lorry,
-                wasUserJunctionSelected: false,
-                useOnlyGps: !LocationFrom.IsCurrentUserLocation,
-                stopAtDestination: !LocationTo.IsCurrentUserLocation);
+                var routes = await _tripManager.GetTripAsync(this.LocationFrom, this.LocationTo, TravelType.Lorry);
                 // A null result means no trip could be fetched and shows the error card; an empty
                 // list instead leaves Trip null without an error.
                 if (routes == null)
@@ -1104,13 +1098,13 @@ namespace BRIDATOR.FENREVO.Unterwegs.DirectionModule.ViewModels
                         // Pin icons are rendered from SVG resources to 128 by 128 pixel PNG bytes.
                         Position = new Position(latFrom, longFrom),
                         Label = nameFrom,
-                        Icon = _mapDrawingService.SvgToPngToByteArray("BRIDATOR.FENREVO.Unterwegs.Common.Resources.map_route_startpoint.svg", width: 128, height: 128)
+                        Icon = _mapDrawingService.SvgToPngToByteArray("BRIDATOR.FENREVO.Unterwegs.Common.Resources.map_route_startpoint.svg", desiredWidth: 128, desiredHeight: 128)
                     },
                     new CustomPin
                     {
                         Position = new Position(latTo, longTo),
                         Label = nameTo,
-                        Icon = _mapDrawingService.SvgToPngToByteArray("BRIDATOR.FENREVO.Unterwegs.Common.Resources.map_route_endpoint.svg", width: 128, height: 128)
+                        Icon = _mapDrawingService.SvgToPngToByteArray("BRIDATOR.FENREVO.Unterwegs.Common.Resources.map_route_endpoint.svg", desiredWidth: 128, desiredHeight: 128)
                     }
                 };
             });
@@ -1128,8 +1122,8 @@ namespace BRIDATOR.FENREVO.Unterwegs.DirectionModule.ViewModels
                     await Device.InvokeOnMainThreadAsync(async () =>
                        await this.NavigationService.NavigateAsync(nameof(RouteNotificationConfigurationPage), new NavigationParameters
                         {
-                            { NavigationParameterKeys.RouteModel.ToString(), _route },
-                            { NavigationParameterKeys.TripModel.ToString(), Trip }
+                            { NavigationParameterNames.RouteModel, _route },
+                            { NavigationParameterNames.TripModel, Trip }
                         }));
                 }
             }
@@ -1275,7 +1269,7 @@ namespace BRIDATOR.FENREVO.Unterwegs.DirectionModule.ViewModels
                         try
                         {
                             await _routeManager.DeleteRouteAsync(_route);
-                            _matomoAnalytics.TrackEvent(MatomoCategory.Route, MatomoAction.Route_Deleted, $"Route, Travel Type: {_route?.TravelType}, Activated Push-Notifications: {_route?.Notifications?.Any()}");
+                            _matomoAnalytics.TrackEvent(MatomoCategory.Route, MatomoAction.ItemRemoved, $"Route, Travel Type: {_route?.TravelType}, Activated Push-Notifications: {_route?.Notifications?.Any()}");
                         }
                         catch (Exception ex)
                         {
@@ -1329,7 +1323,7 @@ namespace BRIDATOR.FENREVO.Unterwegs.DirectionModule.ViewModels
                     {
                         // Notifications is dereferenced without a null guard here, unlike the
                         // delete tracking call.
-                        _matomoAnalytics.TrackEvent(MatomoCategory.Route, MatomoAction.Route_Created, $"Route, Travel Type: {routeModel.TravelType}, Activated Push-Notifications: {routeModel.Notifications.Any()}");
+                        _matomoAnalytics.TrackEvent(MatomoCategory.Route, MatomoAction.ItemCreated, $"Route, Travel Type: {routeModel.TravelType}, Activated Push-Notifications: {routeModel.Notifications.Any()}");
                         await _routeManager.SaveRouteAsync(routeModel);
                     });
                 }
@@ -1436,7 +1430,7 @@ namespace BRIDATOR.FENREVO.Unterwegs.DirectionModule.ViewModels
                 {
                     TimeFrom = new TimeSpan(0, 0, 0),
                     TimeTo = RouteNotificationModel.EndOfDayTimeSpan,
-                    Days = RouteDays.All,
+                    Days = RouteDays.FullWeek,
 
                     DestinationFromLatitude = locationFrom.Latitude,
                     DestinationFromLongitude = locationFrom.Longitude,
@@ -1445,7 +1439,7 @@ namespace BRIDATOR.FENREVO.Unterwegs.DirectionModule.ViewModels
 
                     KilometerFrom = _route.DestinationFrom.Junction?.Km,
                     KilometerTo = _route.DestinationTo.Junction?.Km,
-                    IsHighwayNotification = _route.Type == RouteType.Highway
+                    IsHighwayNotification = _route.Type == RouteType.JunctionBased
                 };
 
                 Device.BeginInvokeOnMainThread(() =>

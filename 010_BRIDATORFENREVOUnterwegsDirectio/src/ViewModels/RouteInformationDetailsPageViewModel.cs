@@ -6,6 +6,7 @@ using System.Linq;
 using System.Threading.Tasks;
 using BRIDATOR.FENREVO.CommonLibraries.Logging;
 using BRIDATOR.FENREVO.Unterwegs.Common;
+using BRIDATOR.FENREVO.Unterwegs.Common.Constants;
 using BRIDATOR.FENREVO.Unterwegs.Common.Enums;
 using BRIDATOR.FENREVO.Unterwegs.Common.Exceptions;
 using BRIDATOR.FENREVO.Unterwegs.Common.Extensions;
@@ -1229,19 +1230,18 @@ namespace BRIDATOR.FENREVO.Unterwegs.DirectionModule.ViewModels
 
             // OnDisappearing unsubscribes both tokens, so each appearance subscribes exactly once.
             // Webcam events are handled on the main thread because they navigate. Origins other
-            // than the three listed are ignored.
+            // than the two listed are ignored.
             _showWebCamBottomSheetContentEventToken = _eventAggregator.GetEvent<ShowWebCamPageContentEvent>().Subscribe(arguments =>
             {
                 Device.BeginInvokeOnMainThread(async () =>
                 {
                     try
                     {
-                        if (arguments?.Origin == ShowWebCamOrigin.TileView
-                            || arguments?.Origin == ShowWebCamOrigin.RouteInformationTileView)
+                        if (arguments?.Origin == ShowWebCamOrigin.DetailsPage)
                         {
                             await ShowWebCamDetailsAsync(arguments.SelectedModel, arguments.Models);
                         }
-                        else if (arguments?.Origin == ShowWebCamOrigin.MapClicked)
+                        else if (arguments?.Origin == ShowWebCamOrigin.MapPage)
                         {
                             await ShowWebCamDetailsAsync(arguments.SelectedModel, arguments.Models);
                         }
@@ -1270,7 +1270,7 @@ namespace BRIDATOR.FENREVO.Unterwegs.DirectionModule.ViewModels
                 }
             });
 
-            _performanceManager.Stop(PerformanceMetric.RouteInfoPage_FullyDisplayed);
+            _performanceManager.Stop(PerformanceMetric.RouteDetailsPageLoading_FX);
         }
 
         public override void OnDisappearing()
@@ -1339,7 +1339,7 @@ namespace BRIDATOR.FENREVO.Unterwegs.DirectionModule.ViewModels
                 // empty.
                 if (currentLocation != null)
                 {
-                    await AssignLocationAsync(currentLocation, RoutePoint.From);
+                    await AssignLocationAsync(currentLocation, RoutePoint.Origin);
                 }
 
                 // A null or invalid location is ignored by AssignLocationAsync, so a navigation
@@ -1374,7 +1374,7 @@ namespace BRIDATOR.FENREVO.Unterwegs.DirectionModule.ViewModels
 
             // The usage timestamp is updated only outside saved-route mode; a null mode counts as
             // not saved.
-            await _routeManager.UpdateArrivalTimeAsync(RouteDetails, _tripManager, updateUsageTimestamp: _savedRouteDetailsMode != true);
+            await _routeManager.UpdateArrivalTimeAsync(RouteDetails, _tripManager, updateDestinations: _savedRouteDetailsMode != true);
 
             // UpdateArrivalTimeAsync is expected to fill RouteDetails.TripInfo. A missing
             // TripModel shows the error card. A missing TripInfo throws here, and
@@ -1678,6 +1678,26 @@ namespace BRIDATOR.FENREVO.Unterwegs.DirectionModule.ViewModels
             });
         }
 
+        /// <summary>
+        /// Shows the webcams along the route in the carousel region of the page.
+        /// </summary>
+        private void InitializeWebCamRegions(IEnumerable<WebCamModel> webcams)
+        {
+            // Skipped while the page has not registered the region yet.
+            if (_regionManager.Regions.ContainsRegionWithName("RouteWebCamCarouselView"))
+            {
+                _regionManager.RequestNavigate("RouteWebCamCarouselView", "WebCamCarouselView", RegionNavigationCallback, new NavigationParameters
+                {
+                    { NavigationParameterNames.WebCamModels, webcams },
+                    { NavigationParameterNames.WebCamClickable, true },
+                    { NavigationParameterNames.WebCamShowCarouselTextIndicator, false },
+                    { NavigationParameterNames.WebCamDetailsOrigin, ShowWebCamOrigin.DetailsPage },
+                    { NavigationParameterNames.DataInitialized, _bootstrapper.AppInitState.WebCamsInitialized },
+                    { NavigationParameterNames.WebCamEmptyText, TranslationKeys.NoCamsOnRoute },
+                });
+            }
+        }
+
         private async Task LoadLastAddresses()
         {
             try
@@ -1702,11 +1722,11 @@ namespace BRIDATOR.FENREVO.Unterwegs.DirectionModule.ViewModels
 
         private async Task LoadRouteAsync()
         {
-            _performanceManager.Start(PerformanceMetric.GetRoutesRequest);
+            _performanceManager.Start(PerformanceMetric.RouteDetailsPageRouteLoading_DD);
             // Refresh, address selection, navigation and the initialization event all load through
             // this one guard instance. The timer around it includes any time spent in the guard.
             await _singleExecutionGuard.RunActionAsync(InitializeRouteDetails);
-            _performanceManager.Stop(PerformanceMetric.GetRoutesRequest);
+            _performanceManager.Stop(PerformanceMetric.RouteDetailsPageRouteLoading_DD);
         }
 
         private async Task ShowWebCamDetailsAsync(WebCamModel model, IList<WebCamModel> models)
@@ -1791,8 +1811,8 @@ namespace BRIDATOR.FENREVO.Unterwegs.DirectionModule.ViewModels
 
                     await Task.Run(() =>
                     {
-                        motorwayStations.AddRange(parkingInfos.Where(x => x.POIType == PointOfInterestType.RestArea));
-                        chargingStations.AddRange(parkingInfos.Where(x => x.POIType == PointOfInterestType.EStation));
+                        motorwayStations.AddRange(parkingInfos.Where(x => x.POIType == PointOfInterestType.MotorwayStation));
+                        chargingStations.AddRange(parkingInfos.Where(x => x.POIType == PointOfInterestType.ChargingStation));
                     });
 
                     ParkingInfoRestArea = new ObservableCollection<ParkingInfoModel>(motorwayStations);
@@ -1886,10 +1906,10 @@ namespace BRIDATOR.FENREVO.Unterwegs.DirectionModule.ViewModels
                 // and To pre-fill an existing destination.
                 switch (routePoint)
                 {
-                    case RoutePoint.From:
+                    case RoutePoint.Origin:
                         destination = RouteDetails.DestinationFrom;
                         break;
-                    case RoutePoint.To:
+                    case RoutePoint.Destination:
                         destination = RouteDetails.DestinationTo;
                         break;
                 }
@@ -1903,7 +1923,7 @@ namespace BRIDATOR.FENREVO.Unterwegs.DirectionModule.ViewModels
                 {
                     var parameters = new NavigationParameters
                     {
-                        { "AllowLocationSelection", routePoint == RoutePoint.From && _savedRouteDetailsMode != true },
+                        { "AllowLocationSelection", routePoint == RoutePoint.Origin && _savedRouteDetailsMode != true },
                         { "ShowLastAddresses", true },
                         { "SavedRouteDetailsMode", _savedRouteDetailsMode },
                         { "RoutePoint", routePoint },
@@ -1941,13 +1961,13 @@ namespace BRIDATOR.FENREVO.Unterwegs.DirectionModule.ViewModels
             {
                 this.HandleSnackBarMessage(_localizationResourceManager.GetValue(TranslationKeys.DuplicateAddressNotAllowed));
             }
-            else if ((RouteDetails.DestinationFrom == null && routePoint == RoutePoint.Any) || routePoint == RoutePoint.From)
+            else if ((RouteDetails.DestinationFrom == null && routePoint == RoutePoint.Any) || routePoint == RoutePoint.Origin)
             {
                 var destination = GetDestinationForLocation(location);
                 // Assigned on the main thread because RouteDetails is bound.
                 await Device.InvokeOnMainThreadAsync(() => RouteDetails.DestinationFrom = destination);
             }
-            else if ((RouteDetails.DestinationTo == null && routePoint == RoutePoint.Any) || routePoint == RoutePoint.To)
+            else if ((RouteDetails.DestinationTo == null && routePoint == RoutePoint.Any) || routePoint == RoutePoint.Destination)
             {
                 var destination = GetDestinationForLocation(location);
                 await Device.InvokeOnMainThreadAsync(() => RouteDetails.DestinationTo = destination);

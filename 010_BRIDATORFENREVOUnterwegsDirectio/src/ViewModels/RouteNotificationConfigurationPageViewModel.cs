@@ -22,6 +22,7 @@ using Prism.Commands;
 using Prism.Events;
 using Prism.Navigation;
 using Xamarin.CommunityToolkit.Helpers;
+using BRIDATOR.FENREVO.Unterwegs.DirectionModule.Helpers;
 using Xamarin.Forms;
 using Xamarin.Forms.Internals;
 using Device = Xamarin.Forms.Device;
@@ -115,14 +116,14 @@ namespace BRIDATOR.FENREVO.Unterwegs.DirectionModule.ViewModels
                 {
                     TimeFrom = new TimeSpan(0, 0, 0),
                     TimeTo = RouteNotificationModel.EndOfDayTimeSpan,
-                    Days = RouteDays.All,
+                    Days = RouteDays.FullWeek,
                     DestinationFromLatitude = fromCoordinates.Latitude,
                     DestinationFromLongitude = fromCoordinates.Longitude,
                     DestinationToLatitude = toCoordinates.Latitude,
                     DestinationToLongitude = toCoordinates.Longitude,
                     KilometerFrom = RouteModel.DestinationFrom.Junction?.Km,
                     KilometerTo = RouteModel.DestinationTo.Junction?.Km,
-                    IsHighwayNotification = RouteModel.Type == RouteType.Highway,
+                    IsHighwayNotification = RouteModel.Type == RouteType.JunctionBased,
                 };
 
                 // Both properties change on the main thread because the bottom sheet binds to
@@ -523,7 +524,7 @@ namespace BRIDATOR.FENREVO.Unterwegs.DirectionModule.ViewModels
                         route.RouteId = 0;
                         route.ExternalId = RouteModel.GenerateExternalId();
 
-                        _matomoAnalytics.TrackEvent(MatomoCategory.Route, MatomoAction.Add,
+                        _matomoAnalytics.TrackEvent(MatomoCategory.Route, MatomoAction.ItemCreated,
                             $"Route, Travel Type: {route.TravelType}, Activated Push-Notifications: {route.Notifications.Any()}");
                         await _routeManager.SaveRouteAsync(route);
                     }
@@ -584,7 +585,7 @@ namespace BRIDATOR.FENREVO.Unterwegs.DirectionModule.ViewModels
                 IsSaveButtonEnabled = false;
             });
 
-            _matomoAnalytics.TrackEvent(MatomoCategory.Route, MatomoAction.Add, $"Route, Travel Type: {RouteModel.TravelType}, Activated Push-Notifications: {RouteModel.Notifications.Any()}");
+            _matomoAnalytics.TrackEvent(MatomoCategory.Route, MatomoAction.ItemCreated, $"Route, Travel Type: {RouteModel.TravelType}, Activated Push-Notifications: {RouteModel.Notifications.Any()}");
 
             // Every notification gets the gip link ids of the selected trip; these are null when
             // no TripModel was passed.

@@ -1,10 +1,12 @@
 namespace BRIDATOR.FENREVO.Unterwegs.DirectionModule.Views
 {
     using BRIDATOR.FENREVO.Unterwegs.Common.Views;
+    using Xamarin.Forms.Xaml;
 
     /// <summary>
     /// Interaction logic for AllRoutesPage.xaml
     /// </summary>
+    [XamlCompilation(XamlCompilationOptions.Compile)]
     public partial class AllRoutesPage : BaseContentPage
     {
         public AllRoutesPage()

@@ -1,6 +1,5 @@
 using BRIDATOR.FENREVO.Unterwegs.Common.Controls;
 using BRIDATOR.FENREVO.Unterwegs.Common.Enums;
-using BRIDATOR.FENREVO.Unterwegs.Common.Services.Places;
 using BRIDATOR.FENREVO.Unterwegs.Common.ViewModels;
 using BRIDATOR.FENREVO.Unterwegs.Common.Views;
 using BRIDATOR.FENREVO.Unterwegs.DirectionModule.ViewModels;
@@ -12,7 +11,6 @@ using Xamarin.Forms.Xaml;
 
 namespace BRIDATOR.FENREVO.Unterwegs.DirectionModule.Views
 {
-    [XamlCompilation(XamlCompilationOptions.Compile)]
     public partial class RouteInformationDetailsPage : BaseContentPage
     {
         /// <summary>

@@ -17,7 +17,7 @@ namespace BRIDATOR.FENREVO.Unterwegs.DirectionModule.Views
 			/// </summary>
 			internal object LoadDataTemplate() {
 				var messageCard = new MessageCard();
-				messageCard.SetValue(Layout.PaddingProperty, new Thickness(16, 24));
+				messageCard.SetValue(Xamarin.Forms.Layout.PaddingProperty, new Thickness(16, 24));
 				messageCard.SetDynamicResource(VisualElement.StyleProperty, "MessageCardWarning");
 
 				var stackLayout = new StackLayout();

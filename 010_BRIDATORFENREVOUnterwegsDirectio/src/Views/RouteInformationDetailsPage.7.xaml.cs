@@ -9,7 +9,6 @@ using Xamarin.Forms.Xaml;
 
 namespace BRIDATOR.FENREVO.Unterwegs.DirectionModule.Views
 {
-    [XamlCompilation(XamlCompilationOptions.Compile)]
     public partial class RouteInformationDetailsPage : BaseContentPage
     {
         /// <summary>

@@ -9,7 +9,6 @@ using DllCommon = BRIDATOR.FENREVO.Unterwegs.Common;
 
 namespace BRIDATOR.FENREVO.Unterwegs.DirectionModule.Views
 {
-    [XamlCompilation(XamlCompilationOptions.Compile)]
     public partial class RouteInformationDetailsPage : DllCommon.Views.BaseContentPage
     {
         /// <summary>

@@ -1,8 +1,11 @@
 using BRIDATOR.FENREVO.Unterwegs.Common.Controls;
+using BRIDATOR.FENREVO.Unterwegs.Common.Themes;
+using BRIDATOR.FENREVO.Unterwegs.Common.Themes.Extensions;
 using BRIDATOR.FENREVO.Unterwegs.Common.Views;
 using BRIDATOR.FENREVO.Unterwegs.DirectionModule.Views.BottomSheets;
 using System.Threading.Tasks;
 using Xamarin.Forms;
+using Xamarin.Forms.Shapes;
 using Xamarin.Forms.Xaml;
 
 namespace BRIDATOR.FENREVO.Unterwegs.DirectionModule.Views;
@@ -15,8 +18,13 @@ public partial class RouteInformationDetailsPage : BaseContentPage
     public RouteInformationDetailsPage()
     {
         InitializeComponent();
-        SetBinding(ShowBottomSheetNotificationsProperty, nameof(ShowBottomSheetNotifications));
-        SetBinding(ScrollItemIndexProperty, nameof(ScrollItemIndex));
+        BindableLayout.SetItemTemplate(_trafficStackLayout, CreateTrafficTemplate());
+        BindableLayout.SetItemTemplate(ParkingInfoRestAreaCollection, CreateRestAreaItemTemplate());
+        BindableLayout.SetItemTemplate(ParkingInfoEStationsCollection, CreateParkingInfoTemplate());
+        BindableLayout.SetItemTemplate(_activeTolls, CreateSoldProductTemplate());
+        BindableLayout.SetItemTemplate(_flexTickets, CreatePostPayProductTemplate());
+        this.SetBinding(ShowBottomSheetNotificationsProperty, nameof(ShowBottomSheetNotifications));
+        this.SetBinding(ScrollItemIndexProperty, nameof(ScrollItemIndex));
     }
 
     public bool ShowBottomSheetNotifications
@@ -74,18 +82,32 @@ public partial class RouteInformationDetailsPage : BaseContentPage
     }
 
     /// <summary>
-    /// Any change of ScrollItemIndex, whether from the binding or a local set, starts a scroll;
-    /// async void means exceptions are not returned to the caller.
+    /// Async void override: exceptions can't reach the caller, so the body is wrapped in a
+    /// catch-all to keep a failure from crashing the page.
     /// </summary>
     protected override async void OnPropertyChanged([System.Runtime.CompilerServices.CallerMemberName] string propertyName = null)
     {
         base.OnPropertyChanged(propertyName);
+
+        try
         {
-            if (propertyName == nameof(ScrollItemIndex))
+            // Only a change to true opens the sheet; setting it false does nothing here.
+            if (propertyName == ShowBottomSheetNotificationsProperty.PropertyName && ShowBottomSheetNotifications)
             {
-                await ScrollToTrafficMessageAsync();
+                // Runs on the main thread since it creates and assigns views.
+                await Device.InvokeOnMainThreadAsync(() =>
+                {
+                    // The sheet view is created once and reused on later openings; the binding
+                    // context is reapplied each time because BindingContext may have changed
+                    // since.
+                    _routeNotificationsDetailsBottomSheetView ??= new RouteNotificationsDetailsBottomSheetView();
+                    _routeNotificationsDetailsBottomSheetView?.SetBindingContext(BindingContext);
+                    BottomSheetContent = _routeNotificationsDetailsBottomSheetView;
+                });
             }
+            else if (propertyName == ScrollItemIndexProperty.PropertyName) await ScrollToTrafficMessageAsync();
         }
+        catch { }
     }
 
     private async Task ScrollToTrafficMessageAsync()
@@ -107,5 +129,46 @@ public partial class RouteInformationDetailsPage : BaseContentPage
         // again. Setting it goes back through OnPropertyChanged, where -1 fails the range check
         // and stops.
         ScrollItemIndex = -1;
+    }
+
+    private DataTemplate CreateParkingInfoTemplate()
+    {
+        return new DataTemplate(() =>
+        {
+            var container = new StackLayout
+            {
+                Margin = new Thickness(0d),
+                HorizontalOptions = LayoutOptions.Center,
+                Spacing = 5d,
+                VerticalOptions = LayoutOptions.Center
+            };
+
+            object surfaceValue;
+            // Page resources are checked first and application resources are the fallback; if
+            // neither holds the key, the indexer throws.
+            if (Resources == null || !Resources.TryGetValue("SurfacesSurface", out surfaceValue))
+            {
+                surfaceValue = Application.Current.Resources["SurfacesSurface"];
+            }
+
+            // The resource must be a ThemeColor, or the cast throws when a row is built.
+            var themeColorBinding = new ThemeColorBindingExtension { ThemeColor = (ThemeColor)surfaceValue };
+            container.SetBinding(VisualElement.BackgroundColorProperty, ((IMarkupExtension<BindingBase>)themeColorBinding).ProvideValue(null));
+
+            var restAreaPreview = new RestAreaPreview();
+            // Binding to "." hands the whole row item to the preview.
+            restAreaPreview.SetBinding(RestAreaPreview.ParkingInfoProperty, new Binding("."));
+            // The command is looked up on the collection's BindingContext (the page view
+            // model), because each row's BindingContext is bridator own item and does not expose
+            // the command.
+            restAreaPreview.SetBinding(RestAreaPreview.RestAreaCommandProperty, new Binding("BindingContext.ShowRestAreaDetailsCommand", source: ParkingInfoEStationsCollection));
+            container.Children.Add(restAreaPreview);
+
+            // A one-unit-high line is added after the preview and forms the separator below
+            // each row.
+            container.Children.Add(new Line { HeightRequest = 1d });
+
+            return container;
+        });
     }
 }

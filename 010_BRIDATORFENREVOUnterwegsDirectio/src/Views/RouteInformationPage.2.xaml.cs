@@ -15,9 +15,13 @@ namespace BRIDATOR.FENREVO.Unterwegs.DirectionModule.Views
     /// <summary>
     /// Display the route information page
     /// </summary>
-    [XamlCompilation(XamlCompilationOptions.Compile)]
     public partial class RouteInformationPage : BaseRegionContentView
     {
+        /// <summary>
+        /// The page itself under the name the item template reads the view model through.
+        /// </summary>
+        private RouteInformationPage RoutePage;
+
         /// <summary>
         /// Builds the tree in code: loading card while RoutesLoading, otherwise error, empty,
         /// no-delays, route list and no-more-delays cards; the route list hides whenever the error
@@ -127,9 +131,7 @@ namespace BRIDATOR.FENREVO.Unterwegs.DirectionModule.Views
             routesLayout.SetBinding(IsVisibleProperty, new Binding(nameof(RouteInformationPageViewModel.IsErrorCardVisible), converter: boolConverter));
             routesLayout.SetBinding(BindableLayout.ItemsSourceProperty, new Binding(nameof(RouteInformationPageViewModel.Routes)));
 
-            var routeTemplateLoader = new l { root = this };
-            var routeTemplate = new DataTemplate(routeTemplateLoader.LoadDataTemplate);
-            routeTemplateLoader.parentValues = new object[] { routeTemplate, routesLayout, contentLayout, mainLayout, informationBlock, this };
+            var routeTemplate = CreateRouteInformationCardTemplate();
             routesLayout.SetValue(BindableLayout.ItemTemplateProperty, routeTemplate);
             contentLayout.Children.Add(routesLayout);
 
@@ -147,7 +149,7 @@ namespace BRIDATOR.FENREVO.Unterwegs.DirectionModule.Views
             contentLayout.Children.Add(noMoreDelaysCard);
 
             mainLayout.Children.Add(contentLayout);
-            informationBlock.Content = mainLayout;
+            informationBlock.BlockContent = mainLayout;
             Content = informationBlock;
         }
 

@@ -5,7 +5,6 @@ using Xamarin.Forms.Xaml;
 
 namespace BRIDATOR.FENREVO.Unterwegs.DirectionModule.Views
 {
-    [XamlCompilation(XamlCompilationOptions.Compile)]
     public partial class RouteInformationPage : BaseRegionContentView
     {
         /// <summary>

@@ -6,7 +6,6 @@ using BRIDATOR.FENREVO.Unterwegs.DirectionModule.ViewModels;
 
 namespace BRIDATOR.FENREVO.Unterwegs.DirectionModule.Views
 {
-    [XamlCompilation(XamlCompilationOptions.Compile)]
     public partial class RouteNotificationConfigurationPage : BaseContentPage
     {
         public static readonly BindableProperty IsStartDestinationProperty = BindableProperty.Create(nameof(IsStartDestination),

@@ -40,6 +40,7 @@ namespace BRIDATOR.FENREVO.Unterwegs.OnboardingModule.ViewModels
             // A saved true value passes through the setter, which stores it and switches the
             // theme; false leaves the field at bridator default.
             HighContrast = _settings.Onboarding().UseHighContrast;
+            AccessibilityButtons = _settings.Onboarding().UseAccessibilityButtons;
             if (HighContrast)
             {
                 _themeService.ToggleHighContrastTheme(HighContrast);

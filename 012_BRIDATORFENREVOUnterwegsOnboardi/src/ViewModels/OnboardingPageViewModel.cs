@@ -11,6 +11,7 @@ using BRIDATOR.FENREVO.Unterwegs.Common.Interfaces.Manager;
 using BRIDATOR.FENREVO.Unterwegs.Common.Interfaces.Proxy;
 using BRIDATOR.FENREVO.Unterwegs.Common.Models.Events;
 using BRIDATOR.FENREVO.Unterwegs.Common.RESX;
+using BRIDATOR.FENREVO.Unterwegs.OnboardingModule.Constants;
 using BRIDATOR.FENREVO.Unterwegs.OnboardingModule.Events;
 using Prism.Commands;
 using Prism.Events;
@@ -103,7 +104,7 @@ namespace BRIDATOR.FENREVO.Unterwegs.OnboardingModule.ViewModels
 
                     // Set before navigating, so the flag is stored even if navigation then fails.
                     _settings.Onboarding().OnboardingDone = true;
-                    _matomoAnalytics.TrackEvent(MatomoCategory.Navigation, MatomoAction.Click, "Skip onboarding");
+                    _matomoAnalytics.TrackEvent(MatomoCategory.Navigation, MatomoAction.ButtonClicked, "Skip onboarding");
                     await NavigateToTabbedPageAsync();
                 });
 
@@ -233,7 +234,7 @@ namespace BRIDATOR.FENREVO.Unterwegs.OnboardingModule.ViewModels
         public override void OnAppearing()
         {
             // The launch time metric stops when this page first shows.
-            _performanceManager.Stop(PerformanceMetric.LaunchTime);
+            _performanceManager.Stop(PerformanceMetric.SplashScreenLoading_FX);
             base.OnAppearing();
             _vehicleChangedToken = _eventAggregator.GetEvent<VehicleSelectionChangedEvent>().Subscribe(
                 () =>
@@ -292,7 +293,7 @@ namespace BRIDATOR.FENREVO.Unterwegs.OnboardingModule.ViewModels
                     // Set before login, so a login that throws still leaves onboarding marked
                     // done, but navigation is skipped.
                     _settings.Onboarding().OnboardingDone = true;
-                    _matomoAnalytics.TrackEvent(MatomoCategory.Navigation, MatomoAction.Register, "Onboarding page");
+                    _matomoAnalytics.TrackEvent(MatomoCategory.Navigation, MatomoAction.LoginPerformed, "Onboarding page");
 
                     await StartActivityIndicator();
 
@@ -341,6 +342,18 @@ namespace BRIDATOR.FENREVO.Unterwegs.OnboardingModule.ViewModels
             }
 
             await NavigationService.NavigateAsync(navigateUri.ToString());
+        }
+
+        /// <summary>
+        /// Shows the view of the current step in the onboarding region and sets the button texts.
+        /// </summary>
+        private void SetVisibility()
+        {
+            var stepView = IsSecondStepVisible ? OnboardingNames.SecondStepView
+                : IsThirdStepVisible ? OnboardingNames.ThirdStepView
+                : OnboardingNames.FirstStepView;
+            _regionManager.RequestNavigate(OnboardingNames.OnboardingRegion, stepView, null);
+            UpdateTranslations();
         }
     }
 }

@@ -316,7 +316,7 @@ namespace BRIDATOR.FENREVO.Unterwegs.ProductsModule.ViewModels
         {
             try
             {
-                _performanceManager.StartMetricWithTimePerObjectsResultHandler(PerformanceMetric.GetSoldProducts);
+                _performanceManager.StartMetricWithTimePerObjectsResultHandler(PerformanceMetric.RegionTollProductsLoadingFromBackend_DD);
 
                 // When the user is not logged in, the method returns before the loading flag is
                 // set. The finally block still posts ProductsLoading = false.
@@ -378,7 +378,7 @@ namespace BRIDATOR.FENREVO.Unterwegs.ProductsModule.ViewModels
 
                 // The metric is stopped only on the non-empty path. The early returns and the
                 // exception paths leave it started.
-                _performanceManager.StopMetricWithTimePerObjectsResultHandler(PerformanceMetric.GetSoldProducts, soldProducts.Count);
+                _performanceManager.StopMetricWithTimePerObjectsResultHandler(PerformanceMetric.RegionTollProductsLoadingFromBackend_DD, soldProducts.Count);
             }
             catch (Exception ex) when (ex is WebException or DiViLoginException)
             {

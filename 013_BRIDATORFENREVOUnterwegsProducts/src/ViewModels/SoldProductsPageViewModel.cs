@@ -261,7 +261,7 @@ namespace BRIDATOR.FENREVO.Unterwegs.ProductsModule.ViewModels
                         });
 
                         _performanceManager.StopMetricWithTimePerObjectsResultHandler(
-                            PerformanceMetric.ShowProductsInSoldProductsPage, soldProducts.Count, true, null);
+                            PerformanceMetric.RegionTollProductsLoadingFromBackend_DD, soldProducts.Count, true, null);
                     }
                 }
             }

@@ -11,6 +11,9 @@ namespace BRIDATOR.FENREVO.Unterwegs.ProductsModule.Views
 {
     public partial class AllProductsPage : BaseContentPage
     {
+        private AllProductsPage _allProductsPage;
+        private StackLayout _buttonContainer;
+
         /// <summary>
         /// Resources is assigned before any ThemeColorBinding call, so color lookups see this
         /// dictionary and then fall back to the application's. The lists stay hidden while the
@@ -19,14 +22,14 @@ namespace BRIDATOR.FENREVO.Unterwegs.ProductsModule.Views
         private void InitializeComponent()
         {
             var boolInverter = new InverseBoolConverter();
-            var productTemplate = new DataTemplate(LoadProductTemplate);
+            var productTemplate = new DataTemplate(LoadProductDataTemplate);
             Resources = new ResourceDictionary
             {
                 { "BoolInverter", boolInverter },
                 { "ProductTemplate", productTemplate }
             };
 
-            SetBinding(ShowProductDetailsBottomSheetProperty, "ShowProductDetailsBottomSheet");
+            this.SetBinding(ShowProductDetailsBottomSheetProperty, "ShowProductDetailsBottomSheet");
             SetBinding(Page.TitleProperty, TranslateBinding("AllProductsTitle"));
             SetBinding(VisualElement.BackgroundColorProperty, ThemeColorBinding("BackgroundsBG"));
 

@@ -1,10 +1,7 @@
-using BRIDATOR.FENREVO.Unterwegs.Common.Abstractions;
-using BRIDATOR.FENREVO.Unterwegs.Common.Configuration;
 using BRIDATOR.FENREVO.Unterwegs.Common.Controls;
 using BRIDATOR.FENREVO.Unterwegs.Common.Enums;
 using BRIDATOR.FENREVO.Unterwegs.Common.Events;
 using BRIDATOR.FENREVO.Unterwegs.Common.Models;
-using BRIDATOR.FENREVO.Unterwegs.Common.Services;
 using BRIDATOR.FENREVO.Unterwegs.Common.Views;
 using BRIDATOR.FENREVO.Unterwegs.ProductsModule.ViewModels;
 using Xamarin.CommunityToolkit.Extensions;
@@ -13,7 +10,6 @@ using Xamarin.Forms.Xaml;
 
 namespace BRIDATOR.FENREVO.Unterwegs.ProductsModule.Views
 {
-    [XamlCompilation(XamlCompilationOptions.Compile)]
     public partial class SoldProductsPage : BaseRegionContentView
     {
         private DataTemplate CreateSoldProductTemplate()

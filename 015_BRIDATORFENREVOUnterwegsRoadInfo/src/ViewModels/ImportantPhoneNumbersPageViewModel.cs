@@ -8,7 +8,6 @@ using BRIDATOR.FENREVO.Unterwegs.Common.Implementations;
 using BRIDATOR.FENREVO.Unterwegs.Common.Interfaces;
 using BRIDATOR.FENREVO.Unterwegs.Common.Interfaces.Proxy;
 using BRIDATOR.FENREVO.Unterwegs.Common.Interfaces.Service;
-using BRIDATOR.FENREVO.Unterwegs.Common.Modules;
 using BRIDATOR.FENREVO.Unterwegs.Common.RESX;
 using BRIDATOR.FENREVO.Unterwegs.RoadInformationModule.Model;
 using Prism.Commands;

@@ -1,4 +1,5 @@
 using System.Collections.Generic;
+using System.Linq;
 using System.Threading.Tasks;
 using BRIDATOR.FENREVO.Unterwegs.Common.Enums;
 using BRIDATOR.FENREVO.Unterwegs.Common.Extensions;
@@ -41,6 +42,7 @@ namespace BRIDATOR.FENREVO.Unterwegs.SalesLocationsModule.Implementations
             string filterName,
             double lat,
             double lon,
+            int? count = null,
             QueryBuilder<SalesLocationModel> filter = null,
             int? radius = null,
             bool? ordered = null)
@@ -76,6 +78,11 @@ namespace BRIDATOR.FENREVO.Unterwegs.SalesLocationsModule.Implementations
                 _performanceManager.Stop(PerformanceMetric.SalesLocationFilter);
             }
 
+            if (count != null)
+            {
+                salesLocations = salesLocations.Take(count.Value);
+            }
+
             // The cache entry under filterName is overwritten with whatever this call produced,
             // including the unfiltered cached list when no query, radius or ordering is given.
             _applicationCache.RefreshCache(salesLocations, filterName);
@@ -92,7 +99,7 @@ namespace BRIDATOR.FENREVO.Unterwegs.SalesLocationsModule.Implementations
             //// NOTE: filterName is mandatory
             if (string.IsNullOrEmpty(filterName)) return null;
 
-            return _applicationCache.GetObjects<SalesLocationModel>(filterName: filterName);
+            return _applicationCache.GetObjects<SalesLocationModel>(name: filterName);
         }
     }
 }

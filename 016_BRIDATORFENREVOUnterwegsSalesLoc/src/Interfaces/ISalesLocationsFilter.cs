@@ -8,12 +8,13 @@ namespace BRIDATOR.FENREVO.Unterwegs.SalesLocationsModule.Interfaces
     public interface ISalesLocationsFilter
     {
         /// <summary>
-        /// Null filter, radius or ordered means the caller sets no such condition for the lookup.
+        /// Null count, query, radius or ordered means the caller sets no such condition for the lookup.
         /// </summary>
-        Task<IEnumerable<SalesLocationModel>> GetAsync(string filterName,
-            double lat, double lon,
-            QueryBuilder<SalesLocationModel> filter = null,
-            int? radius = null,
+        Task<IEnumerable<SalesLocationModel>> GetAsync(string identifier,
+            double currentLatitude, double currentLongitude,
+            int? count = null,
+            QueryBuilder<SalesLocationModel> queryBuilder = null,
+            int? fixedSearchRadius = null,
             bool? ordered = null);
 
         /// <summary>

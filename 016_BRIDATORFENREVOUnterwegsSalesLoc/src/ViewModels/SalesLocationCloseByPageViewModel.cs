@@ -181,7 +181,7 @@ namespace BRIDATOR.FENREVO.Unterwegs.SalesLocationsModule.ViewModels
             }
         }
 
-        private async Task InitializeCloseBySalesLocationsAsync(LocationService.LocationServiceResult location)
+        private async Task InitializeCloseBySalesLocationsAsync(Common.Implementations.LocationService.LocationServiceResult location)
         {
             try
             {

@@ -36,7 +36,7 @@ namespace BRIDATOR.FENREVO.Unterwegs.SalesLocationsModule.ViewModels
         #endregion        
         #region Matomo
         /// <summary> Matomo tracking for this ViewModel </summary>
-        public override MatomoAction MatomoTrackingAction => MatomoAction.SalesLocationDetails;
+        public override MatomoAction MatomoTrackingAction => MatomoAction.SaleLocationDetailsOpened;
         #endregion
         #region Commands
         DelegateCommand<string> _copyToClipboardCommand;

@@ -6,7 +6,6 @@ using BRIDATOR.FENREVO.Unterwegs.Common.Models;
 using BRIDATOR.FENREVO.Unterwegs.Common.Models.Events;
 using BRIDATOR.FENREVO.Unterwegs.Common.RESX;
 using BRIDATOR.FENREVO.Unterwegs.SalesLocationsModule.Interfaces;
-using BRIDATOR.FENREVO.Unterwegs.SalesLocationsModule.Models;
 using Prism.Commands;
 using Prism.Events;
 using Prism.Navigation;
@@ -62,7 +61,7 @@ namespace BRIDATOR.FENREVO.Unterwegs.SalesLocationsModule.ViewModels
                     { "PointOfInterest", model },
                     { "PointOfInterestNavigatorList", SalesLocations },
                 };
-                await navigationService.NavigateAsync(nameof(Pages.SalesLocationDetailsPage), navigationParams);
+                await navigationService.NavigateAsync(nameof(Views.SalesLocationDetailsPage), navigationParams);
             });
         }
 

@@ -89,9 +89,7 @@ namespace BRIDATOR.FENREVO.Unterwegs.SalesLocationsModule.ViewModels
             IsFilterButtonVisible = true;
             Title = localizationResourceManager.GetValue(TranslationKeys.SalesLocations);
             AccessibilityButtons = _settings.Onboarding().UseAccessibilityButtons;
-            // The loading flag follows the charging-station init state, not the sales-location
-            // state.
-            IsDataBeingLoaded = !_bootstrapper.AppInitState.ChargingStationsInitialized;
+            IsDataBeingLoaded = !_bootstrapper.AppInitState.SalesLocationsInitialized;
 
             OpenFilterCommand = new DelegateCommand(OpenFilter);
             ConfirmFilterCommand = new DelegateCommand(ExecuteSearch);
@@ -195,7 +193,7 @@ namespace BRIDATOR.FENREVO.Unterwegs.SalesLocationsModule.ViewModels
                             // can be published from a background thread.
                             Device.BeginInvokeOnMainThread(() =>
                             {
-                                IsDataBeingLoaded = !_bootstrapper.AppInitState.ChargingStationsInitialized;
+                                IsDataBeingLoaded = !_bootstrapper.AppInitState.SalesLocationsInitialized;
                             });
 
                             await StartLoadingActivityIndicator();
@@ -276,23 +274,23 @@ namespace BRIDATOR.FENREVO.Unterwegs.SalesLocationsModule.ViewModels
 
                     switch (item.TranslationKey)
                     {
-                        case TranslationKeys.SalesLocationFilterDiVi:
+                        case nameof(TranslationKeys.SalesLocationFilterDiVi):
                             _queryBuilder.And(item.TranslationKey, model => model.HasDivi);
                             break;
-                        case TranslationKeys.SalesLocationFilterVignette:
+                        case nameof(TranslationKeys.SalesLocationFilterVignette):
                             _queryBuilder.And(item.TranslationKey, model => model.HasVignette);
                             break;
-                        case TranslationKeys.SalesLocationFilterGo:
+                        case nameof(TranslationKeys.SalesLocationFilterGo):
                             _queryBuilder.And(item.TranslationKey, model => model.HasGo);
                             break;
-                        case TranslationKeys.SalesLocationFilterArnoldstein:
-                        case TranslationKeys.SalesLocationFilterNickelsdorf:
-                        case TranslationKeys.SalesLocationFilterBrenner:
-                        case TranslationKeys.SalesLocationFilterKittsee:
-                        case TranslationKeys.SalesLocationFilterKiefersfelden:
-                        case TranslationKeys.SalesLocationFilterSpielfeld:
-                        case TranslationKeys.SalesLocationFilterHoerbranz:
-                        case TranslationKeys.SalesLocationFilterSuben:
+                        case nameof(TranslationKeys.SalesLocationFilterArnoldstein):
+                        case nameof(TranslationKeys.SalesLocationFilterNickelsdorf):
+                        case nameof(TranslationKeys.SalesLocationFilterBrenner):
+                        case nameof(TranslationKeys.SalesLocationFilterKittsee):
+                        case nameof(TranslationKeys.SalesLocationFilterKiefersfelden):
+                        case nameof(TranslationKeys.SalesLocationFilterSpielfeld):
+                        case nameof(TranslationKeys.SalesLocationFilterHoerbranz):
+                        case nameof(TranslationKeys.SalesLocationFilterSuben):
                             // The border code is looked up when the query runs, not when it is
                             // built, so every selected border key needs an entry in
                             // _borderIdentifierMapping or the lookup throws during filtering.
@@ -465,9 +463,9 @@ namespace BRIDATOR.FENREVO.Unterwegs.SalesLocationsModule.ViewModels
                         Label = "Location",
                         Position = new Position(Position.Value.Latitude, Position.Value.Longitude),
                         Icon = _mapDrawingService.SvgToPngToByteArray(
-                            resourceName: $"{_picPath}PinOrange.svg",
-                            width: 100,
-                            height: 100)
+                            path: $"{_picPath}PinOrange.svg",
+                            desiredWidth: 100,
+                            desiredHeight: 100)
                     };
                     pins.Add(customPin);
                 }
@@ -485,8 +483,7 @@ namespace BRIDATOR.FENREVO.Unterwegs.SalesLocationsModule.ViewModels
                     await Device.InvokeOnMainThreadAsync(() =>
                     {
                         HandleSnackBarMessage(
-                            message: _localizationResourceManager.GetValue(TranslationKeys.NoSalesLocationsAvailable),
-                            moveFooter: true
+                            message: _localizationResourceManager.GetValue(TranslationKeys.NoSalesLocationsAvailable)
                         );
                     });
                 }

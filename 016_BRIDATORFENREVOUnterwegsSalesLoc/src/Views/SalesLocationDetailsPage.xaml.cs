@@ -1,6 +1,9 @@
 using FFImageLoading.Forms;
 using BRIDATOR.FENREVO.Unterwegs.Common.Controls;
 using BRIDATOR.FENREVO.Unterwegs.Common.Helpers;
+using BRIDATOR.FENREVO.Unterwegs.Common.Views;
+using BRIDATOR.FENREVO.Unterwegs.SalesLocationsModule.Helpers;
+using Prism.Navigation;
 using Xamarin.CommunityToolkit.Effects;
 using Xamarin.CommunityToolkit.Effects.Semantic;
 using Xamarin.CommunityToolkit.Extensions;
@@ -11,7 +14,20 @@ using Xamarin.Forms.Xaml;
 
 namespace BRIDATOR.FENREVO.Unterwegs.SalesLocationsModule.Views {
 
+	/// <summary>
+	/// Page that displays the details of a sales location.
+	/// </summary>
 	public partial class SalesLocationDetailsPage : global::BRIDATOR.FENREVO.Unterwegs.Common.Views.BaseDetailsPage {
+
+		private Label _addressLabel;
+		private Label _fax;
+
+		/// <summary>
+		/// Builds the page's tree.
+		/// </summary>
+		public SalesLocationDetailsPage() {
+			InitializeComponent();
+		}
 
 		/// <summary>
 		/// {0} and {1} are filled in by BaseMapView to give the bbox; the request is fixed at

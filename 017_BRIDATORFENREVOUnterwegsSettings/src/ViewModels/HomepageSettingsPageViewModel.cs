@@ -280,7 +280,7 @@ namespace BRIDATOR.FENREVO.Unterwegs.SettingsModule.ViewModels
 
         private async Task GetHomeBlocksAsync()
         {
-            System.Collections.Generic.IEnumerable<HomeBlockItemModel> items = await _homeBlockManager.GetHomeBlocksAsync();
+            System.Collections.Generic.IEnumerable<HomeBlockItemModel> items = await _homeBlockManager.GetHomeBlocksAsync(null);
 
             // Visibility splits the blocks into the two lists. Each list keeps the saved Order,
             // and ties keep their source order.
@@ -362,7 +362,7 @@ namespace BRIDATOR.FENREVO.Unterwegs.SettingsModule.ViewModels
 
             // The rest of the app is notified only after the save has finished, so listeners read
             // the new arrangement.
-            _applicationStateManager.Fire(ApplicationStateTrigger.HomeBlocksSaved);
+            _applicationStateManager.Fire(ApplicationStateTrigger.HomeBlocksChanged);
 
             TrackHomeBlocks();
         }
@@ -397,7 +397,7 @@ namespace BRIDATOR.FENREVO.Unterwegs.SettingsModule.ViewModels
             // The analytics event lists the resource names of the visible blocks, in display order
             // and separated by commas.
             IEnumerable<string> visibleBlocks = ItemsShown.Select(item => item.ResourceName);
-            _matomoAnalytics.TrackEvent(MatomoCategory.Click, MatomoAction.Set, $"Visible home blocks: {string.Join(", ", visibleBlocks)}");
+            _matomoAnalytics.TrackEvent(MatomoCategory.Click, MatomoAction.ValueChanged, $"Visible home blocks: {string.Join(", ", visibleBlocks)}");
         }
 
         #endregion

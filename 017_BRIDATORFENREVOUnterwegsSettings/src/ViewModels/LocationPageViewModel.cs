@@ -451,7 +451,7 @@ namespace BRIDATOR.FENREVO.Unterwegs.SettingsModule.ViewModels
                 // significant change, so the app state is told to refresh once the page is left.
                 if (_initialPermissionStatus != await _permissions.CheckStatusAsync<Permissions.LocationWhenInUse>())
                 {
-                    _applicationStateManager.Fire(ApplicationStateTrigger.SignificantChangeInformation);
+                    _applicationStateManager.Fire(ApplicationStateTrigger.LocationChanged);
                 }
             }
             catch (Exception ex)
@@ -621,7 +621,7 @@ namespace BRIDATOR.FENREVO.Unterwegs.SettingsModule.ViewModels
 
                 // This fires only after a successful store or remove; if either one throws, the
                 // exception is logged and no trigger is sent.
-                _applicationStateManager.Fire(ApplicationStateTrigger.SignificantChangeInformation);
+                _applicationStateManager.Fire(ApplicationStateTrigger.LocationChanged);
             }
             catch (Exception ex)
             {

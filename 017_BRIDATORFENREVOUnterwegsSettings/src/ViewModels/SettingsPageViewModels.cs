@@ -138,7 +138,7 @@ namespace BRIDATOR.FENREVO.Unterwegs.SettingsModule.ViewModels
                     // The stored value is saved before the trigger fires, so anything reacting to
                     // the trigger reads the new setting.
                     _settings.Onboarding().UseAccessibilityButtons = IsAlternativeControls;                    
-                    _applicationStateManager.Fire(ApplicationStateTrigger.MapPage_AlternativeControls_Changed);
+                    _applicationStateManager.Fire(ApplicationStateTrigger.AccessibilityChanged);
                     break;
 
                 case nameof(IsHighContrast):
@@ -397,7 +397,7 @@ namespace BRIDATOR.FENREVO.Unterwegs.SettingsModule.ViewModels
                 // Only login clicks are tracked; logout clicks send no analytics event.
                 if (!CiviLoggedIn)
                 {
-                    _matomoAnalytics.TrackEvent(MatomoCategory.Login, MatomoAction.Click, "Settings page (CiVi login)"); 
+                    _matomoAnalytics.TrackEvent(MatomoCategory.Login, MatomoAction.ButtonClicked, "Settings page (CiVi login)"); 
                 }
 
                 // The current state decides the action: logged in means log out, otherwise log in
@@ -424,7 +424,7 @@ namespace BRIDATOR.FENREVO.Unterwegs.SettingsModule.ViewModels
             {
                 if (!DiviLoggedIn)
                 {
-                    _matomoAnalytics.TrackEvent(MatomoCategory.Login, MatomoAction.Click, "Settings page (DiVi login)");
+                    _matomoAnalytics.TrackEvent(MatomoCategory.Login, MatomoAction.ButtonClicked, "Settings page (DiVi login)");
                 }
 
                 var result = DiviLoggedIn ? await _diviManager.LogoutThroughBrowserAsync() : await _diviManager.LoginThroughBrowserAsync();
@@ -752,7 +752,7 @@ namespace BRIDATOR.FENREVO.Unterwegs.SettingsModule.ViewModels
                     _settings.Onboarding().HasElectricVehicle = HasElectricVehicle;
                     // Only the electric vehicle change fires a state trigger. Vehicle type changes
                     // are just saved.
-                    _applicationStateManager.Fire(ApplicationStateTrigger.ElectricVehicle_Changed);
+                    _applicationStateManager.Fire(ApplicationStateTrigger.HasElectricVehicleChanged);
                     break;
                 case nameof(VehicleTypeBus):
                     _settings.Onboarding().VehicleTypeBusIsSelected = VehicleTypeBus;

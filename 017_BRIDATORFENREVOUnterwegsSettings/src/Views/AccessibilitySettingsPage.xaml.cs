@@ -5,7 +5,6 @@ using Xamarin.Forms;
 using Xamarin.Forms.Xaml;
 using Syncfusion.XForms.Buttons;
 using BRIDATOR.FENREVO.Unterwegs.SettingsModule.ViewModels;
-using BRIDATOR.FENREVO.Unterwegs.Common.Core;
 
 namespace BRIDATOR.FENREVO.Unterwegs.SettingsModule.Views
 {

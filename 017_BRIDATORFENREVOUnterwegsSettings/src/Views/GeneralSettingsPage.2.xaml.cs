@@ -1,3 +1,4 @@
+using System.Collections.Generic;
 using BRIDATOR.FENREVO.Unterwegs.Common.Controls;
 using Syncfusion.XForms.Buttons;
 using Xamarin.CommunityToolkit.Extensions;
@@ -6,6 +7,12 @@ using Xamarin.Forms.Xaml;
 
 namespace BRIDATOR.FENREVO.Unterwegs.SettingsModule.Views {
     public partial class GeneralSettingsPage : BaseSettingsContentPage {
+
+        private BorderlessPicker LanguagePicker;
+        private BorderlessPicker ThemePicker;
+        private SfSwitch ESwitch;
+        private Label _electricVehicleLabel;
+        private Label OnboardingContrastLabel;
 
         private void InitializeComponent() {
             SetBinding(Page.TitleProperty, Translate("GeneralSettings"));
@@ -79,7 +86,7 @@ namespace BRIDATOR.FENREVO.Unterwegs.SettingsModule.Views {
             lightConeImage.SetValue(CustomImage.IconSourceProperty, "BRIDATOR.FENREVO.Unterwegs.Common.Resources.TrafficCone.svg");
             lightConeImage.VerticalOptions = LayoutOptions.Fill;
             lightConeImage.WidthRequest = 60;
-            lightVehicleIcon.Children.Add(lightConeImage);
+            ((IList<View>)lightVehicleIcon.Children).Add(lightConeImage);
 
             var lightWeightImage = new CustomImage { Margin = new Thickness(40, 35, 0, 0) };
             AutomationProperties.SetIsInAccessibleTree(lightWeightImage, false);
@@ -87,13 +94,13 @@ namespace BRIDATOR.FENREVO.Unterwegs.SettingsModule.Views {
             lightWeightImage.HorizontalOptions = LayoutOptions.Center;
             lightWeightImage.SetValue(CustomImage.IconSourceProperty, "BRIDATOR.FENREVO.Unterwegs.Common.Resources.WeightHanging.svg");
             lightWeightImage.VerticalOptions = LayoutOptions.End;
-            lightVehicleIcon.Children.Add(lightWeightImage);
+            ((IList<View>)lightVehicleIcon.Children).Add(lightWeightImage);
 
             var lightWeightLabel = new Label { Margin = new Thickness(10, 79, 5, 0) };
             AutomationProperties.SetIsInAccessibleTree(lightWeightLabel, false);
             lightWeightLabel.SetDynamicResource(VisualElement.StyleProperty, "Label3");
             lightWeightLabel.SetBinding(Label.TextProperty, Translate("VehicleTypeUnder35t"));
-            lightVehicleIcon.Children.Add(lightWeightLabel);
+            ((IList<View>)lightVehicleIcon.Children).Add(lightWeightLabel);
             vehicleGrid.Children.Add(lightVehicleIcon);
 
             var lightVehicleList = new StackLayout();
@@ -118,7 +125,7 @@ namespace BRIDATOR.FENREVO.Unterwegs.SettingsModule.Views {
             heavyConeImage.SetValue(CustomImage.IconSourceProperty, "BRIDATOR.FENREVO.Unterwegs.Common.Resources.TrafficCone.svg");
             heavyConeImage.VerticalOptions = LayoutOptions.Fill;
             heavyConeImage.WidthRequest = 60;
-            heavyVehicleIcon.Children.Add(heavyConeImage);
+            ((IList<View>)heavyVehicleIcon.Children).Add(heavyConeImage);
 
             var heavyWeightImage = new CustomImage { Margin = new Thickness(30, 20, 0, 0) };
             AutomationProperties.SetIsInAccessibleTree(heavyWeightImage, false);
@@ -126,13 +133,13 @@ namespace BRIDATOR.FENREVO.Unterwegs.SettingsModule.Views {
             heavyWeightImage.HorizontalOptions = LayoutOptions.Center;
             heavyWeightImage.SetValue(CustomImage.IconSourceProperty, "BRIDATOR.FENREVO.Unterwegs.Common.Resources.WeightHanging.svg");
             heavyWeightImage.VerticalOptions = LayoutOptions.End;
-            heavyVehicleIcon.Children.Add(heavyWeightImage);
+            ((IList<View>)heavyVehicleIcon.Children).Add(heavyWeightImage);
 
             var heavyWeightLabel = new Label { Margin = new Thickness(10, 79, 5, 0) };
             AutomationProperties.SetIsInAccessibleTree(heavyWeightLabel, false);
             heavyWeightLabel.SetDynamicResource(VisualElement.StyleProperty, "Label3");
             heavyWeightLabel.SetBinding(Label.TextProperty, Translate("VehicleTypeOver35t"));
-            heavyVehicleIcon.Children.Add(heavyWeightLabel);
+            ((IList<View>)heavyVehicleIcon.Children).Add(heavyWeightLabel);
             vehicleGrid.Children.Add(heavyVehicleIcon);
 
             var heavyVehicleList = new StackLayout();
@@ -169,7 +176,7 @@ namespace BRIDATOR.FENREVO.Unterwegs.SettingsModule.Views {
             AutomationProperties.SetIsInAccessibleTree(ESwitch, true);
             ESwitch.SetBinding(AutomationProperties.NameProperty, new Binding("Text", source: _electricVehicleLabel));
             ESwitch.HorizontalOptions = LayoutOptions.EndAndExpand;
-            ESwitch.SetBinding(SfSwitch.IsOnProperty, new Binding("HasElectricVehicle", BindingMode.OneWay));
+            ESwitch.SetBinding(SfSwitch.IsOnProperty, new Binding("HasElectricVehicle", BindingMode.TwoWay));
             string switchStyleKey = Device.RuntimePlatform == Device.Android
                 ? "SfSwitch2_1"
                 : Device.RuntimePlatform == Device.iOS ? "SfSwitch2_2" : null;

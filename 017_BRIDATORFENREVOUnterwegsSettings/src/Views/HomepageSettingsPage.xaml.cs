@@ -8,6 +8,9 @@ namespace BRIDATOR.FENREVO.Unterwegs.SettingsModule.Views {
 
     public partial class HomepageSettingsPage : BaseSettingsContentPage {
 
+        private StackLayout CollectionShown;
+        private StackLayout CollectionHidden;
+
         /// <summary>
         /// Builds the page in code; CollectionShown and CollectionHidden must be assigned before
         /// bindings apply.
@@ -129,6 +132,26 @@ namespace BRIDATOR.FENREVO.Unterwegs.SettingsModule.Views {
             mainLayout.Children.Add(grid);
             mainScroll.Content = mainLayout;
             this.SetValue(ContentPage.ContentProperty, mainScroll);
+        }
+
+        /// <summary>
+        /// Builds the row of a shown block for the template of CollectionShown.
+        /// </summary>
+        private sealed class ShownItemTemplateLoader {
+            internal object[] parentValues;
+            internal HomepageSettingsPage root;
+
+            internal object LoadDataTemplate() => root.LoadHomeBlockItemTemplate();
+        }
+
+        /// <summary>
+        /// Builds the row of a hidden block for the template of CollectionHidden.
+        /// </summary>
+        private sealed class HiddenItemTemplateLoader {
+            internal object[] parentValues;
+            internal HomepageSettingsPage root;
+
+            internal object LoadDataTemplate() => root.LoadDisabledHomeItemTemplate();
         }
     }
 }

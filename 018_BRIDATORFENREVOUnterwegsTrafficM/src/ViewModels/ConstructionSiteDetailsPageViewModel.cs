@@ -81,7 +81,7 @@ namespace BRIDATOR.FENREVO.Unterwegs.TrafficModule.ViewModels
             });
         }
 
-        public override MatomoAction MatomoTrackingAction => MatomoAction.ConstructionSiteDetails;
+        public override MatomoAction MatomoTrackingAction => MatomoAction.ConstructionSiteDetailsOpened;
 
         public string ConstructionSiteIcon
         {
@@ -251,7 +251,7 @@ namespace BRIDATOR.FENREVO.Unterwegs.TrafficModule.ViewModels
                 var webCams = await Task.Run(FetchWebCamsAsync);
 
                 InitializeWebcamRegion(webCams, "ConstructionSiteWebCamCarouselView",
-                    ShowWebCamOrigin.ConstructionSiteDetailsPage);
+                    ShowWebCamOrigin.DetailsPageConstructionSite);
             }
         }
 

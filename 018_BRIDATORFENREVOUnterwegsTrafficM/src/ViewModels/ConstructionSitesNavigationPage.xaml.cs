@@ -1,14 +1,17 @@
 using System;
 using System.Collections.Generic;
 using System.ComponentModel;
+using System.Globalization;
 using System.Linq;
 using System.Threading.Tasks;
 using BRIDATOR.FENREVO.Unterwegs.Common.Enums;
+using BRIDATOR.FENREVO.Unterwegs.Common.Implementations;
 using BRIDATOR.FENREVO.Unterwegs.Common.Interfaces;
 using BRIDATOR.FENREVO.Unterwegs.Common.Interfaces.Manager;
 using BRIDATOR.FENREVO.Unterwegs.Common.Interfaces.Proxy;
 using BRIDATOR.FENREVO.Unterwegs.Common.Models;
 using BRIDATOR.FENREVO.Unterwegs.Common.ViewModels;
+using BRIDATOR.FENREVO.Unterwegs.TrafficModule.Events;
 using Prism.Events;
 using Prism.Regions.Navigation;
 using Xamarin.CommunityToolkit.Helpers;
@@ -26,6 +29,7 @@ namespace BRIDATOR.FENREVO.Unterwegs.TrafficModule.ViewModels
         private readonly IPerformanceManager _performanceManager;
         private IEnumerable<ConstructionSiteModel> _constructionSites;
         private bool? _forceRefresh;
+        private QueryBuilder<ConstructionSiteModel> _queryBuilder;
 
         public ConstructionSitesNavigationPageViewModel(
             ILoggerProxy log,
@@ -76,7 +80,14 @@ namespace BRIDATOR.FENREVO.Unterwegs.TrafficModule.ViewModels
                 _constructionSites = await _constructionSitesManager.GetConstructionSitesAsync();
             }
 
-            return _constructionSites;
+            // Offers the kilometre range of all sites to the tab page's filter, which keeps the
+            // first range as its defaults.
+            _eventAggregator.GetEvent<CreateTrafficMessagesFilterContentEvent>().Publish(new CreateTrafficMessagesFilterEventParams(
+                HasData() ? Math.Floor(_constructionSites.Min(x => x.KmFrom)).ToString(CultureInfo.InvariantCulture) : null,
+                HasData() ? Math.Ceiling(_constructionSites.Max(x => x.KmTo)).ToString(CultureInfo.InvariantCulture) : null));
+
+            // The km filter confirmed on the tab page narrows the list.
+            return _queryBuilder == null ? _constructionSites : _constructionSites?.Where(_queryBuilder.PrepareQuery());
         }
 
         public override void OnNavigatedTo(INavigationContext navigationContext)
@@ -86,12 +97,13 @@ namespace BRIDATOR.FENREVO.Unterwegs.TrafficModule.ViewModels
                 // Stays null when the parameter is absent or there is no context, and null counts
                 // as no forced reload in LoadItemsAsync.
                 _forceRefresh = navigationContext?.Parameters?.GetValue<bool>("ForceRefresh");
+                _queryBuilder = navigationContext?.Parameters?.GetValue<QueryBuilder<ConstructionSiteModel>>("QueryBuilder");
 
                 // The timing wraps only the synchronous part of the base navigation, so any
                 // awaited loading it starts may finish after Stop is called.
-                _performanceManager.Start(PerformanceMetric.ConstructionSitesStreetList, null);
+                _performanceManager.Start(PerformanceMetric.ConstructionSitesStreetsPageLoading_DD, null);
                 base.OnNavigatedTo(navigationContext);
-                _performanceManager.Stop(PerformanceMetric.ConstructionSitesStreetList, null);
+                _performanceManager.Stop(PerformanceMetric.ConstructionSitesStreetsPageLoading_DD, null);
             }
             catch (Exception exc)
             {

@@ -60,7 +60,7 @@ namespace BRIDATOR.FENREVO.Unterwegs.TrafficModule.ViewModels
 
             OpenLinkCommand = new DelegateCommand<string>(async (url) =>
             {
-                _matomoAnalytics.TrackEvent(MatomoCategory.ExternalLinks, MatomoAction.PartnersLinks, "URL: " + url);
+                _matomoAnalytics.TrackEvent(MatomoCategory.Navigation, MatomoAction.EmergencyMessageClicked, "URL: " + url);
                 await browserProxy.OpenAsync(url);
             });
         }
@@ -120,9 +120,8 @@ namespace BRIDATOR.FENREVO.Unterwegs.TrafficModule.ViewModels
                     // after the await completes.
                     await Task.Run(async () =>
                     {
-                        // If the manager returns null, Select yields null and AddRange is handed
-                        // null, which the catch below logs.
-                        emergencyInfos.AddRange((await _emergencyInfoManager.GetApplicableEmergencyInfoAsync())?.Select(x => x.Convert()));
+                        // A null result from the manager adds nothing, so the update tile stays.
+                        emergencyInfos.AddRange((await _emergencyInfoManager.GetApplicableEmergencyInfoAsync())?.Select(x => x.Convert()) ?? Enumerable.Empty<EmergencyInfoUiModel>());
                     });
                 }
 
@@ -174,6 +173,8 @@ namespace BRIDATOR.FENREVO.Unterwegs.TrafficModule.ViewModels
             // sets a new deadline.
             _settings.Global().NewAppVersionTileDisappearingDeadlineUnixTime = DataTimeHelper.ToUnixTimeSeconds(DateTime.UtcNow);
             EmergencyInfos.Remove(_appUpdateInfoTile);
+            HasEmergencyMessages = EmergencyInfos.Any();
+            ContentPadding = new Thickness(0, 0, 0, HasEmergencyMessages ? 32 : 0);
         }
     }
 }

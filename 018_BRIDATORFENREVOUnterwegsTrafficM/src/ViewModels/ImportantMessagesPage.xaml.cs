@@ -50,7 +50,7 @@ namespace BRIDATOR.FENREVO.Unterwegs.TrafficModule.ViewModels
 
             OpenLinkCommand = new DelegateCommand<string>(async (url) =>
             {
-                _matomoAnalytics.TrackEvent(MatomoCategory.ExternalLinks, MatomoAction.DeshboardLinks, "URL: " + url);
+                _matomoAnalytics.TrackEvent(MatomoCategory.Navigation, MatomoAction.ImportantMessageClicked, "URL: " + url);
                 await browserProxy.OpenAsync(url);
             });
         }

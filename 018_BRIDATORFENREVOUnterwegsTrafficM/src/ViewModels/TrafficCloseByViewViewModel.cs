@@ -10,6 +10,7 @@ using BRIDATOR.FENREVO.Unterwegs.Common;
 using BRIDATOR.FENREVO.Unterwegs.Common.Enums;
 using BRIDATOR.FENREVO.Unterwegs.Common.Helpers;
 using BRIDATOR.FENREVO.Unterwegs.Common.Implementations;
+using BRIDATOR.FENREVO.Unterwegs.Common.Implementations.LocationService;
 using BRIDATOR.FENREVO.Unterwegs.Common.Interfaces;
 using BRIDATOR.FENREVO.Unterwegs.Common.Interfaces.Manager;
 using BRIDATOR.FENREVO.Unterwegs.Common.Interfaces.Proxy;
@@ -350,11 +351,11 @@ namespace BRIDATOR.FENREVO.Unterwegs.TrafficModule.ViewModels
 			return pins;
 		}
 
-		private async Task LoadMessagesAsync(LocationService.LocationServiceResult location)
+		private async Task LoadMessagesAsync(LocationServiceResult location)
 		{
 			try
 			{
-				_performanceManager.StartMetricWithTimePerObjectsResultHandler(PerformanceMetric.GetTrafficMessages);
+				_performanceManager.StartMetricWithTimePerObjectsResultHandler(PerformanceMetric.TrafficMessagesCloseByPageLoadingFromBackend);
 
 				var pins = new List<CustomPin>();
 				// The orange location pin is shown only when the position comes from settings and
@@ -404,7 +405,7 @@ namespace BRIDATOR.FENREVO.Unterwegs.TrafficModule.ViewModels
 					PinsSource = new ObservableCollection<CustomPin>(pins);
 				});
 
-				_performanceManager.StopMetricWithTimePerObjectsResultHandler(PerformanceMetric.GetTrafficMessages, pins.Count);
+				_performanceManager.StopMetricWithTimePerObjectsResultHandler(PerformanceMetric.TrafficMessagesCloseByPageLoadingFromBackend, pins.Count);
 			}
 			catch (Exception e)
 			{
@@ -414,7 +415,7 @@ namespace BRIDATOR.FENREVO.Unterwegs.TrafficModule.ViewModels
 
 		private async Task LoadMessagesFromCacheAsync() {
 			try {
-				_performanceManager.StartMetricWithTimePerObjectsResultHandler(PerformanceMetric.GetTrafficMessagesFromCache);
+				_performanceManager.StartMetricWithTimePerObjectsResultHandler(PerformanceMetric.TrafficMessagesCloseByPageLoadingFromCache);
 
 				var trafficMessages = await _trafficManager.GetRegularTrafficMessagesFromCacheAsync(TrafficMassagesCacheKey);
 				var constructionSites = await _constructionSitesManager.GetConstructionSitesFromCacheAsync(ConstructionSitesMassagesCacheKey);
@@ -435,7 +436,7 @@ namespace BRIDATOR.FENREVO.Unterwegs.TrafficModule.ViewModels
 					});
 				}
 				
-				_performanceManager.StopMetricWithTimePerObjectsResultHandler(PerformanceMetric.GetTrafficMessagesFromCache, finalPins.Count);
+				_performanceManager.StopMetricWithTimePerObjectsResultHandler(PerformanceMetric.TrafficMessagesCloseByPageLoadingFromCache, finalPins.Count);
 			}
 			catch (Exception ex) {
 				_log.Error(ex.Message, ex);
@@ -518,9 +519,9 @@ namespace BRIDATOR.FENREVO.Unterwegs.TrafficModule.ViewModels
 
 						UpdateInformationTexts();
 						// Signals the state machine so that RefreshPageContentIfRequired does not
-						// reload on the next navigation unless the state becomes Changed again or
+						// reload on the next navigation unless the state becomes RefreshRequired again or
 						// a refresh is forced.
-						this._applicationStateManager.Fire(ApplicationStateTrigger.Update);
+						this._applicationStateManager.Fire(ApplicationStateTrigger.TrafficCloseByRefreshed);
 					}
 				}
 				catch (Exception e)
@@ -538,7 +539,7 @@ namespace BRIDATOR.FENREVO.Unterwegs.TrafficModule.ViewModels
 		{
 			// Reloads only when the "TrafficCloseBy" state reports a change or the caller forces
 			// it. Otherwise the previously shown pins are kept.
-			if (this._applicationStateManager.GetState("TrafficCloseBy") == ApplicationMachineState.Changed || forceRefresh)
+			if (this._applicationStateManager.GetState("TrafficCloseBy") == ApplicationMachineState.RefreshRequired || forceRefresh)
 			{
 				this.RefreshPageContent();
 			}

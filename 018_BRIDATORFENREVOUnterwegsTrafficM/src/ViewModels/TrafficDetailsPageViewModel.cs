@@ -36,7 +36,7 @@ namespace BRIDATOR.FENREVO.Unterwegs.TrafficModule.ViewModels
         private readonly IMapDrawingService _mapDrawingService;
         private readonly IWebCamManager _webCamManager;
         private SubscriptionToken _showWebCamBottomSheetContentEventToken;
-        public override MatomoAction MatomoTrackingAction => MatomoAction.TrafficDetails;
+        public override MatomoAction MatomoTrackingAction => MatomoAction.TrafficMessageDetailsOpened;
         private string formattedDateTime;
         public string FormattedDateTime
         {
@@ -146,7 +146,7 @@ namespace BRIDATOR.FENREVO.Unterwegs.TrafficModule.ViewModels
             // Webcams are fetched off the UI thread; the region is filled after the await, back on
             // the caller's context.
             var webCamModels = await Task.Run(async () => await _webCamManager.GetWebCamsByIdsAsync(SelectedTrafficMessage.WebcamIds, false));
-            InitializeWebcamRegion(webCamModels, "TrafficWebCamCarouselView", ShowWebCamOrigin.TrafficMessage);
+            InitializeWebcamRegion(webCamModels, "TrafficWebCamCarouselView", ShowWebCamOrigin.DetailsPageTraffic);
         }
 
         private string ReformatDateTimeString(string timeString, string oldPattern, string newPattern)

@@ -286,7 +286,7 @@ namespace BRIDATOR.FENREVO.Unterwegs.TrafficModule.ViewModels
         {
             try
             {
-                _performanceManager.Start(PerformanceMetric.OnAppearingTrafficMessages);
+                _performanceManager.Start(PerformanceMetric.TrafficMessagesStartPageLoading_FX);
                 base.OnAppearing();
                 // The child region publishes bridator kilometre bounds. An empty bound hides the
                 // filter, see InitFilter.
@@ -365,7 +365,7 @@ namespace BRIDATOR.FENREVO.Unterwegs.TrafficModule.ViewModels
                         // Stopped on the worker thread after the main-thread work is queued, so
                         // the measurement may end before that work runs. On the other path the
                         // metric is started but not stopped here.
-                        _performanceManager.Stop(PerformanceMetric.OnAppearingTrafficMessages);
+                        _performanceManager.Stop(PerformanceMetric.TrafficMessagesStartPageLoading_FX);
                     });
                 }
                 else

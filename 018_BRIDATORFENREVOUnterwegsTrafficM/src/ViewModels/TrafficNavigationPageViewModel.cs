@@ -74,14 +74,14 @@ namespace BRIDATOR.FENREVO.Unterwegs.TrafficModule.ViewModels
         {
             try
             {
-                _performanceManager.Start(PerformanceMetric.ManagerGetTrafficMessagesAsync);
+                _performanceManager.Start(PerformanceMetric.TrafficMessagesStreetsPageLoading_DD);
                 // Read before the base call because that call may trigger LoadItemsAsync, which
                 // reads this flag; without the parameter GetValue gives false.
                 _forceRefresh = navigationContext?.Parameters?.GetValue<bool>("ForceRefresh");
                 base.OnNavigatedTo(navigationContext);
                 // The timing covers only the synchronous part of the base call; any load it starts
                 // without awaiting is not measured.
-                _performanceManager.Stop(PerformanceMetric.ManagerGetTrafficMessagesAsync);
+                _performanceManager.Stop(PerformanceMetric.TrafficMessagesStreetsPageLoading_DD);
             }
             catch (Exception e)
             {

@@ -8,7 +8,6 @@ using Xamarin.Forms.Xaml.Diagnostics;
 
 namespace BRIDATOR.FENREVO.Unterwegs.TrafficModule.Views {
     [global::Xamarin.Forms.Xaml.XamlCompilationAttribute (global::Xamarin.Forms.Xaml.XamlCompilationOptions.Compile)]
-    [global::Xamarin.Forms.Xaml.XamlFilePathAttribute ("Views/ConstructionSiteDetailsPage.xaml")]
     public partial class ConstructionSiteDetailsPage : global::BRIDATOR.FENREVO.Unterwegs.Common.Views.BaseDetailsPage {
     
     

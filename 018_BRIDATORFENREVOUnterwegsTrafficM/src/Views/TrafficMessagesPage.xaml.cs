@@ -81,7 +81,7 @@ namespace BRIDATOR.FENREVO.Unterwegs.TrafficModule.Views
 
 			// Binds to the same-named property of the binding context so the view model can open
 			// the filter sheet.
-			SetBinding(
+			this.SetBinding(
 				ShowFilterBottomSheetProperty,
 				nameof(ShowFilterBottomSheet));
 

@@ -25,6 +25,19 @@ namespace BRIDATOR.FENREVO.Unterwegs.Common.Themes.Extensions
                 Default = ThemeColor.Default ?? ThemeColor.Light,
                 Light = ThemeColor.Light,
                 Dark = ThemeColor.Dark
-            }.ProvideValue(serviceProvider);
+            }.ProvideValue(serviceProvider ?? new ColorTargetProvider());
+
+        /// <summary>
+        /// Stands in for the XAML parser's provider when views built in code call the extension
+        /// with none: a theme colour always targets a Color property.
+        /// </summary>
+        private sealed class ColorTargetProvider : IServiceProvider, IProvideValueTarget
+        {
+            public object TargetObject => null;
+
+            public object TargetProperty => VisualElement.BackgroundColorProperty;
+
+            public object GetService(Type serviceType) => serviceType == typeof(IProvideValueTarget) ? this : null;
+        }
     }
 }

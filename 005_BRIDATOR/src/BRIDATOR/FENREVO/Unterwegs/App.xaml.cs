@@ -65,6 +65,12 @@ namespace BRIDATOR.FENREVO.Unterwegs
         }
 
         /// <inheritdoc/>
+        protected override void RegisterTypes(IContainerRegistry containerRegistry)
+        {
+            containerRegistry.RegisterForNavigation<NavigationPage>(nameof(NavigationPage));
+        }
+
+        /// <inheritdoc/>
         protected override void OnInitialized()
         {
             this.InitializeComponent();
@@ -75,7 +81,7 @@ namespace BRIDATOR.FENREVO.Unterwegs
         {
             base.OnResume();
             this.Container.Resolve<IEventAggregator>().GetEvent<ApplicationActivatedEvent>().Publish(new ApplicationActivatedEventParams());
-            this.Container.Resolve<IMatomoAnalyticsDecorator>().TrackEvent(MatomoCategory.UsabilityEvent, MatomoAction.StartApp);
+            this.Container.Resolve<IMatomoAnalyticsDecorator>().TrackEvent(MatomoCategory.Usage, MatomoAction.AppStarted);
         }
 
         /// <summary>
@@ -87,7 +93,7 @@ namespace BRIDATOR.FENREVO.Unterwegs
             try
             {
                 logger.Info("Application start");
-                this.Container.Resolve<IMatomoAnalyticsDecorator>().TrackEvent(MatomoCategory.UsabilityEvent, MatomoAction.StartApp);
+                this.Container.Resolve<IMatomoAnalyticsDecorator>().TrackEvent(MatomoCategory.Usage, MatomoAction.AppStarted);
 
                 // Awaited before navigation. If migration throws, no page is opened at all;
                 // control jumps straight to the catch.

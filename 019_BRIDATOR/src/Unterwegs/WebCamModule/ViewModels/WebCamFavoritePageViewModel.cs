@@ -6,25 +6,25 @@ using Prism.Commands;
 using Prism.Events;
 using Prism.Navigation;
 using Prism.Regions.Navigation;
-using Unterwegs.Common.Enums;
-using Unterwegs.Common.Events;
-using Unterwegs.Common.Exceptions;
-using Unterwegs.Common.Extensions;
-using Unterwegs.Common.Helpers;
-using Unterwegs.Common.Implementations;
-using Unterwegs.Common.Interfaces;
-using Unterwegs.Common.Interfaces.Manager;
-using Unterwegs.Common.Interfaces.Proxy;
-using Unterwegs.Common.Interfaces.Service;
-using Unterwegs.Common.Models;
-using Unterwegs.Common.Models.Events;
-using Unterwegs.Common.RESX;
-using Unterwegs.WebCamModule.Implementations;
+using BRIDATOR.FENREVO.Unterwegs.Common.Enums;
+using BRIDATOR.FENREVO.Unterwegs.Common.Events;
+using BRIDATOR.FENREVO.Unterwegs.Common.Exceptions;
+using BRIDATOR.FENREVO.Unterwegs.Common.Extensions;
+using BRIDATOR.FENREVO.Unterwegs.Common.Helpers;
+using BRIDATOR.FENREVO.Unterwegs.Common.Implementations;
+using BRIDATOR.FENREVO.Unterwegs.Common.Interfaces;
+using BRIDATOR.FENREVO.Unterwegs.Common.Interfaces.Manager;
+using BRIDATOR.FENREVO.Unterwegs.Common.Interfaces.Proxy;
+using BRIDATOR.FENREVO.Unterwegs.Common.Interfaces.Service;
+using BRIDATOR.FENREVO.Unterwegs.Common.Models;
+using BRIDATOR.FENREVO.Unterwegs.Common.Models.Events;
+using BRIDATOR.FENREVO.Unterwegs.Common.RESX;
+using BRIDATOR.FENREVO.Unterwegs.WebCamModule.Implementations;
 using Xamarin.CommunityToolkit.Helpers;
 using Xamarin.Forms;
 using Xamarin.Forms.Internals;
 
-namespace Unterwegs.WebCamModule.ViewModels
+namespace BRIDATOR.FENREVO.Unterwegs.WebCamModule.ViewModels
 {
     /// <summary>
     /// View model for the favourites region; it shows the signed-in user's favourite webcams,
@@ -107,8 +107,8 @@ namespace Unterwegs.WebCamModule.ViewModels
                 {
                     await StartLoadingActivityIndicator();
 
-                    _matomoAnalytics.TrackEvent(MatomoCategory.FindPage,
-                        MatomoAction.Open,
+                    _matomoAnalytics.TrackEvent(MatomoCategory.Navigation,
+                        MatomoAction.ButtonClicked,
                         $"Webcams Favorite Page");
 
                     // The webcams load after the Civi browser login whatever bridator result, and the
@@ -232,7 +232,7 @@ namespace Unterwegs.WebCamModule.ViewModels
         /// </summary>
         private async Task GetWebCams()
         {
-            _performanceManager.StartMetricWithTimePerObjectsResultHandler(PerformanceMetric.WebCamFavoritesLoadTime);
+            _performanceManager.StartMetricWithTimePerObjectsResultHandler(PerformanceMetric.WebCamsFavoriteLoadingFromBackend_DD);
 
             var webCamModels =
                 (await _webCamManager
@@ -250,7 +250,7 @@ namespace Unterwegs.WebCamModule.ViewModels
 
                 // WebCams is read here before the queued main-thread assignment has necessarily
                 // run, so the count may belong to the previous list or be zero.
-                _performanceManager.StopMetricWithTimePerObjectsResultHandler(PerformanceMetric.WebCamFavoritesLoadTime, WebCams?.Count ?? 0);
+                _performanceManager.StopMetricWithTimePerObjectsResultHandler(PerformanceMetric.WebCamsFavoriteLoadingFromBackend_DD, WebCams?.Count ?? 0);
             }
             else
             {
@@ -265,7 +265,7 @@ namespace Unterwegs.WebCamModule.ViewModels
         /// </summary>
         private async Task GetWebCamsFromCache()
         {
-            _performanceManager.StartMetricWithTimePerObjectsResultHandler(PerformanceMetric.WebCamCachedFavoritesLoadTime);
+            _performanceManager.StartMetricWithTimePerObjectsResultHandler(PerformanceMetric.WebCamsFavoriteLoadingFromCache_OD);
 
             var webCamModels =
                 (await _webCamManager
@@ -277,7 +277,7 @@ namespace Unterwegs.WebCamModule.ViewModels
 
                 Device.BeginInvokeOnMainThread(() => WebCams = new ObservableCollection<WebCamModel>(webCamModels));
 
-                _performanceManager.StopMetricWithTimePerObjectsResultHandler(PerformanceMetric.WebCamCachedFavoritesLoadTime, WebCams?.Count ?? 0);
+                _performanceManager.StopMetricWithTimePerObjectsResultHandler(PerformanceMetric.WebCamsFavoriteLoadingFromCache_OD, WebCams?.Count ?? 0);
             }
         }
 

@@ -6,20 +6,21 @@ using Prism.Commands;
 using Prism.Events;
 using Prism.Navigation;
 using Prism.Regions;
-using Unterwegs.Common.Events;
-using Unterwegs.Common.Extensions;
-using Unterwegs.Common.Implementations;
-using Unterwegs.Common.Interfaces;
-using Unterwegs.Common.Interfaces.Manager;
-using Unterwegs.Common.Interfaces.Proxy;
-using Unterwegs.Common.Interfaces.Service;
-using Unterwegs.Common.Models;
-using Unterwegs.Common.Models.Events;
-using Unterwegs.Common.RESX;
+using BRIDATOR.FENREVO.Unterwegs.Common.Enums;
+using BRIDATOR.FENREVO.Unterwegs.Common.Events;
+using BRIDATOR.FENREVO.Unterwegs.Common.Extensions;
+using BRIDATOR.FENREVO.Unterwegs.Common.Implementations;
+using BRIDATOR.FENREVO.Unterwegs.Common.Interfaces;
+using BRIDATOR.FENREVO.Unterwegs.Common.Interfaces.Manager;
+using BRIDATOR.FENREVO.Unterwegs.Common.Interfaces.Proxy;
+using BRIDATOR.FENREVO.Unterwegs.Common.Interfaces.Service;
+using BRIDATOR.FENREVO.Unterwegs.Common.Models;
+using BRIDATOR.FENREVO.Unterwegs.Common.Models.Events;
+using BRIDATOR.FENREVO.Unterwegs.Common.RESX;
 using Xamarin.CommunityToolkit.Helpers;
 using Xamarin.Forms;
 
-namespace Unterwegs.WebCamModule.ViewModels
+namespace BRIDATOR.FENREVO.Unterwegs.WebCamModule.ViewModels
 {
     
     /// <summary>
@@ -120,7 +121,7 @@ namespace Unterwegs.WebCamModule.ViewModels
         {
             try
             {
-                _performanceManager.Start(PerformanceMetric.WebCamStart);
+                _performanceManager.Start(PerformanceMetric.WebCamsStartPageLoading_FX);
 
                 base.OnAppearing();
 
@@ -147,7 +148,7 @@ namespace Unterwegs.WebCamModule.ViewModels
                 // initialization event.
                 _singleExecutionGuard.RunAction(RefreshPages);
 
-                _performanceManager.Stop(PerformanceMetric.WebCamStart);
+                _performanceManager.Stop(PerformanceMetric.WebCamsStartPageLoading_FX);
 
                 TrackTabAppearing($"WebCamStart");
             }

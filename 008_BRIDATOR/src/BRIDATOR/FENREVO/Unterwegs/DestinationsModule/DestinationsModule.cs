@@ -7,6 +7,7 @@ using Stateless;
 using BRIDATOR.FENREVO.Unterwegs.Common.Interfaces.Manager;
 using BRIDATOR.FENREVO.Unterwegs.Common.Interfaces.Proxy;
 using BRIDATOR.FENREVO.Unterwegs.Common.Models.Events;
+using BRIDATOR.FENREVO.Unterwegs.DestinationsModule.Views;
 
 namespace BRIDATOR.FENREVO.Unterwegs.DestinationsModule
 {
@@ -15,6 +16,18 @@ namespace BRIDATOR.FENREVO.Unterwegs.DestinationsModule
         public void OnInitialized(IContainerProvider containerProvider)
         {
           
+        }
+
+        /// <summary>
+        /// Registers the destinations block (region view) and the destination details page under
+        /// the names their callers navigate to, and the block's state machine.
+        /// </summary>
+        public void RegisterTypes(IContainerRegistry containerRegistry)
+        {
+            RegisterDestinationBlockStateMachine(containerRegistry);
+
+            containerRegistry.RegisterForRegionNavigation<DestinationView>("DestinationView");
+            containerRegistry.RegisterForNavigation<DestinationDetailsPage>("DestinationDetails");
         }
 
         /// <summary>

@@ -1,8 +1,12 @@
 using BRIDATOR.FENREVO.Unterwegs.Common.Enums;
+using BRIDATOR.FENREVO.Unterwegs.Common.Helpers;
 using BRIDATOR.FENREVO.Unterwegs.Common.Interfaces.Manager;
 using BRIDATOR.FENREVO.Unterwegs.Common.Interfaces.Proxy;
 using BRIDATOR.FENREVO.Unterwegs.Common.Models.Events;
 using BRIDATOR.FENREVO.CommonLibraries.Logging;
+using BRIDATOR.FENREVO.Unterwegs.WebCamModule.Constants;
+using BRIDATOR.FENREVO.Unterwegs.WebCamModule.ViewModels;
+using BRIDATOR.FENREVO.Unterwegs.WebCamModule.Views;
 using Prism.Events;
 using Prism.Ioc;
 using Prism.Modularity;
@@ -21,6 +25,25 @@ namespace BRIDATOR.FENREVO.Unterwegs.WebCamModule
         {
         }
 
+        /// <summary>
+        /// Registers the webcam tab, its region views and pages under the names the callers
+        /// navigate to, then the "WebcamStreets" and "WebcamFavorite" state machines.
+        /// </summary>
+        public void RegisterTypes(IContainerRegistry containerRegistry)
+        {
+            containerRegistry.RegisterForNavigation<WebCamStartPage>(PageNames.WebCamStart);
+            containerRegistry.RegisterForNavigation<WebcamDetailsPage>(PageNames.WebCamDetailsPage);
+            containerRegistry.RegisterForNavigation<WebcamStreetItemsPage>(PageNames.StreetWebcamItemsPage);
+
+            containerRegistry.RegisterForRegionNavigation<WebCamCarouselPage>(PageNames.WebCamCarouselView);
+            containerRegistry.RegisterForRegionNavigation<WebCamFavoritePage>(WebCamNames.WebCamFavoritesView);
+            containerRegistry.RegisterForRegionNavigation<WebCamCloseByPage>(WebCamNames.WebCamCloseByView);
+            containerRegistry.RegisterForRegionNavigation<WebCamStreetsSelectionPage, WebCamStreetSelectionPageViewModel>(WebCamNames.WebCamStreetNavigationView);
+
+            RegisterWebCameraStreetListStateMachine();
+            RegisterWebCameraCarouselStateMachine();
+        }
+
         private void RegisterWebCameraStreetListStateMachine()
         {
             // The logger is resolved outside the try block, so a failure here propagates to the
@@ -32,21 +55,17 @@ namespace BRIDATOR.FENREVO.Unterwegs.WebCamModule
                 var applicationStateManager = Prism.Ioc.ContainerLocator.Container.Resolve<IApplicationStateManager>();
                 StateMachine<ApplicationMachineState, ApplicationStateTrigger> applicationMachine =
                     new StateMachine<ApplicationMachineState,
-                                    ApplicationStateTrigger>(ApplicationMachineState.Closed);
+                                    ApplicationStateTrigger>(ApplicationMachineState.InIdle);
 
-                // Both triggers lead to WebCamStreetList; Stateless throws on any other trigger
-                // fired while Closed.
-                applicationMachine.Configure(ApplicationMachineState.Closed)
-                    .Permit(ApplicationStateTrigger.WebCamStreetListButtonClicked,
-                            ApplicationMachineState.WebCamStreetList)
-                    .Permit(ApplicationStateTrigger.FavoriteListButtonClicked,
-                            ApplicationMachineState.WebCamStreetList);
+                // A favourite change requires the street list to load again.
+                applicationMachine.Configure(ApplicationMachineState.InIdle)
+                    .Permit(ApplicationStateTrigger.WebCamerasFavoriteChanged,
+                            ApplicationMachineState.RefreshRequired);
 
-                // Only PreventAccessBack leaves this state, unlike the favourites machine, which
-                // leaves on BackButtonPressed.
-                applicationMachine.Configure(ApplicationMachineState.WebCamStreetList)
-                    .Permit(ApplicationStateTrigger.PreventAccessBack,
-                            ApplicationMachineState.Closed);
+                // The street list fires WebCamerasStreetListRefreshed once it has loaded.
+                applicationMachine.Configure(ApplicationMachineState.RefreshRequired)
+                    .Permit(ApplicationStateTrigger.WebCamerasStreetListRefreshed,
+                            ApplicationMachineState.InIdle);
 
                 // Registered under the key "WebcamStreets"; lookups of this machine must use the
                 // same string.
@@ -72,22 +91,20 @@ namespace BRIDATOR.FENREVO.Unterwegs.WebCamModule
                 var eventAggregator = Prism.Ioc.ContainerLocator.Container.Resolve<IEventAggregator>();
                 StateMachine<ApplicationMachineState, ApplicationStateTrigger> applicationMachine =
                         new StateMachine<ApplicationMachineState,
-                                        ApplicationStateTrigger>(ApplicationMachineState.Closed);
+                                        ApplicationStateTrigger>(ApplicationMachineState.InIdle);
 
-                applicationMachine.Configure(ApplicationMachineState.Closed)
-                    .Permit(ApplicationStateTrigger.WebCamStreetListButtonClicked,
-                            ApplicationMachineState.WebCamStreetList)
-                    .Permit(ApplicationStateTrigger.FavoriteListButtonClicked,
-                            ApplicationMachineState.WebCamStreetList);
+                applicationMachine.Configure(ApplicationMachineState.InIdle)
+                    .Permit(ApplicationStateTrigger.WebCamerasFavoriteChanged,
+                            ApplicationMachineState.RefreshRequired);
 
-                // Both opening triggers publish MainPageRefreshEvent with a null payload, so
-                // subscribers must accept null. BackButtonPressed returns to Closed without
-                // publishing.
-                applicationMachine.Configure(ApplicationMachineState.WebCamStreetList)
-                    .Permit(ApplicationStateTrigger.BackButtonPressed,
-                            ApplicationMachineState.Closed)
-                    .OnEntryFrom(ApplicationStateTrigger.WebCamStreetListButtonClicked, () => eventAggregator.GetEvent<MainPageRefreshEvent>().Publish(null))
-                    .OnEntryFrom(ApplicationStateTrigger.FavoriteListButtonClicked, () => eventAggregator.GetEvent<MainPageRefreshEvent>().Publish(null));
+                // Each favourite change publishes MainPageRefreshEvent with a null payload, so
+                // subscribers must accept null. WebCamerasFavoriteRefreshed returns to InIdle
+                // without publishing.
+                applicationMachine.Configure(ApplicationMachineState.RefreshRequired)
+                    .PermitReentry(ApplicationStateTrigger.WebCamerasFavoriteChanged)
+                    .Permit(ApplicationStateTrigger.WebCamerasFavoriteRefreshed,
+                            ApplicationMachineState.InIdle)
+                    .OnEntryFrom(ApplicationStateTrigger.WebCamerasFavoriteChanged, () => eventAggregator.GetEvent<MainPageRefreshEvent>().Publish(null));
 
                 // Registered under "WebcamFavorite", distinct from the street list key.
                 applicationStateManager.RegisterStateMachine("WebcamFavorite", applicationMachine, true);

@@ -26,6 +26,7 @@ using Xamarin.Essentials;
 using Xamarin.Essentials.Interfaces;
 using Xamarin.Forms;
 using Xamarin.Forms.Maps;
+using RESX = BRIDATOR.FENREVO.Unterwegs.Common.RESX;
 
 namespace BRIDATOR.FENREVO.Unterwegs.DestinationsModule.ViewModels
 {
@@ -403,7 +404,7 @@ namespace BRIDATOR.FENREVO.Unterwegs.DestinationsModule.ViewModels
         {
             base.OnAppearing();
             // Stops the timing for opening this page once it is visible.
-            _performanceManager.Stop(PerformanceMetric.OpenEditDestination);
+            _performanceManager.Stop(PerformanceMetric.DestinationPageLoading_FX);
         }
 
         /// <summary>
@@ -446,7 +447,7 @@ namespace BRIDATOR.FENREVO.Unterwegs.DestinationsModule.ViewModels
                     };
                     // New destinations start with the themed default bubble colour, which the
                     // ButtonColor handler also writes into the model.
-                    ButtonColor = CommonHelper.GetResource("BubbleBGInitial");
+                    ButtonColor = (Color)CommonHelper.GetResource("BubbleBGInitial");
                     Iconsource = _destinationModel.ImageSource;
                     // New destinations use the "add" title instead of the "edit" title set in the
                     // constructor.
@@ -480,7 +481,7 @@ namespace BRIDATOR.FENREVO.Unterwegs.DestinationsModule.ViewModels
         /// callback receives. Any of these four properties set before _destinationModel exists
         /// throws, which is why the constructor only sets properties this override ignores.
         /// </summary>
-        public override void OnPropertyChanged(string propertyName)
+        public override void OnPropertyChanged([System.Runtime.CompilerServices.CallerMemberName] string propertyName = null)
         {
             base.OnPropertyChanged(propertyName);
 

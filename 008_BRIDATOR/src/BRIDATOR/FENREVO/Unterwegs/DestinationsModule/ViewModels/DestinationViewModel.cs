@@ -5,7 +5,6 @@ using System.Reflection;
 using System.Threading;
 using System.Threading.Tasks;
 using BRIDATOR.FENREVO.CommonLibraries.Logging;
-using BRIDATOR.FENREVO.CommonLibraries.Settings.Implementations.Cache;
 using BRIDATOR.FENREVO.Unterwegs.Common.Enums;
 using BRIDATOR.FENREVO.Unterwegs.Common.Helpers;
 using BRIDATOR.FENREVO.Unterwegs.Common.Implementations;
@@ -349,13 +348,12 @@ namespace BRIDATOR.FENREVO.Unterwegs.DestinationsModule.ViewModels
 
         private async Task<RouteModel> GetRouteModelAsync()
         {
-            // The route is always built from the destination stored under
-            // CurrentLocationDestinationId. The RouteModel passed to the command is not used.
-            var destinationModel = await this._destinationManager.GetDestinationByIdAsync(SharedConstants.CurrentLocationDestinationId);
-            var routeModel = new RouteModel
-            {
-                Destination = destinationModel,
-            };
+            // The route runs from the current location to the selected destination, the trip the
+            // traffic box shows. The RouteModel passed to the command is not used.
+            var routeModel = RouteModel.Create();
+            routeModel.DestinationFrom = await this._destinationManager.GetCurrentLocationAsync();
+            routeModel.DestinationTo = this.SelectedDestination;
+            routeModel.TravelType = TravelType.Car;
             return routeModel;
         }
 
@@ -416,7 +414,16 @@ namespace BRIDATOR.FENREVO.Unterwegs.DestinationsModule.ViewModels
                         this.SelectedDestination = null;
                     });
 
-                    this._matomoAnalytics.TrackEvent(MatomoCategory.MainPage, MatomoAction.DeleteRoute, "Destination");
+                    this._matomoAnalytics.TrackEvent(MatomoCategory.MainPage, MatomoAction.ItemRemoved, "Destination");
+                }
+                else
+                {
+                    // An edited destination replaces the old entry, so the bar shows its new name
+                    // and icon.
+                    await Xamarin.Forms.Device.InvokeOnMainThreadAsync(() =>
+                    {
+                        this.Destinations[this.Destinations.IndexOf(existingDestination)] = destination.CopyObject();
+                    });
                 }
 
                 await Xamarin.Forms.Device.InvokeOnMainThreadAsync(() =>
@@ -593,7 +600,7 @@ namespace BRIDATOR.FENREVO.Unterwegs.DestinationsModule.ViewModels
                     var trips = await Task.Run(async () => await this._tripManager.GetTripAsync(
                         currentDestination,
                         this.SelectedDestination,
-                        TravelType.Motorized,
+                        TravelType.Car,
                         false,
                         this._cancellationTokenSource.Token));
 
@@ -667,7 +674,7 @@ namespace BRIDATOR.FENREVO.Unterwegs.DestinationsModule.ViewModels
                 var trip = await Task.Run(() => this._tripManager.GetTripFromCache(
                     currentDestination,
                     this.SelectedDestination,
-                    TravelType.Motorized));
+                    TravelType.Car));
 
                 // A cache miss leaves the -1 values and the hidden box in place for the live
                 // request to fill.

@@ -11,6 +11,13 @@ namespace BRIDATOR.FENREVO.Unterwegs.DestinationsModule.Views
     [XamlCompilation(XamlCompilationOptions.Compile)]
     public partial class DestinationIconSelectionView : ContentView
     {
+        /// <summary>
+        /// Two-way by default, so a selection made inside this view flows back to the bound source
+        /// without the binding having to ask for it; the default value is null until a source supplies
+        /// an icon.
+        /// </summary>
+        public static BindableProperty IconInformationProperty = BindableProperty.Create("IconInformation", typeof (IIconInformation), typeof (DestinationIconSelectionView), (object) null, BindingMode.TwoWay);
+
         private const string DefaultIconSource = "BRIDATOR.FENREVO.Unterwegs.Common.Resources.LocationPin.svg";
         private readonly HashSet<RoundedButton> _colorButtons;
         private readonly Dictionary<RoundedButton, RoundedButton> _iconButtons;

@@ -45,7 +45,7 @@ namespace BRIDATOR.FENREVO.Unterwegs.NewsModule.ViewModels
             _performanceManager = performanceManager;
             OpenLinkCommand = new DelegateCommand<string>(async (url) =>
             {
-                _matomoAnalytics.TrackEvent(MatomoCategory.App, MatomoAction.Select, "URL: " + url);
+                _matomoAnalytics.TrackEvent(MatomoCategory.Usage, MatomoAction.NewsDetailsClicked, "URL: " + url);
                 await OpenBrowser(url);
             });
         }
@@ -180,13 +180,13 @@ namespace BRIDATOR.FENREVO.Unterwegs.NewsModule.ViewModels
                     // enough, so the backend call and bridator metric are skipped.
                     if (navigateWithoutLoadingLatestData is true)
                     {
-                        _performanceManager.StopMetricWithTimePerObjectsResultHandler(PerformanceMetric.NewsLoadedFromCacheTime, News?.Count ?? 0);
+                        _performanceManager.StopMetricWithTimePerObjectsResultHandler(PerformanceMetric.RegionFenrevoNewsLoadingFromCache_OD, News?.Count ?? 0);
                         return;
                     }
                 }
 
                 await InitializeNewsAsync();
-                _performanceManager.StopMetricWithTimePerObjectsResultHandler(PerformanceMetric.NewsDenoiseTime, News?.Count ?? 0);
+                _performanceManager.StopMetricWithTimePerObjectsResultHandler(PerformanceMetric.RegionFenrevoNewsLoadingFromBackend_DD, News?.Count ?? 0);
             }
             catch (Exception ex)
             {

@@ -54,7 +54,7 @@ namespace BRIDATOR.FENREVO.Unterwegs.NewsModule.ViewModels
 
             OpenLinkCommand = new DelegateCommand<string>(async (url) =>
             {
-                _matomoAnalytics.TrackEvent(MatomoCategory.App, MatomoAction.Select, "URL: " + url);
+                _matomoAnalytics.TrackEvent(MatomoCategory.Usage, MatomoAction.NewsDetailsClicked, "URL: " + url);
                 await browserProxy.OpenAsync(url);
             });
         }

@@ -56,7 +56,7 @@ namespace BRIDATOR.FENREVO.Unterwegs.RestAreasModule.ViewModels
 
         #region public and protected Properties
 
-        public override MatomoAction MatomoTrackingAction => MatomoAction.RestAreaDetails;
+        public override MatomoAction MatomoTrackingAction => MatomoAction.RestAreaDetailsOpened;
 
         public string ImageSource
         {
@@ -313,17 +313,17 @@ namespace BRIDATOR.FENREVO.Unterwegs.RestAreasModule.ViewModels
             // unchanged.
             switch (type)
             {
-                case RestStationType.RestingStation:
+                case RestStationType.Rs:
                     RestAreaIconSource = ImageHelper.GetResource(RestStationRsIcon);
                     RestAreaName = $"{_localizationResourceManager.GetValue(TranslationKeys.RestAreaRestingStation)} {restArea?.Name}";
                     break;
 
-                case RestStationType.RestingPlace:
+                case RestStationType.Rp:
                     RestAreaIconSource = ImageHelper.GetResource(RestStationRpIcon);
                     RestAreaName = $"{_localizationResourceManager.GetValue(TranslationKeys.RestAreaRestingPlace)} {restArea?.Name}";
                     break;
 
-                case RestStationType.ParkingPlace:
+                case RestStationType.Pp:
                     RestAreaIconSource = ImageHelper.GetResource(RestStationPpIcon);
                     RestAreaName = $"{_localizationResourceManager.GetValue(TranslationKeys.RestAreaParkingPlace)} {restArea?.Name}";
                     break;
@@ -342,12 +342,12 @@ namespace BRIDATOR.FENREVO.Unterwegs.RestAreasModule.ViewModels
 
             switch (status)
             {
-                case TruckParkingStatus.Available:
+                case TruckParkingStatus.Free:
                     TruckAvailableIconSource = ImageHelper.GetResource(TruckAvailableIcon);
                     IsTruckAvailableIconVisible = true;
                     break;
 
-                case TruckParkingStatus.Unavailable:
+                case TruckParkingStatus.Occupied:
                     TruckAvailableIconSource = ImageHelper.GetResource(TruckUnavailableIcon);
                     IsTruckAvailableIconVisible = true;
                     break;

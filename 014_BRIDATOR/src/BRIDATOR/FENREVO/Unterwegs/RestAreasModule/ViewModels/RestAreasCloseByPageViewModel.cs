@@ -6,6 +6,7 @@ using System.Linq;
 using System.Threading.Tasks;
 using BRIDATOR.FENREVO.CommonLibraries.Logging;
 using BRIDATOR.FENREVO.Unterwegs.Common.Implementations;
+using BRIDATOR.FENREVO.Unterwegs.Common.Implementations.LocationService;
 using BRIDATOR.FENREVO.Unterwegs.Common.Interfaces;
 using BRIDATOR.FENREVO.Unterwegs.Common.Interfaces.Manager;
 using BRIDATOR.FENREVO.Unterwegs.Common.Interfaces.Proxy;
@@ -264,11 +265,11 @@ namespace BRIDATOR.FENREVO.Unterwegs.RestAreasModule.ViewModels
             }
         }
 
-        private async Task InitializeCloseByRestAreasAsync(LocationService.LocationServiceResult location)
+        private async Task InitializeCloseByRestAreasAsync(LocationServiceResult location)
         {
             try
             {
-                _performanceManager.Start(PerformanceMetric.RestAreaTimeToLoadNearestResults);
+                _performanceManager.Start(PerformanceMetric.RestAreasCloseByPageLoadingFromBackend_DD);
 
                 var restAreas = await GetRestAreaInformationAsync();
 
@@ -276,7 +277,7 @@ namespace BRIDATOR.FENREVO.Unterwegs.RestAreasModule.ViewModels
                 // narrows the list before the distance filter.
                 var filteredModels = _queryBuilder == null ? restAreas : _searchEngine.Execute(_queryBuilder, restAreas);
 
-                _performanceManager.Start(PerformanceMetric.RestAreaCalculateDistance);
+                _performanceManager.Start(PerformanceMetric.DistanceCalculationRestAreas_OD);
                 // Keeps only models within RestAreaSearchRadiusInMeter (10,000 m) of the given
                 // location.
                 var surroundingAreaModels = _distanceCalculationService.FindObjectsInSurroundingArea(
@@ -286,7 +287,7 @@ namespace BRIDATOR.FENREVO.Unterwegs.RestAreasModule.ViewModels
                         Longitude = location.Location.Longitude
                     },
                     filteredModels, RestAreaSearchRadiusInMeter);
-                _performanceManager.Stop(PerformanceMetric.RestAreaCalculateDistance);
+                _performanceManager.Stop(PerformanceMetric.DistanceCalculationRestAreas_OD);
 
                 if (Position != null)
                 {
@@ -338,7 +339,7 @@ namespace BRIDATOR.FENREVO.Unterwegs.RestAreasModule.ViewModels
                     return;
                 }
 
-                _performanceManager.Stop(PerformanceMetric.RestAreaTimeToLoadNearestResults);
+                _performanceManager.Stop(PerformanceMetric.RestAreasCloseByPageLoadingFromBackend_DD);
             }
             catch (Exception e)
             {
@@ -351,7 +352,7 @@ namespace BRIDATOR.FENREVO.Unterwegs.RestAreasModule.ViewModels
             try
             {
                 _performanceManager.StartMetricWithTimePerObjectsResultHandler(
-                    PerformanceMetric.RestAreaTimePerObjectWhenLoadingCachedResults);
+                    PerformanceMetric.RestAreasCloseByPageLoadingFromCache_OD);
                 // Uses the same cache key as the store call in InitializeCloseByRestAreasAsync.
                 var filteredModels = await _restStationsManager.GetRestStationsFromCacheAsync(nameof(RestAreasCloseByPageViewModel));
 
@@ -361,7 +362,7 @@ namespace BRIDATOR.FENREVO.Unterwegs.RestAreasModule.ViewModels
                 {
                     _restAreas = filteredModels.ToList();
                     _performanceManager.StopMetricWithTimePerObjectsResultHandler(
-                        PerformanceMetric.RestAreaTimePerObjectWhenLoadingCachedResults, filteredModels.Count(), true);
+                        PerformanceMetric.RestAreasCloseByPageLoadingFromCache_OD, filteredModels.Count(), true);
                 }
             }
             catch (Exception ex)

@@ -1,6 +1,5 @@
 using BRIDATOR.FENREVO.CommonLibraries.Logging;
 using BRIDATOR.FENREVO.Unterwegs.Common;
-using BRIDATOR.FENREVO.Unterwegs.Common.DependencyInjection;
 using BRIDATOR.FENREVO.Unterwegs.Common.Enums;
 using BRIDATOR.FENREVO.Unterwegs.Common.Implementations;
 using BRIDATOR.FENREVO.Unterwegs.Common.Implementations.Performance;
@@ -11,6 +10,7 @@ using BRIDATOR.FENREVO.Unterwegs.Common.Models;
 using BRIDATOR.FENREVO.Unterwegs.Common.Models.Events;
 using BRIDATOR.FENREVO.Unterwegs.Common.RESX;
 using BRIDATOR.FENREVO.Unterwegs.Common.ViewModels;
+using BRIDATOR.FENREVO.Unterwegs.RestAreasModule.Constants;
 using BRIDATOR.FENREVO.Unterwegs.RestAreasModule.Models.Events;
 using BRIDATOR.FENREVO.Unterwegs.RestAreasModule.Views;
 using Prism.Commands;
@@ -53,8 +53,8 @@ public class RestAreasStartPageViewModel : ViewModelBase
     /// </summary>
     private static readonly IList<string> _tabs = new List<string>
     {
-        nameof(RestAreasCloseByView),
-        nameof(RestAreasStreetNavigationView),
+        RestAreasNames.RestAreasCloseByView,
+        RestAreasNames.RestAreasStreetNavigationView,
     };
 
     private bool _wasInitializationEventTriggered;
@@ -306,7 +306,7 @@ public class RestAreasStartPageViewModel : ViewModelBase
         {
             // The measured span covers base.OnAppearing and both subscriptions. If they throw,
             // Stop is skipped and the metric is left running.
-            _performanceManager.Start(PerformanceMetric.RestAreasInit);
+            _performanceManager.Start(PerformanceMetric.RestAreasStartPageLoading_FX);
             base.OnAppearing();
 
             // Subscriptions are made on every appearance and released in OnDisappearing, so
@@ -336,7 +336,7 @@ public class RestAreasStartPageViewModel : ViewModelBase
                         _singleExecutionGuard.RunAction(RefreshPages);
                     }
                 });
-            _performanceManager.Stop(PerformanceMetric.RestAreasInit);
+            _performanceManager.Stop(PerformanceMetric.RestAreasStartPageLoading_FX);
         }
         catch (Exception e)
         {
@@ -360,7 +360,7 @@ public class RestAreasStartPageViewModel : ViewModelBase
             base.OnNavigatedTo(parameters);
 
             // With no previous region selected, the close-by tab is the default.
-            _selectedRegionViewName ??= nameof(RestAreasCloseByView);
+            _selectedRegionViewName ??= RestAreasNames.RestAreasCloseByView;
 
             // A region name that is not a tab leaves the index and regions untouched.
             if (_tabs.Contains(_selectedRegionViewName))
@@ -378,7 +378,7 @@ public class RestAreasStartPageViewModel : ViewModelBase
         }
     }
 
-    public override void OnPropertyChanged(string propertyName)
+    public override void OnPropertyChanged([System.Runtime.CompilerServices.CallerMemberName] string propertyName = null)
     {
         base.OnPropertyChanged(propertyName);
 
@@ -437,78 +437,78 @@ public class RestAreasStartPageViewModel : ViewModelBase
 
                 switch (item.TranslationKey)
                 {
-                    case TranslationKeys.RestAreaWithFacilities:
+                    case nameof(TranslationKeys.RestAreaWithFacilities):
                         // Each And is keyed by the item's TranslationKey, so every selected item
                         // adds bridator own condition under bridator own key. Type is assumed non-null here,
                         // and a model with a null Type would throw when the query runs.
                         _queryBuilder.And(item.TranslationKey, (model) => model.Type!.Contains("RS"));
                         break;
 
-                    case TranslationKeys.RestAreaWithoutFacilities:
+                    case nameof(TranslationKeys.RestAreaWithoutFacilities):
                         _queryBuilder.And(item.TranslationKey, (model) => model.Type!.Contains("RP"));
                         break;
 
-                    case TranslationKeys.ParkingSpace:
+                    case nameof(TranslationKeys.ParkingSpace):
                         _queryBuilder.And(item.TranslationKey, (model) => model.Type!.Contains("PP"));
                         break;
 
-                    case TranslationKeys.Shop:
+                    case nameof(TranslationKeys.Shop):
                         // Comparing with true treats a null status the same as false, so stops
                         // with unknown facility data are excluded.
                         _queryBuilder.And(item.TranslationKey, (model) => model.ShopStatus == true);
                         break;
 
-                    case TranslationKeys.FacilityFastfood:
+                    case nameof(TranslationKeys.FacilityFastfood):
                         _queryBuilder.And(item.TranslationKey, (model) => model.FastfoodStatus == true);
                         break;
 
-                    case TranslationKeys.FacilityRestaurant:
+                    case nameof(TranslationKeys.FacilityRestaurant):
                         _queryBuilder.And(item.TranslationKey, (model) => model.FoodStatus == true);
                         break;
 
-                    case TranslationKeys.FacilityGasstation:
+                    case nameof(TranslationKeys.FacilityGasstation):
                         _queryBuilder.And(item.TranslationKey, (model) => model.GasolineStatus == true);
                         break;
 
-                    case TranslationKeys.ChargingStation:
+                    case nameof(TranslationKeys.ChargingStation):
                         _queryBuilder.And(item.TranslationKey, (model) => model.Electric == true);
                         break;
 
-                    case TranslationKeys.Hotel:
+                    case nameof(TranslationKeys.Hotel):
                         _queryBuilder.And(item.TranslationKey, (model) => model.HotelStatus == true);
                         break;
 
-                    case TranslationKeys.FacilityPlayground:
+                    case nameof(TranslationKeys.FacilityPlayground):
                         _queryBuilder.And(item.TranslationKey, (model) => model.Playground == true);
                         break;
 
-                    case TranslationKeys.FacilityATM:
+                    case nameof(TranslationKeys.FacilityATM):
                         _queryBuilder.And(item.TranslationKey, (model) => model.Atm == true);
                         break;
 
-                    case TranslationKeys.FacilityAccessible:
+                    case nameof(TranslationKeys.FacilityAccessible):
                         _queryBuilder.And(item.TranslationKey, (model) => model.HandicapAccessible == true);
                         break;
 
-                    case TranslationKeys.FacilityShower:
+                    case nameof(TranslationKeys.FacilityShower):
                         _queryBuilder.And(item.TranslationKey, (model) => model.Shower == true);
                         break;
 
-                    case TranslationKeys.FacilityInternet:
+                    case nameof(TranslationKeys.FacilityInternet):
                         _queryBuilder.And(item.TranslationKey, (model) => model.Internetterminal == true);
                         break;
 
-                    case TranslationKeys.FacilityBusFriendly:
+                    case nameof(TranslationKeys.FacilityBusFriendly):
                         _queryBuilder.And(item.TranslationKey, (model) => model.CoachFriendly == true);
                         break;
 
-                    case TranslationKeys.TruckParking:
+                    case nameof(TranslationKeys.TruckParking):
                         // Truck parking counts as available only when at least one truck space is
                         // reported. A value of 0 excludes the stop.
                         _queryBuilder.And(item.TranslationKey, (model) => model.ParkingSpacesTruck > 0);
                         break;
 
-                    case TranslationKeys.FacilityDefibrillator:
+                    case nameof(TranslationKeys.FacilityDefibrillator):
                         _queryBuilder.And(item.TranslationKey, (model) => model.Defibrillator == true);
                         break;
                 }
@@ -659,12 +659,12 @@ public class RestAreasStartPageViewModel : ViewModelBase
             // OnNavigatedTo do not catch it.
             switch (_tabs[SelectedTabIndex])
             {
-                case nameof(RestAreasCloseByView):
-                    NavigateInsideRegion("RestAreaCloseByRegion", nameof(RestAreasCloseByView), PrepareNavigationParameters());
+                case RestAreasNames.RestAreasCloseByView:
+                    NavigateInsideRegion("RestAreaCloseByRegion", RestAreasNames.RestAreasCloseByView, PrepareNavigationParameters());
                     break;
 
-                case nameof(RestAreasStreetNavigationView):
-                    NavigateInsideRegion("RestAreaStreetRegion", nameof(RestAreasStreetNavigationView), PrepareNavigationParameters());
+                case RestAreasNames.RestAreasStreetNavigationView:
+                    NavigateInsideRegion("RestAreaStreetRegion", RestAreasNames.RestAreasStreetNavigationView, PrepareNavigationParameters());
                     break;
             }
         });

@@ -111,13 +111,13 @@ namespace BRIDATOR.FENREVO.Unterwegs.RestAreasModule.ViewModels
                 // Read on every navigation, so navigating without the parameter clears a previous
                 // query.
                 _queryBuilder = navigationContext?.Parameters?.GetValue<QueryBuilder<ParkingInfoModel>>("QueryBuilder");
-                _performanceManager.Start(PerformanceMetric.RestAreasStreetPageOnNavigatedTo);
+                _performanceManager.Start(PerformanceMetric.RestAreasStreetSelectionPageLoading_DD);
 
                 base.OnNavigatedTo(navigationContext);
 
                 // Skipped when the base call throws, so the metric is started without being
                 // stopped.
-                _performanceManager.Stop(PerformanceMetric.RestAreasStreetPageOnNavigatedTo);
+                _performanceManager.Stop(PerformanceMetric.RestAreasStreetSelectionPageLoading_DD);
             }
             catch (Exception ex)
             {

@@ -31,7 +31,7 @@ namespace BRIDATOR.FENREVO.Unterwegs.RestAreasModule.Views
             InitializeComponent();
             // Binds this page's property to the view model's ShowFilterBottomSheet, so the view
             // model opens the sheet through the page's BindingContext.
-            SetBinding(ShowFilterBottomSheetProperty, nameof(ShowFilterBottomSheet));
+            this.SetBinding(ShowFilterBottomSheetProperty, nameof(ShowFilterBottomSheet));
         }
 
         /// <inheritdoc />

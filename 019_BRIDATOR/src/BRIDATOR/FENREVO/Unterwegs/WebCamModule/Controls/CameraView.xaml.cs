@@ -41,13 +41,6 @@ namespace BRIDATOR.FENREVO.Unterwegs.WebCamModule.Controls
         public static readonly BindableProperty WebCamModelProperty =
             BindableProperty.Create(nameof(WebCamModel), typeof(WebCamModel), typeof(CameraView), defaultBindingMode: BindingMode.TwoWay);
 
-        /// <summary>
-        /// Resolved once per view from the global Prism container. It is used only to publish
-        /// snackbar messages.
-        /// </summary>
-        private readonly IEventAggregator _eventAggregator = ContainerLocator.Container
-            .Resolve<IEventAggregator>();
-
         public CameraView()
         {
             InitializeComponent();
@@ -268,15 +261,8 @@ namespace BRIDATOR.FENREVO.Unterwegs.WebCamModule.Controls
             // away.
             SetAccessibilityText();
 
+            // The command's owner confirms the change with a snackbar.
             StarCommand?.Execute(WebCamModel);
-
-            string snackBarMessage = WebCamModel.IsFavorite
-                ? TranslationHelper.GetResource(TranslationKeys.WebcamAdded)
-                : TranslationHelper.GetResource(TranslationKeys.WebcamDeleted);
-            // The confirmation matches the state after the toggle: "added" when now a favourite,
-            // "deleted" otherwise.
-            _eventAggregator.GetEvent<SnackBarMessageEvent>()
-                .Publish(new SnackBarMessageEventParams(snackBarMessage, null, null, true));
         }
 
         /// <summary>

@@ -62,9 +62,8 @@ namespace BRIDATOR.FENREVO.Unterwegs.WebCamModule.ViewModels
                         // silently.
                         if (_isWebCamClickable)
                         {
-                            // Null slots of the last page are kept in this flattened list, so
-                            // receivers see up to three nulls at the end.
-                            var allWebCams = WebCamsCarousel?.SelectMany(x => new[] { x.Cam1, x.Cam2, x.Cam3, x.Cam4 }).ToList();
+                            // The empty slots of the last page are left out of this flattened list.
+                            var allWebCams = WebCamsCarousel?.SelectMany(x => new[] { x.Cam1, x.Cam2, x.Cam3, x.Cam4 }).Where(x => x != null).ToList();
                             _eventAggregator.GetEvent<ShowWebCamPageContentEvent>()
                             .Publish(new ShowWebCamDetailsPageEventParams(_origin, model, allWebCams));
                         }
@@ -217,12 +216,12 @@ namespace BRIDATOR.FENREVO.Unterwegs.WebCamModule.ViewModels
 
                 IsUserLoggedIntoCivi = _userInfoService.IsLoggedToCivi;
 
-                if (_origin != ShowWebCamOrigin.InvalidOrigin)
+                if (_origin != ShowWebCamOrigin.MainPage)
                 {
                     var showWebCams = true;
                     // Favorites need a logged-in user: the login prompt is set up and the passed
                     // cameras are hidden while signed out.
-                    if (_origin == ShowWebCamOrigin.Favorites)
+                    if (_origin == ShowWebCamOrigin.FavoriteWebCams)
                     {
                         EnsureUserIsLoggedIn();
                         showWebCams = _userInfoService.IsLoggedToCivi;
@@ -243,7 +242,7 @@ namespace BRIDATOR.FENREVO.Unterwegs.WebCamModule.ViewModels
 
                         if (_navigateWithoutLoadingLatestData == true)
                         {
-                            _performanceManager.StopMetricWithTimePerObjectsResultHandler(PerformanceMetric.ShowWebCamOnHomeScreenPlaceholders, WebCamsCount);
+                            _performanceManager.StopMetricWithTimePerObjectsResultHandler(PerformanceMetric.WebCamsCarouselPageLoadingFromMainPageFromCache_OD, WebCamsCount);
                             return;
                         }
                     }
@@ -253,7 +252,7 @@ namespace BRIDATOR.FENREVO.Unterwegs.WebCamModule.ViewModels
                     if (_dataInitialized == true && _userInfoService.IsLoggedToCivi)
                     {
                         await InitializeWebCamCarouselAsync();
-                        _performanceManager.StopMetricWithTimePerObjectsResultHandler(PerformanceMetric.ShowWebCamOnHomeScreenFromApi, WebCamsCount);
+                        _performanceManager.StopMetricWithTimePerObjectsResultHandler(PerformanceMetric.WebCamsCarouselPageLoadingFromMainPageFromBackend_DD, WebCamsCount);
                     }
                 }
             }
@@ -272,7 +271,7 @@ namespace BRIDATOR.FENREVO.Unterwegs.WebCamModule.ViewModels
 
                 // Only the home-screen path (no origin) with an explicit loading flag announces a
                 // refresh; a navigation without that parameter publishes nothing.
-                if (_origin == ShowWebCamOrigin.InvalidOrigin && _navigateWithoutLoadingLatestData != null)
+                if (_origin == ShowWebCamOrigin.MainPage && _navigateWithoutLoadingLatestData != null)
                 {
                     _eventAggregator.GetEvent<RegionContentRefreshedEvent>().Publish(new RegionContentRefreshedEventParams());
                 }
@@ -338,11 +337,11 @@ namespace BRIDATOR.FENREVO.Unterwegs.WebCamModule.ViewModels
                     try
                     {
                         await StartLoadingActivityIndicator();
-                        _matomoAnalytics.TrackEvent(category: MatomoCategory.Contribution, action: MatomoAction.Click, name: "Webcams home block");
+                        _matomoAnalytics.TrackEvent(category: MatomoCategory.Usage, action: MatomoAction.ButtonClicked, name: "Webcams home block");
                         var civiLoginSuccess = await _civiManager.LoginThroughBrowserAsync();
                         // The home-screen path (no origin) does not reload here; it relies on the
                         // next navigation.
-                        if (_origin != ShowWebCamOrigin.InvalidOrigin)
+                        if (_origin != ShowWebCamOrigin.MainPage)
                         {
                             await InitializeWebCamsFromParameter(_userInfoService.IsLoggedToCivi);
                         }
@@ -377,7 +376,7 @@ namespace BRIDATOR.FENREVO.Unterwegs.WebCamModule.ViewModels
 
             var navigationParameters = navigationContext.Parameters;
             _inputWebCams = null;
-            _origin = ShowWebCamOrigin.InvalidOrigin;
+            _origin = ShowWebCamOrigin.MainPage;
 
             // GetValue<bool> on a missing key is expected to give false, so a caller has to pass
             // DataInitialized as true to get a service load.
@@ -399,7 +398,7 @@ namespace BRIDATOR.FENREVO.Unterwegs.WebCamModule.ViewModels
                                             && navigationParameters.GetValue<bool>("WebCamShowCarouselTextIndicator");
                 _origin = navigationParameters.ContainsKey("WebCamDetailsOrigin")
                             ? navigationParameters.GetValue<ShowWebCamOrigin>("WebCamDetailsOrigin")
-                            : ShowWebCamOrigin.InvalidOrigin;
+                            : ShowWebCamOrigin.MainPage;
                 _orderWebcams = !navigationParameters.ContainsKey("OrderItems") || navigationParameters.GetValue<bool>("OrderItems");
                 _noWebcamsText = navigationParameters.ContainsKey("WebCamEmptyText")
                     ? navigationParameters.GetValue<string>("WebCamEmptyText")
@@ -410,7 +409,7 @@ namespace BRIDATOR.FENREVO.Unterwegs.WebCamModule.ViewModels
         {
             try
             {
-                _performanceManager.StartMetricWithTimePerObjectsResultHandler(PerformanceMetric.LoadWebcamFavoritesApi);
+                _performanceManager.StartMetricWithTimePerObjectsResultHandler(PerformanceMetric.RegionFavoritesCarouselLoadingFromBackend_DD);
 
                 await Task.Run(async () =>
                 {
@@ -423,7 +422,7 @@ namespace BRIDATOR.FENREVO.Unterwegs.WebCamModule.ViewModels
                     SetEmptyCamsText();
                 }
 
-                _performanceManager.StopMetricWithTimePerObjectsResultHandler(PerformanceMetric.LoadWebcamFavoritesApi, WebCamsCount);
+                _performanceManager.StopMetricWithTimePerObjectsResultHandler(PerformanceMetric.RegionFavoritesCarouselLoadingFromBackend_DD, WebCamsCount);
             }
             catch (Exception e)
             {
@@ -448,7 +447,7 @@ namespace BRIDATOR.FENREVO.Unterwegs.WebCamModule.ViewModels
                     return;
                 }
 
-                _performanceManager.StartMetricWithTimePerObjectsResultHandler(PerformanceMetric.LoadWebcamFavoritesCache);
+                _performanceManager.StartMetricWithTimePerObjectsResultHandler(PerformanceMetric.RegionFavoritesCarouselLoadingFromCache_OD);
 
                 await Task.Run(async () =>
                 {
@@ -461,7 +460,7 @@ namespace BRIDATOR.FENREVO.Unterwegs.WebCamModule.ViewModels
                     SetEmptyCamsText();
                 }
 
-                _performanceManager.StopMetricWithTimePerObjectsResultHandler(PerformanceMetric.LoadWebcamFavoritesCache, WebCamsCount);
+                _performanceManager.StopMetricWithTimePerObjectsResultHandler(PerformanceMetric.RegionFavoritesCarouselLoadingFromCache_OD, WebCamsCount);
             }
             else
             {
@@ -486,7 +485,7 @@ namespace BRIDATOR.FENREVO.Unterwegs.WebCamModule.ViewModels
 
             // Signed-out favorites keep the login prompt instead of being overwritten with the
             // empty-list text.
-            if ((_origin == ShowWebCamOrigin.Favorites && _userInfoService.IsLoggedToCivi) || _origin != ShowWebCamOrigin.Favorites)
+            if ((_origin == ShowWebCamOrigin.FavoriteWebCams && _userInfoService.IsLoggedToCivi) || _origin != ShowWebCamOrigin.FavoriteWebCams)
             {
                 if (!FavoriteCamerasExist)
                 {

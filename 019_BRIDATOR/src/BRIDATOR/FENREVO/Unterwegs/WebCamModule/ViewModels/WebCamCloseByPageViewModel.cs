@@ -1,5 +1,6 @@
 using BRIDATOR.FENREVO.CommonLibraries.Logging;
 using BRIDATOR.FENREVO.Unterwegs.Common.Enums;
+using BRIDATOR.FENREVO.Unterwegs.Common.Helpers;
 using BRIDATOR.FENREVO.Unterwegs.Common.Implementations;
 using BRIDATOR.FENREVO.Unterwegs.Common.Interfaces;
 using BRIDATOR.FENREVO.Unterwegs.Common.Interfaces.Manager;
@@ -87,7 +88,7 @@ namespace BRIDATOR.FENREVO.Unterwegs.WebCamModule.ViewModels
                     if (pin.Model is WebCamModel detailItem)
                     {
                         await NavigationService.NavigateAsync(
-                            Pages.WebCamDetailsPage.ToString(),
+                            PageNames.WebCamDetailsPage,
                             new NavigationParameters
                             {
                                 { "PointOfInterest", detailItem },
@@ -216,7 +217,7 @@ namespace BRIDATOR.FENREVO.Unterwegs.WebCamModule.ViewModels
 
                 // WebcamsLocal spans the cache load, the filtering and the pin building. It stops
                 // only after PinsSource is assigned.
-                _performanceManager.Start(PerformanceMetric.WebcamsLocal);
+                _performanceManager.Start(PerformanceMetric.WebCamsCloseByFindObjectsInSurroundingArea_OD);
 
                 // The null first argument and the true flag are passed through to the manager
                 // unchanged; this call reads webcams from the cache only.
@@ -224,7 +225,7 @@ namespace BRIDATOR.FENREVO.Unterwegs.WebCamModule.ViewModels
 
                 // WebcamsCalculation is nested inside WebcamsLocal and times only the radius
                 // search.
-                _performanceManager.Start(PerformanceMetric.WebcamsCalculation);
+                _performanceManager.Start(PerformanceMetric.DistanceCalculationWebCameras_OD);
 
                 var filteredAccidentsByDistance =
                     _distanceCalculationService
@@ -237,7 +238,7 @@ namespace BRIDATOR.FENREVO.Unterwegs.WebCamModule.ViewModels
                         webcams,
                         WebCamSearchRadiusInMeter);
 
-                _performanceManager.Stop(PerformanceMetric.WebcamsCalculation);
+                _performanceManager.Stop(PerformanceMetric.DistanceCalculationWebCameras_OD);
 
                 // The diameter is measured from the map center to the first webcam the radius
                 // search returns, so it depends on that result's ordering. When the service
@@ -276,7 +277,7 @@ namespace BRIDATOR.FENREVO.Unterwegs.WebCamModule.ViewModels
                 // A new collection is assigned rather than filling the old one, so the map binding
                 // is notified through SetProperty once with the whole set.
                 PinsSource = new ObservableCollection<CustomPin>(pinsSource);
-                _performanceManager.Stop(PerformanceMetric.WebcamsLocal);
+                _performanceManager.Stop(PerformanceMetric.WebCamsCloseByFindObjectsInSurroundingArea_OD);
 
                 // The message shows when the radius search returned null or an empty sequence.
                 if (filteredAccidentsByDistance?.Any() != true)

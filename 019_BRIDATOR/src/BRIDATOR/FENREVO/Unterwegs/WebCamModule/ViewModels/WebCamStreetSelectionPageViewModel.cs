@@ -144,13 +144,13 @@ namespace BRIDATOR.FENREVO.Unterwegs.WebCamModule.ViewModels
 		/// <returns>The <see cref="Task{IEnumerable{WebCamModel}}"/>.</returns>
 		public override async Task<IEnumerable<WebCamModel>> LoadItemsAsync()
 		{
-			// Webcams are fetched when nothing is loaded yet or the state reports NeedsUpdate.
+			// Webcams are fetched when nothing is loaded yet or the state reports RefreshRequired.
 			// Otherwise the previously ordered sequence is returned as it is.
 			ApplicationMachineState appState = _applicationStateManager.GetState("WebcamStreets");
-			if (!HasData() || appState == ApplicationMachineState.NeedsUpdate)
+			if (!HasData() || appState == ApplicationMachineState.RefreshRequired)
 			{
 				List<WebCamModel> webCams = new List<WebCamModel>(
-					await _webCamManager.GetAllWebCamsFromCacheAsync(includeUnrestrictedWebcams: true));
+					await _webCamManager.GetAllWebCamsFromCacheAsync());
 
 				// Picking default HeaderTxt and assinging it to the HeaderText
 				foreach (WebCamModel webCam in webCams)
@@ -166,8 +166,8 @@ namespace BRIDATOR.FENREVO.Unterwegs.WebCamModule.ViewModels
 				// is enumerated. It works on the copied list, not on the cache result.
 				_webCamModels = webCams.OrderBy(x => x.Kilometers);
 				// Marks the street data as loaded, so later calls reuse _webCamModels until the
-				// state becomes NeedsUpdate again.
-				_applicationStateManager.Fire(ApplicationStateTrigger.LOAD_SUCCESS_WITH_ITEMS);
+				// state becomes RefreshRequired again.
+				_applicationStateManager.Fire(ApplicationStateTrigger.WebCamerasStreetListRefreshed);
 			}
 
 			return _webCamModels;
@@ -183,13 +183,13 @@ namespace BRIDATOR.FENREVO.Unterwegs.WebCamModule.ViewModels
 			{
 				// The timing wraps base.OnNavigatedTo. When an exception is thrown inside the try,
 				// Stop is skipped for this navigation.
-				_performanceManager.Start(PerformanceMetric.WebCamStreetSelectionPageLoadingTime);
+				_performanceManager.Start(PerformanceMetric.WebCamsStreetSelectionPageLoading_DD);
 				// Refreshed on every navigation, so a login change shows the next time the page is
 				// opened.
 				IsUserLoggedIntoCivi = _userInfoService.IsLoggedToCivi;
 				_applicationStateManager.GetState("WebcamStreets");
 				base.OnNavigatedTo(navigationContext);
-				_performanceManager.Stop(PerformanceMetric.WebCamStreetSelectionPageLoadingTime);
+				_performanceManager.Stop(PerformanceMetric.WebCamsStreetSelectionPageLoading_DD);
 			}
 			catch (Exception e)
 			{

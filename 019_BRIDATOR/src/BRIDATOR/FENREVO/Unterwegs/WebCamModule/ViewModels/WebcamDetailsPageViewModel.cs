@@ -183,7 +183,7 @@ namespace BRIDATOR.FENREVO.Unterwegs.WebCamModule.ViewModels
             });
         }
 
-        public override MatomoAction MatomoTrackingAction => MatomoAction.Webcam;
+        public override MatomoAction MatomoTrackingAction => MatomoAction.WebcamDetailsOpened;
 
         public ICommand DirectionNextCommand
         {

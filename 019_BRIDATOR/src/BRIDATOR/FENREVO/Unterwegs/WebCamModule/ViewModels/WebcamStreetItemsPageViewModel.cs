@@ -1,6 +1,5 @@
 using System;
 using System.Threading.Tasks;
-using Essential.Interfaces;
 using BRIDATOR.FENREVO.Unterwegs.Common.Enums;
 using BRIDATOR.FENREVO.Unterwegs.Common.Exceptions;
 using BRIDATOR.FENREVO.Unterwegs.Common.Helpers;
@@ -15,7 +14,6 @@ using Prism.Commands;
 using Prism.Events;
 using Xamarin.CommunityToolkit.Helpers;
 using BRIDATOR.FENREVO.Unterwegs.Common.Models.Events;
-using BRIDATOR.FENREVO.Unterwegs.Common.Models.TollCheck;
 using Prism.Services;
 
 namespace BRIDATOR.FENREVO.Unterwegs.WebCamModule.ViewModels

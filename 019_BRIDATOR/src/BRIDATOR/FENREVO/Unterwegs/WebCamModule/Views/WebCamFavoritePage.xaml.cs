@@ -1,10 +1,8 @@
 using BRIDATOR.FENREVO.Unterwegs.Common.Controls;
 using BRIDATOR.FENREVO.Unterwegs.Common.Enums;
 using BRIDATOR.FENREVO.Unterwegs.Common.Helpers;
-using BRIDATOR.FENREVO.Unterwegs.Common.Resources;
 using BRIDATOR.FENREVO.Unterwegs.Common.Views;
 using BRIDATOR.FENREVO.Unterwegs.WebCamModule.Controls;
-using BRIDATOR.FENREVO.Unterwegs.WebCamModule.Resources;
 using Syncfusion.ListView.XForms;
 using Xamarin.Forms;
 using Xamarin.Forms.Xaml;

@@ -21,7 +21,7 @@ namespace BRIDATOR.FENREVO.Unterwegs.WebCamModule.Views
         public WebcamDetailsPage()
         {
             InitializeComponent();
-            SetBinding(WebcamDetailsProperty, "WebcamModel");
+            this.SetBinding(WebcamDetailsProperty, "WebcamModel");
         }
 
         #region Commands/Props

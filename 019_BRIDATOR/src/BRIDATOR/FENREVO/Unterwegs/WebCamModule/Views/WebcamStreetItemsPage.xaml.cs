@@ -20,7 +20,7 @@ namespace BRIDATOR.FENREVO.Unterwegs.WebCamModule.Views
             InitializeComponent();
             // Binds the property to the view model's ShowWebcamsAsList on the inherited
             // BindingContext, so the view model decides the starting mode.
-            SetBinding(ShowWebcamsAsListProperty, nameof(ShowWebcamsAsList));
+            this.SetBinding(ShowWebcamsAsListProperty, nameof(ShowWebcamsAsList));
             // Matches the default of true; the resource switch below runs only when the value
             // changes.
             Resources["ItemTemplate"] = Resources["WebCamListTemplate"];

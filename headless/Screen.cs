@@ -1,0 +1,309 @@
+// Reads the page tree the way a person reads the phone's screen, and acts on it as a finger does.
+using System;
+using System.Collections;
+using System.Collections.Generic;
+using System.Linq;
+using System.Text;
+using System.Threading.Tasks;
+using Xamarin.Forms;
+using Xamarin.Forms.Internals;
+
+namespace BRIDATOR.FENREVO.Unterwegs.Headless
+{
+    /// <summary>
+    /// The visible page, its elements with their indices, and the open dialog.
+    /// </summary>
+    public sealed class Screen
+    {
+        private readonly List<(string kind, string text, Action<string> act)> _elements = new List<(string, string, Action<string>)>();
+
+        private List<Page> _shownPages = new List<Page>();
+
+        /// <summary>
+        /// The alert or action sheet the app is waiting on, answered by a tap.
+        /// </summary>
+        public object Dialog { get; set; }
+
+        /// <summary>
+        /// The page a person sees: the top modal page, else the current page of the navigation
+        /// stack, down through tabs.
+        /// </summary>
+        public static Page VisiblePage()
+        {
+            var main = Application.Current?.MainPage;
+            if (main == null)
+            {
+                return null;
+            }
+            var page = main.Navigation.ModalStack.LastOrDefault() ?? main;
+            while (true)
+            {
+                switch (page)
+                {
+                    case NavigationPage navigation when navigation.CurrentPage != null:
+                        page = navigation.CurrentPage;
+                        continue;
+                    case TabbedPage tabbed when tabbed.CurrentPage != null && !ReferenceEquals(tabbed.CurrentPage, page):
+                        return tabbed;
+                    case MasterDetailPage flyout:
+                        page = flyout.Detail;
+                        continue;
+                }
+                return page;
+            }
+        }
+
+        /// <summary>
+        /// Does what a renderer does when pages come on and go off the screen: the pages that left
+        /// disappear, the pages that came appear, and each shown page is on the platform.
+        /// </summary>
+        public void Sync()
+        {
+            var shown = new List<Page>();
+            var main = Application.Current?.MainPage;
+            for (Page page = main?.Navigation.ModalStack.LastOrDefault() ?? main; page != null;)
+            {
+                shown.Add(page);
+                page = page is NavigationPage navigation ? navigation.CurrentPage
+                    : page is TabbedPage tabbed ? tabbed.CurrentPage
+                    : page is MasterDetailPage flyout ? flyout.Detail
+                    : null;
+            }
+            foreach (var page in _shownPages.Where(p => !shown.Contains(p)).Reverse())
+            {
+                page.SendDisappearing();
+            }
+            foreach (var page in shown)
+            {
+                page.IsPlatformEnabled = true;
+                if (!_shownPages.Contains(page))
+                {
+                    page.SendAppearing();
+                }
+            }
+            _shownPages = shown;
+        }
+
+        /// <summary>
+        /// Prints the screen: the title, then each visible element with its index.
+        /// </summary>
+        public string Show()
+        {
+            Sync();
+            _elements.Clear();
+            var sb = new StringBuilder();
+            var page = VisiblePage();
+            if (page == null)
+            {
+                sb.AppendLine("== (no page)");
+                return sb.ToString();
+            }
+            var shown = page is TabbedPage tabs ? tabs.CurrentPage : page;
+            sb.AppendLine($"== {shown.Title ?? shown.GetType().Name} [{shown.GetType().Name}]");
+            foreach (var item in ToolbarItemsOf(page))
+            {
+                var toolbarItem = item;
+                Add("toolbar", toolbarItem.Text ?? toolbarItem.AutomationId ?? "(icon)", _ => ((IMenuItemController)toolbarItem).Activate());
+            }
+            Walk(shown, 0);
+            if (page is TabbedPage tabbedPage)
+            {
+                foreach (var child in tabbedPage.Children)
+                {
+                    var tab = child;
+                    Add("tab", (tab.Title ?? tab.GetType().Name) + (ReferenceEquals(tab, tabbedPage.CurrentPage) ? " *" : ""), _ => tabbedPage.CurrentPage = tab);
+                }
+            }
+            switch (Dialog)
+            {
+                case AlertArguments alert:
+                    sb.AppendLine($"-- dialog: {alert.Title} {alert.Message}".TrimEnd());
+                    if (alert.Accept != null)
+                    {
+                        Add("dialog-button", alert.Accept, _ => Answer(() => alert.SetResult(true)));
+                    }
+                    if (alert.Cancel != null)
+                    {
+                        Add("dialog-button", alert.Cancel, _ => Answer(() => alert.SetResult(false)));
+                    }
+                    break;
+                case ActionSheetArguments sheet:
+                    sb.AppendLine($"-- dialog: {sheet.Title}".TrimEnd());
+                    foreach (var button in new[] { sheet.Destruction }.Concat(sheet.Buttons ?? Enumerable.Empty<string>()).Concat(new[] { sheet.Cancel }).Where(b => b != null))
+                    {
+                        var choice = button;
+                        Add("dialog-button", choice, _ => Answer(() => sheet.SetResult(choice)));
+                    }
+                    break;
+            }
+            for (var i = 0; i < _elements.Count; i++)
+            {
+                sb.AppendLine($"[{i}] {_elements[i].kind}: {_elements[i].text}");
+            }
+            return sb.ToString();
+        }
+
+        /// <summary>
+        /// Taps the element with the index, or the first whose text is the given text.
+        /// </summary>
+        public bool Tap(string which)
+        {
+            var element = Find(which);
+            if (element == null)
+            {
+                return false;
+            }
+            element.Value.act(null);
+            return true;
+        }
+
+        /// <summary>
+        /// Types the text into the entry with the index.
+        /// </summary>
+        public bool Type(string which, string text)
+        {
+            var element = Find(which);
+            if (element == null || element.Value.kind != "entry")
+            {
+                return false;
+            }
+            element.Value.act(text);
+            return true;
+        }
+
+        private (string kind, string text, Action<string> act)? Find(string which)
+        {
+            Show();
+            if (int.TryParse(which, out var index) && index >= 0 && index < _elements.Count)
+            {
+                return _elements[index];
+            }
+            var found = _elements.FirstOrDefault(e => string.Equals(e.text?.TrimEnd('*', ' '), which, StringComparison.OrdinalIgnoreCase));
+            return found.act != null ? found : ((string, string, Action<string>)?)null;
+        }
+
+        private void Answer(Action answer)
+        {
+            Dialog = null;
+            answer();
+        }
+
+        private void Add(string kind, string text, Action<string> act)
+        {
+            _elements.Add((kind, text?.Replace("\n", " ").Trim(), act));
+        }
+
+        private static IEnumerable<ToolbarItem> ToolbarItemsOf(Page page)
+        {
+            var items = new List<ToolbarItem>(page.ToolbarItems);
+            if (page is TabbedPage tabbed && tabbed.CurrentPage != null)
+            {
+                items.AddRange(tabbed.CurrentPage.ToolbarItems);
+            }
+            return items;
+        }
+
+        private void Walk(Element element, int depth)
+        {
+            if (element is VisualElement visual && !visual.IsVisible)
+            {
+                return;
+            }
+            switch (element)
+            {
+                case Button button:
+                    Add("button", button.Text ?? button.AutomationId ?? "(icon)", _ => ((IButtonController)button).SendClicked());
+                    return;
+                case Entry entry:
+                    Add("entry", $"{entry.Text} ({entry.Placeholder})", text => { entry.Text = text; ((IEntryController)entry).SendCompleted(); });
+                    return;
+                case Editor editor:
+                    Add("entry", $"{editor.Text} ({editor.Placeholder})", text => editor.Text = text);
+                    return;
+                case SearchBar searchBar:
+                    Add("entry", $"{searchBar.Text} ({searchBar.Placeholder})", text => { searchBar.Text = text; ((ISearchBarController)searchBar).OnSearchButtonPressed(); });
+                    return;
+                case Switch toggle:
+                    Add("switch", toggle.IsToggled ? "on" : "off", _ => toggle.IsToggled = !toggle.IsToggled);
+                    return;
+                case CheckBox checkBox:
+                    Add("checkbox", checkBox.IsChecked ? "checked" : "unchecked", _ => checkBox.IsChecked = !checkBox.IsChecked);
+                    return;
+                case Label label:
+                    var text = label.Text ?? label.FormattedText?.ToString();
+                    if (!string.IsNullOrWhiteSpace(text))
+                    {
+                        Add(TapTarget(label) != null ? "link" : "label", text, _ => Tapped(label));
+                    }
+                    return;
+                case ItemsView itemsView:
+                    WalkItems(itemsView.ItemsSource, itemsView.ItemTemplate, depth);
+                    return;
+                case ListView listView:
+                    WalkItems(listView.ItemsSource, listView.ItemTemplate, depth);
+                    return;
+            }
+            if (element is View view && view.GestureRecognizers.OfType<TapGestureRecognizer>().Any() && !HasText(view))
+            {
+                Add("tappable", view.AutomationId ?? view.GetType().Name, _ => Tapped(view));
+            }
+            foreach (var child in ((IElementController)element).LogicalChildren.ToList())
+            {
+                Walk(child, depth + 1);
+            }
+        }
+
+        private void WalkItems(IEnumerable items, DataTemplate template, int depth)
+        {
+            if (items == null)
+            {
+                return;
+            }
+            foreach (var item in items)
+            {
+                var content = (template is DataTemplateSelector selector ? selector.SelectTemplate(item, null) : template)?.CreateContent();
+                var view = content is ViewCell cell ? cell.View : content as View;
+                if (view == null)
+                {
+                    Add("item", item?.ToString(), null);
+                    continue;
+                }
+                view.BindingContext = item;
+                Walk(view, depth + 1);
+            }
+        }
+
+        private static bool HasText(Element element)
+        {
+            return ((IElementController)element).LogicalChildren.Any(c => c is Label || c is Button || HasText(c));
+        }
+
+        private static TapGestureRecognizer TapTarget(View view)
+        {
+            for (Element e = view; e != null; e = e.Parent)
+            {
+                if (e is View v)
+                {
+                    var tap = v.GestureRecognizers.OfType<TapGestureRecognizer>().FirstOrDefault();
+                    if (tap != null)
+                    {
+                        return tap;
+                    }
+                }
+            }
+            return null;
+        }
+
+        private static void Tapped(View view)
+        {
+            for (Element e = view; e != null; e = e.Parent)
+            {
+                if (e is View v && v.GestureRecognizers.OfType<TapGestureRecognizer>().FirstOrDefault() is TapGestureRecognizer tap)
+                {
+                    tap.SendTapped(v);
+                    return;
+                }
+            }
+        }
+    }
+}

@@ -1,0 +1,76 @@
+using System;
+using System.IO;
+using System.Net;
+using System.Net.Sockets;
+using BRIDATOR.FENREVO.Unterwegs.Headless;
+using Microsoft.AspNetCore.Builder;
+
+namespace BRIDATOR.FENREVO.Unterwegs.Tests
+{
+    /// <summary>
+    /// The app as the headless head starts it, on a fresh data folder, against the backend
+    /// stand-in on a free loopback port.
+    /// </summary>
+    public sealed class AppHost : IDisposable
+    {
+        private static WebApplication _backend;
+        private static string _backendUrl;
+
+        /// <summary>
+        /// The data folder of this start.
+        /// </summary>
+        public string DataDirectory { get; } = Path.Combine(Path.GetTempPath(), "unterwegs-" + Guid.NewGuid().ToString("N"));
+
+        /// <summary>
+        /// The started device, once <see cref="Start"/> ran.
+        /// </summary>
+        public HeadlessDevice Device { get; private set; }
+
+        /// <summary>
+        /// The backend's base address.
+        /// </summary>
+        public static string BackendUrl
+        {
+            get
+            {
+                if (_backend == null)
+                {
+                    var probe = new TcpListener(IPAddress.Loopback, 0);
+                    probe.Start();
+                    var port = ((IPEndPoint)probe.LocalEndpoint).Port;
+                    probe.Stop();
+                    _backendUrl = $"http://127.0.0.1:{port}";
+                    _backend = Backend.Program.CreateApp(new[] { "--urls", _backendUrl });
+                    _backend.StartAsync().GetAwaiter().GetResult();
+                }
+                return _backendUrl;
+            }
+        }
+
+        /// <summary>
+        /// Stores a preference of the device before the start.
+        /// </summary>
+        public AppHost With(string key, bool value)
+        {
+            Environment.SetEnvironmentVariable("UNTERWEGS_DATA_DIR", DataDirectory);
+            Xamarin.Essentials.Preferences.Set(key, value);
+            return this;
+        }
+
+        /// <summary>
+        /// Starts the app and lets its start finish.
+        /// </summary>
+        public AppHost Start(double seconds = 2)
+        {
+            Device = HeadlessDevice.Start(DataDirectory, BackendUrl);
+            Device.Wait(TimeSpan.FromSeconds(seconds));
+            return this;
+        }
+
+        /// <inheritdoc/>
+        public void Dispose()
+        {
+            Device?.Stop();
+        }
+    }
+}
