@@ -39,7 +39,7 @@ namespace BRIDATOR.FENREVO.Unterwegs.Headless
             if (_main == null)
             {
                 _main = new MainThreadQueue();
-                _main.Unhandled += ex => Console.WriteLine($"[main] {ex.GetType().Name}: {ex.Message}");
+                _main.Unhandled += ex => Console.Error.WriteLine($"[main] {ex}");
                 Device.PlatformServices = new HeadlessPlatformServices(_main);
                 Device.Info = new HeadlessDeviceInfo();
                 Device.SetIdiom(TargetIdiom.Phone);

@@ -169,7 +169,7 @@ namespace BRIDATOR.FENREVO.Unterwegs.Headless
         }
 
         /// <inheritdoc/>
-        public IIsolatedStorageFile GetUserStoreForApplication() => throw new NotSupportedException("No isolated storage on the headless device");
+        public IIsolatedStorageFile GetUserStoreForApplication() => new FolderStorage(Path.Combine(Xamarin.Essentials.FileSystem.CacheDirectory, "isolated"));
 
         /// <inheritdoc/>
         public void OpenUriAction(Uri uri) => Console.WriteLine($"[device] OpenUri {uri}");
@@ -227,6 +227,43 @@ namespace BRIDATOR.FENREVO.Unterwegs.Headless
                 _timer = null;
             }
         }
+    }
+
+    /// <summary>
+    /// The app's own storage (Xamarin.Forms keeps its image cache there), in a folder of the device.
+    /// </summary>
+    public sealed class FolderStorage : IIsolatedStorageFile
+    {
+        private readonly string _root;
+
+        /// <summary>
+        /// The store in the folder.
+        /// </summary>
+        public FolderStorage(string root)
+        {
+            _root = root;
+            Directory.CreateDirectory(root);
+        }
+
+        /// <inheritdoc/>
+        public Task CreateDirectoryAsync(string path) => Task.FromResult(Directory.CreateDirectory(Full(path)));
+
+        /// <inheritdoc/>
+        public Task<bool> GetDirectoryExistsAsync(string path) => Task.FromResult(Directory.Exists(Full(path)));
+
+        /// <inheritdoc/>
+        public Task<bool> GetFileExistsAsync(string path) => Task.FromResult(File.Exists(Full(path)));
+
+        /// <inheritdoc/>
+        public Task<DateTimeOffset> GetLastWriteTimeAsync(string path) => Task.FromResult(new DateTimeOffset(File.GetLastWriteTimeUtc(Full(path))));
+
+        /// <inheritdoc/>
+        public Task<Stream> OpenFileAsync(string path, FileMode mode, FileAccess access) => OpenFileAsync(path, mode, access, FileShare.Read);
+
+        /// <inheritdoc/>
+        public Task<Stream> OpenFileAsync(string path, FileMode mode, FileAccess access, FileShare share) => Task.FromResult<Stream>(new FileStream(Full(path), mode, access, share));
+
+        private string Full(string path) => Path.Combine(_root, path);
     }
 
     /// <summary>

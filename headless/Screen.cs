@@ -73,6 +73,12 @@ namespace BRIDATOR.FENREVO.Unterwegs.Headless
             {
                 page.SendDisappearing();
             }
+            if (shown.Count > 0 && Device.Info != null)
+            {
+                // A renderer lays the shown page out on the screen.
+                var size = Device.Info.ScaledScreenSize;
+                shown[0].Layout(new Rectangle(0, 0, size.Width, size.Height));
+            }
             foreach (var page in shown)
             {
                 page.IsPlatformEnabled = true;
@@ -215,13 +221,13 @@ namespace BRIDATOR.FENREVO.Unterwegs.Headless
                     Add("button", button.Text ?? button.AutomationId ?? "(icon)", _ => ((IButtonController)button).SendClicked());
                     return;
                 case Entry entry:
-                    Add("entry", $"{entry.Text} ({entry.Placeholder})", text => { entry.Text = text; ((IEntryController)entry).SendCompleted(); });
+                    Add("entry", $"{entry.Text} ({entry.Placeholder})", text => Typed(entry, text, () => ((IEntryController)entry).SendCompleted()));
                     return;
                 case Editor editor:
-                    Add("entry", $"{editor.Text} ({editor.Placeholder})", text => editor.Text = text);
+                    Add("entry", $"{editor.Text} ({editor.Placeholder})", text => Typed(editor, text, null));
                     return;
                 case SearchBar searchBar:
-                    Add("entry", $"{searchBar.Text} ({searchBar.Placeholder})", text => { searchBar.Text = text; ((ISearchBarController)searchBar).OnSearchButtonPressed(); });
+                    Add("entry", $"{searchBar.Text} ({searchBar.Placeholder})", text => Typed(searchBar, text, ((ISearchBarController)searchBar).OnSearchButtonPressed));
                     return;
                 case Switch toggle:
                     Add("switch", toggle.IsToggled ? "on" : "off", _ => toggle.IsToggled = !toggle.IsToggled);
@@ -236,11 +242,24 @@ namespace BRIDATOR.FENREVO.Unterwegs.Headless
                         Add(TapTarget(label) != null ? "link" : "label", text, _ => Tapped(label));
                     }
                     return;
+                case Xamarin.Forms.Maps.Map map:
+                    foreach (var pin in map.Pins.ToList())
+                    {
+                        Add("pin", pin.Label ?? pin.Address ?? pin.Position.ToString(), _ => pin.SendMarkerClick());
+                    }
+                    break;
+                case SelectableItemsView selectable:
+                    WalkItems(selectable.ItemsSource, selectable.ItemTemplate, item => selectable.SelectedItem = item);
+                    return;
                 case ItemsView itemsView:
-                    WalkItems(itemsView.ItemsSource, itemsView.ItemTemplate, depth);
+                    WalkItems(itemsView.ItemsSource, itemsView.ItemTemplate, null);
                     return;
                 case ListView listView:
-                    WalkItems(listView.ItemsSource, listView.ItemTemplate, depth);
+                    WalkItems(listView.ItemsSource, listView.ItemTemplate, item =>
+                    {
+                        listView.SelectedItem = item;
+                        listView.NotifyRowTapped(listView.ItemsSource.Cast<object>().ToList().IndexOf(item), null);
+                    });
                     return;
             }
             if (element is View view && view.GestureRecognizers.OfType<TapGestureRecognizer>().Any() && !HasText(view))
@@ -253,24 +272,73 @@ namespace BRIDATOR.FENREVO.Unterwegs.Headless
             }
         }
 
-        private void WalkItems(IEnumerable items, DataTemplate template, int depth)
+        /// <summary>
+        /// The rows of a list the platform would draw: each row's texts, and the row itself as an
+        /// item a tap selects.
+        /// </summary>
+        private void WalkItems(IEnumerable items, DataTemplate template, Action<object> select)
         {
             if (items == null)
             {
                 return;
             }
-            foreach (var item in items)
+            foreach (var item in items.Cast<object>().ToList())
             {
                 var content = (template is DataTemplateSelector selector ? selector.SelectTemplate(item, null) : template)?.CreateContent();
                 var view = content is ViewCell cell ? cell.View : content as View;
-                if (view == null)
+                var row = item;
+                if (select != null || view == null)
                 {
-                    Add("item", item?.ToString(), null);
-                    continue;
+                    Add("item", view != null ? string.Join(" ", Texts(view, item)) : item?.ToString(), _ => select?.Invoke(row));
                 }
-                view.BindingContext = item;
-                Walk(view, depth + 1);
+                if (view != null)
+                {
+                    view.BindingContext = item;
+                    Walk(view, 0);
+                }
             }
+        }
+
+        private static IEnumerable<string> Texts(View view, object item)
+        {
+            view.BindingContext = item;
+            return Descendants(view).OfType<Label>().Select(l => l.Text).Where(t => !string.IsNullOrWhiteSpace(t));
+        }
+
+        private static IEnumerable<Element> Descendants(Element element)
+        {
+            foreach (var child in ((IElementController)element).LogicalChildren)
+            {
+                yield return child;
+                foreach (var grandChild in Descendants(child))
+                {
+                    yield return grandChild;
+                }
+            }
+        }
+
+        /// <summary>
+        /// A tap on a text field (no text given) focuses it, or taps what holds it; typing sets its text
+        /// and confirms it.
+        /// </summary>
+        private static void Typed(InputView input, string text, Action confirm)
+        {
+            if (text == null)
+            {
+                if (TapTarget(input) != null)
+                {
+                    Tapped(input);
+                }
+                else
+                {
+                    // What a renderer does when the field takes the focus.
+                    var focused = (BindablePropertyKey)typeof(VisualElement).GetField("IsFocusedPropertyKey", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Static).GetValue(null);
+                    ((IVisualElementController)input).SetValueFromRenderer(focused, true);
+                }
+                return;
+            }
+            input.Text = text;
+            confirm?.Invoke();
         }
 
         private static bool HasText(Element element)

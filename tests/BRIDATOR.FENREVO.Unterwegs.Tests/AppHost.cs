@@ -58,6 +58,55 @@ namespace BRIDATOR.FENREVO.Unterwegs.Tests
         }
 
         /// <summary>
+        /// Stores a number preference of the device (e.g. its location) before the start.
+        /// </summary>
+        public AppHost With(string key, double value)
+        {
+            Environment.SetEnvironmentVariable("UNTERWEGS_DATA_DIR", DataDirectory);
+            Xamarin.Essentials.Preferences.Set(key, value);
+            return this;
+        }
+
+        /// <summary>
+        /// A device whose onboarding is done, so the start shows the tabs, located in Vienna.
+        /// </summary>
+        public static AppHost Onboarded()
+        {
+            return new AppHost().With("OnboardingDone", true).With("device.latitude", 48.2082).With("device.longitude", 16.3738);
+        }
+
+        /// <summary>
+        /// The screen once it holds the text, or the last screen after the time ran out.
+        /// </summary>
+        public string ShowWhen(string text, double seconds = 10)
+        {
+            var until = DateTime.UtcNow.AddSeconds(seconds);
+            string screen;
+            while (!(screen = Device.Show()).Contains(text) && DateTime.UtcNow < until)
+            {
+                Device.Wait(TimeSpan.FromMilliseconds(250));
+            }
+            return screen;
+        }
+
+        /// <summary>
+        /// The view model of the page on screen.
+        /// </summary>
+        public object ViewModel
+        {
+            get
+            {
+                object model = null;
+                HeadlessDevice.Main.InvokeAsync(() =>
+                {
+                    var page = Screen.VisiblePage();
+                    model = (page is Xamarin.Forms.TabbedPage tabs ? tabs.CurrentPage : page)?.BindingContext;
+                }).Wait();
+                return model;
+            }
+        }
+
+        /// <summary>
         /// Starts the app and lets its start finish.
         /// </summary>
         public AppHost Start(double seconds = 2)
