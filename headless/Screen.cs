@@ -86,6 +86,7 @@ namespace BRIDATOR.FENREVO.Unterwegs.Headless
                 {
                     page.SendAppearing();
                 }
+                HeadlessMapRenderer.Attach(page);
             }
             _shownPages = shown;
         }

@@ -9,9 +9,10 @@ namespace BRIDATOR.FENREVO.Unterwegs.Common.Constants
     public static class GlobalConstants
     {
         /// <summary>
-        /// The map filter used while the user has saved none (one shared instance).
+        /// The map filter used while the user has saved none (a new instance on each read, so a
+        /// change made to it stays with its reader).
         /// </summary>
-        public static readonly MapFiltersModel DefaultMapFilter = new MapFiltersModel
+        public static MapFiltersModel DefaultMapFilter => new MapFiltersModel
         {
             MapType = MapTypes.Standard,
             ShowTrafficMessages = true,

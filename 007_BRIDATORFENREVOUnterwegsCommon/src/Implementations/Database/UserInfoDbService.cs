@@ -73,8 +73,7 @@ namespace BRIDATOR.FENREVO.Unterwegs.Common.Implementations.Database
 
             if (userInfo is null)
             {
-                // With no user row the shared default filter instance is returned, so changing it
-                // changes the default for every caller.
+                // With no user row the default filters are returned.
                 return GlobalConstants.DefaultMapFilter;
             }
 
