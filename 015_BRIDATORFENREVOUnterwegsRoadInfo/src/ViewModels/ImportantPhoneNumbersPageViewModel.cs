@@ -162,9 +162,8 @@ namespace BRIDATOR.FENREVO.Unterwegs.RoadInformationModule.ViewModels
                 var location = currentLocation?.Location;
 
                 // A location taken from settings rather than a live fix counts as unavailable; a
-                // null result or null location also falls to the else branch, since null == false
-                // is false.
-                if (location?.IsFromSettings == false)
+                // null result or an empty (invalid) location also falls to the else branch.
+                if (currentLocation?.IsValid == true && location.IsFromSettings == false)
                 {
                     this.IsLocationEnabled = true;
                     // Location is only updated when a live fix exists; otherwise the previous text
