@@ -52,6 +52,7 @@ namespace BRIDATOR.FENREVO.Unterwegs.Headless
             _main.InvokeAsync(() =>
             {
                 device.App = new App(new HeadlessPlatformInitializer());
+                device.App.DescendantAdded += (sender, args) => Screen.Attached(args.Element);
                 device.App.SendStart();
             }).Wait();
             device.OnMain(() => true);

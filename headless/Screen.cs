@@ -5,6 +5,8 @@ using System.Collections.Generic;
 using System.Linq;
 using System.Text;
 using System.Threading.Tasks;
+using BRIDATOR.FENREVO.Unterwegs.Common.Controls;
+using BRIDATOR.FENREVO.Unterwegs.Common.Models;
 using Xamarin.Forms;
 using Xamarin.Forms.Internals;
 
@@ -91,6 +93,25 @@ namespace BRIDATOR.FENREVO.Unterwegs.Headless
         }
 
         /// <summary>
+        /// Does what a renderer does when an element comes into the app's tree: the app's map
+        /// renderer reports each region its map moved to.
+        /// </summary>
+        public static void Attached(Element element)
+        {
+            if (element is CustomBasemap basemap)
+            {
+                basemap.CurrentlyVisibleRegion = basemap.VisibleRegion;
+                basemap.PropertyChanged += (sender, args) =>
+                {
+                    if (args.PropertyName == nameof(basemap.VisibleRegion))
+                    {
+                        basemap.CurrentlyVisibleRegion = basemap.VisibleRegion;
+                    }
+                };
+            }
+        }
+
+        /// <summary>
         /// Prints the screen: the title, then each visible element with its index.
         /// </summary>
         public string Show()
@@ -112,6 +133,11 @@ namespace BRIDATOR.FENREVO.Unterwegs.Headless
                 Add("toolbar", toolbarItem.Text ?? toolbarItem.AutomationId ?? "(icon)", _ => ((IMenuItemController)toolbarItem).Activate());
             }
             Walk(shown, 0);
+            // The navigation bar shows the page's title view (its buttons listed after the page's content).
+            if (NavigationPage.GetTitleView(shown) is View titleView)
+            {
+                Walk(titleView, 0);
+            }
             if (page is TabbedPage tabbedPage)
             {
                 foreach (var child in tabbedPage.Children)
@@ -245,7 +271,18 @@ namespace BRIDATOR.FENREVO.Unterwegs.Headless
                 case Xamarin.Forms.Maps.Map map:
                     foreach (var pin in map.Pins.ToList())
                     {
-                        Add("pin", pin.Label ?? pin.Address ?? pin.Position.ToString(), _ => pin.SendMarkerClick());
+                        // The app's map renderer hands a tapped pin of its own map to the map.
+                        Add("pin", pin.Label ?? pin.Address ?? pin.Position.ToString(), _ =>
+                        {
+                            if (map is CustomBasemap basemap && pin is CustomPin customPin)
+                            {
+                                basemap.OnPinClicked(customPin);
+                            }
+                            else
+                            {
+                                pin.SendMarkerClick();
+                            }
+                        });
                     }
                     break;
                 case SelectableItemsView selectable:
