@@ -13,6 +13,7 @@ namespace BRIDATOR.FENREVO.Unterwegs.Headless
     public sealed class HeadlessDevice
     {
         private static MainThreadQueue _main;
+        private static System.Globalization.CultureInfo _deviceCulture;
         private readonly Screen _screen = new Screen();
 
         private HeadlessDevice()
@@ -38,6 +39,8 @@ namespace BRIDATOR.FENREVO.Unterwegs.Headless
             System.IO.Directory.CreateDirectory(dataDirectory);
             if (_main == null)
             {
+                // The headless phone is set to English.
+                _deviceCulture = System.Globalization.CultureInfo.GetCultureInfo("en-US");
                 _main = new MainThreadQueue();
                 _main.Unhandled += ex => Console.Error.WriteLine($"[main] {ex}");
                 Device.PlatformServices = new HeadlessPlatformServices(_main);
@@ -51,6 +54,9 @@ namespace BRIDATOR.FENREVO.Unterwegs.Headless
             MessagingCenter.Subscribe<Page, ActionSheetArguments>(device, Page.ActionSheetSignalName, (page, sheet) => device._screen.Dialog = sheet);
             _main.InvokeAsync(() =>
             {
+                // A new device speaks the device's language until the app sets its own.
+                System.Globalization.CultureInfo.CurrentCulture = System.Globalization.CultureInfo.CurrentUICulture = _deviceCulture;
+                Xamarin.CommunityToolkit.Helpers.LocalizationResourceManager.Current.CurrentCulture = _deviceCulture;
                 device.App = new App(new HeadlessPlatformInitializer());
                 device.App.DescendantAdded += (sender, args) => Screen.Attached(args.Element);
                 device.App.SendStart();

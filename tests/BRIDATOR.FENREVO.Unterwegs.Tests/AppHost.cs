@@ -58,6 +58,16 @@ namespace BRIDATOR.FENREVO.Unterwegs.Tests
         }
 
         /// <summary>
+        /// Stores a text preference of the device (e.g. the app's language) before the start.
+        /// </summary>
+        public AppHost With(string key, string value)
+        {
+            Environment.SetEnvironmentVariable("UNTERWEGS_DATA_DIR", DataDirectory);
+            Xamarin.Essentials.Preferences.Set(key, value);
+            return this;
+        }
+
+        /// <summary>
         /// Stores a number preference of the device (e.g. its location) before the start.
         /// </summary>
         public AppHost With(string key, double value)

@@ -101,8 +101,8 @@ namespace BRIDATOR.FENREVO.Unterwegs.Tests
             app.Start();
             app.Device.Tap("MenuPage");
             app.Device.Tap("Vignette and toll");
-            app.ShowWhen("Vehicleover 3.5 t", 5);
-            app.Device.Tap("Vehicleover 3.5 t");
+            app.ShowWhen("Vehicle over 3.5 t", 5);
+            app.Device.Tap("Vehicle over 3.5 t");
             app.Device.Tap("GO-Box sales");
             app.ShowWhen("pin: Sales location", 10);
             return app;
