@@ -60,23 +60,23 @@ public class ProductsModule : IModule
 
             //Create State Machine. Set origin state.
             StateMachine<ApplicationMachineState, ApplicationStateTrigger> tollProductsStateMachine =
-                new StateMachine<ApplicationMachineState, ApplicationStateTrigger>(ApplicationMachineState.SoldProducts);
+                new StateMachine<ApplicationMachineState, ApplicationStateTrigger>(ApplicationMachineState.InIdle);
 
             // Configure state descriptions for transitions
             tollProductsStateMachine
-                .Configure(ApplicationMachineState.SoldProducts)
-                .Permit(ApplicationStateTrigger.Foreground, ApplicationMachineState.PendingPayments);
+                .Configure(ApplicationMachineState.InIdle)
+                .Permit(ApplicationStateTrigger.LoginDiviChanged, ApplicationMachineState.RefreshRequired);
 
-            // The machine starts in SoldProducts; a Foreground trigger moves it to
-            // PendingPayments, and only TruckProducts moves it back, so a second Foreground while
-            // pending is not permitted by this configuration.
+            // The machine starts in InIdle; a DiVi login change moves it to RefreshRequired (the
+            // state the home page checks before reloading the products), and only
+            // TollProductsRefreshed, fired by the home page, moves it back.
             tollProductsStateMachine
-                .Configure(ApplicationMachineState.PendingPayments)
-                .Permit(ApplicationStateTrigger.TruckProducts, ApplicationMachineState.SoldProducts)
-                .OnEntryFrom(ApplicationStateTrigger.Foreground, () =>
+                .Configure(ApplicationMachineState.RefreshRequired)
+                .Permit(ApplicationStateTrigger.TollProductsRefreshed, ApplicationMachineState.InIdle)
+                .OnEntryFrom(ApplicationStateTrigger.LoginDiviChanged, () =>
                 {
-                    // Fires only when PendingPayments is entered via Foreground, asking the main
-                    // page to refresh after the app returns to the foreground.
+                    // Fires only when RefreshRequired is entered via LoginDiviChanged, asking the
+                    // main page to refresh.
                     eventAggregator.GetEvent<MainPageRefreshEvent>().Publish(null);
                 });
 

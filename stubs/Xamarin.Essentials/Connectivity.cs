@@ -1,4 +1,4 @@
-// Stands in for Xamarin.Essentials Connectivity: the headless phone is online over WiFi.
+// Stands in for Xamarin.Essentials Connectivity: the headless phone is online over WiFi, unless the preference "device.network" names another NetworkAccess.
 using System;
 using System.Collections.Generic;
 
@@ -56,8 +56,9 @@ namespace Xamarin.Essentials
     /// </summary>
     public static class Connectivity
     {
-        /// <summary>The current network access: the headless phone has internet.</summary>
-        public static NetworkAccess NetworkAccess => NetworkAccess.Internet;
+        /// <summary>The current network access: as the preference "device.network" names it (e.g. "None"), else internet.</summary>
+        public static NetworkAccess NetworkAccess =>
+            Enum.TryParse(Preferences.Get("device.network", null), out NetworkAccess access) ? access : NetworkAccess.Internet;
 
         /// <summary>The active connection profiles: WiFi.</summary>
         public static IEnumerable<ConnectionProfile> ConnectionProfiles => new[] { ConnectionProfile.WiFi };

@@ -112,6 +112,7 @@ namespace BRIDATOR.FENREVO.Unterwegs.Common.ViewModels
             // NavigateWithoutLoadingLatestData.
             _regions.Add("Routes", (flag) => NavigateToRoutes(flag));
             _regions.Add("Products", (flag) => NavigateToTollProducts(flag));
+            _regions.Add(RegionNames.FenrevoNews, (flag) => NavigateToNews(flag));
         }
 
         #region -- Public events --
@@ -507,7 +508,7 @@ namespace BRIDATOR.FENREVO.Unterwegs.Common.ViewModels
         /// <summary>
         /// Rebuilds both queues from scratch, so a forced refresh that starts mid-chain drops any
         /// pending steps instead of appending to them. Enqueue order sets the display order:
-        /// Products before Routes in both passes. A key missing from _regions simply leaves that
+        /// Products, Routes, then News in both passes. A key missing from _regions simply leaves that
         /// region out of the chain.
         /// </summary>
         private void InitializeHomeBlocks()
@@ -525,6 +526,12 @@ namespace BRIDATOR.FENREVO.Unterwegs.Common.ViewModels
             {
                 _firstNavigationActions.Enqueue(() => actionRoutes(true));
                 _secondNavigationActions.Enqueue(() => actionRoutes(false));
+            }
+
+            if (_regions.TryGetValue(RegionNames.FenrevoNews, out Action<bool> actionNews))
+            {
+                _firstNavigationActions.Enqueue(() => actionNews(true));
+                _secondNavigationActions.Enqueue(() => actionNews(false));
             }
         }
 
@@ -566,8 +573,8 @@ namespace BRIDATOR.FENREVO.Unterwegs.Common.ViewModels
         /// Advances the home-block chain by one step per call. Each RegionContentRefreshedEvent
         /// calls this once, so every region navigation triggers the next one. The first queue,
         /// which holds the cached/static passes, is always drained before the second queue, which
-        /// holds the latest-data passes. With the two regions registered, a full refresh runs four
-        /// steps: Products(true), Routes(true), Products(false), Routes(false).
+        /// holds the latest-data passes. With the three regions registered, a full refresh runs six
+        /// steps: Products(true), Routes(true), News(true), Products(false), Routes(false), News(false).
         /// </summary>
         private void NavigateToNextRegions(bool mainPageRefresh = true)
         {
@@ -623,6 +630,20 @@ namespace BRIDATOR.FENREVO.Unterwegs.Common.ViewModels
                 PrepareNavigationParameters(navigateWithoutLoadingLatestData: navigateWithoutLoadingLatestData));
 
             _applicationStateManager.Fire(ApplicationStateTrigger.RoutesRefreshed);
+        }
+
+        /// <summary>
+        /// The news carousel of the "FenrevoNews" home block.
+        /// </summary>
+        private void NavigateToNews(bool? navigateWithoutLoadingLatestData = null)
+        {
+            StartPerformanceMonitor(
+                PerformanceMetric.RegionFenrevoNewsLoadingFromCache_OD,
+                PerformanceMetric.RegionFenrevoNewsLoadingFromBackend_DD, navigateWithoutLoadingLatestData);
+
+            _regionManager.RequestNavigate(RegionNames.FenrevoNews,
+                PageNames.NewsCarouselView, RegionNavigationCallback,
+                PrepareNavigationParameters(navigateWithoutLoadingLatestData: navigateWithoutLoadingLatestData));
         }
 
         private void NavigateToTollProducts(bool? navigateWithoutLoadingLatestData = null)
@@ -826,7 +847,7 @@ namespace BRIDATOR.FENREVO.Unterwegs.Common.ViewModels
                 var response = await _diviManager.GetWalletTicketDownloadAsync(ticketId);
                 if (response is { ErrorCode: 0 })
                 {
-                    await _browserProxy.OpenAsync($"{_settings.Global().DiViServiceUrl}/{response.Url}");
+                    await _browserProxy.OpenAsync($"{_settings.Global().DiViServiceUrl.TrimEnd('/')}/{response.Url}");
                 }
             }
             catch (WebException)

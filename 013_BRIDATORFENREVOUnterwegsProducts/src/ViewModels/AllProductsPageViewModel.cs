@@ -428,7 +428,7 @@ namespace BRIDATOR.FENREVO.Unterwegs.ProductsModule.ViewModels
                    {
                        // The download URL is the configured service base URL joined with the
                        // relative path from the response by a slash.
-                       await _browserProxy.OpenAsync($"{_settings.Global().DiViServiceUrl}/{response.Url}");
+                       await _browserProxy.OpenAsync($"{_settings.Global().DiViServiceUrl.TrimEnd('/')}/{response.Url}");
                    });
                 }
             }
