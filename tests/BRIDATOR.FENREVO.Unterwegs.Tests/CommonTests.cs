@@ -2,29 +2,36 @@ using System;
 using System.Linq;
 using System.Net;
 using System.Net.Http;
+using System.Net.Http.Headers;
+using System.Text;
 using System.Text.Json;
 using BRIDATOR.FENREVO.Unterwegs.Common.Enums;
+using BRIDATOR.FENREVO.Unterwegs.Common.Implementations;
 using BRIDATOR.FENREVO.Unterwegs.Common.Implementations.BackendServices;
 using BRIDATOR.FENREVO.Unterwegs.Common.Interfaces;
 using BRIDATOR.FENREVO.Unterwegs.Common.Interfaces.Database;
 using BRIDATOR.FENREVO.Unterwegs.Common.Interfaces.Manager;
 using BRIDATOR.FENREVO.Unterwegs.Common.Interfaces.Proxy;
+using BRIDATOR.FENREVO.Unterwegs.Common.Interfaces.Service;
+using BRIDATOR.FENREVO.Unterwegs.Common.Models;
 using BRIDATOR.FENREVO.Unterwegs.Common.ViewModels;
 using BRIDATOR.FENREVO.Unterwegs.Headless;
 using Prism.Ioc;
+using Prism.Navigation;
 using Xunit;
 
 namespace BRIDATOR.FENREVO.Unterwegs.Tests
 {
     /// <summary>
-    /// The Common jobs (start, Home, menu, tabs, shop, address selection, map) as a user meets them.
+    /// The Common jobs (start, Home, menu, tabs, shop, address selection, map) as a user meets them,
+    /// and the rules they rest on.
     /// </summary>
     public class CommonTests
     {
         [Fact]
         public void Start_FillsTheDatabaseWithTheRoadsAndWebcamsTheBackendServed()
         {
-            using var app = German().Start();
+            using var app = AppHost.Onboarded().Start();
             var state = Resolve<IBootstrapper>().AppInitState;
             Until(app, _ => state.ParkAndDriveInitialized);
 
@@ -38,50 +45,49 @@ namespace BRIDATOR.FENREVO.Unterwegs.Tests
         [Fact]
         public void Home_ShowsItsBlocks_AndRunsTheBlockChainToTheEnd()
         {
-            using var app = German().Start();
+            using var app = AppHost.Onboarded().Start();
 
-            var screen = app.ShowWhen("Keine Produkte vorhanden.");
+            var screen = app.ShowWhen("No products.");
 
-            Assert.Contains("label: Routen", screen);
-            Assert.Contains("Noch keine Routen angelegt.", screen);
-            Assert.Contains("label: Produkte", screen);
-            Assert.Contains("Keine Produkte vorhanden.", screen);
+            Assert.Contains("label: Routes", screen);
+            Assert.Contains("No routes yet.", screen);
+            Assert.Contains("label: Products", screen);
             Until(app, _ => Resolve<IApplicationStateManager>().GetState("Main") == ApplicationMachineState.InIdle);
         }
 
         [Fact]
         public void Menu_EntriesOpenTheirPageAndTab_AndBackReturnsToTheMenu()
         {
-            using var app = German().Start();
+            using var app = AppHost.Onboarded().Start();
             app.Device.Tap("MenuPage");
 
-            Assert.True(app.Device.Tap("Vignette und Maut"));
+            Assert.True(app.Device.Tap("Vignette and toll"));
             Assert.Contains("[VignetteAndTollDetailsPage]", app.ShowWhen("[VignetteAndTollDetailsPage]"));
             app.Device.Back();
             Assert.Contains("tab: MenuPage *", app.ShowWhen("[MenuPage]"));
 
-            app.Device.Tap("Verkehrsmeldungen");
-            Assert.Contains("tab: Verkehr *", app.ShowWhen("tab: Verkehr *"));
+            app.Device.Tap("Traffic messages");
+            Assert.Contains("tab: Traffic *", app.ShowWhen("tab: Traffic *"));
         }
 
         [Fact]
         public void ShopTab_ShowsTheWebshopInTheAppsLanguage()
         {
-            using var app = German().Start();
+            using var app = AppHost.Onboarded().Start();
 
             app.Device.Tap("Shop");
 
             Assert.Contains("tab: Shop *", app.ShowWhen("tab: Shop *"));
-            Assert.Equal("https://shop.motorway-operator.example/de", ((ShopPageViewModel)app.ViewModel).DiviShopUrl);
+            Assert.Equal("https://shop.motorway-operator.example/en", ((ShopPageViewModel)app.ViewModel).DiviShopUrl);
         }
 
         [Fact]
         public void AddressSelection_SuggestsAddresses_AndHandsTheChosenOneBack()
         {
-            using var app = German().Start();
-            app.ShowWhen("Verkehrsabfrage starten");
+            using var app = AppHost.Onboarded().Start();
+            app.ShowWhen("Start traffic query");
 
-            app.Device.Tap("Verkehrsabfrage starten ()");
+            app.Device.Tap("Start traffic query ()");
             app.ShowWhen("[AddressSelectionPage]");
             app.Device.Type("0", "Linz");
             app.ShowWhen("Hauptplatz 1, 4020 Linz");
@@ -95,7 +101,7 @@ namespace BRIDATOR.FENREVO.Unterwegs.Tests
         [Fact]
         public void Map_ShowsThePinsAround_AndAPinOpensItsDetails()
         {
-            using var app = German(48.12, 16.545).Start();
+            using var app = NearTheAirport().Start();
 
             OpenMap(app);
             Assert.Contains("pin: Webcamera", app.ShowWhen("pin: Webcamera"));
@@ -107,7 +113,7 @@ namespace BRIDATOR.FENREVO.Unterwegs.Tests
         [Fact]
         public void MapFilter_HidesALayer()
         {
-            using var app = German(48.12, 16.545).Start();
+            using var app = NearTheAirport().Start();
             OpenMap(app);
             app.ShowWhen("pin: Webcamera");
 
@@ -122,13 +128,13 @@ namespace BRIDATOR.FENREVO.Unterwegs.Tests
         [Fact]
         public void MapFilters_AreStored_AndTheNextMapUsesThem()
         {
-            using var app = German(48.12, 16.545).Start();
+            using var app = NearTheAirport().Start();
             OpenMap(app);
             app.ShowWhen("pin: Webcamera");
             app.Device.Tap("RoundedButton");
             app.ShowWhen("link: Webcams");
             app.Device.Tap("Webcams");
-            app.Device.Tap("Ladestationen");
+            app.Device.Tap("Charging stations");
             Until(app, screen => !screen.Contains("pin: Webcamera"));
             app.Device.Back();
             app.ShowWhen("[HomePage]");
@@ -144,24 +150,45 @@ namespace BRIDATOR.FENREVO.Unterwegs.Tests
         }
 
         [Fact]
-        public void Home_RefreshesAllBlocksAgain_WhenTheMainStateAsksForIt()
+        public void Map_ForAPointOfInterest_ShowsOnlyItsKind_AndItsPinLeadsBack()
         {
-            using var app = German().Start();
+            using var app = NearTheAirport().Start();
+            Until(app, _ => Resolve<IBootstrapper>().AppInitState.ParkAndDriveInitialized);
+            var webcam = Resolve<IWebCamManager>().GetAllWebCamsFromCacheAsync().Result.First(w => w.WcsId == "cam-a4-airport");
+
+            HeadlessDevice.Main.InvokeAsync(() => Resolve<INavigationServiceProxy>().NavigateAsync("Map", new NavigationParameters { { "PointOfInterest", webcam } })).Wait();
+
+            var screen = app.ShowWhen("pin: Webcamera");
+            Assert.DoesNotContain("RoundedButton", screen);
+            var filters = ((MapPageViewModel)app.ViewModel).MapFilters;
+            Assert.True(filters.ShowWebcams);
+            Assert.False(filters.ShowRestAreas || filters.ShowTrafficMessages || filters.ShowConstructionSites || filters.ShowChargingStations);
+            app.Device.Tap("Webcamera");
+            Assert.Contains("[HomePage]", app.ShowWhen("[HomePage]"));
+        }
+
+        [Fact]
+        public void Home_RefreshesAllBlocksAgain_WhenTheLanguageChanges()
+        {
+            using var app = AppHost.Onboarded().Start();
             var states = Resolve<IApplicationStateManager>();
             Until(app, _ => states.GetState("Main") == ApplicationMachineState.InIdle);
+            var languages = Resolve<ILanguageService>();
 
-            states.Fire(ApplicationStateTrigger.LanguageChanged);
+            HeadlessDevice.Main.InvokeAsync(() => languages.SetCurrentLanguage(languages.SupportedLanguageCodes.IndexOf("de"))).Wait();
+
             Assert.Equal(ApplicationMachineState.RefreshRequired, states.GetState("Main"));
+            var screen = app.ShowWhen("== Start [HomePage]");
+            Assert.Contains("label: Routen", screen);
             app.Device.Tap("Shop");
             app.Device.Tap("Start");
-
             Until(app, _ => states.GetState("Main") == ApplicationMachineState.InIdle);
         }
 
         [Fact]
         public void Roads_AreAskedWithTheStoredToken_SoAnUnchangedListIsNotSentAgain()
         {
-            using var app = German().Start();
+            using var app = AppHost.Onboarded().Start();
             var state = Resolve<IBootstrapper>().AppInitState;
             Until(app, _ => state.RoadsInitialized);
             var odo = Resolve<BackendServices>().Odo;
@@ -170,35 +197,50 @@ namespace BRIDATOR.FENREVO.Unterwegs.Tests
             var withoutToken = odo.GetRoadsAsync(false).Result;
 
             Assert.Equal(HttpStatusCode.NotModified, withToken.StatusCode);
-            Assert.Equal(Served("roads", "road_id").Count(), withoutToken.Data.Count);
+            Assert.Equal(Served("roads", "road_id").Length, withoutToken.Data.Count);
         }
 
         [Fact]
         public void AddressSelection_AsksForSuggestionsOnlyFromThreeCharacters()
         {
-            using var app = German().Start();
-            app.ShowWhen("Verkehrsabfrage starten");
-            app.Device.Tap("Verkehrsabfrage starten ()");
+            using var app = AppHost.Onboarded().Start();
+            app.ShowWhen("Start traffic query");
+            app.Device.Tap("Start traffic query ()");
             app.ShowWhen("[AddressSelectionPage]");
 
             app.Device.Type("0", "Li");
             app.Device.Wait(TimeSpan.FromSeconds(1));
-            Assert.DoesNotContain("Linz", app.Device.Show().Replace("entry: Li", ""));
-            var model = (AddressSelectionPageViewModel)app.ViewModel;
-            Assert.False(model.HasElements);
+            Assert.DoesNotContain("Linz", app.Device.Show());
+            Assert.False(((AddressSelectionPageViewModel)app.ViewModel).HasElements);
 
             app.Device.Type("0", "Lin");
             Assert.Contains("link: A1 Linz", app.ShowWhen("A1 Linz"));
         }
 
-        /// <summary>
-        /// A device whose onboarding is done, set to German, at the given place.
-        /// </summary>
-        private static AppHost German(double latitude = 48.2082, double longitude = 16.3738)
+        [Fact]
+        public void SearchEngine_KeepsWhatEveryCriterionAccepts_AndAReplacedOrRemovedCriterionCounts()
         {
-            var host = new AppHost().With("OnboardingDone", true).With("device.latitude", latitude).With("device.longitude", longitude);
-            Xamarin.Essentials.Preferences.Set("ApplicationLanguage", "de");
-            return host;
+            using var app = AppHost.Onboarded().Start();
+            Until(app, _ => Resolve<IBootstrapper>().AppInitState.WebCamsInitialized);
+            var webcams = Resolve<IWebCameraDbService>().GetAsync().Result;
+            var engine = Resolve<ISearchEngine<WebCamModel>>();
+            var query = new QueryBuilder<WebCamModel>().And("road", w => w.RoadExternalId == 1).And("place", w => w.WcsId.EndsWith("linz"));
+
+            Assert.Equal(new[] { "cam-a1-linz" }, engine.Execute(query, webcams).Select(w => w.WcsId));
+            query.And("road", w => w.RoadExternalId == 2);
+            Assert.Empty(engine.Execute(query, webcams));
+            query.Remove("place").And("road", w => w.RoadExternalId == 1);
+            Assert.Equal(new[] { "cam-a1-linz", "cam-a1-salzburg" }, engine.Execute(query, webcams).Select(w => w.WcsId).OrderBy(id => id));
+            query.Remove("road");
+            Assert.Equal(webcams.Count, engine.Execute(query, webcams).Count());
+        }
+
+        /// <summary>
+        /// A device whose onboarding is done, standing near the airport's webcam.
+        /// </summary>
+        private static AppHost NearTheAirport()
+        {
+            return new AppHost().With("OnboardingDone", true).With("device.latitude", 48.12).With("device.longitude", 16.545);
         }
 
         private static T Resolve<T>() => ContainerLocator.Container.Resolve<T>();
@@ -231,8 +273,8 @@ namespace BRIDATOR.FENREVO.Unterwegs.Tests
         private static string[] Served(string list, string field)
         {
             using var client = new HttpClient();
-            client.DefaultRequestHeaders.Authorization = new System.Net.Http.Headers.AuthenticationHeaderValue("Basic", Convert.ToBase64String(System.Text.Encoding.UTF8.GetBytes("unterwegs:unterwegs")));
-            var json = client.GetStringAsync($"{AppHost.BackendUrl}/odo/resource/001/json/{list}?language=de").Result;
+            client.DefaultRequestHeaders.Authorization = new AuthenticationHeaderValue("Basic", Convert.ToBase64String(Encoding.UTF8.GetBytes("unterwegs:unterwegs")));
+            var json = client.GetStringAsync($"{AppHost.BackendUrl}/odo/resource/001/json/{list}?language=en").Result;
             return JsonDocument.Parse(json).RootElement.EnumerateArray().Select(item => item.GetProperty(field).ToString()).ToArray();
         }
     }
