@@ -8,6 +8,7 @@ using System.Text.Json;
 using BRIDATOR.FENREVO.Unterwegs.Common.Enums;
 using BRIDATOR.FENREVO.Unterwegs.Common.Implementations;
 using BRIDATOR.FENREVO.Unterwegs.Common.Implementations.BackendServices;
+using BRIDATOR.FENREVO.Unterwegs.Common.Implementations.Database;
 using BRIDATOR.FENREVO.Unterwegs.Common.Interfaces;
 using BRIDATOR.FENREVO.Unterwegs.Common.Interfaces.Database;
 using BRIDATOR.FENREVO.Unterwegs.Common.Interfaces.Manager;
@@ -16,6 +17,7 @@ using BRIDATOR.FENREVO.Unterwegs.Common.Interfaces.Service;
 using BRIDATOR.FENREVO.Unterwegs.Common.Models;
 using BRIDATOR.FENREVO.Unterwegs.Common.ViewModels;
 using BRIDATOR.FENREVO.Unterwegs.Headless;
+using Microsoft.EntityFrameworkCore;
 using Prism.Ioc;
 using Prism.Navigation;
 using Xunit;
@@ -233,6 +235,24 @@ namespace BRIDATOR.FENREVO.Unterwegs.Tests
             Assert.Equal(new[] { "cam-a1-linz", "cam-a1-salzburg" }, engine.Execute(query, webcams).Select(w => w.WcsId).OrderBy(id => id));
             query.Remove("road");
             Assert.Equal(webcams.Count, engine.Execute(query, webcams).Count());
+        }
+
+        [Fact]
+        public void Database_MigratedAtTheStart_HoldsTheWholeModel_AndAnotherMigrationKeepsTheRows()
+        {
+            using var app = AppHost.Onboarded().Start();
+            Until(app, _ => Resolve<IBootstrapper>().AppInitState.RoadsInitialized);
+            using var context = Resolve<CommonLibraries.Database.Interfaces.IDbContextFactory<CommonDbContext>>().Create();
+
+            context.Database.MigrateAsync().Wait();
+
+            Assert.Empty(context.Database.GetPendingMigrations());
+            Assert.False(context.Database.HasPendingModelChanges());
+            foreach (var table in context.Model.GetEntityTypes().Select(e => e.GetTableName()).Distinct())
+            {
+                context.Database.ExecuteSqlRaw($"SELECT 1 FROM \"{table}\" LIMIT 1");
+            }
+            Assert.Equal(Served("roads", "road_id").Length, context.Roads.Count());
         }
 
         /// <summary>
