@@ -46,6 +46,8 @@ namespace BRIDATOR.FENREVO.Unterwegs.Headless
                 DependencyService.Register<ISystemResourcesProvider, HeadlessSystemResources>();
             }
             HeadlessPlatformInitializer.PointAtBackend(backendUrl);
+            // A new process on a phone: the texts start in the device's language again.
+            Xamarin.CommunityToolkit.Helpers.LocalizationResourceManager.Current.CurrentCulture = System.Globalization.CultureInfo.CurrentUICulture;
             var device = new HeadlessDevice();
             MessagingCenter.Subscribe<Page, AlertArguments>(device, Page.AlertSignalName, (page, alert) => device._screen.Dialog = alert);
             MessagingCenter.Subscribe<Page, ActionSheetArguments>(device, Page.ActionSheetSignalName, (page, sheet) => device._screen.Dialog = sheet);
@@ -96,12 +98,18 @@ namespace BRIDATOR.FENREVO.Unterwegs.Headless
         }
 
         /// <summary>
-        /// Lets async work run for the time, then lets the main thread finish what it was given.
+        /// Lets async work run for the time, then lets the main thread finish what it was given;
+        /// meanwhile the screen follows the pages as a renderer does (a page that came appears).
         /// </summary>
         public void Wait(TimeSpan time)
         {
-            Thread.Sleep(time);
-            OnMain(() => true);
+            var until = DateTime.UtcNow + time;
+            do
+            {
+                Thread.Sleep(TimeSpan.FromMilliseconds(Math.Max(0, Math.Min(100, (until - DateTime.UtcNow).TotalMilliseconds))));
+                OnMain(() => true);
+            }
+            while (DateTime.UtcNow < until);
         }
 
         /// <summary>

@@ -164,12 +164,12 @@ namespace BRIDATOR.FENREVO.Unterwegs.Headless
         }
 
         /// <summary>
-        /// Types the text into the entry with the index.
+        /// Types the text into the entry with the index, or picks that choice of the picker.
         /// </summary>
         public bool Type(string which, string text)
         {
             var element = Find(which);
-            if (element == null || element.Value.kind != "entry")
+            if (element == null || (element.Value.kind != "entry" && element.Value.kind != "picker"))
             {
                 return false;
             }
@@ -231,6 +231,10 @@ namespace BRIDATOR.FENREVO.Unterwegs.Headless
                     return;
                 case Switch toggle:
                     Add("switch", toggle.IsToggled ? "on" : "off", _ => toggle.IsToggled = !toggle.IsToggled);
+                    return;
+                case Picker picker:
+                    var choices = picker.Items.ToList();
+                    Add("picker", $"{picker.SelectedItem} ({string.Join(", ", choices)})", text => { if (text != null) picker.SelectedIndex = choices.IndexOf(text); });
                     return;
                 case CheckBox checkBox:
                     Add("checkbox", checkBox.IsChecked ? "checked" : "unchecked", _ => checkBox.IsChecked = !checkBox.IsChecked);

@@ -551,7 +551,7 @@ namespace BRIDATOR.FENREVO.Unterwegs.Common.Controls
                                 var mapPinInformation = _mapPinInformationProvider.GetForType(pin.Model?.GetType());
                                 if (mapPinInformation != null)
                                 {
-                                    pin.Icon = mapPinInformation.GetIcon(visibleRegion.Radius.Meters);
+                                    pin.Icon = mapPinInformation.GetIcon(visibleRegion?.Radius.Meters ?? 0);
                                     pin.Priority = mapPinInformation.Priority;
                                 }
                                 else
