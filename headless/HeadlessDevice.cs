@@ -39,8 +39,8 @@ namespace BRIDATOR.FENREVO.Unterwegs.Headless
             System.IO.Directory.CreateDirectory(dataDirectory);
             if (_main == null)
             {
-                // The headless phone is set to English.
-                _deviceCulture = System.Globalization.CultureInfo.GetCultureInfo("en-US");
+                // The headless phone is set to the language of the process it runs in.
+                _deviceCulture = System.Globalization.CultureInfo.CurrentUICulture;
                 _main = new MainThreadQueue();
                 _main.Unhandled += ex => Console.Error.WriteLine($"[main] {ex}");
                 Device.PlatformServices = new HeadlessPlatformServices(_main);
@@ -49,8 +49,6 @@ namespace BRIDATOR.FENREVO.Unterwegs.Headless
                 DependencyService.Register<ISystemResourcesProvider, HeadlessSystemResources>();
             }
             HeadlessPlatformInitializer.PointAtBackend(backendUrl);
-            // A new process on a phone: the texts start in the device's language again.
-            Xamarin.CommunityToolkit.Helpers.LocalizationResourceManager.Current.CurrentCulture = System.Globalization.CultureInfo.CurrentUICulture;
             var device = new HeadlessDevice();
             MessagingCenter.Subscribe<Page, AlertArguments>(device, Page.AlertSignalName, (page, alert) => device._screen.Dialog = alert);
             MessagingCenter.Subscribe<Page, ActionSheetArguments>(device, Page.ActionSheetSignalName, (page, sheet) => device._screen.Dialog = sheet);

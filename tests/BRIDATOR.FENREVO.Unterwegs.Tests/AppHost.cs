@@ -1,5 +1,7 @@
 using System;
 using System.IO;
+using System.Linq;
+using Prism.Ioc;
 using System.Net;
 using System.Net.Sockets;
 using BRIDATOR.FENREVO.Unterwegs.Headless;
@@ -126,10 +128,24 @@ namespace BRIDATOR.FENREVO.Unterwegs.Tests
             return this;
         }
 
-        /// <inheritdoc/>
+        /// <summary>
+        /// Lets the start's data loading finish, so that it does not run on into the next start's
+        /// data folder, then ends the device's subscriptions.
+        /// </summary>
         public void Dispose()
         {
-            Device?.Stop();
+            if (Device == null)
+            {
+                return;
+            }
+            var state = Prism.Ioc.ContainerLocator.Container.Resolve<Common.Interfaces.IBootstrapper>().AppInitState;
+            var flags = state.GetType().GetProperties().Where(p => p.PropertyType == typeof(bool)).ToList();
+            var until = DateTime.UtcNow.AddSeconds(15);
+            while (!flags.All(p => (bool)p.GetValue(state)) && DateTime.UtcNow < until)
+            {
+                Device.Wait(TimeSpan.FromMilliseconds(200));
+            }
+            Device.Stop();
         }
     }
 }

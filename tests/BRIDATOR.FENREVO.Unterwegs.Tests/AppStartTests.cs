@@ -18,9 +18,9 @@ namespace BRIDATOR.FENREVO.Unterwegs.Tests
             using (var done = new AppHost().With("OnboardingDone", true).Start())
             {
                 var screen = done.Device.Show();
-                Assert.Contains("== Home [HomePage]", screen);
-                Assert.Contains("tab: Home *", screen);
-                Assert.Contains("tab: Traffic", screen);
+                Assert.Contains("[HomePage]", screen);
+                Assert.Matches(@"\] tab: \w+ \*", screen);
+                Assert.Equal(5, System.Text.RegularExpressions.Regex.Matches(screen, @"\] tab: ").Count);
             }
         }
     }
