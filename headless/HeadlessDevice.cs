@@ -49,6 +49,7 @@ namespace BRIDATOR.FENREVO.Unterwegs.Headless
             var device = new HeadlessDevice();
             MessagingCenter.Subscribe<Page, AlertArguments>(device, Page.AlertSignalName, (page, alert) => device._screen.Dialog = alert);
             MessagingCenter.Subscribe<Page, ActionSheetArguments>(device, Page.ActionSheetSignalName, (page, sheet) => device._screen.Dialog = sheet);
+            MessagingCenter.Subscribe<Page, PromptArguments>(device, Page.PromptSignalName, (page, prompt) => device._screen.Dialog = prompt);
             _main.InvokeAsync(() =>
             {
                 device.App = new App(new HeadlessPlatformInitializer());
@@ -87,7 +88,8 @@ namespace BRIDATOR.FENREVO.Unterwegs.Headless
             {
                 if (_screen.Dialog != null)
                 {
-                    _screen.Tap(_screen.Dialog is ActionSheetArguments sheet ? sheet.Cancel : ((AlertArguments)_screen.Dialog).Cancel);
+                    _screen.Tap(_screen.Dialog is ActionSheetArguments sheet ? sheet.Cancel
+                        : _screen.Dialog is PromptArguments prompt ? prompt.Cancel : ((AlertArguments)_screen.Dialog).Cancel);
                     _screen.Dialog = null;
                     return true;
                 }
@@ -105,12 +107,22 @@ namespace BRIDATOR.FENREVO.Unterwegs.Headless
         }
 
         /// <summary>
+        /// Opens a notification the app was sent, as the user does from the phone's notifications.
+        /// </summary>
+        public void OpenNotification() => OnMain(() =>
+        {
+            HeadlessPlatformInitializer.OpenNotification();
+            return true;
+        });
+
+        /// <summary>
         /// Ends the app's subscriptions to the device.
         /// </summary>
         public void Stop()
         {
             MessagingCenter.Unsubscribe<Page, AlertArguments>(this, Page.AlertSignalName);
             MessagingCenter.Unsubscribe<Page, ActionSheetArguments>(this, Page.ActionSheetSignalName);
+            MessagingCenter.Unsubscribe<Page, PromptArguments>(this, Page.PromptSignalName);
         }
 
         private bool OnMain(Func<bool> action)

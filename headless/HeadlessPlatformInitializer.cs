@@ -1,6 +1,7 @@
 // The platform initializer a phone's head hands to the App: the device's own services, as the
 // headless device answers them.
 using System;
+using System.Collections.Generic;
 using System.Threading.Tasks;
 using BRIDATOR.FENREVO.Unterwegs.Common.Interfaces;
 using BRIDATOR.FENREVO.Unterwegs.Common.Interfaces.Manager;
@@ -40,6 +41,14 @@ namespace BRIDATOR.FENREVO.Unterwegs.Headless
             // The account the backend stand-in asks of Odo's clients.
             Preferences.Set("OdoServiceUser", "unterwegs");
             Preferences.Set("OdoServicePassword", "unterwegs");
+        }
+
+        /// <summary>
+        /// The user opens a notification the app was sent: the device's push service reports it.
+        /// </summary>
+        public static void OpenNotification()
+        {
+            (ContainerLocator.Container.Resolve<IPushNotificationService>() as DeviceServices)?.Open();
         }
 
         /// <inheritdoc/>
@@ -90,6 +99,8 @@ namespace BRIDATOR.FENREVO.Unterwegs.Headless
             public void ClearAllNotifications()
             {
             }
+
+            public void Open() => OnNotificationOpened?.Invoke(new PushNotificationResponseEventArgs(new Dictionary<string, object>()));
 
             public void RegisterForPushNotifications() => Console.WriteLine("[device] no push service on this device");
 

@@ -10,7 +10,7 @@ using Xamarin.Forms.Internals;
 namespace BRIDATOR.FENREVO.Unterwegs.Headless
 {
     /// <summary>
-    /// Starts the app as a phone does and serves the commands show, tap, type, back, wait and quit.
+    /// Starts the app as a phone does and serves the commands show, tap, type, back, notification, wait and quit.
     /// </summary>
     public static class Program
     {
@@ -23,7 +23,7 @@ namespace BRIDATOR.FENREVO.Unterwegs.Headless
                 ?? Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.LocalApplicationData), "Unterwegs");
             var backend = Option(args, "--backend") ?? "http://127.0.0.1:5080";
             var device = HeadlessDevice.Start(data, backend);
-            Console.WriteLine("Unterwegs started; commands: show, tap N|TEXT, type N TEXT, back, wait SECONDS, quit");
+            Console.WriteLine("Unterwegs started; commands: show, tap N|TEXT, type N TEXT, back, notification, wait SECONDS, quit");
             string line;
             while ((line = Console.ReadLine()) != null)
             {
@@ -45,6 +45,9 @@ namespace BRIDATOR.FENREVO.Unterwegs.Headless
                         break;
                     case "back":
                         device.Back();
+                        break;
+                    case "notification":
+                        device.OpenNotification();
                         break;
                     case "wait" when parts.Length > 1 && double.TryParse(parts[1], System.Globalization.NumberStyles.Float, System.Globalization.CultureInfo.InvariantCulture, out var seconds):
                         device.Wait(TimeSpan.FromSeconds(seconds));

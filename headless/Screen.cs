@@ -3,8 +3,11 @@ using System;
 using System.Collections;
 using System.Collections.Generic;
 using System.Linq;
+using System.Runtime.CompilerServices;
 using System.Text;
 using System.Threading.Tasks;
+using BRIDATOR.FENREVO.Unterwegs.Common.Controls;
+using BRIDATOR.FENREVO.Unterwegs.Common.Models;
 using Xamarin.Forms;
 using Xamarin.Forms.Internals;
 
@@ -19,8 +22,10 @@ namespace BRIDATOR.FENREVO.Unterwegs.Headless
 
         private List<Page> _shownPages = new List<Page>();
 
+        private readonly ConditionalWeakTable<Element, object> _renderedMaps = new ConditionalWeakTable<Element, object>();
+
         /// <summary>
-        /// The alert or action sheet the app is waiting on, answered by a tap.
+        /// The alert, action sheet or prompt the app is waiting on, answered by a tap (or typing).
         /// </summary>
         public object Dialog { get; set; }
 
@@ -88,6 +93,41 @@ namespace BRIDATOR.FENREVO.Unterwegs.Headless
                 }
             }
             _shownPages = shown;
+            if (shown.Count > 0)
+            {
+                // The app's map renderer draws the maps on the shown page and those added to it later.
+                var top = shown[shown.Count - 1];
+                if (!_renderedMaps.TryGetValue(top, out _))
+                {
+                    _renderedMaps.Add(top, null);
+                    top.DescendantAdded += (sender, args) => Render(args.Element as CustomBasemap);
+                }
+                foreach (var map in Descendants(top).OfType<CustomBasemap>().ToList())
+                {
+                    Render(map);
+                }
+            }
+        }
+
+        /// <summary>
+        /// What the map's renderer does: the map is ready and reports each region it shows.
+        /// </summary>
+        private void Render(CustomBasemap map)
+        {
+            if (map == null || _renderedMaps.TryGetValue(map, out _))
+            {
+                return;
+            }
+            _renderedMaps.Add(map, null);
+            map.PropertyChanged += (sender, args) =>
+            {
+                if (args.PropertyName == nameof(map.VisibleRegion))
+                {
+                    map.CurrentlyVisibleRegion = map.VisibleRegion;
+                }
+            };
+            map.CurrentlyVisibleRegion = map.VisibleRegion;
+            map.OnMapReady();
         }
 
         /// <summary>
@@ -140,6 +180,19 @@ namespace BRIDATOR.FENREVO.Unterwegs.Headless
                         var choice = button;
                         Add("dialog-button", choice, _ => Answer(() => sheet.SetResult(choice)));
                     }
+                    break;
+                case PromptArguments prompt:
+                    // Typing into the prompt's field answers it with the text.
+                    sb.AppendLine($"-- dialog: {prompt.Title} {prompt.Message}".TrimEnd());
+                    Add("entry", $"{prompt.InitialValue} ({prompt.Placeholder})", text =>
+                    {
+                        if (text != null)
+                        {
+                            Answer(() => prompt.SetResult(text));
+                        }
+                    });
+                    Add("dialog-button", prompt.Accept, _ => Answer(() => prompt.SetResult(prompt.InitialValue)));
+                    Add("dialog-button", prompt.Cancel, _ => Answer(() => prompt.SetResult(null)));
                     break;
             }
             for (var i = 0; i < _elements.Count; i++)
@@ -245,7 +298,14 @@ namespace BRIDATOR.FENREVO.Unterwegs.Headless
                 case Xamarin.Forms.Maps.Map map:
                     foreach (var pin in map.Pins.ToList())
                     {
-                        Add("pin", pin.Label ?? pin.Address ?? pin.Position.ToString(), _ => pin.SendMarkerClick());
+                        Add("pin", pin.Label ?? pin.Address ?? pin.Position.ToString(), _ =>
+                        {
+                            pin.SendMarkerClick();
+                            if (map is CustomBasemap basemap && pin is CustomPin customPin)
+                            {
+                                basemap.OnPinClicked(customPin);
+                            }
+                        });
                     }
                     break;
                 case SelectableItemsView selectable:

@@ -14,7 +14,7 @@ namespace Backend
     /// <c>GET resource/001/json/{list}?language=de[&amp;lastModified=TOKEN]</c>: a JSON array of the list's
     /// items with the change token in the <c>LM</c> header, or 304 when the token (or If-Modified-Since)
     /// is not older than the data; other query names filter the items by that field
-    /// (<c>road_id=1</c>, <c>id=a,b</c>). <c>GET online/001/json/pushdefinitionenproc|pushstreetproc?parameter=push_id=X</c>
+    /// (<c>road_id=1</c>, <c>id=a,b</c>); traffic messages carry their update time as Vienna time. <c>GET online/001/json/pushdefinitionenproc|pushstreetproc?parameter=push_id=X</c>
     /// (or <c>route_id=X</c>): the push definitions stored through Odin.
     /// </summary>
     public static class OdoEndpoints
@@ -73,6 +73,12 @@ namespace Backend
                     items = items.Where(item => wanted.Contains(item[filter.Key]?.ToString()));
                 }
 
+                if (list == "trafficmessages2")
+                {
+                    // The app reads a traffic message's update time as Vienna time, "yyyy-MM-dd HH:mm:ss".
+                    items = items.Select(item => ViennaTime(item, "updatetime"));
+                }
+
                 return Json.Array(items);
             });
 
@@ -80,6 +86,19 @@ namespace Backend
                 ReadPushDefinitions(request, store, false));
             group.MapGet("online/001/json/pushstreetproc", (HttpRequest request, PushStore store) =>
                 ReadPushDefinitions(request, store, true));
+        }
+
+        /// <summary>Writes the UTC time in <paramref name="field"/> as Vienna time, <c>yyyy-MM-dd HH:mm:ss</c>.</summary>
+        private static JsonObject ViennaTime(JsonObject item, string field)
+        {
+            if (DateTime.TryParse(item[field]?.ToString(), CultureInfo.InvariantCulture,
+                    DateTimeStyles.AssumeUniversal | DateTimeStyles.AdjustToUniversal, out var utc))
+            {
+                var vienna = TimeZoneInfo.ConvertTimeFromUtc(utc, TimeZoneInfo.FindSystemTimeZoneById("Europe/Vienna"));
+                item[field] = vienna.ToString("yyyy-MM-dd HH:mm:ss", CultureInfo.InvariantCulture);
+            }
+
+            return item;
         }
 
         /// <summary>The <c>parameter</c> query holds one <c>name=value</c> pair, e.g. <c>push_id=abc</c>.</summary>

@@ -118,6 +118,7 @@ namespace Prism.Regions
         private readonly IContainerProvider _container;
         private readonly List<(string Name, WeakReference<ContentView> Host)> _regions = new List<(string, WeakReference<ContentView>)>();
         private readonly ConditionalWeakTable<View, string> _shownNames = new ConditionalWeakTable<View, string>();
+        private readonly ConditionalWeakTable<ContentView, Dictionary<string, View>> _keptViews = new ConditionalWeakTable<ContentView, Dictionary<string, View>>();
 
         /// <summary>
         /// Initializes a new instance of the <see cref="RegionManager"/> class.
@@ -166,11 +167,16 @@ namespace Prism.Regions
                 var view = region.Content;
                 if (view == null || !_shownNames.TryGetValue(view, out var shownName) || shownName != name)
                 {
-                    var old = view;
-                    view = (View)ViewFactory.Create(entry, _container, FindPage(region));
-                    _shownNames.AddOrUpdate(view, name);
+                    // A region keeps the views it showed: going back to a name shows its view again.
+                    var kept = _keptViews.GetOrCreateValue(region);
+                    if (!kept.TryGetValue(name, out view))
+                    {
+                        view = (View)ViewFactory.Create(entry, _container, FindPage(region));
+                        _shownNames.AddOrUpdate(view, name);
+                        kept[name] = view;
+                    }
+
                     region.Content = view;
-                    ViewFactory.Invoke<IDestructible>(old, a => a.Destroy());
                 }
 
                 var context = new NavigationContext(parameters);
