@@ -1,4 +1,5 @@
 using System;
+using System.Globalization;
 using System.Linq;
 using BRIDATOR.FENREVO.Unterwegs.Common.Enums;
 using BRIDATOR.FENREVO.Unterwegs.Common.Implementations;
@@ -9,6 +10,7 @@ using BRIDATOR.FENREVO.Unterwegs.TrafficModule.ViewModels;
 using BRIDATOR.FENREVO.Unterwegs.TrafficModule.Views;
 using Prism.Ioc;
 using Syncfusion.SfPullToRefresh.XForms;
+using Xamarin.CommunityToolkit.Helpers;
 using Xamarin.Forms;
 using Xunit;
 
@@ -18,8 +20,19 @@ namespace BRIDATOR.FENREVO.Unterwegs.Tests
     /// The traffic tab (notices, close by, traffic messages, roadworks, waiting times), its details
     /// pages, the km filter, pull to refresh, and the emergency notices on the Home tab.
     /// </summary>
-    public class TrafficTests
+    public class TrafficTests : IDisposable
     {
+        private readonly CultureInfo _culture = LocalizationResourceManager.Current.CurrentCulture;
+
+        /// <summary>
+        /// The app's texts are shared by all starts in the process: the German these tests choose
+        /// is handed back.
+        /// </summary>
+        public void Dispose()
+        {
+            LocalizationResourceManager.Current.CurrentCulture = _culture;
+        }
+
         #region -- Jobs --
 
         [Fact]
