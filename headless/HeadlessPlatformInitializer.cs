@@ -59,7 +59,7 @@ namespace BRIDATOR.FENREVO.Unterwegs.Headless
         {
             public bool IsEnabled => false;
 
-            public string Token => null;
+            public string Token => "headless-push-token";
 
             public event PushNotificationDataEventHandler OnNotificationDeleted;
 
@@ -79,7 +79,7 @@ namespace BRIDATOR.FENREVO.Unterwegs.Headless
 
             public void OpenNotificationSettings() => Console.WriteLine("[device] open notification settings");
 
-            public bool PushNotificationPermissionGranted() => false;
+            public bool PushNotificationPermissionGranted() => Preferences.Get("device.permission.Notifications", "Granted") != "Denied";
 
             public Task<PermissionStatus> CheckStatusAsync() => Permissions.CheckStatusAsync<Permissions.Photos>();
 
@@ -91,7 +91,7 @@ namespace BRIDATOR.FENREVO.Unterwegs.Headless
             {
             }
 
-            public void RegisterForPushNotifications() => Console.WriteLine("[device] no push service on this device");
+            public void RegisterForPushNotifications() => Console.WriteLine($"[device] push token {Token}");
 
             public void RemoveNotification(int id)
             {

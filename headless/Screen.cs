@@ -5,6 +5,8 @@ using System.Collections.Generic;
 using System.Linq;
 using System.Text;
 using System.Threading.Tasks;
+using BRIDATOR.FENREVO.Unterwegs.Common.Controls;
+using BRIDATOR.FENREVO.Unterwegs.Common.Models;
 using Xamarin.Forms;
 using Xamarin.Forms.Internals;
 
@@ -245,7 +247,18 @@ namespace BRIDATOR.FENREVO.Unterwegs.Headless
                 case Xamarin.Forms.Maps.Map map:
                     foreach (var pin in map.Pins.ToList())
                     {
-                        Add("pin", pin.Label ?? pin.Address ?? pin.Position.ToString(), _ => pin.SendMarkerClick());
+                        // The app's map renderer hands a tapped pin of its own map to the map.
+                        Add("pin", pin.Label ?? pin.Address ?? pin.Position.ToString(), _ =>
+                        {
+                            if (map is CustomBasemap basemap && pin is CustomPin customPin)
+                            {
+                                basemap.OnPinClicked(customPin);
+                            }
+                            else
+                            {
+                                pin.SendMarkerClick();
+                            }
+                        });
                     }
                     break;
                 case SelectableItemsView selectable:

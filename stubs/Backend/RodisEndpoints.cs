@@ -58,7 +58,7 @@ namespace Backend
     /// joined in kilometre order, plus links between junctions of different roads less than 15 km
     /// apart; origin and destination join their two nearest junctions. A car trip takes the quickest
     /// way through it (100 km/h on roads, 60 on links, 50 off the network, or straight on when that
-    /// is quicker); other travel types go straight at their own speed. The trip carries the traffic
+    /// is quicker), and so does a lorry trip; other travel types go straight at their own speed. The trip carries the traffic
     /// messages, rest areas, webcams and toll stations on its road sections, and the delays of those
     /// messages.
     /// </summary>
@@ -110,7 +110,7 @@ namespace Backend
             _places.Select(p => (p.Text("id"), p.Text("name"), Lat(p), Lon(p), 1))
                 .Concat(_junctions.Select(j => ($"junction-{j.Text("road_id")}-{j.Text("km")}", $"{j.Text("road")} {j.Text("junction_name")}", Lat(j), Lon(j), 2)));
 
-        /// <summary>The trip from origin to destination for the travel type (0 Unknown, 1 Car, 2 PublicTransport, 3 Bicycle, 4 Walk).</summary>
+        /// <summary>The trip from origin to destination for the travel type (0 Unknown, 1 Car, 2 PublicTransport, 3 Bicycle, 4 Walk, 5 Lorry).</summary>
         public JsonObject Trip(int travelType, double fromLat, double fromLon, double toLat, double toLon)
         {
             var count = _junctions.Count;
@@ -124,7 +124,7 @@ namespace Backend
 
             var speed = travelType switch { 2 => 45.0, 3 => 16.0, 4 => 5.0, _ => AccessSpeed };
             Join(count, count + 1, Straight(count, count + 1, points), speed, false);
-            if (travelType is 0 or 1)
+            if (travelType is 0 or 1 or 5)
             {
                 foreach (var road in Enumerable.Range(0, count).GroupBy(i => _junctions[i].Text("road_id")))
                 {

@@ -91,6 +91,13 @@ namespace Prism.Navigation
                 throw new ArgumentException("The navigation path names no page.", nameof(path));
             }
 
+            // "../" goes back one page, "../../" two, handing the parameters to the page reached.
+            if (segments.All(segment => segment == ".."))
+            {
+                await DoGoBackAsync(parameters, segments.Length);
+                return;
+            }
+
             Page source = absolute || app.MainPage == null ? null : Page ?? Leaf(VisibleRoot(app));
             var oldPages = new List<Page>();
             if (absolute && app.MainPage != null)
@@ -154,32 +161,35 @@ namespace Prism.Navigation
             }
         }
 
-        private async Task DoGoBackAsync(INavigationParameters parameters)
+        private async Task DoGoBackAsync(INavigationParameters parameters, int count = 1)
         {
             var app = Application.Current;
             var backParameters = NavigationParameters.Create(parameters, null, NavigationMode.Back);
             var page = Page ?? Leaf(VisibleRoot(app));
-            var navigation = FindNavigationPage(page);
-            Page removed;
-            Page returnedTo;
-            if (navigation != null && navigation.Navigation.NavigationStack.Count > 1)
+            var removed = new List<Page>();
+            Page returnedTo = null;
+            for (int i = 0; i < count; i++, page = Leaf(VisibleRoot(app)))
             {
-                removed = navigation.CurrentPage;
-                await ServicePopAsync(navigation, n => n.PopAsync());
-                returnedTo = navigation.CurrentPage;
-            }
-            else if (app.MainPage.Navigation.ModalStack.Count > 0)
-            {
-                removed = await app.MainPage.Navigation.PopModalAsync();
-                returnedTo = VisibleRoot(app);
-            }
-            else
-            {
-                throw new InvalidOperationException("There is no page to go back to.");
+                var navigation = FindNavigationPage(page);
+                if (navigation != null && navigation.Navigation.NavigationStack.Count > 1)
+                {
+                    removed.Add(navigation.CurrentPage);
+                    await ServicePopAsync(navigation, n => n.PopAsync());
+                    returnedTo = navigation.CurrentPage;
+                }
+                else if (app.MainPage.Navigation.ModalStack.Count > 0)
+                {
+                    removed.Add(await app.MainPage.Navigation.PopModalAsync());
+                    returnedTo = VisibleRoot(app);
+                }
+                else
+                {
+                    throw new InvalidOperationException("There is no page to go back to.");
+                }
             }
 
-            NavigatedFrom(removed, backParameters);
-            Destroy(removed);
+            NavigatedFrom(removed[0], backParameters);
+            removed.ForEach(Destroy);
             NavigatedTo(returnedTo, backParameters);
         }
 

@@ -424,7 +424,8 @@ namespace BRIDATOR.FENREVO.Unterwegs.Common.ViewModels
             
             // we get the incoming selected location as a navigation parameter and then update the ui, this would be necessary if the user returns to this page from the sub-page junction selection
             // and he did not complete the selection there, so the sub-page is not sending a location back
-            SelectedSuggestion = parameters?.GetValue<LocationModel>("Location");
+            // It is set on the field: through the property it would be sent straight back as the choice.
+            _selectedSuggestion = parameters?.GetValue<LocationModel>("Location");
             
             // EntryText is only filled for a location that has a valid address. Otherwise the
             // user's text stays as it is.

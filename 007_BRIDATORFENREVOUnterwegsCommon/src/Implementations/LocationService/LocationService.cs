@@ -1,5 +1,6 @@
 using System;
 using System.Threading.Tasks;
+using BRIDATOR.FENREVO.Unterwegs.Common.Helpers;
 using BRIDATOR.FENREVO.Unterwegs.Common.Interfaces;
 using BRIDATOR.FENREVO.Unterwegs.Common.Interfaces.BackendServices;
 using BRIDATOR.FENREVO.Unterwegs.Common.Interfaces.Proxy;
@@ -48,7 +49,7 @@ namespace BRIDATOR.FENREVO.Unterwegs.Common.Implementations.LocationService
                         var position = await Geolocation.GetLocationAsync();
                         if (position != null)
                         {
-                            _lastDeviceLocation = new LocationModel(null, position.Latitude, position.Longitude, null) { IsUserLocation = true };
+                            _lastDeviceLocation = new LocationModel(null, position.Latitude, position.Longitude, SharedConstants.CurrentLocationDestinationId) { IsUserLocation = true };
                         }
                     }
 
