@@ -59,7 +59,7 @@ namespace Backend
     /// apart; origin and destination join their two nearest junctions. A car trip takes the quickest
     /// way through it (100 km/h on roads, 60 on links, 50 off the network, or straight on when that
     /// is quicker), and so does a lorry trip; other travel types go straight at their own speed. The trip carries the traffic
-    /// messages, rest areas, webcams and toll stations on its road sections, and the delays of those
+    /// messages, rest areas (the electric ones also as charging stations), webcams and toll stations on its road sections, and the delays of those
     /// messages.
     /// </summary>
     public class RoutePlanner
@@ -154,6 +154,7 @@ namespace Backend
             var delays = _data.List("delays", _language).Where(d => d.Text("id") != null).ToDictionary(d => d.Text("id"), d => d.Number("verlustzeit_min") ?? 0);
             var traffic = _data.List("traffic", _language);
             var stations = _data.List("rest-areas", _language).Select(ToMotorwayStation)
+                .Concat(_data.List("rest-areas", _language).Select(ToMotorwayStation).Where(area => area.Text("electric") == "true").Select(ToChargingStation))
                 .Concat(_data.List("webcams", _language).Select(w => { w["type"] = "Webcam"; return w; })).ToList();
             var tolls = _data.List("toll-stations", _language);
             JsonArray sections = new(), links = new(), events = new(), pois = new(), tollStations = new();
@@ -235,6 +236,13 @@ namespace Backend
             area["electric_above50_kw"] = area["electric_above_50_kw"]?.DeepClone();
             area["electric"] = area["electric"]?.GetValue<bool>() == true;
             return area;
+        }
+
+        /// <summary>An electric rest area in the shape of a trip's charging station point.</summary>
+        private static JsonObject ToChargingStation(JsonObject station)
+        {
+            station["type"] = "ChargingStation";
+            return station;
         }
 
         private JsonObject Stop((double Lat, double Lon) point) => new JsonObject

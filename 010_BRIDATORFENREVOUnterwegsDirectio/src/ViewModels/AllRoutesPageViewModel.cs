@@ -15,11 +15,12 @@ using Prism.Navigation;
 namespace BRIDATOR.FENREVO.Unterwegs.DirectionModule.ViewModels
 {
     /// <summary>
-    /// All saved routes, as the home block last loaded them.
+    /// All saved routes with their current trip times, as the home block shows them.
     /// </summary>
     public class AllRoutesPageViewModel : ViewModelBase
     {
         private readonly IRouteManager _routeManager;
+        private readonly ITripManager _tripManager;
         private ObservableCollection<RouteModel> _routes;
 
         /// <summary>
@@ -32,10 +33,12 @@ namespace BRIDATOR.FENREVO.Unterwegs.DirectionModule.ViewModels
                                       IThemeService themeService,
                                       IAccessibilityService accessibilityService,
                                       ISettings settings,
-                                      IRouteManager routeManager)
+                                      IRouteManager routeManager,
+                                      ITripManager tripManager)
             : base(log, navigationService, matomoAnalytics, eventAggregator, themeService, accessibilityService, settings)
         {
             _routeManager = routeManager;
+            _tripManager = tripManager;
             OpenDetailRouteInformationCommand = new DelegateCommand<RouteModel>(async route =>
                 await NavigationService.NavigateAsync("RouteInformationDetails", new NavigationParameters
                 {
@@ -56,7 +59,13 @@ namespace BRIDATOR.FENREVO.Unterwegs.DirectionModule.ViewModels
             base.OnNavigatedTo(parameters);
             try
             {
-                Routes = new ObservableCollection<RouteModel>((await _routeManager.GetRoutesFromCacheAsync())?.ToList() ?? new System.Collections.Generic.List<RouteModel>());
+                var routes = (await _routeManager.GetRoutesFromCacheAsync())?.ToList() ?? new System.Collections.Generic.List<RouteModel>();
+                foreach (var route in routes)
+                {
+                    await _routeManager.UpdateArrivalTimeAsync(route, _tripManager);
+                }
+
+                Routes = new ObservableCollection<RouteModel>(routes);
             }
             catch (Exception e)
             {
