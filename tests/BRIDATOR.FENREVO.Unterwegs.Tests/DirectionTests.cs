@@ -1,0 +1,450 @@
+using System;
+using System.Collections.Generic;
+using System.Globalization;
+using System.IO;
+using System.Linq;
+using System.Text.RegularExpressions;
+using System.Threading;
+using System.Threading.Tasks;
+using BRIDATOR.FENREVO.Unterwegs.Common.Enums;
+using BRIDATOR.FENREVO.Unterwegs.Common.Implementations;
+using BRIDATOR.FENREVO.Unterwegs.Common.Interfaces;
+using BRIDATOR.FENREVO.Unterwegs.Common.Interfaces.Manager;
+using BRIDATOR.FENREVO.Unterwegs.Common.Interfaces.PushNotificaitons;
+using BRIDATOR.FENREVO.Unterwegs.Common.Interfaces.Service;
+using BRIDATOR.FENREVO.Unterwegs.Common.Models;
+using BRIDATOR.FENREVO.Unterwegs.Common.SimpleTypes;
+using BRIDATOR.FENREVO.Unterwegs.DirectionModule.ViewModels;
+using BRIDATOR.FENREVO.Unterwegs.Headless;
+using Prism.Ioc;
+using Prism.Navigation;
+using Xamarin.CommunityToolkit.Helpers;
+using Xunit;
+
+namespace BRIDATOR.FENREVO.Unterwegs.Tests
+{
+    /// <summary>
+    /// Routes and directions: the Home block "Routes", route details and the traffic query, adding
+    /// and editing routes (addresses or junctions, the notification step), the notification settings,
+    /// all routes and the route planner.
+    /// </summary>
+    public class DirectionTests : IDisposable
+    {
+        private static readonly DestinationModel Vienna = Place("place-1", "Stephansplatz 1, 1010 Wien", 48.2085, 16.3721);
+        private static readonly DestinationModel Linz = Place("place-4", "Hauptplatz 1, 4020 Linz", 48.3059, 14.2862);
+        private static readonly DestinationModel Graz = Place("place-3", "Hauptplatz 1, 8010 Graz", 47.0711, 15.4383);
+
+        private readonly CultureInfo _culture = LocalizationResourceManager.Current.CurrentCulture;
+
+        /// <summary>
+        /// The app's texts are shared by all starts in the process: the German these tests choose
+        /// is handed back.
+        /// </summary>
+        public void Dispose()
+        {
+            LocalizationResourceManager.Current.CurrentCulture = _culture;
+        }
+
+        #region -- Jobs --
+
+        [Fact]
+        public void RoutesBlock_ShowsACardPerSavedRoute_WithTimeAndDelay_AndOpensItsDetails()
+        {
+            using var app = Start();
+            SaveRoute(Vienna, Linz);
+            SaveRoute(Vienna, Graz);
+            ReturnToHome(app);
+
+            var home = When(app, s => Regex.Matches(s, @"link: 0[1-9]:\d\d").Count == 2, 30);
+            Assert.Contains("link: Hauptplatz 1, 4020 Linz", home);
+            Assert.Contains("link: Hauptplatz 1, 8010 Graz", home);
+            Assert.Contains("link: 15 min", home);
+            Assert.Contains("Keine weiteren Verzögerungen.", home);
+
+            app.Device.Tap(Regex.Match(home, @"0[1-9]:\d\d").Value);
+            var details = app.ShowWhen("Navigation starten", 20);
+            Assert.Contains("== Routendetails [RouteInformationDetailsPage]", details);
+            Assert.Contains("button: Bearbeiten", details);
+        }
+
+        [Fact]
+        public void TrafficQuery_FromHome_ShowsTheTripAlongTheRoad_AndAMessagePinOpensItsMessage()
+        {
+            using var app = Start(electricVehicle: true);
+            app.Device.Tap(Index(app.ShowWhen("Verkehrsabfrage starten"), "entry: Verkehrsabfrage starten"));
+            app.ShowWhen("[AddressSelectionPage]");
+            Pick(app, "Linz", "Hauptplatz 1, 4020 Linz");
+
+            var details = app.ShowWhen("Gut zu wissen", 30);
+            Assert.Contains("== Verkehrsabfrage [RouteInformationDetailsPage]", details);
+            Assert.Contains("entry: Ihr Standort", details);
+            Assert.Contains("Schnellste Route, trotz 15 min Verzögerung", details);
+            Assert.Contains("label: Webcams", details);
+            Assert.Contains("label: Rastplätze", details);
+            Assert.Contains("label: Ladestationen", details);
+            Assert.Contains("Für diese Route brauchen Sie eine Vignette.", details);
+
+            app.Device.Tap(Regex.Match(details, @"\[(\d+)\] pin: -?\d+\s*$", RegexOptions.Multiline).Groups[1].Value);
+            Assert.Contains("Stau vor dem Knoten Linz", app.ShowWhen("Stau vor dem Knoten Linz"));
+        }
+
+        [Fact]
+        public void AddRoute_ByAddresses_WithANotification_IsSavedAndShownOnHome()
+        {
+            using var app = Start();
+            app.Device.Tap(Index(app.ShowWhen("Route anlegen"), "link: Route anlegen"));
+            ChooseEnd(app, "(Start wählen)", "Stephansplatz", "Stephansplatz 1, 1010 Wien");
+            ChooseEnd(app, "(Ziel wählen)", "Linz", "Hauptplatz 1, 4020 Linz");
+            app.ShowWhen("button: Weiter", 20);
+            app.Device.Tap("Weiter");
+            app.ShowWhen("[RouteNotificationConfigurationPage]");
+            app.Device.Tap("Benachrichtigung");
+
+            var sheet = app.ShowWhen("label: So");
+            app.Device.Tap(Index(sheet, "checkbox", 5));
+            app.Device.Tap(Index(sheet, "checkbox", 6));
+            app.Device.Tap("Speichern");
+            app.ShowWhen("link: Mo-Fr");
+            app.Device.Tap("Route speichern");
+
+            var home = When(app, s => s.Contains("[HomePage]") && s.Contains("Mo, Di, Mi, Do, Fr Ganztägig"), 30);
+            Assert.Contains("link: Hauptplatz 1, 4020 Linz", home);
+            Assert.Contains("Mo, Di, Mi, Do, Fr Ganztägig", home);
+        }
+
+        [Fact]
+        public void NotificationSettings_FromTheMenu_EditAndDeleteWithUndo()
+        {
+            using var app = Start();
+            WaitForPushRegistration(app);
+            SaveRoute(Vienna, Linz, new RouteNotificationModel
+            {
+                Days = RouteDays.FullWeek,
+                TimeTo = RouteNotificationModel.EndOfDayTimeSpan,
+                DestinationFromLatitude = 48.2085,
+                DestinationFromLongitude = 16.3721,
+                DestinationToLatitude = 48.3059,
+                DestinationToLongitude = 14.2862,
+                RouteGipLinkIds = new List<string> { "gip-1-0-152" }
+            });
+            app.Device.Tap("MenuPage");
+            app.Device.Tap(Index(app.ShowWhen("link: Benachrichtigung"), "link: Benachrichtigung"));
+
+            var settings = app.ShowWhen("link: Mo-So", 20);
+            Assert.Contains("link: Hauptplatz 1, 4020 Linz", settings);
+            app.Device.Tap("Bearbeiten");
+            var sheet = app.ShowWhen("label: So");
+            app.Device.Tap(Index(sheet, "checkbox", 5));
+            app.Device.Tap(Index(sheet, "checkbox", 6));
+            app.Device.Tap("Speichern");
+            app.ShowWhen("link: Mo-Fr", 20);
+            app.Device.Tap("Löschen");
+            Assert.Contains("Keine Benachrichtigung eingerichtet", app.ShowWhen("Änderungen verwerfen"));
+            app.Device.Tap("Änderungen verwerfen");
+            Assert.Contains("link: Mo-Fr", app.ShowWhen("link: Mo-Fr", 20));
+        }
+
+        [Fact]
+        public void AllRoutes_FromTheBlocksShowAllLink_ListsEveryRouteWithItsTime()
+        {
+            using var app = Start();
+            SaveRoute(Vienna, Linz);
+            SaveRoute(Vienna, Graz);
+            ReturnToHome(app);
+            app.ShowWhen("link: Anzeigen", 20);
+            app.Device.Tap("Anzeigen");
+
+            var all = When(app, s => s.Contains("[AllRoutesPage]") && Regex.Matches(s, @"link: 0[1-9]:\d\d").Count == 2, 30);
+            Assert.Contains("== Routen [AllRoutesPage]", all);
+            Assert.Contains("link: Hauptplatz 1, 4020 Linz", all);
+            Assert.Contains("link: Hauptplatz 1, 8010 Graz", all);
+        }
+
+        [Fact]
+        public void RoutePlanner_FromTheMenu_StartsThePlannerOfThisDevice_AndItsPageShowsTheWebPlanner()
+        {
+            using var app = Start();
+            var output = Console.Out;
+            var printed = new StringWriter();
+            Console.SetOut(printed);
+            try
+            {
+                app.Device.Tap("MenuPage");
+                app.Device.Tap(Index(app.ShowWhen("link: Routenplaner"), "link: Routenplaner"));
+                app.Device.Wait(TimeSpan.FromMilliseconds(300));
+            }
+            finally
+            {
+                Console.SetOut(output);
+            }
+
+            Assert.Contains("launch route planner library", printed.ToString());
+            HeadlessDevice.Main.InvokeAsync(() => ContainerLocator.Container.Resolve<INavigationService>().NavigateAsync("RoutePlannerPage"));
+            app.ShowWhen("[RoutePlannerPage]");
+            var planner = Assert.IsType<RoutePlannerPageViewModel>(app.ViewModel);
+            Assert.Equal(ContainerLocator.Container.Resolve<ISettings>().Global().RouteplanerUrl, planner.RouteplanerUrl);
+        }
+
+        #endregion
+
+        #region -- Rules and branches --
+
+        [Fact]
+        public void AddRoute_ByJunctions_OffersOnlyTheOtherEndsRoad_AndPreviewsTheTrip()
+        {
+            using var app = Start();
+            app.Device.Tap(Index(app.ShowWhen("Route anlegen"), "link: Route anlegen"));
+            app.Device.Tap(Index(app.ShowWhen("(Start wählen)"), "(Start wählen)"));
+            app.Device.Tap(Index(app.ShowWhen("link: Autobahn"), "link: Autobahn"));
+            app.Device.Tap(Index(app.ShowWhen("button: Schnellstraße"), "button: Autobahn", 1));
+            app.Device.Tap(Index(app.ShowWhen("button: A2"), "button: A1"));
+            app.Device.Tap(Index(app.ShowWhen("button: Salzburg Nord"), "button: Linz"));
+            app.Device.Tap(Index(app.ShowWhen("(Ziel wählen)"), "(Ziel wählen)"));
+
+            var junctions = app.ShowWhen("button: Salzburg Nord");
+            Assert.DoesNotContain("button: Linz", junctions);
+            Assert.DoesNotContain("button: A2", junctions);
+            app.Device.Tap(Index(junctions, "button: Salzburg Nord"));
+            var preview = app.ShowWhen("button: Weiter", 20);
+            Assert.Contains("pin: Linz", preview);
+            Assert.Contains("pin: Salzburg Nord", preview);
+        }
+
+        [Fact]
+        public void EditRoute_FromItsDetails_ChangesAnEnd_AndCompletes()
+        {
+            using var app = Start();
+            SaveRoute(Vienna, Linz);
+            OpenEditOfTheRoute(app);
+
+            app.Device.Tap(Index(app.Device.Show(), "(Ziel wählen)"));
+            Assert.Contains("entry: Hauptplatz 1, 4020 Linz", app.ShowWhen("[AddressSelectionPage]"));
+            Pick(app, "Graz", "Hauptplatz 1, 8010 Graz");
+            app.ShowWhen("pin: Hauptplatz 1, 8010 Graz", 20);
+            app.Device.Tap("Fertig");
+
+            var home = When(app, s => s.Contains("[HomePage]") && s.Contains("link: Hauptplatz 1, 8010 Graz"), 30);
+            Assert.DoesNotContain("Hauptplatz 1, 4020 Linz", home);
+        }
+
+        [Fact]
+        public void DeleteRoute_FromItsConfiguration_IsUndoneFromTheSnackbar()
+        {
+            using var app = Start();
+            SaveRoute(Vienna, Linz);
+            OpenEditOfTheRoute(app);
+
+            app.Device.Tap("Route löschen");
+            app.ShowWhen("dialog-button: Ja, löschen");
+            app.Device.Tap("Ja, löschen");
+            var home = When(app, s => s.Contains("Noch keine Routen angelegt.") && s.Contains("Änderungen verwerfen"), 20);
+            Assert.Contains("Route wurde gelöscht", home);
+            app.Device.Tap("Änderungen verwerfen");
+            ReturnToHome(app);
+            Assert.Contains("link: Hauptplatz 1, 4020 Linz", app.ShowWhen("link: Hauptplatz 1, 4020 Linz", 20));
+        }
+
+        [Fact]
+        public void TrafficQuery_SameAddressForBothEnds_IsRefusedWithASnackbar()
+        {
+            using var app = Start();
+            app.Device.Tap(Index(app.ShowWhen("Verkehrsabfrage starten"), "entry: Verkehrsabfrage starten"));
+            app.ShowWhen("[AddressSelectionPage]");
+            Pick(app, "Linz", "Hauptplatz 1, 4020 Linz");
+            app.Device.Tap(Index(app.ShowWhen("Gut zu wissen", 30), "entry: Ihr Standort"));
+            app.ShowWhen("[AddressSelectionPage]");
+            Pick(app, "Linz", "Hauptplatz 1, 4020 Linz");
+
+            var details = app.ShowWhen("Diese Adresse ist bereits gespeichert.");
+            Assert.Contains("Diese Adresse ist bereits gespeichert.", details);
+            Assert.Contains("entry: Ihr Standort", details);
+        }
+
+        [Fact]
+        public async Task ArrivalTime_KeepsTheSavedRoads_WithinTheThreshold_ElseTheQuickest_AndKeepsMinutesWithoutTrips()
+        {
+            using var app = Start();
+            var routes = ContainerLocator.Container.Resolve<IRouteManager>();
+            var saved = new[] { new RoadSectionModel { RoadName = "A1", Direction = "1", FromKm = 0, ToKm = 150 } };
+            var other = new[] { new RoadSectionModel { RoadName = "A21", Direction = "1", FromKm = 0, ToKm = 40 } };
+            TripModel Trip(int minutes, RoadSectionModel[] roads) => new TripModel { TravelTime = TimeSpan.FromMinutes(minutes), RoadSections = roads, OriginalCoordinates = new List<LocationCoordinates>() };
+            var route = RouteModel.Create();
+            route.DestinationFrom = Vienna;
+            route.DestinationTo = Linz;
+            route.RoadSections = saved.ToList();
+            route.OriginalCoordinates = new List<LocationCoordinates> { new LocationCoordinates { Latitude = 48.2, Longitude = 16.3 } };
+
+            await routes.UpdateArrivalTimeAsync(route, new Trips(Trip(100, saved), Trip(97, other)));
+            Assert.True(route.TripInfo.IsSameRoute);
+            Assert.Equal(100, route.TripInfo.Minutes);
+
+            await routes.UpdateArrivalTimeAsync(route, new Trips(Trip(100, saved), Trip(90, other)));
+            Assert.False(route.TripInfo.IsSameRoute);
+            Assert.Equal(90, route.TripInfo.Minutes);
+
+            await routes.UpdateArrivalTimeAsync(route, new Trips());
+            Assert.Null(route.TripInfo.TripModel);
+            Assert.Equal(90, route.TripInfo.Minutes);
+        }
+
+        [Fact]
+        public async Task PushDefinitions_AreSentForARoute_FoundByItsEndsOnly_AndDeleted()
+        {
+            using var app = Start();
+            WaitForPushRegistration(app);
+            var push = ContainerLocator.Container.Resolve<IPushNotificationsManager>();
+            var route = RouteModel.Create();
+            route.DestinationFrom = Vienna;
+            route.DestinationTo = Linz;
+            route.Notifications = new List<RouteNotificationModel>
+            {
+                new RouteNotificationModel
+                {
+                    Days = RouteDays.Weekdays, TimeFrom = TimeSpan.FromHours(6), TimeTo = TimeSpan.FromHours(9),
+                    DestinationFromLatitude = 48.2085, DestinationFromLongitude = 16.3721,
+                    DestinationToLatitude = 48.3059, DestinationToLongitude = 14.2862,
+                    RouteGipLinkIds = new List<string> { "gip-1-0-152" }
+                }
+            };
+            var reverse = RouteModel.Create();
+            reverse.DestinationFrom = Linz;
+            reverse.DestinationTo = Vienna;
+
+            await push.SavePushDefinitionsAsync(route, true);
+            var found = (await push.GetPushDefinitionsAsync(route)).ToList();
+            Assert.Equal(RouteDays.Weekdays, Assert.Single(found).Days);
+            Assert.Equal(TimeSpan.FromHours(6), found[0].TimeFrom);
+            Assert.Empty(await push.GetPushDefinitionsAsync(reverse));
+
+            await push.DeletePushDefinitionsAsync(route);
+            Assert.Empty(await push.GetPushDefinitionsAsync(route));
+        }
+
+        #endregion
+
+        #region -- Helpers --
+
+        private static AppHost Start(bool electricVehicle = false)
+        {
+            var app = AppHost.Onboarded().With("HasElectricVehicle", electricVehicle);
+            Xamarin.Essentials.Preferences.Set("ApplicationLanguage", "de");
+            return app.Start();
+        }
+
+        private static DestinationModel Place(string id, string address, double latitude, double longitude) => new DestinationModel
+        {
+            Address = address,
+            LocationId = id,
+            Type = DestinationType.Location,
+            LocationCoordinates = new LocationCoordinates { Latitude = latitude, Longitude = longitude }
+        };
+
+        /// <summary>
+        /// Saves a route as the route configuration does (a lorry route between two places).
+        /// </summary>
+        private static void SaveRoute(DestinationModel from, DestinationModel to, RouteNotificationModel notification = null)
+        {
+            var route = RouteModel.Create();
+            route.DestinationFrom = from;
+            route.DestinationTo = to;
+            route.TravelType = TravelType.Lorry;
+            route.Notifications = notification == null ? new List<RouteNotificationModel>() : new List<RouteNotificationModel> { notification };
+            ContainerLocator.Container.Resolve<IRouteManager>().SaveRouteAsync(route).GetAwaiter().GetResult();
+        }
+
+        /// <summary>
+        /// Goes to another tab and back to Home, whose routes block then loads the routes again.
+        /// </summary>
+        private static void ReturnToHome(AppHost app)
+        {
+            app.Device.Tap("Verkehr");
+            app.Device.Tap("Start");
+        }
+
+        /// <summary>
+        /// From Home, the first route's card opens its details, whose edit opens its configuration.
+        /// </summary>
+        private static void OpenEditOfTheRoute(AppHost app)
+        {
+            ReturnToHome(app);
+            var home = When(app, s => Regex.IsMatch(s, @"link: 0[1-9]:\d\d"), 30);
+            app.Device.Tap(Regex.Match(home, @"0[1-9]:\d\d").Value);
+            app.ShowWhen("button: Bearbeiten", 20);
+            app.Device.Tap("Bearbeiten");
+            app.ShowWhen("button: Route löschen", 20);
+        }
+
+        /// <summary>
+        /// On the route configuration, the end's field opens the address search, where the address is picked.
+        /// </summary>
+        private static void ChooseEnd(AppHost app, string field, string text, string address)
+        {
+            app.Device.Tap(Index(app.ShowWhen("[RouteConfigurationPage]"), field));
+            app.ShowWhen("[AddressSelectionPage]");
+            Pick(app, text, address);
+            app.ShowWhen("[RouteConfigurationPage]");
+        }
+
+        /// <summary>
+        /// On the address search, types the text and picks the suggested address.
+        /// </summary>
+        private static void Pick(AppHost app, string text, string address)
+        {
+            app.Device.Type("0", text);
+            app.Device.Tap(Index(app.ShowWhen("link: " + address), "link: " + address));
+        }
+
+        private static void WaitForPushRegistration(AppHost app)
+        {
+            var users = ContainerLocator.Container.Resolve<IUserInfoService>();
+            for (var i = 0; i < 40 && string.IsNullOrEmpty(users.RegistrationId); i++)
+            {
+                app.Device.Wait(TimeSpan.FromMilliseconds(250));
+            }
+        }
+
+        /// <summary>
+        /// The index of the element in the given line of the screen (counting from 0 among such lines).
+        /// </summary>
+        private static string Index(string screen, string text, int nth = 0)
+        {
+            return screen.Split('\n').Where(line => line.Contains(text))
+                .Select(line => Regex.Match(line, @"^\[(\d+)\]").Groups[1].Value)
+                .Where(index => index.Length > 0).ElementAt(nth);
+        }
+
+        /// <summary>
+        /// The screen once the condition holds, or the last screen after the time ran out.
+        /// </summary>
+        private static string When(AppHost app, Func<string, bool> condition, double seconds = 10)
+        {
+            var until = DateTime.UtcNow.AddSeconds(seconds);
+            string screen;
+            while (!condition(screen = app.Device.Show()) && DateTime.UtcNow < until)
+            {
+                app.Device.Wait(TimeSpan.FromMilliseconds(250));
+            }
+            return screen;
+        }
+
+        /// <summary>
+        /// Trips the routing would answer, given by the test.
+        /// </summary>
+        private sealed class Trips : ITripManager
+        {
+            private readonly IList<TripModel> _trips;
+
+            public Trips(params TripModel[] trips)
+            {
+                _trips = trips;
+            }
+
+            public Task<IList<TripModel>> GetTripAsync(DestinationModel destinationFrom, DestinationModel destinationTo, TravelType travelType, bool onlyTravelTime = false, CancellationToken cancellationToken = default, bool updateDestinationFrom = false, bool updateDestinationTo = false)
+                => Task.FromResult(_trips);
+
+            public TripCacheModel GetTripFromCache(DestinationModel destinationFrom, DestinationModel destinationTo, TravelType travelType) => null;
+        }
+
+        #endregion
+    }
+}
