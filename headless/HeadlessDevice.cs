@@ -13,6 +13,7 @@ namespace BRIDATOR.FENREVO.Unterwegs.Headless
     public sealed class HeadlessDevice
     {
         private static MainThreadQueue _main;
+        private static System.Globalization.CultureInfo _deviceCulture;
         private readonly Screen _screen = new Screen();
 
         private HeadlessDevice()
@@ -38,6 +39,8 @@ namespace BRIDATOR.FENREVO.Unterwegs.Headless
             System.IO.Directory.CreateDirectory(dataDirectory);
             if (_main == null)
             {
+                // The headless phone is set to the language of the process it runs in.
+                _deviceCulture = System.Globalization.CultureInfo.CurrentUICulture;
                 _main = new MainThreadQueue();
                 _main.Unhandled += ex => Console.Error.WriteLine($"[main] {ex}");
                 Device.PlatformServices = new HeadlessPlatformServices(_main);
@@ -49,8 +52,12 @@ namespace BRIDATOR.FENREVO.Unterwegs.Headless
             var device = new HeadlessDevice();
             MessagingCenter.Subscribe<Page, AlertArguments>(device, Page.AlertSignalName, (page, alert) => device._screen.Dialog = alert);
             MessagingCenter.Subscribe<Page, ActionSheetArguments>(device, Page.ActionSheetSignalName, (page, sheet) => device._screen.Dialog = sheet);
+            MessagingCenter.Subscribe<Page, PromptArguments>(device, Page.PromptSignalName, (page, prompt) => device._screen.Dialog = prompt);
             _main.InvokeAsync(() =>
             {
+                // A new device speaks the device's language until the app sets its own.
+                System.Globalization.CultureInfo.CurrentCulture = System.Globalization.CultureInfo.CurrentUICulture = _deviceCulture;
+                Xamarin.CommunityToolkit.Helpers.LocalizationResourceManager.Current.CurrentCulture = _deviceCulture;
                 device.App = new App(new HeadlessPlatformInitializer());
                 device.App.SendStart();
             }).Wait();
@@ -87,7 +94,8 @@ namespace BRIDATOR.FENREVO.Unterwegs.Headless
             {
                 if (_screen.Dialog != null)
                 {
-                    _screen.Tap(_screen.Dialog is ActionSheetArguments sheet ? sheet.Cancel : ((AlertArguments)_screen.Dialog).Cancel);
+                    _screen.Tap(_screen.Dialog is ActionSheetArguments sheet ? sheet.Cancel
+                        : _screen.Dialog is PromptArguments prompt ? prompt.Cancel : ((AlertArguments)_screen.Dialog).Cancel);
                     _screen.Dialog = null;
                     return true;
                 }
@@ -96,13 +104,28 @@ namespace BRIDATOR.FENREVO.Unterwegs.Headless
         }
 
         /// <summary>
-        /// Lets async work run for the time, then lets the main thread finish what it was given.
+        /// Lets async work run for the time, then lets the main thread finish what it was given;
+        /// meanwhile the screen follows the pages as a renderer does (a page that came appears).
         /// </summary>
         public void Wait(TimeSpan time)
         {
-            Thread.Sleep(time);
-            OnMain(() => true);
+            var until = DateTime.UtcNow + time;
+            do
+            {
+                Thread.Sleep(TimeSpan.FromMilliseconds(Math.Max(0, Math.Min(100, (until - DateTime.UtcNow).TotalMilliseconds))));
+                OnMain(() => true);
+            }
+            while (DateTime.UtcNow < until);
         }
+
+        /// <summary>
+        /// Opens a notification the app was sent, as the user does from the phone's notifications.
+        /// </summary>
+        public void OpenNotification() => OnMain(() =>
+        {
+            HeadlessPlatformInitializer.OpenNotification();
+            return true;
+        });
 
         /// <summary>
         /// Ends the app's subscriptions to the device.
@@ -111,6 +134,7 @@ namespace BRIDATOR.FENREVO.Unterwegs.Headless
         {
             MessagingCenter.Unsubscribe<Page, AlertArguments>(this, Page.AlertSignalName);
             MessagingCenter.Unsubscribe<Page, ActionSheetArguments>(this, Page.ActionSheetSignalName);
+            MessagingCenter.Unsubscribe<Page, PromptArguments>(this, Page.PromptSignalName);
         }
 
         private bool OnMain(Func<bool> action)

@@ -3,6 +3,7 @@ using System;
 using System.Collections;
 using System.Collections.Generic;
 using System.Linq;
+using System.Runtime.CompilerServices;
 using System.Text;
 using System.Threading.Tasks;
 using BRIDATOR.FENREVO.Unterwegs.Common.Controls;
@@ -21,8 +22,10 @@ namespace BRIDATOR.FENREVO.Unterwegs.Headless
 
         private List<Page> _shownPages = new List<Page>();
 
+        private readonly ConditionalWeakTable<Element, object> _renderedMaps = new ConditionalWeakTable<Element, object>();
+
         /// <summary>
-        /// The alert or action sheet the app is waiting on, answered by a tap.
+        /// The alert, action sheet or prompt the app is waiting on, answered by a tap (or typing).
         /// </summary>
         public object Dialog { get; set; }
 
@@ -90,6 +93,41 @@ namespace BRIDATOR.FENREVO.Unterwegs.Headless
                 }
             }
             _shownPages = shown;
+            if (shown.Count > 0)
+            {
+                // The app's map renderer draws the maps on the shown page and those added to it later.
+                var top = shown[shown.Count - 1];
+                if (!_renderedMaps.TryGetValue(top, out _))
+                {
+                    _renderedMaps.Add(top, null);
+                    top.DescendantAdded += (sender, args) => Render(args.Element as CustomBasemap);
+                }
+                foreach (var map in Descendants(top).OfType<CustomBasemap>().ToList())
+                {
+                    Render(map);
+                }
+            }
+        }
+
+        /// <summary>
+        /// What the map's renderer does: the map is ready and reports each region it shows.
+        /// </summary>
+        private void Render(CustomBasemap map)
+        {
+            if (map == null || _renderedMaps.TryGetValue(map, out _))
+            {
+                return;
+            }
+            _renderedMaps.Add(map, null);
+            map.PropertyChanged += (sender, args) =>
+            {
+                if (args.PropertyName == nameof(map.VisibleRegion))
+                {
+                    map.CurrentlyVisibleRegion = map.VisibleRegion;
+                }
+            };
+            map.CurrentlyVisibleRegion = map.VisibleRegion;
+            map.OnMapReady();
         }
 
         /// <summary>
@@ -114,6 +152,11 @@ namespace BRIDATOR.FENREVO.Unterwegs.Headless
                 Add("toolbar", toolbarItem.Text ?? toolbarItem.AutomationId ?? "(icon)", _ => ((IMenuItemController)toolbarItem).Activate());
             }
             Walk(shown, 0);
+            // The navigation bar shows the page's title view (its buttons listed after the page's content).
+            if (NavigationPage.GetTitleView(shown) is View titleView)
+            {
+                Walk(titleView, 0);
+            }
             if (page is TabbedPage tabbedPage)
             {
                 foreach (var child in tabbedPage.Children)
@@ -143,6 +186,19 @@ namespace BRIDATOR.FENREVO.Unterwegs.Headless
                         Add("dialog-button", choice, _ => Answer(() => sheet.SetResult(choice)));
                     }
                     break;
+                case PromptArguments prompt:
+                    // Typing into the prompt's field answers it with the text.
+                    sb.AppendLine($"-- dialog: {prompt.Title} {prompt.Message}".TrimEnd());
+                    Add("entry", $"{prompt.InitialValue} ({prompt.Placeholder})", text =>
+                    {
+                        if (text != null)
+                        {
+                            Answer(() => prompt.SetResult(text));
+                        }
+                    });
+                    Add("dialog-button", prompt.Accept, _ => Answer(() => prompt.SetResult(prompt.InitialValue)));
+                    Add("dialog-button", prompt.Cancel, _ => Answer(() => prompt.SetResult(null)));
+                    break;
             }
             for (var i = 0; i < _elements.Count; i++)
             {
@@ -166,12 +222,12 @@ namespace BRIDATOR.FENREVO.Unterwegs.Headless
         }
 
         /// <summary>
-        /// Types the text into the entry with the index.
+        /// Types the text into the entry with the index, or picks that choice of the picker.
         /// </summary>
         public bool Type(string which, string text)
         {
             var element = Find(which);
-            if (element == null || element.Value.kind != "entry")
+            if (element == null || (element.Value.kind != "entry" && element.Value.kind != "picker"))
             {
                 return false;
             }
@@ -233,6 +289,10 @@ namespace BRIDATOR.FENREVO.Unterwegs.Headless
                     return;
                 case Switch toggle:
                     Add("switch", toggle.IsToggled ? "on" : "off", _ => toggle.IsToggled = !toggle.IsToggled);
+                    return;
+                case Picker picker:
+                    var choices = picker.Items.ToList();
+                    Add("picker", $"{picker.SelectedItem} ({string.Join(", ", choices)})", text => { if (text != null) picker.SelectedIndex = choices.IndexOf(text); });
                     return;
                 case CheckBox checkBox:
                     Add("checkbox", checkBox.IsChecked ? "checked" : "unchecked", _ => checkBox.IsChecked = !checkBox.IsChecked);
