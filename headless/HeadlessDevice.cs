@@ -13,6 +13,7 @@ namespace BRIDATOR.FENREVO.Unterwegs.Headless
     public sealed class HeadlessDevice
     {
         private static MainThreadQueue _main;
+        private static System.Globalization.CultureInfo _deviceCulture;
         private readonly Screen _screen = new Screen();
 
         private HeadlessDevice()
@@ -38,6 +39,8 @@ namespace BRIDATOR.FENREVO.Unterwegs.Headless
             System.IO.Directory.CreateDirectory(dataDirectory);
             if (_main == null)
             {
+                // The headless phone is set to the language of the process it runs in.
+                _deviceCulture = System.Globalization.CultureInfo.CurrentUICulture;
                 _main = new MainThreadQueue();
                 _main.Unhandled += ex => Console.Error.WriteLine($"[main] {ex}");
                 Device.PlatformServices = new HeadlessPlatformServices(_main);
@@ -51,7 +54,11 @@ namespace BRIDATOR.FENREVO.Unterwegs.Headless
             MessagingCenter.Subscribe<Page, ActionSheetArguments>(device, Page.ActionSheetSignalName, (page, sheet) => device._screen.Dialog = sheet);
             _main.InvokeAsync(() =>
             {
+                // A new device speaks the device's language until the app sets its own.
+                System.Globalization.CultureInfo.CurrentCulture = System.Globalization.CultureInfo.CurrentUICulture = _deviceCulture;
+                Xamarin.CommunityToolkit.Helpers.LocalizationResourceManager.Current.CurrentCulture = _deviceCulture;
                 device.App = new App(new HeadlessPlatformInitializer());
+                device.App.DescendantAdded += (sender, args) => Screen.Attached(args.Element);
                 device.App.SendStart();
             }).Wait();
             device.OnMain(() => true);
@@ -96,12 +103,18 @@ namespace BRIDATOR.FENREVO.Unterwegs.Headless
         }
 
         /// <summary>
-        /// Lets async work run for the time, then lets the main thread finish what it was given.
+        /// Lets async work run for the time, then lets the main thread finish what it was given;
+        /// meanwhile the screen follows the pages as a renderer does (a page that came appears).
         /// </summary>
         public void Wait(TimeSpan time)
         {
-            Thread.Sleep(time);
-            OnMain(() => true);
+            var until = DateTime.UtcNow + time;
+            do
+            {
+                Thread.Sleep(TimeSpan.FromMilliseconds(Math.Max(0, Math.Min(100, (until - DateTime.UtcNow).TotalMilliseconds))));
+                OnMain(() => true);
+            }
+            while (DateTime.UtcNow < until);
         }
 
         /// <summary>

@@ -1,5 +1,7 @@
 using System;
 using System.IO;
+using System.Linq;
+using Prism.Ioc;
 using System.Net;
 using System.Net.Sockets;
 using BRIDATOR.FENREVO.Unterwegs.Headless;
@@ -51,6 +53,16 @@ namespace BRIDATOR.FENREVO.Unterwegs.Tests
         /// Stores a preference of the device before the start.
         /// </summary>
         public AppHost With(string key, bool value)
+        {
+            Environment.SetEnvironmentVariable("UNTERWEGS_DATA_DIR", DataDirectory);
+            Xamarin.Essentials.Preferences.Set(key, value);
+            return this;
+        }
+
+        /// <summary>
+        /// Stores a text preference of the device (e.g. the app's language) before the start.
+        /// </summary>
+        public AppHost With(string key, string value)
         {
             Environment.SetEnvironmentVariable("UNTERWEGS_DATA_DIR", DataDirectory);
             Xamarin.Essentials.Preferences.Set(key, value);
@@ -116,10 +128,24 @@ namespace BRIDATOR.FENREVO.Unterwegs.Tests
             return this;
         }
 
-        /// <inheritdoc/>
+        /// <summary>
+        /// Lets the start's data loading finish, so that it does not run on into the next start's
+        /// data folder, then ends the device's subscriptions.
+        /// </summary>
         public void Dispose()
         {
-            Device?.Stop();
+            if (Device == null)
+            {
+                return;
+            }
+            var state = Prism.Ioc.ContainerLocator.Container.Resolve<Common.Interfaces.IBootstrapper>().AppInitState;
+            var flags = state.GetType().GetProperties().Where(p => p.PropertyType == typeof(bool)).ToList();
+            var until = DateTime.UtcNow.AddSeconds(15);
+            while (!flags.All(p => (bool)p.GetValue(state)) && DateTime.UtcNow < until)
+            {
+                Device.Wait(TimeSpan.FromMilliseconds(200));
+            }
+            Device.Stop();
         }
     }
 }
