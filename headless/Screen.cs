@@ -98,6 +98,11 @@ namespace BRIDATOR.FENREVO.Unterwegs.Headless
         /// </summary>
         public static void Attached(Element element)
         {
+            // Each element gets its renderer, so layouts size it.
+            if (element is VisualElement visual)
+            {
+                visual.IsPlatformEnabled = true;
+            }
             if (element is CustomBasemap basemap)
             {
                 basemap.CurrentlyVisibleRegion = basemap.VisibleRegion;

@@ -13,11 +13,12 @@ namespace FFImageLoading.Svg.Forms
     {
         /// <summary>Bindable <see cref="ReplaceStringMap"/>.</summary>
         public static readonly BindableProperty ReplaceStringMapProperty =
-            BindableProperty.Create(nameof(ReplaceStringMap), typeof(Dictionary<string, string>), typeof(SvgCachedImage));
+            BindableProperty.Create(nameof(ReplaceStringMap), typeof(Dictionary<string, string>), typeof(SvgCachedImage),
+                defaultValueCreator: _ => new Dictionary<string, string>());
 
         /// <summary>
-        /// Texts replaced in the SVG source (key by value) before drawing; a new dictionary draws
-        /// the image again.
+        /// Texts replaced in the SVG source (key by value) before drawing, none at first; a new
+        /// dictionary draws the image again.
         /// </summary>
         public Dictionary<string, string> ReplaceStringMap
         {

@@ -1,0 +1,204 @@
+using System;
+using System.IO;
+using System.Linq;
+using BRIDATOR.FENREVO.Unterwegs.Common.Models;
+using BRIDATOR.FENREVO.Unterwegs.Common.ViewModels;
+using BRIDATOR.FENREVO.Unterwegs.Headless;
+using BRIDATOR.FENREVO.Unterwegs.RestAreasModule.ViewModels;
+using Xamarin.Forms;
+using Xunit;
+
+namespace BRIDATOR.FENREVO.Unterwegs.Tests
+{
+    /// <summary>
+    /// The rest areas (014): the start page with its close-by map, roads and filter, and the details
+    /// its pins, road lists, the route details and the map open.
+    /// </summary>
+    public class RestAreaTests
+    {
+        #region -- Jobs --
+
+        [Fact]
+        public void StartPage_ShowsCloseByAndRoads_AndAConfirmedFilterReloadsTheActiveTab()
+        {
+            using var app = OpenStartPage();
+            app.ShowWhen("pin: Rest area");
+            Assert.Equal(6, RestAreasOnMap(app, 6).Length);
+
+            Filter(app, "Hotel");
+            Assert.Equal(new[] { "Raststation Hügelblick" }, RestAreasOnMap(app, 1));
+
+            app.Device.Tap("Straßen");
+            var roads = app.ShowWhen("A1 Wien – Salzburg");
+            Assert.DoesNotContain("A2 Wien – Villach", roads);
+        }
+
+        [Fact]
+        public void CloseBy_APinOpensTheRestAreasDetails()
+        {
+            using var app = OpenStartPage();
+            app.ShowWhen("pin: Rest area");
+            app.Device.Tap("Rest area");
+
+            var details = app.ShowWhen("label: km ");
+            Assert.Contains("[RestAreaDetailsPage]", details);
+            Assert.DoesNotContain("Auf der Karte zeigen", details);
+        }
+
+        [Fact]
+        public void ByRoad_ListsTheRoadsRestAreas_AndOneOpensItsDetails()
+        {
+            using var app = OpenRoad();
+            var items = app.Device.Show();
+            Assert.Contains("[RestAreaStreetItemsPage]", items);
+            Assert.Contains("Raststation Seewiese", items);
+
+            app.Device.Tap("Raststation Hügelblick");
+            Assert.Contains("[RestAreaDetailsPage]", app.ShowWhen("label: km 60.00"));
+        }
+
+        [Fact]
+        public void Details_ShowFacilitiesAndTruckParking_NavigateStepAndShowOnMap()
+        {
+            using var app = OpenRoad();
+            app.Device.Tap("Raststation Hügelblick");
+            var details = app.ShowWhen("Tankstelle: Tankstelle Beispiel, 00:00-24:00");
+            Assert.Contains("Hotel: Motel Rastblick, Unbekannt", details);
+            Assert.EndsWith("CheckFull.svg", ((RestAreaDetailsPageViewModel)app.ViewModel).TruckAvailableIconSource);
+            Assert.Contains("Launcher.OpenAsync", Printed(() => app.Device.Tap("Navigation starten")));
+
+            app.Device.Tap("Nächste Webcam");
+            app.ShowWhen("Raststation Seewiese");
+            Assert.EndsWith("MinusFull.svg", ((RestAreaDetailsPageViewModel)app.ViewModel).TruckAvailableIconSource);
+
+            app.Device.Tap("Auf der Karte zeigen");
+            app.ShowWhen("pin: Rest station");
+            app.Device.Tap("Rest station");
+            Assert.Contains("[RestAreaDetailsPage]", app.ShowWhen("[RestAreaDetailsPage]"));
+        }
+
+        #endregion
+
+        #region -- Rules --
+
+        [Fact]
+        public void Filter_AllSelectedItemsMustHold_AndUnselectingThemShowsAllAgain()
+        {
+            using var app = OpenStartPage();
+            app.ShowWhen("pin: Rest area");
+
+            Filter(app, "Ohne Ausstattung", "Lkw-Parken");
+            Assert.Equal(new[] { "Rastplatz Chiemblick", "Rastplatz Kiefernhain" }, RestAreasOnMap(app, 2).OrderBy(n => n));
+
+            Filter(app, "Ohne Ausstattung", "Lkw-Parken");
+            Assert.Equal(6, RestAreasOnMap(app, 6).Length);
+        }
+
+        #endregion
+
+        #region -- Helpers --
+
+        /// <summary>
+        /// The start page, opened as the menu opens a page by name (no entry of the app names it),
+        /// on a device in St. Pölten.
+        /// </summary>
+        private static AppHost OpenStartPage()
+        {
+            var app = AppHost.Onboarded().With("device.latitude", 48.19).With("device.longitude", 15.62).With("ApplicationLanguage", "de").Start();
+            app.Device.Tap("MenuPage");
+            var menu = (MenuPageViewModel)app.ViewModel;
+            HeadlessDevice.Main.InvokeAsync(() => menu.NavigateToPageCommand.Execute("RestAreasStart")).Wait();
+            app.ShowWhen("[RestAreasStartPage]");
+            return app;
+        }
+
+        private static AppHost OpenRoad()
+        {
+            var app = OpenStartPage();
+            app.Device.Tap("Straßen");
+            app.ShowWhen("A1 Wien – Salzburg");
+            app.Device.Tap("A1 Wien – Salzburg");
+            app.ShowWhen("Raststation Hügelblick");
+            return app;
+        }
+
+        /// <summary>
+        /// Opens the filter sheet, taps the items and confirms.
+        /// </summary>
+        private static void Filter(AppHost app, params string[] items)
+        {
+            app.Device.Tap("AbsoluteLayout");
+            app.ShowWhen("link: Defibrillator");
+            foreach (var item in items)
+            {
+                app.Device.Tap(item);
+            }
+            var confirm = app.Device.Show().Split('\n').Where(l => l.TrimEnd().EndsWith("] tappable: CustomImage")).ElementAt(1);
+            app.Device.Tap(confirm.Substring(1, confirm.IndexOf(']') - 1));
+        }
+
+        /// <summary>
+        /// The rest areas the close-by map was handed, once there are <paramref name="count"/> (or any
+        /// other number after a second).
+        /// </summary>
+        private static string[] RestAreasOnMap(AppHost app, int count = -1)
+        {
+            string[] names = null;
+            var until = DateTime.UtcNow.AddSeconds(1);
+            do
+            {
+                app.Device.Wait(TimeSpan.FromMilliseconds(250));
+                HeadlessDevice.Main.InvokeAsync(() =>
+                {
+                    var model = Descendants(Screen.VisiblePage()).Select(e => e.BindingContext).OfType<RestAreasCloseByPageViewModel>().First();
+                    names = model.PinsSource.Select(p => p.Model).OfType<ParkingInfoModel>().Select(m => m.Name).ToArray();
+                }).Wait();
+            }
+            while (names.Length != count && count >= 0 && DateTime.UtcNow < until);
+            return names;
+        }
+
+        private static System.Collections.Generic.IEnumerable<Element> Descendants(Element element)
+        {
+            yield return element;
+            foreach (var child in ((IElementController)element).LogicalChildren.SelectMany(Descendants))
+            {
+                yield return child;
+            }
+        }
+
+        private static string ShowWhenGone(AppHost app, string text, double seconds = 10)
+        {
+            var until = DateTime.UtcNow.AddSeconds(seconds);
+            string screen;
+            while ((screen = app.Device.Show()).Contains(text) && DateTime.UtcNow < until)
+            {
+                app.Device.Wait(TimeSpan.FromMilliseconds(250));
+            }
+            return screen;
+        }
+
+        /// <summary>
+        /// What the device printed while the action ran.
+        /// </summary>
+        private static string Printed(Action action)
+        {
+            var console = Console.Out;
+            var output = new StringWriter();
+            Console.SetOut(TextWriter.Synchronized(output));
+            try
+            {
+                action();
+                HeadlessDevice.Main.InvokeAsync(() => { }).Wait();
+                System.Threading.Thread.Sleep(500);
+                return output.ToString();
+            }
+            finally
+            {
+                Console.SetOut(console);
+            }
+        }
+
+        #endregion
+    }
+}
