@@ -93,12 +93,12 @@ namespace BRIDATOR.FENREVO.Unterwegs.Headless
         }
 
         /// <summary>
-        /// Does what a renderer does when an element comes into the app's tree: the app's map
-        /// renderer reports each region its map moved to.
+        /// Does what a renderer does when an element comes into the app's tree: the element is on
+        /// the platform, so layouts size it, and the app's map renderer reports each region its map
+        /// moved to.
         /// </summary>
         public static void Attached(Element element)
         {
-            // Each element gets its renderer, so layouts size it.
             if (element is VisualElement visual)
             {
                 visual.IsPlatformEnabled = true;
