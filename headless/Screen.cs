@@ -3,6 +3,7 @@ using System;
 using System.Collections;
 using System.Collections.Generic;
 using System.Linq;
+using System.Runtime.CompilerServices;
 using System.Text;
 using System.Threading.Tasks;
 using BRIDATOR.FENREVO.Unterwegs.Common.Controls;
@@ -21,8 +22,10 @@ namespace BRIDATOR.FENREVO.Unterwegs.Headless
 
         private List<Page> _shownPages = new List<Page>();
 
+        private readonly ConditionalWeakTable<Element, object> _renderedMaps = new ConditionalWeakTable<Element, object>();
+
         /// <summary>
-        /// The alert or action sheet the app is waiting on, answered by a tap.
+        /// The alert, action sheet or prompt the app is waiting on, answered by a tap (or typing).
         /// </summary>
         public object Dialog { get; set; }
 
@@ -75,6 +78,11 @@ namespace BRIDATOR.FENREVO.Unterwegs.Headless
             {
                 page.SendDisappearing();
             }
+            // Each element on the shown pages has its renderer, so layouts size it.
+            foreach (var element in shown.SelectMany(Descendants).OfType<VisualElement>())
+            {
+                element.IsPlatformEnabled = true;
+            }
             if (shown.Count > 0 && Device.Info != null)
             {
                 // A renderer lays the shown page out on the screen.
@@ -90,30 +98,41 @@ namespace BRIDATOR.FENREVO.Unterwegs.Headless
                 }
             }
             _shownPages = shown;
+            if (shown.Count > 0)
+            {
+                // The app's map renderer draws the maps on the shown page and those added to it later.
+                var top = shown[shown.Count - 1];
+                if (!_renderedMaps.TryGetValue(top, out _))
+                {
+                    _renderedMaps.Add(top, null);
+                    top.DescendantAdded += (sender, args) => Render(args.Element as CustomBasemap);
+                }
+                foreach (var map in Descendants(top).OfType<CustomBasemap>().ToList())
+                {
+                    Render(map);
+                }
+            }
         }
 
         /// <summary>
-        /// Does what a renderer does when an element comes into the app's tree: the element is on
-        /// the platform, so layouts size it, and the app's map renderer reports each region its map
-        /// moved to.
+        /// What the map's renderer does: the map is ready and reports each region it shows.
         /// </summary>
-        public static void Attached(Element element)
+        private void Render(CustomBasemap map)
         {
-            if (element is VisualElement visual)
+            if (map == null || _renderedMaps.TryGetValue(map, out _))
             {
-                visual.IsPlatformEnabled = true;
+                return;
             }
-            if (element is CustomBasemap basemap)
+            _renderedMaps.Add(map, null);
+            map.PropertyChanged += (sender, args) =>
             {
-                basemap.CurrentlyVisibleRegion = basemap.VisibleRegion;
-                basemap.PropertyChanged += (sender, args) =>
+                if (args.PropertyName == nameof(map.VisibleRegion))
                 {
-                    if (args.PropertyName == nameof(basemap.VisibleRegion))
-                    {
-                        basemap.CurrentlyVisibleRegion = basemap.VisibleRegion;
-                    }
-                };
-            }
+                    map.CurrentlyVisibleRegion = map.VisibleRegion;
+                }
+            };
+            map.CurrentlyVisibleRegion = map.VisibleRegion;
+            map.OnMapReady();
         }
 
         /// <summary>
@@ -171,6 +190,19 @@ namespace BRIDATOR.FENREVO.Unterwegs.Headless
                         var choice = button;
                         Add("dialog-button", choice, _ => Answer(() => sheet.SetResult(choice)));
                     }
+                    break;
+                case PromptArguments prompt:
+                    // Typing into the prompt's field answers it with the text.
+                    sb.AppendLine($"-- dialog: {prompt.Title} {prompt.Message}".TrimEnd());
+                    Add("entry", $"{prompt.InitialValue} ({prompt.Placeholder})", text =>
+                    {
+                        if (text != null)
+                        {
+                            Answer(() => prompt.SetResult(text));
+                        }
+                    });
+                    Add("dialog-button", prompt.Accept, _ => Answer(() => prompt.SetResult(prompt.InitialValue)));
+                    Add("dialog-button", prompt.Cancel, _ => Answer(() => prompt.SetResult(null)));
                     break;
             }
             for (var i = 0; i < _elements.Count; i++)
