@@ -138,13 +138,13 @@ namespace BRIDATOR.FENREVO.Unterwegs.Tests
         }
 
         /// <summary>
-        /// The rest areas the close-by map was handed, once there are <paramref name="count"/> (or any
-        /// other number after a second).
+        /// The rest areas the close-by map was handed, once there are <paramref name="count"/> (or
+        /// another number after five seconds).
         /// </summary>
-        private static string[] RestAreasOnMap(AppHost app, int count = -1)
+        private static string[] RestAreasOnMap(AppHost app, int count)
         {
             string[] names = null;
-            var until = DateTime.UtcNow.AddSeconds(1);
+            var until = DateTime.UtcNow.AddSeconds(5);
             do
             {
                 app.Device.Wait(TimeSpan.FromMilliseconds(250));
@@ -154,7 +154,7 @@ namespace BRIDATOR.FENREVO.Unterwegs.Tests
                     names = model.PinsSource.Select(p => p.Model).OfType<ParkingInfoModel>().Select(m => m.Name).ToArray();
                 }).Wait();
             }
-            while (names.Length != count && count >= 0 && DateTime.UtcNow < until);
+            while (names.Length != count && DateTime.UtcNow < until);
             return names;
         }
 

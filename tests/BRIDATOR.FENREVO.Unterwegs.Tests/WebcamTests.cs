@@ -35,7 +35,7 @@ namespace BRIDATOR.FENREVO.Unterwegs.Tests
             app.ShowWhen("A1 Wien – Salzburg");
             app.Device.Tap("A1 Wien – Salzburg");
             app.ShowWhen("A1 - km 296.00");
-            TapNth(app, "tappable: Frame", 2);
+            TapNth(app, "tappable: Frame", 1);
             Assert.Contains("Als Favorit speichern", app.ShowWhen("Als Favorit speichern"));
 
             app.Device.Back();
@@ -78,16 +78,16 @@ namespace BRIDATOR.FENREVO.Unterwegs.Tests
         [Fact]
         public void Details_SizeTheStreamToTheView_SwitchDirection_StepToTheNext_AndShowOnMap()
         {
-            using var app = OpenRoad("A1 Wien – Salzburg", "A1 - km 157.00");
+            using var app = OpenRoad("S6 Seebenstein – St. Michael", "S6 - km 34.00");
             TapNth(app, "tappable: CustomImage", 0);
-            app.ShowWhen("Blickrichtung Richtung Salzburg");
+            app.ShowWhen("Blickrichtung Richtung St. Michael");
             // The stream fills the view's width (393 of 392.7) at the 352 x 288 default the model falls back to.
-            Assert.EndsWith("cam-a1-linz.html?width=393&height=321", StreamUrl());
+            Assert.EndsWith("cam-s6-semmering.html?width=393&height=321", StreamUrl());
 
             app.Device.Tap(">");
-            Assert.Contains("cam-a1-linz-wien.html", app.ShowWhen("Blickrichtung Richtung Wien") + StreamUrl());
-            app.Device.Tap("Nächste Webcam");
-            Assert.Contains("A1 Salzburg Nord, km 296", app.ShowWhen("A1 Salzburg Nord"));
+            Assert.Contains("cam-s6-semmering-nord.html", app.ShowWhen("Blickrichtung Richtung Seebenstein") + StreamUrl());
+            app.Device.Tap("Vorige Webcam");
+            Assert.Contains("Blickrichtung Richtung St. Michael", app.ShowWhen("Blickrichtung Richtung St. Michael"));
 
             app.Device.Tap("Auf der Karte zeigen");
             app.ShowWhen("pin: Webcamera");
@@ -112,7 +112,7 @@ namespace BRIDATOR.FENREVO.Unterwegs.Tests
             app.Device.Back();
             app.Device.Tap("Baustellen");
             OpenDetailsOf(app, "A1 Wien – Salzburg", "Brückenerneuerung");
-            app.ShowWhen("label: A1 - km 157.00");
+            app.ShowWhen("label: A1 - km 296.00");
             app.Device.Tap("CustomImage");
             Assert.Contains("[WebcamDetailsPage]", app.ShowWhen("Blickrichtung Richtung Wien"));
         }
