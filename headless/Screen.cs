@@ -78,6 +78,11 @@ namespace BRIDATOR.FENREVO.Unterwegs.Headless
             {
                 page.SendDisappearing();
             }
+            // Each element on the shown pages has its renderer, so layouts size it.
+            foreach (var element in shown.SelectMany(Descendants).OfType<VisualElement>())
+            {
+                element.IsPlatformEnabled = true;
+            }
             if (shown.Count > 0 && Device.Info != null)
             {
                 // A renderer lays the shown page out on the screen.
