@@ -112,6 +112,11 @@ namespace BRIDATOR.FENREVO.Unterwegs.Headless
                 Add("toolbar", toolbarItem.Text ?? toolbarItem.AutomationId ?? "(icon)", _ => ((IMenuItemController)toolbarItem).Activate());
             }
             Walk(shown, 0);
+            // The navigation bar shows the page's title view (its buttons listed after the page's content).
+            if (NavigationPage.GetTitleView(shown) is View titleView)
+            {
+                Walk(titleView, 0);
+            }
             if (page is TabbedPage tabbedPage)
             {
                 foreach (var child in tabbedPage.Children)

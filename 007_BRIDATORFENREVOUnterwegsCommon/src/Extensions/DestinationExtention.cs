@@ -89,6 +89,8 @@ namespace BRIDATOR.FENREVO.Unterwegs.Common.Extensions
                 Address = model.Address,
                 DestinationId = model.Id,
                 ExternalId = model.ExternalId ?? Guid.NewGuid().ToString(),
+                IconColor = model.IconColor,
+                ImageSource = model.ImageSource,
                 LocationId = model.LocationId,
                 Latitude = model.LocationCoordinates.Latitude,
                 Longitude = model.LocationCoordinates.Longitude,
@@ -146,6 +148,8 @@ namespace BRIDATOR.FENREVO.Unterwegs.Common.Extensions
                 Id = entity.DestinationId,
                 DatabaseId = entity.Id,
                 ExternalId = entity.ExternalId,
+                IconColor = entity.IconColor,
+                ImageSource = entity.ImageSource,
                 LocationId = entity.LocationId,
                 LocationCoordinates = new LocationCoordinates
                 {

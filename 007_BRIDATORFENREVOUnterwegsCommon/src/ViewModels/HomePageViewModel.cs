@@ -556,6 +556,16 @@ namespace BRIDATOR.FENREVO.Unterwegs.Common.ViewModels
             });
         }
 
+        /// <summary>
+        /// The destinations block, like the emergency messages, is navigated outside the queued
+        /// chain: it raises no RegionContentRefreshedEvent.
+        /// </summary>
+        private void NavigateToDestinations()
+        {
+            _regionManager.RequestNavigate(RegionNames.Destination,
+                 PageNames.DestinationView, RegionNavigationCallback);
+        }
+
         private void NavigateToEmergencyMessages()
         {
             _regionManager.RequestNavigate("TrafficMessages",
@@ -664,6 +674,7 @@ namespace BRIDATOR.FENREVO.Unterwegs.Common.ViewModels
             _performanceManager.Start(PerformanceMetric.MainPageRefreshAllHomeBlocksLoading_DD);
 
             NavigateToEmergencyMessages();
+            NavigateToDestinations();
             InitializeHomeBlocks();
             NavigateToNextRegions();
         }
@@ -685,6 +696,7 @@ namespace BRIDATOR.FENREVO.Unterwegs.Common.ViewModels
             }
 
             NavigateToEmergencyMessages();
+            NavigateToDestinations();
         }
 
         private void ShowProductDetails(ProductModel model, bool show)
