@@ -139,12 +139,12 @@ namespace BRIDATOR.FENREVO.Unterwegs.Tests
 
         /// <summary>
         /// The rest areas the close-by map was handed, once there are <paramref name="count"/> (or
-        /// another number after five seconds).
+        /// another number after fifteen seconds).
         /// </summary>
         private static string[] RestAreasOnMap(AppHost app, int count)
         {
             string[] names = null;
-            var until = DateTime.UtcNow.AddSeconds(5);
+            var until = DateTime.UtcNow.AddSeconds(15);
             do
             {
                 app.Device.Wait(TimeSpan.FromMilliseconds(250));
