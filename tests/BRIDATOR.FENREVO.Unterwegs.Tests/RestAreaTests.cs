@@ -127,8 +127,11 @@ namespace BRIDATOR.FENREVO.Unterwegs.Tests
         /// </summary>
         private static void Filter(AppHost app, params string[] items)
         {
-            app.Device.Tap("AbsoluteLayout");
-            app.ShowWhen("link: Defibrillator");
+            for (var i = 0; i < 3 && !app.Device.Show().Contains("link: Defibrillator"); i++)
+            {
+                app.Device.Tap("AbsoluteLayout");
+                app.ShowWhen("link: Defibrillator", 5);
+            }
             foreach (var item in items)
             {
                 app.Device.Tap(item);
