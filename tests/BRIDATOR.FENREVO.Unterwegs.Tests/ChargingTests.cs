@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using BRIDATOR.FENREVO.Unterwegs.ChargingStationModule.ViewModels;
-using BRIDATOR.FENREVO.Unterwegs.Common.Helpers;
 using BRIDATOR.FENREVO.Unterwegs.Common.Interfaces.Manager;
 using BRIDATOR.FENREVO.Unterwegs.Common.Interfaces.Proxy;
 using BRIDATOR.FENREVO.Unterwegs.Common.Models;
@@ -86,15 +85,16 @@ namespace BRIDATOR.FENREVO.Unterwegs.Tests
         }
 
         /// <summary>
-        /// Opens the map under the name the app gives it (<see cref="PageNames.ChargingStationMainPage"/>),
-        /// once its nearby station is on the map.
+        /// Opens the map from the menu, once its nearby station is on the map.
         /// </summary>
         private static AppHost OpenChargingMap()
         {
             var app = AppHost.Onboarded();
             Xamarin.Essentials.Preferences.Set("ApplicationLanguage", "en");
             app.Start();
-            HeadlessDevice.Main.InvokeAsync(() => ContainerLocator.Container.Resolve<INavigationServiceProxy>().NavigateAsync(PageNames.ChargingStationMainPage)).Wait();
+            app.Device.Tap("MenuPage");
+            app.ShowWhen("link: Charging stations");
+            app.Device.Tap("Charging stations");
             app.ShowWhen("pin: EChargingStation", 10);
             return app;
         }

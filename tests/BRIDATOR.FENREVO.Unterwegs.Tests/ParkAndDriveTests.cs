@@ -3,7 +3,6 @@ using System.Linq;
 using BRIDATOR.FENREVO.Unterwegs.Common.Interfaces.Manager;
 using BRIDATOR.FENREVO.Unterwegs.Common.Interfaces.Proxy;
 using BRIDATOR.FENREVO.Unterwegs.Common.Models;
-using BRIDATOR.FENREVO.Unterwegs.Common.ViewModels;
 using BRIDATOR.FENREVO.Unterwegs.Headless;
 using Prism.Ioc;
 using Prism.Navigation;
@@ -23,8 +22,8 @@ namespace BRIDATOR.FENREVO.Unterwegs.Tests
         {
             using var app = Start(48.186, 15.637);
             app.Device.Tap("MenuPage");
-            var menu = (MenuPageViewModel)app.ViewModel;
-            HeadlessDevice.Main.InvokeAsync(() => menu.NavigateToPageCommand.Execute("Map")).Wait();
+            app.ShowWhen("link: Karte");
+            app.Device.Tap("Karte");
             app.ShowWhen("tappable: RoundedButton");
             app.Device.Tap("RoundedButton");
             app.ShowWhen("link: Park and Drive");

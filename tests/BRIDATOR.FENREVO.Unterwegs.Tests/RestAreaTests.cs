@@ -2,7 +2,6 @@ using System;
 using System.IO;
 using System.Linq;
 using BRIDATOR.FENREVO.Unterwegs.Common.Models;
-using BRIDATOR.FENREVO.Unterwegs.Common.ViewModels;
 using BRIDATOR.FENREVO.Unterwegs.Headless;
 using BRIDATOR.FENREVO.Unterwegs.RestAreasModule.ViewModels;
 using Xamarin.Forms;
@@ -99,15 +98,14 @@ namespace BRIDATOR.FENREVO.Unterwegs.Tests
         #region -- Helpers --
 
         /// <summary>
-        /// The start page, opened as the menu opens a page by name (no entry of the app names it),
-        /// on a device in St. Pölten.
+        /// The start page, opened from the menu, on a device in St. Pölten.
         /// </summary>
         private static AppHost OpenStartPage()
         {
             var app = AppHost.Onboarded().With("device.latitude", 48.19).With("device.longitude", 15.62).With("ApplicationLanguage", "de").Start();
             app.Device.Tap("MenuPage");
-            var menu = (MenuPageViewModel)app.ViewModel;
-            HeadlessDevice.Main.InvokeAsync(() => menu.NavigateToPageCommand.Execute("RestAreasStart")).Wait();
+            app.ShowWhen("link: Rastplätze");
+            app.Device.Tap("Rastplätze");
             app.ShowWhen("[RestAreasStartPage]");
             return app;
         }
@@ -127,6 +125,9 @@ namespace BRIDATOR.FENREVO.Unterwegs.Tests
         /// </summary>
         private static void Filter(AppHost app, params string[] items)
         {
+            // A sheet still sliding out after the last confirm is waited out before it is opened
+            // again.
+            ShowWhenGone(app, "link: Defibrillator");
             for (var i = 0; i < 3 && !app.Device.Show().Contains("link: Defibrillator"); i++)
             {
                 app.Device.Tap("AbsoluteLayout");
@@ -134,7 +135,7 @@ namespace BRIDATOR.FENREVO.Unterwegs.Tests
             }
             foreach (var item in items)
             {
-                app.Device.Tap(item);
+                Assert.True(app.Device.Tap(item));
             }
             var confirm = app.Device.Show().Split('\n').Where(l => l.TrimEnd().EndsWith("] tappable: CustomImage")).ElementAt(1);
             app.Device.Tap(confirm.Substring(1, confirm.IndexOf(']') - 1));

@@ -133,7 +133,10 @@ namespace BRIDATOR.FENREVO.Unterwegs.Tests
         public void HomeBlocks_AreShownHiddenAndMoved_AndStored()
         {
             using var app = AppHost.Onboarded().With("UseAccessibilityButtons", true).Start();
-            HeadlessDevice.Main.InvokeAsync(() => Resolve<INavigationServiceProxy>().NavigateAsync("HomepageSettings")).Wait();
+            app.Device.Tap("MenuPage");
+            app.ShowWhen("Mehr anzeigen");
+            app.Device.Tap("Mehr anzeigen");
+            app.Device.Tap("Startseite anpassen");
             var screen = app.ShowWhen("[HomepageSettingsPage]");
             Assert.Contains("[HomepageSettingsPage]", screen);
             var model = (HomepageSettingsPageViewModel)app.ViewModel;
