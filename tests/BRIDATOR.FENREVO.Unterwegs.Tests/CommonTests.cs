@@ -136,8 +136,8 @@ namespace BRIDATOR.FENREVO.Unterwegs.Tests
             app.Device.Tap("RoundedButton");
             app.ShowWhen("link: Webcams");
             app.Device.Tap("Webcams");
-            app.Device.Tap("Charging stations");
-            Until(app, screen => !screen.Contains("pin: Webcamera"));
+            Assert.True(app.Device.Tap("Charging stations"));
+            Until(app, _ => Resolve<IUserInfoDbService>().GetMapFilters().Result is { ShowWebcams: false, ShowChargingStations: true });
             app.Device.Back();
             app.ShowWhen("[HomePage]");
 
