@@ -1,10 +1,15 @@
 using System;
+using BRIDATOR.FENREVO.Unterwegs.Common.Implementations.Database;
+using Microsoft.EntityFrameworkCore;
+using Microsoft.EntityFrameworkCore.Infrastructure;
 using Microsoft.EntityFrameworkCore.Migrations;
 
 #nullable disable
 
 namespace BRIDATOR.FENREVO.Unterwegs.Common.Migrations
 {
+    [DbContext(typeof(CommonDbContext))]
+    [Migration("20220228143652_InitialMigration")]
     public partial class InitialMigration : Migration
     {
         /// <summary>

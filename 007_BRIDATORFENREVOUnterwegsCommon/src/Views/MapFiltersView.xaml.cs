@@ -9,6 +9,9 @@ using Xamarin.Forms.Xaml;
 
 namespace BRIDATOR.FENREVO.Unterwegs.Common.Views
 {
+    /// <summary>
+    /// Map filter view
+    /// </summary>
     [XamlCompilation(XamlCompilationOptions.Compile)]
     public partial class MapFiltersView : ContentView
     {
@@ -145,5 +148,19 @@ namespace BRIDATOR.FENREVO.Unterwegs.Common.Views
             // settings.
             MapFilters = CommonHelper.CopyObject(MapFilters);
         }
+
+        #region properties
+
+        /// <summary>
+        /// Two-way by default so filter changes made here reach the hosting screen; starts as null.
+        /// </summary>
+        public static BindableProperty MapFiltersProperty = BindableProperty.Create(
+            nameof(MapFilters),
+            typeof(MapFiltersModel),
+            typeof(MapFiltersView),
+            null,
+            BindingMode.TwoWay);
+
+        #endregion
     }
 }
