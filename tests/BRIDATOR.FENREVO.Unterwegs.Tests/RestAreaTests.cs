@@ -25,7 +25,7 @@ namespace BRIDATOR.FENREVO.Unterwegs.Tests
             Assert.Equal(6, RestAreasOnMap(app, 6).Length);
 
             Filter(app, "Hotel");
-            Assert.Equal(new[] { "Raststation Hügelblick" }, RestAreasOnMap(app, 1));
+            Assert.Equal(new[] { "Hügelblick" }, RestAreasOnMap(app, 1));
 
             app.Device.Tap("Straßen");
             var roads = app.ShowWhen("A1 Wien – Salzburg");
@@ -50,9 +50,9 @@ namespace BRIDATOR.FENREVO.Unterwegs.Tests
             using var app = OpenRoad();
             var items = app.Device.Show();
             Assert.Contains("[RestAreaStreetItemsPage]", items);
-            Assert.Contains("Raststation Seewiese", items);
+            Assert.Contains("link: Seewiese", items);
 
-            app.Device.Tap("Raststation Hügelblick");
+            app.Device.Tap("Hügelblick");
             Assert.Contains("[RestAreaDetailsPage]", app.ShowWhen("label: km 60.00"));
         }
 
@@ -60,7 +60,7 @@ namespace BRIDATOR.FENREVO.Unterwegs.Tests
         public void Details_ShowFacilitiesAndTruckParking_NavigateStepAndShowOnMap()
         {
             using var app = OpenRoad();
-            app.Device.Tap("Raststation Hügelblick");
+            app.Device.Tap("Hügelblick");
             var details = app.ShowWhen("Tankstelle: Tankstelle Beispiel, 00:00-24:00");
             Assert.Contains("Hotel: Motel Rastblick, Unbekannt", details);
             Assert.EndsWith("CheckFull.svg", ((RestAreaDetailsPageViewModel)app.ViewModel).TruckAvailableIconSource);
@@ -87,7 +87,7 @@ namespace BRIDATOR.FENREVO.Unterwegs.Tests
             app.ShowWhen("pin: Rest area");
 
             Filter(app, "Ohne Ausstattung", "Lkw-Parken");
-            Assert.Equal(new[] { "Rastplatz Chiemblick", "Rastplatz Kiefernhain" }, RestAreasOnMap(app, 2).OrderBy(n => n));
+            Assert.Equal(new[] { "Chiemblick", "Kiefernhain" }, RestAreasOnMap(app, 2).OrderBy(n => n));
 
             Filter(app, "Ohne Ausstattung", "Lkw-Parken");
             Assert.Equal(6, RestAreasOnMap(app, 6).Length);
@@ -116,7 +116,7 @@ namespace BRIDATOR.FENREVO.Unterwegs.Tests
             app.Device.Tap("Straßen");
             app.ShowWhen("A1 Wien – Salzburg");
             app.Device.Tap("A1 Wien – Salzburg");
-            app.ShowWhen("Raststation Hügelblick");
+            app.ShowWhen("Hügelblick");
             return app;
         }
 
