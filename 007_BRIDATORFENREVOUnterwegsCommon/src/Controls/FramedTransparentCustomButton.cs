@@ -1,6 +1,5 @@
 using System;
 using System.Collections;
-using System.Windows.Input;
 using Xamarin.Forms;
 
 namespace BRIDATOR.FENREVO.Unterwegs.Common.Controls
@@ -8,13 +7,9 @@ namespace BRIDATOR.FENREVO.Unterwegs.Common.Controls
     /// <summary>
     /// Framed button with a transparent background, a text and an icon; a tap runs <see cref="Command"/>.
     /// </summary>
-    public class FramedTransparentCustomButton : ContentView
+    public class FramedTransparentCustomButton : TappableIconView
     {
         public static readonly BindableProperty TextProperty = BindableProperty.Create(nameof(Text), typeof(string), typeof(FramedTransparentCustomButton));
-
-        public static readonly BindableProperty IconSourceProperty = BindableProperty.Create(nameof(IconSource), typeof(string), typeof(FramedTransparentCustomButton));
-
-        public static readonly BindableProperty CommandProperty = BindableProperty.Create(nameof(Command), typeof(ICommand), typeof(FramedTransparentCustomButton));
 
         /// <summary>
         /// The text.
@@ -26,24 +21,6 @@ namespace BRIDATOR.FENREVO.Unterwegs.Common.Controls
         }
 
         /// <summary>
-        /// The icon source.
-        /// </summary>
-        public string IconSource
-        {
-            get => (string)GetValue(IconSourceProperty);
-            set => SetValue(IconSourceProperty, value);
-        }
-
-        /// <summary>
-        /// The command.
-        /// </summary>
-        public ICommand Command
-        {
-            get => (ICommand)GetValue(CommandProperty);
-            set => SetValue(CommandProperty, value);
-        }
-
-        /// <summary>
         /// Builds the frame with the icon and the label.
         /// </summary>
         public FramedTransparentCustomButton()
@@ -52,9 +29,6 @@ namespace BRIDATOR.FENREVO.Unterwegs.Common.Controls
             icon.SetBinding(CustomImage.IconSourceProperty, new Binding(nameof(IconSource), source: this));
             var label = new Label();
             label.SetBinding(Label.TextProperty, new Binding(nameof(Text), source: this));
-            var tap = new TapGestureRecognizer();
-            tap.Tapped += (sender, e) => Command?.Execute(null);
-            GestureRecognizers.Add(tap);
             Content = new Frame
             {
                 BackgroundColor = Color.Transparent,

@@ -1,6 +1,5 @@
 using System;
 using System.Collections;
-using System.Windows.Input;
 using Xamarin.Forms;
 
 namespace BRIDATOR.FENREVO.Unterwegs.Common.Controls
@@ -8,26 +7,11 @@ namespace BRIDATOR.FENREVO.Unterwegs.Common.Controls
     /// <summary>
     /// Tappable icon whose colour <see cref="IconOldColor"/> is replaced by the style's <see cref="IconNewColor"/>.
     /// </summary>
-    public class IconButton : ContentView
+    public class IconButton : TappableIconView
     {
-        public static readonly BindableProperty IconSourceProperty = BindableProperty.Create(nameof(IconSource), typeof(string), typeof(IconButton));
-
         public static readonly BindableProperty IconOldColorProperty = BindableProperty.Create(nameof(IconOldColor), typeof(string), typeof(IconButton));
 
         public static readonly BindableProperty IconNewColorProperty = BindableProperty.Create(nameof(IconNewColor), typeof(Color), typeof(IconButton));
-
-        public static readonly BindableProperty CommandProperty = BindableProperty.Create(nameof(Command), typeof(ICommand), typeof(IconButton));
-
-        public static readonly BindableProperty CommandParameterProperty = BindableProperty.Create(nameof(CommandParameter), typeof(object), typeof(IconButton));
-
-        /// <summary>
-        /// The icon source.
-        /// </summary>
-        public string IconSource
-        {
-            get => (string)GetValue(IconSourceProperty);
-            set => SetValue(IconSourceProperty, value);
-        }
 
         /// <summary>
         /// The icon old color.
@@ -48,36 +32,20 @@ namespace BRIDATOR.FENREVO.Unterwegs.Common.Controls
         }
 
         /// <summary>
-        /// The command.
+        /// The icon.
         /// </summary>
-        public ICommand Command
-        {
-            get => (ICommand)GetValue(CommandProperty);
-            set => SetValue(CommandProperty, value);
-        }
+        protected readonly CustomImage _icon;
 
         /// <summary>
-        /// The command parameter.
-        /// </summary>
-        public object CommandParameter
-        {
-            get => (object)GetValue(CommandParameterProperty);
-            set => SetValue(CommandParameterProperty, value);
-        }
-
-        /// <summary>
-        /// Builds the icon and its tap handler.
+        /// Builds the icon.
         /// </summary>
         public IconButton()
         {
-            var icon = new CustomImage { WidthRequest = 24, HeightRequest = 24 };
-            icon.SetBinding(CustomImage.IconSourceProperty, new Binding(nameof(IconSource), source: this));
-            icon.SetBinding(CustomImage.OldColorProperty, new Binding(nameof(IconOldColor), source: this));
-            icon.SetBinding(CustomImage.NewColorProperty, new Binding(nameof(IconNewColor), source: this));
-            var tap = new TapGestureRecognizer();
-            tap.Tapped += (sender, e) => Command?.Execute(CommandParameter);
-            GestureRecognizers.Add(tap);
-            Content = icon;
+            _icon = new CustomImage { WidthRequest = 24, HeightRequest = 24 };
+            _icon.SetBinding(CustomImage.IconSourceProperty, new Binding(nameof(IconSource), source: this));
+            _icon.SetBinding(CustomImage.OldColorProperty, new Binding(nameof(IconOldColor), source: this));
+            _icon.SetBinding(CustomImage.NewColorProperty, new Binding(nameof(IconNewColor), source: this));
+            Content = _icon;
         }
     }
 }

@@ -1,6 +1,5 @@
 using System;
 using System.Collections;
-using System.Windows.Input;
 using Xamarin.Forms;
 
 namespace BRIDATOR.FENREVO.Unterwegs.Common.Controls
@@ -9,10 +8,8 @@ namespace BRIDATOR.FENREVO.Unterwegs.Common.Controls
     /// Traffic information box: icon, caption, description and announcement; a tap runs
     /// <see cref="Command"/> with <see cref="CommandParameter"/>.
     /// </summary>
-    public class InformationBox : ContentView
+    public class InformationBox : TappableIconView
     {
-        public static readonly BindableProperty IconSourceProperty = BindableProperty.Create(nameof(IconSource), typeof(string), typeof(InformationBox));
-
         public static readonly BindableProperty CaptionTextProperty = BindableProperty.Create(nameof(CaptionText), typeof(string), typeof(InformationBox));
 
         public static readonly BindableProperty CaptionDescriptionTextProperty = BindableProperty.Create(nameof(CaptionDescriptionText), typeof(string), typeof(InformationBox));
@@ -26,19 +23,6 @@ namespace BRIDATOR.FENREVO.Unterwegs.Common.Controls
         public static readonly BindableProperty AnnouncementIconProperty = BindableProperty.Create(nameof(AnnouncementIcon), typeof(string), typeof(InformationBox));
 
         public static readonly BindableProperty HasBorderProperty = BindableProperty.Create(nameof(HasBorder), typeof(bool), typeof(InformationBox), true);
-
-        public static readonly BindableProperty CommandProperty = BindableProperty.Create(nameof(Command), typeof(ICommand), typeof(InformationBox));
-
-        public static readonly BindableProperty CommandParameterProperty = BindableProperty.Create(nameof(CommandParameter), typeof(object), typeof(InformationBox));
-
-        /// <summary>
-        /// The icon source.
-        /// </summary>
-        public string IconSource
-        {
-            get => (string)GetValue(IconSourceProperty);
-            set => SetValue(IconSourceProperty, value);
-        }
 
         /// <summary>
         /// The caption text.
@@ -104,24 +88,6 @@ namespace BRIDATOR.FENREVO.Unterwegs.Common.Controls
         }
 
         /// <summary>
-        /// The command.
-        /// </summary>
-        public ICommand Command
-        {
-            get => (ICommand)GetValue(CommandProperty);
-            set => SetValue(CommandProperty, value);
-        }
-
-        /// <summary>
-        /// The command parameter.
-        /// </summary>
-        public object CommandParameter
-        {
-            get => (object)GetValue(CommandParameterProperty);
-            set => SetValue(CommandParameterProperty, value);
-        }
-
-        /// <summary>
         /// Builds the icon and the text lines.
         /// </summary>
         public InformationBox()
@@ -138,9 +104,6 @@ namespace BRIDATOR.FENREVO.Unterwegs.Common.Controls
             viewingDirection.SetBinding(Label.TextProperty, new Binding(nameof(ViewingDirectionText), source: this));
             var announcement = new Label();
             announcement.SetBinding(Label.TextProperty, new Binding(nameof(AnnouncementText), source: this));
-            var tap = new TapGestureRecognizer();
-            tap.Tapped += (sender, e) => Command?.Execute(CommandParameter);
-            GestureRecognizers.Add(tap);
             Content = new StackLayout { Children = { icon, caption, captionDescription, description, viewingDirection, announcement } };
         }
     }

@@ -1,7 +1,6 @@
 using System;
 using System.Collections;
 using System.Runtime.CompilerServices;
-using System.Windows.Input;
 using Xamarin.Forms;
 
 namespace BRIDATOR.FENREVO.Unterwegs.Common.Controls
@@ -10,7 +9,7 @@ namespace BRIDATOR.FENREVO.Unterwegs.Common.Controls
     /// Input field with an icon. When not editable or not active, a tap runs <see cref="Command"/> instead of
     /// opening the keyboard.
     /// </summary>
-    public class InputField : ContentView
+    public class InputField : TappableIconView
     {
         public static readonly BindableProperty TextProperty = BindableProperty.Create(nameof(Text), typeof(string), typeof(InputField), default(string), BindingMode.TwoWay);
 
@@ -18,17 +17,11 @@ namespace BRIDATOR.FENREVO.Unterwegs.Common.Controls
 
         public static readonly BindableProperty HighwayNameProperty = BindableProperty.Create(nameof(HighwayName), typeof(string), typeof(InputField));
 
-        public static readonly BindableProperty IconSourceProperty = BindableProperty.Create(nameof(IconSource), typeof(string), typeof(InputField));
-
         public static readonly BindableProperty IconOldColorProperty = BindableProperty.Create(nameof(IconOldColor), typeof(string), typeof(InputField));
 
         public static readonly BindableProperty IsActiveProperty = BindableProperty.Create(nameof(IsActive), typeof(bool), typeof(InputField), true);
 
         public static readonly BindableProperty IsEditableProperty = BindableProperty.Create(nameof(IsEditable), typeof(bool), typeof(InputField), true);
-
-        public static readonly BindableProperty CommandProperty = BindableProperty.Create(nameof(Command), typeof(ICommand), typeof(InputField));
-
-        public static readonly BindableProperty CommandParameterProperty = BindableProperty.Create(nameof(CommandParameter), typeof(object), typeof(InputField));
 
         /// <summary>
         /// The text.
@@ -58,15 +51,6 @@ namespace BRIDATOR.FENREVO.Unterwegs.Common.Controls
         }
 
         /// <summary>
-        /// The icon source.
-        /// </summary>
-        public string IconSource
-        {
-            get => (string)GetValue(IconSourceProperty);
-            set => SetValue(IconSourceProperty, value);
-        }
-
-        /// <summary>
         /// The icon old color.
         /// </summary>
         public string IconOldColor
@@ -93,28 +77,10 @@ namespace BRIDATOR.FENREVO.Unterwegs.Common.Controls
             set => SetValue(IsEditableProperty, value);
         }
 
-        /// <summary>
-        /// The command.
-        /// </summary>
-        public ICommand Command
-        {
-            get => (ICommand)GetValue(CommandProperty);
-            set => SetValue(CommandProperty, value);
-        }
-
-        /// <summary>
-        /// The command parameter.
-        /// </summary>
-        public object CommandParameter
-        {
-            get => (object)GetValue(CommandParameterProperty);
-            set => SetValue(CommandParameterProperty, value);
-        }
-
         private readonly Entry _entry;
 
         /// <summary>
-        /// Builds the icon, the entry and the tap handler.
+        /// Builds the icon and the entry.
         /// </summary>
         public InputField()
         {
@@ -125,15 +91,6 @@ namespace BRIDATOR.FENREVO.Unterwegs.Common.Controls
             _entry.SetBinding(Entry.TextProperty, new Binding(nameof(Text), BindingMode.TwoWay, source: this));
             _entry.SetBinding(Entry.PlaceholderProperty, new Binding(nameof(PlaceholderText), source: this));
             _entry.SetBinding(IsEnabledProperty, new Binding(nameof(IsActive), source: this));
-            var tap = new TapGestureRecognizer();
-            tap.Tapped += (sender, e) =>
-            {
-                if (!IsEditable || !IsActive)
-                {
-                    Command?.Execute(CommandParameter);
-                }
-            };
-            GestureRecognizers.Add(tap);
             var highway = new StreetIcon();
             highway.SetBinding(StreetIcon.HighwayNameProperty, new Binding(nameof(HighwayName), source: this));
             Content = new StackLayout { Orientation = StackOrientation.Horizontal, Children = { icon, highway, _entry } };
@@ -145,6 +102,17 @@ namespace BRIDATOR.FENREVO.Unterwegs.Common.Controls
         public void SetFocus()
         {
             _entry.Focus();
+        }
+
+        /// <summary>
+        /// Runs <see cref="Command"/> only when the field is not editable or not active.
+        /// </summary>
+        protected override void OnTapped()
+        {
+            if (!IsEditable || !IsActive)
+            {
+                base.OnTapped();
+            }
         }
 
         /// <summary>

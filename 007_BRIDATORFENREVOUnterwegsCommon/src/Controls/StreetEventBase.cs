@@ -1,6 +1,5 @@
 using System;
 using System.Collections;
-using System.Windows.Input;
 using Xamarin.Forms;
 
 namespace BRIDATOR.FENREVO.Unterwegs.Common.Controls
@@ -9,7 +8,7 @@ namespace BRIDATOR.FENREVO.Unterwegs.Common.Controls
     /// Base of the street event rows: header, subheader, icon, kilometre and speed limit above the
     /// <see cref="ChildView"/> of the subclass; a tap runs <see cref="Command"/>.
     /// </summary>
-    public class StreetEventBase : ContentView
+    public class StreetEventBase : TappableIconView
     {
         public static readonly BindableProperty ChildViewProperty = BindableProperty.Create(nameof(ChildView), typeof(View), typeof(StreetEventBase));
 
@@ -17,15 +16,9 @@ namespace BRIDATOR.FENREVO.Unterwegs.Common.Controls
 
         public static readonly BindableProperty SubheaderTextProperty = BindableProperty.Create(nameof(SubheaderText), typeof(string), typeof(StreetEventBase));
 
-        public static readonly BindableProperty IconSourceProperty = BindableProperty.Create(nameof(IconSource), typeof(string), typeof(StreetEventBase));
-
         public static readonly BindableProperty KmFromTextProperty = BindableProperty.Create(nameof(KmFromText), typeof(string), typeof(StreetEventBase));
 
         public static readonly BindableProperty SpeedLimitProperty = BindableProperty.Create(nameof(SpeedLimit), typeof(string), typeof(StreetEventBase));
-
-        public static readonly BindableProperty CommandProperty = BindableProperty.Create(nameof(Command), typeof(ICommand), typeof(StreetEventBase));
-
-        public static readonly BindableProperty CommandParameterProperty = BindableProperty.Create(nameof(CommandParameter), typeof(object), typeof(StreetEventBase));
 
         /// <summary>
         /// The child view.
@@ -55,15 +48,6 @@ namespace BRIDATOR.FENREVO.Unterwegs.Common.Controls
         }
 
         /// <summary>
-        /// The icon source.
-        /// </summary>
-        public string IconSource
-        {
-            get => (string)GetValue(IconSourceProperty);
-            set => SetValue(IconSourceProperty, value);
-        }
-
-        /// <summary>
         /// The km from text.
         /// </summary>
         public string KmFromText
@@ -82,24 +66,6 @@ namespace BRIDATOR.FENREVO.Unterwegs.Common.Controls
         }
 
         /// <summary>
-        /// The command.
-        /// </summary>
-        public ICommand Command
-        {
-            get => (ICommand)GetValue(CommandProperty);
-            set => SetValue(CommandProperty, value);
-        }
-
-        /// <summary>
-        /// The command parameter.
-        /// </summary>
-        public object CommandParameter
-        {
-            get => (object)GetValue(CommandParameterProperty);
-            set => SetValue(CommandParameterProperty, value);
-        }
-
-        /// <summary>
         /// Builds the header lines and the place for the child view.
         /// </summary>
         public StreetEventBase()
@@ -114,9 +80,6 @@ namespace BRIDATOR.FENREVO.Unterwegs.Common.Controls
             km.SetBinding(Label.TextProperty, new Binding(nameof(KmFromText), source: this));
             var child = new ContentView();
             child.SetBinding(ContentProperty, new Binding(nameof(ChildView), source: this));
-            var tap = new TapGestureRecognizer();
-            tap.Tapped += (sender, e) => Command?.Execute(CommandParameter);
-            GestureRecognizers.Add(tap);
             Content = new StackLayout { Children = { icon, header, subheader, km, child } };
         }
     }
