@@ -22,7 +22,10 @@ namespace BRIDATOR.FENREVO.Unterwegs.Common.Controls
             set => SetValue(CardContentProperty, value);
         }
 
-        private readonly Frame _frame;
+        /// <summary>
+        /// Frame that holds the card content.
+        /// </summary>
+        protected readonly Frame _frame;
 
         /// <summary>
         /// Shows <see cref="CardContent"/> in a frame.
