@@ -1,11 +1,16 @@
 using System;
+using System.Collections.Generic;
+using System.Globalization;
 using System.IO;
 using System.Linq;
 using Prism.Ioc;
 using System.Net;
 using System.Net.Sockets;
+using BRIDATOR.FENREVO.Unterwegs.Common.Models;
 using BRIDATOR.FENREVO.Unterwegs.Headless;
 using Microsoft.AspNetCore.Builder;
+using Xamarin.CommunityToolkit.Helpers;
+using Xunit;
 
 namespace BRIDATOR.FENREVO.Unterwegs.Tests
 {
@@ -17,6 +22,7 @@ namespace BRIDATOR.FENREVO.Unterwegs.Tests
     {
         private static WebApplication _backend;
         private static string _backendUrl;
+        private CultureInfo _culture;
 
         /// <summary>
         /// The data folder of this start.
@@ -88,17 +94,122 @@ namespace BRIDATOR.FENREVO.Unterwegs.Tests
         }
 
         /// <summary>
+        /// A device whose onboarding is done, in Vienna, with the app set to English.
+        /// </summary>
+        public static AppHost English()
+        {
+            return Onboarded().With("ApplicationLanguage", "en");
+        }
+
+        /// <summary>
+        /// The app's texts are shared by all starts in the process: the culture they have now is
+        /// handed back once this start ends, so that the language it chooses is not left to the next.
+        /// </summary>
+        public AppHost HandBackTexts()
+        {
+            _culture = LocalizationResourceManager.Current.CurrentCulture;
+            return this;
+        }
+
+        /// <summary>
         /// The screen once it holds the text, or the last screen after the time ran out.
         /// </summary>
         public string ShowWhen(string text, double seconds = 10)
         {
+            return ShowWhen(screen => screen.Contains(text), seconds);
+        }
+
+        /// <summary>
+        /// The screen once it no longer holds the text, or the last screen after the time ran out.
+        /// </summary>
+        public string ShowWhenGone(string text, double seconds = 10)
+        {
+            return ShowWhen(screen => !screen.Contains(text), seconds);
+        }
+
+        /// <summary>
+        /// The screen once the condition holds, or the last screen after the time ran out.
+        /// </summary>
+        public string ShowWhen(Func<string, bool> condition, double seconds = 10)
+        {
             var until = DateTime.UtcNow.AddSeconds(seconds);
             string screen;
-            while (!(screen = Device.Show()).Contains(text) && DateTime.UtcNow < until)
+            while (!condition(screen = Device.Show()) && DateTime.UtcNow < until)
             {
                 Device.Wait(TimeSpan.FromMilliseconds(250));
             }
             return screen;
+        }
+
+        /// <summary>
+        /// What the device printed (browser, dialer, share, launcher) while the action ran.
+        /// </summary>
+        public string Printed(Action action)
+        {
+            var console = Console.Out;
+            var output = new StringWriter();
+            Console.SetOut(TextWriter.Synchronized(output));
+            try
+            {
+                action();
+                return output.ToString();
+            }
+            finally
+            {
+                Console.SetOut(console);
+            }
+        }
+
+        /// <summary>
+        /// What the device was asked to do (browser, dialer, share) when the element was tapped.
+        /// </summary>
+        public string PrintedOnTap(string tap)
+        {
+            return Printed(() =>
+            {
+                Assert.True(Device.Tap(tap), tap + " is not on screen");
+                Device.Wait(TimeSpan.FromSeconds(1));
+            });
+        }
+
+        /// <summary>
+        /// Opens the map page as the close-by block and the details pages do.
+        /// </summary>
+        public void OpenMap()
+        {
+            HeadlessDevice.Main.InvokeAsync(() => ContainerLocator.Container.Resolve<Common.Interfaces.Proxy.INavigationServiceProxy>().NavigateAsync("Map")).Wait();
+            ShowWhen("[MapPage]");
+        }
+
+        /// <summary>
+        /// On a map page with a filter, selects exactly the filter items with these keys, confirms,
+        /// and waits until the map is handed its pins again.
+        /// </summary>
+        public void ConfirmFilter(object model, params string[] keys)
+        {
+            dynamic map = model;
+            HeadlessDevice.Main.InvokeAsync(() =>
+            {
+                foreach (FilterItemModel item in map.FilterItems)
+                {
+                    item.IsSelected = keys.Contains(item.TranslationKey);
+                }
+                map.PinsSource = null;
+                ((System.Windows.Input.ICommand)map.ConfirmFilterCommand).Execute(null);
+            }).Wait();
+            var until = DateTime.UtcNow.AddSeconds(5);
+            while (map.PinsSource == null && DateTime.UtcNow < until)
+            {
+                Device.Wait(TimeSpan.FromMilliseconds(100));
+            }
+        }
+
+        /// <summary>
+        /// The element and all elements below it, each before its children.
+        /// </summary>
+        public static IEnumerable<Xamarin.Forms.Element> Descendants(Xamarin.Forms.Element element)
+        {
+            return new[] { element }.Concat(((Xamarin.Forms.IElementController)element).LogicalChildren.SelectMany(Descendants));
         }
 
         /// <summary>
@@ -130,7 +241,8 @@ namespace BRIDATOR.FENREVO.Unterwegs.Tests
 
         /// <summary>
         /// Lets the start's data loading finish, so that it does not run on into the next start's
-        /// data folder, then ends the device's subscriptions.
+        /// data folder, then ends the device's subscriptions and, after <see cref="HandBackTexts"/>,
+        /// hands the texts back.
         /// </summary>
         public void Dispose()
         {
@@ -146,6 +258,10 @@ namespace BRIDATOR.FENREVO.Unterwegs.Tests
                 Device.Wait(TimeSpan.FromMilliseconds(200));
             }
             Device.Stop();
+            if (_culture != null)
+            {
+                LocalizationResourceManager.Current.CurrentCulture = _culture;
+            }
         }
     }
 }

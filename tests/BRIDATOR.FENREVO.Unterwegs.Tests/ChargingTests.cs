@@ -1,11 +1,9 @@
-using System;
 using System.Collections.Generic;
 using System.Linq;
 using BRIDATOR.FENREVO.Unterwegs.ChargingStationModule.ViewModels;
 using BRIDATOR.FENREVO.Unterwegs.Common.Interfaces.Manager;
 using BRIDATOR.FENREVO.Unterwegs.Common.Interfaces.Proxy;
 using BRIDATOR.FENREVO.Unterwegs.Common.Models;
-using BRIDATOR.FENREVO.Unterwegs.Headless;
 using Prism.Ioc;
 using Xunit;
 
@@ -89,9 +87,7 @@ namespace BRIDATOR.FENREVO.Unterwegs.Tests
         /// </summary>
         private static AppHost OpenChargingMap()
         {
-            var app = AppHost.Onboarded();
-            Xamarin.Essentials.Preferences.Set("ApplicationLanguage", "en");
-            app.Start();
+            var app = AppHost.English().Start();
             app.Device.Tap("MenuPage");
             app.ShowWhen("link: Charging stations");
             app.Device.Tap("Charging stations");
@@ -113,20 +109,7 @@ namespace BRIDATOR.FENREVO.Unterwegs.Tests
         /// </summary>
         private static List<string> Confirm(AppHost app, ChargingStationMainPageViewModel model, params string[] keys)
         {
-            HeadlessDevice.Main.InvokeAsync(() =>
-            {
-                foreach (var item in model.FilterItems)
-                {
-                    item.IsSelected = keys.Contains(item.TranslationKey);
-                }
-                model.PinsSource = null;
-                model.ConfirmFilterCommand.Execute(null);
-            }).Wait();
-            var until = DateTime.UtcNow.AddSeconds(5);
-            while (model.PinsSource == null && DateTime.UtcNow < until)
-            {
-                app.Device.Wait(TimeSpan.FromMilliseconds(100));
-            }
+            app.ConfirmFilter(model, keys);
             return Stations(model);
         }
 

@@ -33,7 +33,7 @@ namespace BRIDATOR.FENREVO.Unterwegs.Tests
         [Fact]
         public void Start_FillsTheDatabaseWithTheRoadsAndWebcamsTheBackendServed()
         {
-            using var app = English().Start();
+            using var app = AppHost.English().Start();
             var state = Resolve<IBootstrapper>().AppInitState;
             Until(app, _ => state.ParkAndDriveInitialized);
 
@@ -47,7 +47,7 @@ namespace BRIDATOR.FENREVO.Unterwegs.Tests
         [Fact]
         public void Home_ShowsItsBlocks_AndRunsTheBlockChainToTheEnd()
         {
-            using var app = English().Start();
+            using var app = AppHost.English().Start();
 
             var screen = app.ShowWhen("No products.");
 
@@ -60,7 +60,7 @@ namespace BRIDATOR.FENREVO.Unterwegs.Tests
         [Fact]
         public void Menu_EntriesOpenTheirPageAndTab_AndBackReturnsToTheMenu()
         {
-            using var app = English().Start();
+            using var app = AppHost.English().Start();
             app.Device.Tap("MenuPage");
 
             Assert.True(app.Device.Tap("Vignette and toll"));
@@ -75,7 +75,7 @@ namespace BRIDATOR.FENREVO.Unterwegs.Tests
         [Fact]
         public void ShopTab_ShowsTheWebshopInTheAppsLanguage()
         {
-            using var app = English().Start();
+            using var app = AppHost.English().Start();
 
             app.Device.Tap("Shop");
 
@@ -86,7 +86,7 @@ namespace BRIDATOR.FENREVO.Unterwegs.Tests
         [Fact]
         public void AddressSelection_SuggestsAddresses_AndHandsTheChosenOneBack()
         {
-            using var app = English().Start();
+            using var app = AppHost.English().Start();
             app.ShowWhen("Start traffic query");
 
             app.Device.Tap("Start traffic query ()");
@@ -105,7 +105,7 @@ namespace BRIDATOR.FENREVO.Unterwegs.Tests
         {
             using var app = NearTheAirport().Start();
 
-            OpenMap(app);
+            app.OpenMap();
             Assert.Contains("pin: Webcamera", app.ShowWhen("pin: Webcamera"));
             app.Device.Tap("Webcamera");
 
@@ -116,7 +116,7 @@ namespace BRIDATOR.FENREVO.Unterwegs.Tests
         public void MapFilter_HidesALayer()
         {
             using var app = NearTheAirport().Start();
-            OpenMap(app);
+            app.OpenMap();
             app.ShowWhen("pin: Webcamera");
 
             app.Device.Tap("RoundedButton");
@@ -131,7 +131,7 @@ namespace BRIDATOR.FENREVO.Unterwegs.Tests
         public void MapFilters_AreStored_AndTheNextMapUsesThem()
         {
             using var app = NearTheAirport().Start();
-            OpenMap(app);
+            app.OpenMap();
             app.ShowWhen("pin: Webcamera");
             app.Device.Tap("RoundedButton");
             app.ShowWhen("link: Webcams");
@@ -141,7 +141,7 @@ namespace BRIDATOR.FENREVO.Unterwegs.Tests
             app.Device.Back();
             app.ShowWhen("[HomePage]");
 
-            OpenMap(app);
+            app.OpenMap();
 
             var stored = Resolve<IUserInfoDbService>().GetMapFilters().Result;
             Assert.False(stored.ShowWebcams);
@@ -172,7 +172,7 @@ namespace BRIDATOR.FENREVO.Unterwegs.Tests
         [Fact]
         public void Home_RefreshesAllBlocksAgain_WhenTheLanguageChanges()
         {
-            using var app = English().Start();
+            using var app = AppHost.English().Start();
             var states = Resolve<IApplicationStateManager>();
             Until(app, _ => states.GetState("Main") == ApplicationMachineState.InIdle);
             var languages = Resolve<ILanguageService>();
@@ -190,7 +190,7 @@ namespace BRIDATOR.FENREVO.Unterwegs.Tests
         [Fact]
         public void Roads_AreAskedWithTheStoredToken_SoAnUnchangedListIsNotSentAgain()
         {
-            using var app = English().Start();
+            using var app = AppHost.English().Start();
             var state = Resolve<IBootstrapper>().AppInitState;
             Until(app, _ => state.RoadsInitialized);
             var odo = Resolve<BackendServices>().Odo;
@@ -205,7 +205,7 @@ namespace BRIDATOR.FENREVO.Unterwegs.Tests
         [Fact]
         public void AddressSelection_AsksForSuggestionsOnlyFromThreeCharacters()
         {
-            using var app = English().Start();
+            using var app = AppHost.English().Start();
             app.ShowWhen("Start traffic query");
             app.Device.Tap("Start traffic query ()");
             app.ShowWhen("[AddressSelectionPage]");
@@ -222,7 +222,7 @@ namespace BRIDATOR.FENREVO.Unterwegs.Tests
         [Fact]
         public void SearchEngine_KeepsWhatEveryCriterionAccepts_AndAReplacedOrRemovedCriterionCounts()
         {
-            using var app = English().Start();
+            using var app = AppHost.English().Start();
             Until(app, _ => Resolve<IBootstrapper>().AppInitState.WebCamsInitialized);
             var webcams = Resolve<IWebCameraDbService>().GetAsync().Result;
             var engine = Resolve<ISearchEngine<WebCamModel>>();
@@ -240,7 +240,7 @@ namespace BRIDATOR.FENREVO.Unterwegs.Tests
         [Fact]
         public void Database_MigratedAtTheStart_HoldsTheWholeModel_AndAnotherMigrationKeepsTheRows()
         {
-            using var app = English().Start();
+            using var app = AppHost.English().Start();
             Until(app, _ => Resolve<IBootstrapper>().AppInitState.RoadsInitialized);
             using var context = Resolve<CommonLibraries.Database.Interfaces.IDbContextFactory<CommonDbContext>>().Create();
 
@@ -263,24 +263,8 @@ namespace BRIDATOR.FENREVO.Unterwegs.Tests
             return new AppHost().With("OnboardingDone", true).With("ApplicationLanguage", "en").With("device.latitude", 48.12).With("device.longitude", 16.545);
         }
 
-        /// <summary>
-        /// A device whose onboarding is done, in Vienna, with the app set to English.
-        /// </summary>
-        private static AppHost English()
-        {
-            return AppHost.Onboarded().With("ApplicationLanguage", "en");
-        }
-
         private static T Resolve<T>() => ContainerLocator.Container.Resolve<T>();
 
-        /// <summary>
-        /// Opens the map page as the close-by block does.
-        /// </summary>
-        private static void OpenMap(AppHost app)
-        {
-            HeadlessDevice.Main.InvokeAsync(() => Resolve<INavigationServiceProxy>().NavigateAsync("Map")).Wait();
-            app.ShowWhen("[MapPage]");
-        }
 
         /// <summary>
         /// Waits until the condition holds on the screen, and fails when it never does.

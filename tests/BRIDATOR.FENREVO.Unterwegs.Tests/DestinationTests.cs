@@ -219,14 +219,9 @@ namespace BRIDATOR.FENREVO.Unterwegs.Tests
             HeadlessDevice.Main.InvokeAsync(() =>
             {
                 var page = Screen.VisiblePage();
-                model = Find<DestinationView>(page is TabbedPage tabs ? tabs.CurrentPage : page)?.BindingContext as DestinationViewModel;
+                model = AppHost.Descendants(page is TabbedPage tabs ? tabs.CurrentPage : page).OfType<DestinationView>().FirstOrDefault()?.BindingContext as DestinationViewModel;
             }).Wait();
             return model;
-        }
-
-        private static T Find<T>(Element element) where T : Element
-        {
-            return element as T ?? ((IElementController)element).LogicalChildren.Select(Find<T>).FirstOrDefault(e => e != null);
         }
 
         #endregion

@@ -1,11 +1,9 @@
 using System;
 using System.Buffers.Binary;
 using System.Collections.Generic;
-using System.IO;
 using System.Linq;
 using System.Text.RegularExpressions;
 using BRIDATOR.FENREVO.Unterwegs.Common.Interfaces;
-using BRIDATOR.FENREVO.Unterwegs.Common.Interfaces.Proxy;
 using BRIDATOR.FENREVO.Unterwegs.Common.Models;
 using BRIDATOR.FENREVO.Unterwegs.Common.ViewModels;
 using BRIDATOR.FENREVO.Unterwegs.DestinationsModule.ViewModels;
@@ -133,8 +131,7 @@ namespace BRIDATOR.FENREVO.Unterwegs.Tests
         private static void OpenMap(AppHost app)
         {
             app.ShowWhen("[HomePage]");
-            HeadlessDevice.Main.InvokeAsync(() => ContainerLocator.Container.Resolve<INavigationServiceProxy>().NavigateAsync("Map")).Wait();
-            app.ShowWhen("[MapPage]");
+            app.OpenMap();
         }
 
         /// <summary>
@@ -142,33 +139,20 @@ namespace BRIDATOR.FENREVO.Unterwegs.Tests
         /// </summary>
         private static string Shared(AppHost app)
         {
-            var output = new StringWriter();
-            var console = Console.Out;
-            Console.SetOut(TextWriter.Synchronized(output));
-            try
+            return app.Printed(() =>
             {
                 app.Device.Tap("Share");
                 app.Device.Wait(TimeSpan.FromSeconds(1));
-            }
-            finally
-            {
-                Console.SetOut(console);
-            }
-            return output.ToString();
+            });
         }
 
         private static DestinationViewModel Block(AppHost app)
         {
             var page = Screen.VisiblePage();
-            return Descendants(page is TabbedPage tabs ? tabs.CurrentPage : page).Select(e => e.BindingContext).OfType<DestinationViewModel>().First();
+            return AppHost.Descendants(page is TabbedPage tabs ? tabs.CurrentPage : page).Select(e => e.BindingContext).OfType<DestinationViewModel>().First();
         }
 
-        private static IEnumerable<Map> Maps(Element element) => Descendants(element).OfType<Map>();
-
-        private static IEnumerable<Element> Descendants(Element element)
-        {
-            return new[] { element }.Concat(((IElementController)element).LogicalChildren.SelectMany(Descendants));
-        }
+        private static IEnumerable<Map> Maps(Element element) => AppHost.Descendants(element).OfType<Map>();
 
         #endregion
     }

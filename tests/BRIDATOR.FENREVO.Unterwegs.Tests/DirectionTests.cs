@@ -1,7 +1,5 @@
 using System;
 using System.Collections.Generic;
-using System.Globalization;
-using System.IO;
 using System.Linq;
 using System.Text.RegularExpressions;
 using System.Threading;
@@ -18,7 +16,6 @@ using BRIDATOR.FENREVO.Unterwegs.DirectionModule.ViewModels;
 using BRIDATOR.FENREVO.Unterwegs.Headless;
 using Prism.Ioc;
 using Prism.Navigation;
-using Xamarin.CommunityToolkit.Helpers;
 using Xunit;
 
 namespace BRIDATOR.FENREVO.Unterwegs.Tests
@@ -28,22 +25,11 @@ namespace BRIDATOR.FENREVO.Unterwegs.Tests
     /// and editing routes (addresses or junctions, the notification step), the notification settings,
     /// all routes and the route planner.
     /// </summary>
-    public class DirectionTests : IDisposable
+    public class DirectionTests
     {
         private static readonly DestinationModel Vienna = Place("place-1", "Stephansplatz 1, 1010 Wien", 48.2085, 16.3721);
         private static readonly DestinationModel Linz = Place("place-4", "Hauptplatz 1, 4020 Linz", 48.3059, 14.2862);
         private static readonly DestinationModel Graz = Place("place-3", "Hauptplatz 1, 8010 Graz", 47.0711, 15.4383);
-
-        private readonly CultureInfo _culture = LocalizationResourceManager.Current.CurrentCulture;
-
-        /// <summary>
-        /// The app's texts are shared by all starts in the process: the German these tests choose
-        /// is handed back.
-        /// </summary>
-        public void Dispose()
-        {
-            LocalizationResourceManager.Current.CurrentCulture = _culture;
-        }
 
         #region -- Jobs --
 
@@ -55,7 +41,7 @@ namespace BRIDATOR.FENREVO.Unterwegs.Tests
             SaveRoute(Vienna, Graz);
             ReturnToHome(app);
 
-            var home = When(app, s => Regex.Matches(s, @"link: 0[1-9]:\d\d").Count == 2, 30);
+            var home = app.ShowWhen(s => Regex.Matches(s, @"link: 0[1-9]:\d\d").Count == 2, 30);
             Assert.Contains("link: Hauptplatz 1, 4020 Linz", home);
             Assert.Contains("link: Hauptplatz 1, 8010 Graz", home);
             Assert.Contains("link: 15 min", home);
@@ -107,7 +93,7 @@ namespace BRIDATOR.FENREVO.Unterwegs.Tests
             app.ShowWhen("link: Mo-Fr");
             app.Device.Tap("Route speichern");
 
-            var home = When(app, s => s.Contains("[HomePage]") && s.Contains("Mo, Di, Mi, Do, Fr Ganztägig"), 30);
+            var home = app.ShowWhen(s => s.Contains("[HomePage]") && s.Contains("Mo, Di, Mi, Do, Fr Ganztägig"), 30);
             Assert.Contains("link: Hauptplatz 1, 4020 Linz", home);
             Assert.Contains("Mo, Di, Mi, Do, Fr Ganztägig", home);
         }
@@ -154,7 +140,7 @@ namespace BRIDATOR.FENREVO.Unterwegs.Tests
             app.ShowWhen("link: Anzeigen", 20);
             app.Device.Tap("Anzeigen");
 
-            var all = When(app, s => s.Contains("[AllRoutesPage]") && Regex.Matches(s, @"link: 0[1-9]:\d\d").Count == 2, 30);
+            var all = app.ShowWhen(s => s.Contains("[AllRoutesPage]") && Regex.Matches(s, @"link: 0[1-9]:\d\d").Count == 2, 30);
             Assert.Contains("== Routen [AllRoutesPage]", all);
             Assert.Contains("link: Hauptplatz 1, 4020 Linz", all);
             Assert.Contains("link: Hauptplatz 1, 8010 Graz", all);
@@ -164,21 +150,14 @@ namespace BRIDATOR.FENREVO.Unterwegs.Tests
         public void RoutePlanner_FromTheMenu_StartsThePlannerOfThisDevice_AndItsPageShowsTheWebPlanner()
         {
             using var app = Start();
-            var output = Console.Out;
-            var printed = new StringWriter();
-            Console.SetOut(printed);
-            try
+            var printed = app.Printed(() =>
             {
                 app.Device.Tap("MenuPage");
                 app.Device.Tap(Index(app.ShowWhen("link: Routenplaner"), "link: Routenplaner"));
                 app.Device.Wait(TimeSpan.FromMilliseconds(300));
-            }
-            finally
-            {
-                Console.SetOut(output);
-            }
+            });
 
-            Assert.Contains("launch route planner library", printed.ToString());
+            Assert.Contains("launch route planner library", printed);
             HeadlessDevice.Main.InvokeAsync(() => ContainerLocator.Container.Resolve<INavigationService>().NavigateAsync("RoutePlannerPage"));
             app.ShowWhen("[RoutePlannerPage]");
             var planner = Assert.IsType<RoutePlannerPageViewModel>(app.ViewModel);
@@ -223,7 +202,7 @@ namespace BRIDATOR.FENREVO.Unterwegs.Tests
             app.ShowWhen("pin: Hauptplatz 1, 8010 Graz", 20);
             app.Device.Tap("Fertig");
 
-            var home = When(app, s => s.Contains("[HomePage]") && s.Contains("link: Hauptplatz 1, 8010 Graz"), 30);
+            var home = app.ShowWhen(s => s.Contains("[HomePage]") && s.Contains("link: Hauptplatz 1, 8010 Graz"), 30);
             Assert.DoesNotContain("Hauptplatz 1, 4020 Linz", home);
         }
 
@@ -237,7 +216,7 @@ namespace BRIDATOR.FENREVO.Unterwegs.Tests
             app.Device.Tap("Route löschen");
             app.ShowWhen("dialog-button: Ja, löschen");
             app.Device.Tap("Ja, löschen");
-            var home = When(app, s => s.Contains("Noch keine Routen angelegt.") && s.Contains("Änderungen verwerfen"), 20);
+            var home = app.ShowWhen(s => s.Contains("Noch keine Routen angelegt.") && s.Contains("Änderungen verwerfen"), 20);
             Assert.Contains("Route wurde gelöscht", home);
             app.Device.Tap("Änderungen verwerfen");
             ReturnToHome(app);
@@ -324,9 +303,13 @@ namespace BRIDATOR.FENREVO.Unterwegs.Tests
 
         #region -- Helpers --
 
+        /// <summary>
+        /// A device whose onboarding is done, located in Vienna, its app set to German (the texts
+        /// handed back at its end).
+        /// </summary>
         private static AppHost Start(bool electricVehicle = false)
         {
-            var app = AppHost.Onboarded().With("HasElectricVehicle", electricVehicle);
+            var app = AppHost.Onboarded().With("HasElectricVehicle", electricVehicle).HandBackTexts();
             Xamarin.Essentials.Preferences.Set("ApplicationLanguage", "de");
             return app.Start();
         }
@@ -367,7 +350,7 @@ namespace BRIDATOR.FENREVO.Unterwegs.Tests
         private static void OpenEditOfTheRoute(AppHost app)
         {
             ReturnToHome(app);
-            var home = When(app, s => Regex.IsMatch(s, @"link: 0[1-9]:\d\d"), 30);
+            var home = app.ShowWhen(s => Regex.IsMatch(s, @"link: 0[1-9]:\d\d"), 30);
             app.Device.Tap(Regex.Match(home, @"0[1-9]:\d\d").Value);
             app.ShowWhen("button: Bearbeiten", 20);
             app.Device.Tap("Bearbeiten");
@@ -411,20 +394,6 @@ namespace BRIDATOR.FENREVO.Unterwegs.Tests
             return screen.Split('\n').Where(line => line.Contains(text))
                 .Select(line => Regex.Match(line, @"^\[(\d+)\]").Groups[1].Value)
                 .Where(index => index.Length > 0).ElementAt(nth);
-        }
-
-        /// <summary>
-        /// The screen once the condition holds, or the last screen after the time ran out.
-        /// </summary>
-        private static string When(AppHost app, Func<string, bool> condition, double seconds = 10)
-        {
-            var until = DateTime.UtcNow.AddSeconds(seconds);
-            string screen;
-            while (!condition(screen = app.Device.Show()) && DateTime.UtcNow < until)
-            {
-                app.Device.Wait(TimeSpan.FromMilliseconds(250));
-            }
-            return screen;
         }
 
         /// <summary>

@@ -2,7 +2,6 @@ using System;
 using System.Linq;
 using BRIDATOR.FENREVO.Unterwegs.Headless;
 using BRIDATOR.FENREVO.Unterwegs.NewsModule.ViewModels;
-using Xamarin.Forms;
 using Xunit;
 
 namespace BRIDATOR.FENREVO.Unterwegs.Tests
@@ -18,19 +17,19 @@ namespace BRIDATOR.FENREVO.Unterwegs.Tests
         [Fact]
         public void NewsPage_FromTheMenu_ListsAllNewsNewestFirst_AndReadMoreOpensTheLink()
         {
-            using var app = RoadInfoTests.Onboarded().Start();
+            using var app = AppHost.English().Start();
             OpenNews(app);
             var screen = app.ShowWhen("Tunnel open again", 10);
 
             Assert.Equal(NewestFirst, NewestFirst.OrderBy(title => screen.IndexOf(title)));
             Assert.DoesNotContain("No data available.", screen);
-            Assert.Contains("[device] Browser.OpenAsync https://motorway-operator.example/news/winter", RoadInfoTests.DeviceOutput(app, "Read more"));
+            Assert.Contains("[device] Browser.OpenAsync https://motorway-operator.example/news/winter", app.PrintedOnTap("Read more"));
         }
 
         [Fact]
         public void NewsCarousel_OnHome_ShowsTheThreeNewest_AndTheHomeChainStopsItsLoading()
         {
-            using var app = RoadInfoTests.Onboarded().Start();
+            using var app = AppHost.English().Start();
             var screen = app.ShowWhen("Holiday traffic ahead", 10);
 
             Assert.Contains("[HomePage]", screen);
@@ -46,7 +45,7 @@ namespace BRIDATOR.FENREVO.Unterwegs.Tests
         [Fact]
         public void NewsPage_Offline_ShowsTheNoDataBox_AndLoadsNothing()
         {
-            using var app = RoadInfoTests.Onboarded().Start();
+            using var app = AppHost.English().Start();
             app.ShowWhen("tab: MenuPage", 10);
             Xamarin.Essentials.Preferences.Set("device.network", "None");
             OpenNews(app);
@@ -76,12 +75,9 @@ namespace BRIDATOR.FENREVO.Unterwegs.Tests
             HeadlessDevice.Main.InvokeAsync(() =>
             {
                 var page = Screen.VisiblePage();
-                model = Descendants(page).Select(e => e.BindingContext).OfType<NewsCarouselPageViewModel>().FirstOrDefault();
+                model = AppHost.Descendants(page).Select(e => e.BindingContext).OfType<NewsCarouselPageViewModel>().FirstOrDefault();
             }).Wait();
             return model;
         }
-
-        private static System.Collections.Generic.IEnumerable<Element> Descendants(Element element) =>
-            new[] { element }.Concat(((IElementController)element).LogicalChildren.SelectMany(Descendants));
     }
 }

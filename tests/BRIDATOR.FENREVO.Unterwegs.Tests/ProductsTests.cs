@@ -18,7 +18,7 @@ namespace BRIDATOR.FENREVO.Unterwegs.Tests
         [Fact]
         public void ProductsBlock_SignedOutShowsTheBuyCard_AfterSignInShowsTheExpiringProduct_WhichOpensItsDetails()
         {
-            using var app = RoadInfoTests.Onboarded().Start();
+            using var app = AppHost.English().Start();
             var screen = app.ShowWhen("No products.", 10);
             Assert.Contains("Buy the product in the web shop", screen);
 
@@ -34,7 +34,7 @@ namespace BRIDATOR.FENREVO.Unterwegs.Tests
         [Fact]
         public void AllProducts_ListsEveryProduct_AndSaveToWalletOpensTheDownload()
         {
-            using var app = RoadInfoTests.Onboarded().Start();
+            using var app = AppHost.English().Start();
             SignInThroughTheAccountPage(app);
             app.ShowWhen("10-day toll pass", 10);
 
@@ -46,14 +46,14 @@ namespace BRIDATOR.FENREVO.Unterwegs.Tests
 
             app.Device.Tap("Annual toll pass");
             app.ShowWhen("Save to wallet", 5);
-            var opened = RoadInfoTests.DeviceOutput(app, "Save to wallet");
+            var opened = app.PrintedOnTap("Save to wallet");
             Assert.Contains($"[device] Browser.OpenAsync {AppHost.BackendUrl}/divi/api/mobile/v17/passbook?ticketId=ticket-1&token=", opened);
         }
 
         [Fact]
         public async Task ParallelProductCalls_EachUseTheRotatedToken_AndKeepTheSignIn()
         {
-            using var app = RoadInfoTests.Onboarded().Start();
+            using var app = AppHost.English().Start();
             var divi = ContainerLocator.Container.Resolve<IDiviManager>();
             Assert.True(await divi.LoginThroughBrowserAsync());
 
@@ -70,7 +70,7 @@ namespace BRIDATOR.FENREVO.Unterwegs.Tests
         [Fact]
         public async Task RevokedLongTimeToken_SignsTheUserOut_AndTheBlockShowsTheSignedOutCard()
         {
-            using var app = RoadInfoTests.Onboarded().Start();
+            using var app = AppHost.English().Start();
             var divi = ContainerLocator.Container.Resolve<IDiviManager>();
             Assert.True(await divi.LoginThroughBrowserAsync());
             Assert.Contains("10-day toll pass", app.ShowWhen("10-day toll pass", 10));

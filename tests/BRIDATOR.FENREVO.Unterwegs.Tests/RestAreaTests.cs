@@ -1,10 +1,8 @@
 using System;
-using System.IO;
 using System.Linq;
 using BRIDATOR.FENREVO.Unterwegs.Common.Models;
 using BRIDATOR.FENREVO.Unterwegs.Headless;
 using BRIDATOR.FENREVO.Unterwegs.RestAreasModule.ViewModels;
-using Xamarin.Forms;
 using Xunit;
 
 namespace BRIDATOR.FENREVO.Unterwegs.Tests
@@ -64,7 +62,12 @@ namespace BRIDATOR.FENREVO.Unterwegs.Tests
             var details = app.ShowWhen("Tankstelle: Tankstelle Beispiel, 00:00-24:00");
             Assert.Contains("Hotel: Motel Rastblick, Unbekannt", details);
             Assert.EndsWith("CheckFull.svg", ((RestAreaDetailsPageViewModel)app.ViewModel).TruckAvailableIconSource);
-            Assert.Contains("Launcher.OpenAsync", Printed(() => app.Device.Tap("Navigation starten")));
+            Assert.Contains("Launcher.OpenAsync", app.Printed(() =>
+            {
+                app.Device.Tap("Navigation starten");
+                HeadlessDevice.Main.InvokeAsync(() => { }).Wait();
+                System.Threading.Thread.Sleep(500);
+            }));
 
             app.Device.Tap("Nächste Webcam");
             app.ShowWhen("Raststation Seewiese");
@@ -127,7 +130,7 @@ namespace BRIDATOR.FENREVO.Unterwegs.Tests
         {
             // A sheet still sliding out after the last confirm is waited out before it is opened
             // again.
-            ShowWhenGone(app, "link: Defibrillator");
+            app.ShowWhenGone("link: Defibrillator");
             for (var i = 0; i < 3 && !app.Device.Show().Contains("link: Defibrillator"); i++)
             {
                 app.Device.Tap("AbsoluteLayout");
@@ -154,53 +157,12 @@ namespace BRIDATOR.FENREVO.Unterwegs.Tests
                 app.Device.Wait(TimeSpan.FromMilliseconds(250));
                 HeadlessDevice.Main.InvokeAsync(() =>
                 {
-                    var model = Descendants(Screen.VisiblePage()).Select(e => e.BindingContext).OfType<RestAreasCloseByPageViewModel>().First();
+                    var model = AppHost.Descendants(Screen.VisiblePage()).Select(e => e.BindingContext).OfType<RestAreasCloseByPageViewModel>().First();
                     names = model.PinsSource.Select(p => p.Model).OfType<ParkingInfoModel>().Select(m => m.Name).ToArray();
                 }).Wait();
             }
             while (names.Length != count && DateTime.UtcNow < until);
             return names;
-        }
-
-        private static System.Collections.Generic.IEnumerable<Element> Descendants(Element element)
-        {
-            yield return element;
-            foreach (var child in ((IElementController)element).LogicalChildren.SelectMany(Descendants))
-            {
-                yield return child;
-            }
-        }
-
-        private static string ShowWhenGone(AppHost app, string text, double seconds = 10)
-        {
-            var until = DateTime.UtcNow.AddSeconds(seconds);
-            string screen;
-            while ((screen = app.Device.Show()).Contains(text) && DateTime.UtcNow < until)
-            {
-                app.Device.Wait(TimeSpan.FromMilliseconds(250));
-            }
-            return screen;
-        }
-
-        /// <summary>
-        /// What the device printed while the action ran.
-        /// </summary>
-        private static string Printed(Action action)
-        {
-            var console = Console.Out;
-            var output = new StringWriter();
-            Console.SetOut(TextWriter.Synchronized(output));
-            try
-            {
-                action();
-                HeadlessDevice.Main.InvokeAsync(() => { }).Wait();
-                System.Threading.Thread.Sleep(500);
-                return output.ToString();
-            }
-            finally
-            {
-                Console.SetOut(console);
-            }
         }
 
         #endregion

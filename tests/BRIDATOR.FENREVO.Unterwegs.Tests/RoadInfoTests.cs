@@ -1,5 +1,4 @@
 using System;
-using System.IO;
 using System.Linq;
 using BRIDATOR.FENREVO.Unterwegs.Common.Interfaces.Service;
 using BRIDATOR.FENREVO.Unterwegs.Common.Models;
@@ -19,14 +18,14 @@ namespace BRIDATOR.FENREVO.Unterwegs.Tests
         [Fact]
         public void VignetteAndToll_WeightClassShowsItsTexts_LinksOpen_AndGoBoxOpensTheSalesMapWithTheGoFilter()
         {
-            using var app = Onboarded().Start();
+            using var app = AppHost.English().Start();
             OpenFromMenu(app, "Vignette and toll");
             Assert.Contains("Buy a vignette", app.ShowWhen("Buy a vignette", 5));
 
             app.Device.Tap("Vehicle over 3.5 t");
             var screen = app.ShowWhen("GO-Box sales", 5);
             Assert.DoesNotContain("Buy a vignette", screen);
-            Assert.Contains("[device] Browser.OpenAsync https://www.motorway-operator.example/godirect", DeviceOutput(app, "GO Direct"));
+            Assert.Contains("[device] Browser.OpenAsync https://www.motorway-operator.example/godirect", app.PrintedOnTap("GO Direct"));
 
             app.Device.Tap("GO-Box sales");
             Assert.Contains("[SalesLocationStartPage]", app.ShowWhen("[SalesLocationStartPage]", 5));
@@ -37,34 +36,34 @@ namespace BRIDATOR.FENREVO.Unterwegs.Tests
         [Fact]
         public void PhoneNumbers_NumberOpensTheDialer_AndShareSendsTheLivePosition()
         {
-            using var app = Onboarded().Start();
+            using var app = AppHost.English().Start();
             OpenFromMenu(app, "Phone numbers", more: true);
             app.ShowWhen("48.2082", 5);
 
             app.Device.Tap("Emergency call");
             app.ShowWhen("112", 3);
-            Assert.Contains("[device] PhoneDialer.Open 112", DeviceOutput(app, "112"));
-            Assert.Contains("[device] Share.RequestAsync 48.2082  /  16.3738", DeviceOutput(app, "Share location"));
+            Assert.Contains("[device] PhoneDialer.Open 112", app.PrintedOnTap("112"));
+            Assert.Contains("[device] Share.RequestAsync 48.2082  /  16.3738", app.PrintedOnTap("Share location"));
         }
 
         [Fact]
         public void HighwayRulesAndCarPooling_ShowTheirTexts_AndLinksOpen()
         {
-            using var app = Onboarded().Start();
+            using var app = AppHost.English().Start();
             OpenFromMenu(app, "Road rules", more: true);
             Assert.Contains("0.5 per mille", app.ShowWhen("0.5 per mille", 5));
-            Assert.Contains("[device] Browser.OpenAsync https://www.motorway-operator.example/tunnel", DeviceOutput(app, "More on tunnel safety"));
+            Assert.Contains("[device] Browser.OpenAsync https://www.motorway-operator.example/tunnel", app.PrintedOnTap("More on tunnel safety"));
 
             app.Device.Back();
             OpenFromMenu(app, "Car pooling", more: false);
             Assert.Contains("Find car pools in Upper Austria.", app.ShowWhen("Find car pools", 5));
-            Assert.Contains("[device] Browser.OpenAsync https://www.nahallo.at", DeviceOutput(app, "www.nahallo.at"));
+            Assert.Contains("[device] Browser.OpenAsync https://www.nahallo.at", app.PrintedOnTap("www.nahallo.at"));
         }
 
         [Fact]
         public void PhoneNumbers_ShowNoPosition_WhenOnlyTheSettingsLocationIsKnown()
         {
-            var host = Onboarded();
+            var host = AppHost.English();
             Xamarin.Essentials.Preferences.Set("device.permission.LocationWhenInUse", "Denied");
             using var app = host.Start();
             ContainerLocator.Container.Resolve<IUserInfoService>().PredefinedLocation = new LocationModel { Latitude = 47.0707, Longitude = 15.4395 };
@@ -92,36 +91,6 @@ namespace BRIDATOR.FENREVO.Unterwegs.Tests
             app.ShowWhen(entry, 5);
             app.Device.Tap(entry);
             app.Device.Wait(TimeSpan.FromSeconds(1));
-        }
-
-        /// <summary>
-        /// An onboarded device in Vienna whose app speaks English.
-        /// </summary>
-        internal static AppHost Onboarded()
-        {
-            var host = AppHost.Onboarded();
-            Xamarin.Essentials.Preferences.Set("ApplicationLanguage", "en");
-            return host;
-        }
-
-        /// <summary>
-        /// What the device was asked to do (browser, dialer, share) when the element was tapped.
-        /// </summary>
-        internal static string DeviceOutput(AppHost app, string tap)
-        {
-            var output = new StringWriter();
-            var console = Console.Out;
-            Console.SetOut(TextWriter.Synchronized(output));
-            try
-            {
-                Assert.True(app.Device.Tap(tap), tap + " is not on screen");
-                app.Device.Wait(TimeSpan.FromSeconds(1));
-            }
-            finally
-            {
-                Console.SetOut(console);
-            }
-            return output.ToString();
         }
     }
 }

@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using BRIDATOR.FENREVO.Unterwegs.Common.Models;
-using BRIDATOR.FENREVO.Unterwegs.Headless;
 using BRIDATOR.FENREVO.Unterwegs.SalesLocationsModule.Interfaces;
 using BRIDATOR.FENREVO.Unterwegs.SalesLocationsModule.ViewModels;
 using Prism.Ioc;
@@ -96,9 +95,7 @@ namespace BRIDATOR.FENREVO.Unterwegs.Tests
         /// </summary>
         private static AppHost OpenSalesMap()
         {
-            var app = AppHost.Onboarded();
-            Xamarin.Essentials.Preferences.Set("ApplicationLanguage", "en");
-            app.Start();
+            var app = AppHost.English().Start();
             app.Device.Tap("MenuPage");
             app.Device.Tap("Vignette and toll");
             app.ShowWhen("Vehicle over 3.5 t", 5);
@@ -113,20 +110,7 @@ namespace BRIDATOR.FENREVO.Unterwegs.Tests
         /// </summary>
         private static List<string> Confirm(AppHost app, SalesLocationStartPageViewModel model, params string[] keys)
         {
-            HeadlessDevice.Main.InvokeAsync(() =>
-            {
-                foreach (var item in model.FilterItems)
-                {
-                    item.IsSelected = keys.Contains(item.TranslationKey);
-                }
-                model.PinsSource = null;
-                model.ConfirmFilterCommand.Execute(null);
-            }).Wait();
-            var until = DateTime.UtcNow.AddSeconds(5);
-            while (model.PinsSource == null && DateTime.UtcNow < until)
-            {
-                app.Device.Wait(TimeSpan.FromMilliseconds(100));
-            }
+            app.ConfirmFilter(model, keys);
             return Names(model);
         }
 

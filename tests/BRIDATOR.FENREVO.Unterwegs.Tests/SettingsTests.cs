@@ -1,5 +1,4 @@
 using System;
-using System.IO;
 using System.Linq;
 using System.Text.RegularExpressions;
 using BRIDATOR.FENREVO.CommonLibraries.Matomo;
@@ -80,19 +79,12 @@ namespace BRIDATOR.FENREVO.Unterwegs.Tests
             Assert.True(Resolve<ISettings>().Onboarding().UseAccessibilityButtons);
             Assert.Equal(OSAppTheme.Light, Application.Current.UserAppTheme);
 
-            var output = new StringWriter();
-            var console = Console.Out;
-            Console.SetOut(output);
-            try
+            var printed = app.Printed(() =>
             {
                 app.Device.Tap(Regex.Match(app.Device.Show(), @"\[(\d+)\] link: ").Groups[1].Value);
                 app.Device.Wait(TimeSpan.FromMilliseconds(300));
-            }
-            finally
-            {
-                Console.SetOut(console);
-            }
-            Assert.Contains("[device] Browser.OpenAsync http", output.ToString());
+            });
+            Assert.Contains("[device] Browser.OpenAsync http", printed);
         }
 
         [Fact]

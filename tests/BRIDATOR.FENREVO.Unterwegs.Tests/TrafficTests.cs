@@ -1,5 +1,3 @@
-using System;
-using System.Globalization;
 using System.Linq;
 using BRIDATOR.FENREVO.Unterwegs.Common.Enums;
 using BRIDATOR.FENREVO.Unterwegs.Common.Implementations;
@@ -10,7 +8,6 @@ using BRIDATOR.FENREVO.Unterwegs.TrafficModule.ViewModels;
 using BRIDATOR.FENREVO.Unterwegs.TrafficModule.Views;
 using Prism.Ioc;
 using Syncfusion.SfPullToRefresh.XForms;
-using Xamarin.CommunityToolkit.Helpers;
 using Xamarin.Forms;
 using Xunit;
 
@@ -20,19 +17,8 @@ namespace BRIDATOR.FENREVO.Unterwegs.Tests
     /// The traffic tab (notices, close by, traffic messages, roadworks, waiting times), its details
     /// pages, the km filter, pull to refresh, and the emergency notices on the Home tab.
     /// </summary>
-    public class TrafficTests : IDisposable
+    public class TrafficTests
     {
-        private readonly CultureInfo _culture = LocalizationResourceManager.Current.CurrentCulture;
-
-        /// <summary>
-        /// The app's texts are shared by all starts in the process: the German these tests choose
-        /// is handed back.
-        /// </summary>
-        public void Dispose()
-        {
-            LocalizationResourceManager.Current.CurrentCulture = _culture;
-        }
-
         #region -- Jobs --
 
         [Fact]
@@ -104,7 +90,7 @@ namespace BRIDATOR.FENREVO.Unterwegs.Tests
             var first = app.ShowWhen("Stau vor dem Knoten Linz");
 
             app.Device.Tap("Nächste Webcam");
-            When(app, screen => !screen.Contains("Stau vor dem Knoten Linz"));
+            app.ShowWhenGone("Stau vor dem Knoten Linz");
             var next = app.ShowWhen("Vorige Webcam");
             Assert.Contains("[TrafficDetailsPage]", first);
             Assert.Contains("• km", next);
@@ -121,7 +107,7 @@ namespace BRIDATOR.FENREVO.Unterwegs.Tests
             app.Device.Type(IndexOf(app.ShowWhen("entry: 30"), "entry: 30"), "100");
             app.Device.Tap(ConfirmIndex(app.ShowWhen("ab km: 100")));
 
-            When(app, screen => !screen.Contains("A4 Wien – Nickelsdorf"));
+            app.ShowWhenGone("A4 Wien – Nickelsdorf");
             var screen = app.ShowWhen("A2 Wien – Villach");
             Assert.Contains("A1 Wien – Salzburg", screen);
             Assert.DoesNotContain("A4 Wien – Nickelsdorf", screen);
@@ -140,7 +126,7 @@ namespace BRIDATOR.FENREVO.Unterwegs.Tests
 
             HeadlessDevice.Main.InvokeAsync(() => OnScreen<SfPullToRefresh>().StartRefreshing()).Wait();
 
-            var screen = When(app, _ => OnScreen<WaitingTimesView>("WaitingTimes") != shown);
+            var screen = app.ShowWhen(_ => OnScreen<WaitingTimesView>("WaitingTimes") != shown);
             Assert.NotSame(shown, OnScreen<WaitingTimesView>("WaitingTimes"));
             Assert.Contains("Wartezeit Grenze", screen);
             Assert.False(((TrafficMessagesPageViewModel)app.ViewModel).IsRefreshing);
@@ -172,12 +158,8 @@ namespace BRIDATOR.FENREVO.Unterwegs.Tests
             screen = app.ShowWhen("Dies ist ein Testsystem");
             Assert.DoesNotContain("Eine neue Version der App ist verfügbar.", screen);
 
-            var console = Console.Out;
-            var printed = new System.IO.StringWriter();
-            Console.SetOut(printed);
-            app.Device.Tap("Weiterlesen");
-            Console.SetOut(console);
-            Assert.Contains("https://motorway-operator.example/status", printed.ToString());
+            var printed = app.Printed(() => app.Device.Tap("Weiterlesen"));
+            Assert.Contains("https://motorway-operator.example/status", printed);
         }
 
         [Fact]
@@ -249,7 +231,7 @@ namespace BRIDATOR.FENREVO.Unterwegs.Tests
         [Fact]
         public void NearbyMap_WithoutLocation_OffersToEditTheLocation()
         {
-            using var app = new AppHost().With("OnboardingDone", true);
+            using var app = new AppHost().With("OnboardingDone", true).HandBackTexts();
             Xamarin.Essentials.Preferences.Set("device.permission.LocationWhenInUse", "Denied");
             Xamarin.Essentials.Preferences.Set("ApplicationLanguage", "de");
             app.Start();
@@ -295,27 +277,14 @@ namespace BRIDATOR.FENREVO.Unterwegs.Tests
         #region -- Helpers --
 
         /// <summary>
-        /// A device whose onboarding is done, located in Vienna, its app set to German.
+        /// A device whose onboarding is done, located in Vienna, its app set to German (the texts
+        /// handed back at its end).
         /// </summary>
         private static AppHost Start()
         {
-            var app = AppHost.Onboarded();
+            var app = AppHost.Onboarded().HandBackTexts();
             Xamarin.Essentials.Preferences.Set("ApplicationLanguage", "de");
             return app.Start();
-        }
-
-        /// <summary>
-        /// The screen once the condition holds, or the last screen after the time ran out.
-        /// </summary>
-        private static string When(AppHost app, Func<string, bool> condition, double seconds = 10)
-        {
-            var until = DateTime.UtcNow.AddSeconds(seconds);
-            string screen;
-            while (!condition(screen = app.Device.Show()) && DateTime.UtcNow < until)
-            {
-                app.Device.Wait(TimeSpan.FromMilliseconds(250));
-            }
-            return screen;
         }
 
         /// <summary>
@@ -353,7 +322,7 @@ namespace BRIDATOR.FENREVO.Unterwegs.Tests
         /// </summary>
         private static T OnScreen<T>() where T : Element
         {
-            return Find<T>(((TabbedPage)Screen.VisiblePage()).CurrentPage);
+            return AppHost.Descendants(((TabbedPage)Screen.VisiblePage()).CurrentPage).OfType<T>().FirstOrDefault();
         }
 
         /// <summary>
@@ -368,11 +337,6 @@ namespace BRIDATOR.FENREVO.Unterwegs.Tests
                 value = model.GetType().GetProperty(property).GetValue(model);
             }).Wait();
             return value;
-        }
-
-        private static T Find<T>(Element element) where T : Element
-        {
-            return element as T ?? ((IElementController)element).LogicalChildren.Select(Find<T>).FirstOrDefault(found => found != null);
         }
 
         #endregion

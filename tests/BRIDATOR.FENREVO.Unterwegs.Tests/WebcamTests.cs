@@ -1,4 +1,3 @@
-using System;
 using System.Linq;
 using BRIDATOR.FENREVO.Unterwegs.Common.Enums;
 using BRIDATOR.FENREVO.Unterwegs.Common.Interfaces.Manager;
@@ -45,7 +44,7 @@ namespace BRIDATOR.FENREVO.Unterwegs.Tests
             Assert.Contains("Aus Favoriten entfernen", app.ShowWhen("Aus Favoriten entfernen"));
             app.Device.Tap("Straßen");
             app.Device.Tap("Favoriten");
-            Assert.DoesNotContain("A1 - km 296.00", ShowWhenGone(app, "A1 - km 296.00"));
+            Assert.DoesNotContain("A1 - km 296.00", app.ShowWhenGone("A1 - km 296.00"));
         }
 
         [Fact]
@@ -212,17 +211,6 @@ namespace BRIDATOR.FENREVO.Unterwegs.Tests
         {
             var line = app.Device.Show().Split('\n').Where(l => l.TrimEnd().EndsWith("] " + entry)).ElementAt(nth);
             app.Device.Tap(line.Substring(1, line.IndexOf(']') - 1));
-        }
-
-        private static string ShowWhenGone(AppHost app, string text, double seconds = 10)
-        {
-            var until = DateTime.UtcNow.AddSeconds(seconds);
-            string screen;
-            while ((screen = app.Device.Show()).Contains(text) && DateTime.UtcNow < until)
-            {
-                app.Device.Wait(TimeSpan.FromMilliseconds(250));
-            }
-            return screen;
         }
 
         /// <summary>
