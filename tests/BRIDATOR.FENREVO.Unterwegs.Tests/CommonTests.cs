@@ -87,10 +87,8 @@ namespace BRIDATOR.FENREVO.Unterwegs.Tests
         public void AddressSelection_SuggestsAddresses_AndHandsTheChosenOneBack()
         {
             using var app = AppHost.English().Start();
-            app.ShowWhen("Start traffic query");
 
-            app.Device.Tap("Start traffic query ()");
-            app.ShowWhen("[AddressSelectionPage]");
+            OpenAddressSelection(app);
             app.Device.Type("0", "Linz");
             app.ShowWhen("Hauptplatz 1, 4020 Linz");
             app.Device.Tap("Hauptplatz 1, 4020 Linz");
@@ -117,11 +115,8 @@ namespace BRIDATOR.FENREVO.Unterwegs.Tests
         {
             using var app = NearTheAirport().Start();
             app.OpenMap();
-            app.ShowWhen("pin: Webcamera");
 
-            app.Device.Tap("RoundedButton");
-            app.ShowWhen("link: Webcams");
-            app.Device.Tap("Webcams");
+            TapWebcamsFilter(app);
 
             Until(app, screen => !screen.Contains("pin: Webcamera"));
             Assert.False(((MapPageViewModel)app.ViewModel).MapFilters.ShowWebcams);
@@ -132,10 +127,7 @@ namespace BRIDATOR.FENREVO.Unterwegs.Tests
         {
             using var app = NearTheAirport().Start();
             app.OpenMap();
-            app.ShowWhen("pin: Webcamera");
-            app.Device.Tap("RoundedButton");
-            app.ShowWhen("link: Webcams");
-            app.Device.Tap("Webcams");
+            TapWebcamsFilter(app);
             Assert.True(app.Device.Tap("Charging stations"));
             Until(app, _ => Resolve<IUserInfoDbService>().GetMapFilters().Result is { ShowWebcams: false, ShowChargingStations: true });
             app.Device.Back();
@@ -206,9 +198,7 @@ namespace BRIDATOR.FENREVO.Unterwegs.Tests
         public void AddressSelection_AsksForSuggestionsOnlyFromThreeCharacters()
         {
             using var app = AppHost.English().Start();
-            app.ShowWhen("Start traffic query");
-            app.Device.Tap("Start traffic query ()");
-            app.ShowWhen("[AddressSelectionPage]");
+            OpenAddressSelection(app);
 
             app.Device.Type("0", "Li");
             app.Device.Wait(TimeSpan.FromSeconds(1));
@@ -265,6 +255,26 @@ namespace BRIDATOR.FENREVO.Unterwegs.Tests
 
         private static T Resolve<T>() => ContainerLocator.Container.Resolve<T>();
 
+        /// <summary>
+        /// Home's traffic query field opens the address selection.
+        /// </summary>
+        private static void OpenAddressSelection(AppHost app)
+        {
+            app.ShowWhen("Start traffic query");
+            app.Device.Tap("Start traffic query ()");
+            app.ShowWhen("[AddressSelectionPage]");
+        }
+
+        /// <summary>
+        /// On the map, once its webcam is shown, the filter's webcams layer is tapped.
+        /// </summary>
+        private static void TapWebcamsFilter(AppHost app)
+        {
+            app.ShowWhen("pin: Webcamera");
+            app.Device.Tap("RoundedButton");
+            app.ShowWhen("link: Webcams");
+            app.Device.Tap("Webcams");
+        }
 
         /// <summary>
         /// Waits until the condition holds on the screen, and fails when it never does.

@@ -31,9 +31,7 @@ namespace BRIDATOR.FENREVO.Unterwegs.Tests
             app.Device.Tap("Jetzt anmelden");
             Assert.Contains("link: S6 - km 34.00", app.ShowWhen("link: A1 - km 157.00"));
             app.Device.Tap("Straßen");
-            app.ShowWhen("A1 Wien – Salzburg");
-            app.Device.Tap("A1 Wien – Salzburg");
-            app.ShowWhen("A1 - km 296.00");
+            ShowRoad(app, "A1 Wien – Salzburg", "A1 - km 296.00");
             TapNth(app, "tappable: Frame", 1);
             Assert.Contains("Als Favorit speichern", app.ShowWhen("Als Favorit speichern"));
 
@@ -190,17 +188,23 @@ namespace BRIDATOR.FENREVO.Unterwegs.Tests
             app.Device.Tap("Webcams");
             app.ShowWhen("button: Straßen");
             app.Device.Tap("Straßen");
+            ShowRoad(app, road, shown);
+            return app;
+        }
+
+        /// <summary>
+        /// Taps the road once it is listed, and waits until its list shows <paramref name="shown"/>.
+        /// </summary>
+        private static void ShowRoad(AppHost app, string road, string shown)
+        {
             app.ShowWhen(road);
             app.Device.Tap(road);
             app.ShowWhen(shown);
-            return app;
         }
 
         private static void OpenDetailsOf(AppHost app, string road, string item)
         {
-            app.ShowWhen(road);
-            app.Device.Tap(road);
-            app.ShowWhen(item);
+            ShowRoad(app, road, item);
             app.Device.Tap(item);
         }
 
