@@ -142,9 +142,10 @@ namespace BRIDATOR.FENREVO.Unterwegs.Tests
         }
 
         /// <summary>
-        /// What the device printed (browser, dialer, share, launcher) while the action ran.
+        /// What the device printed (browser, dialer, share, launcher) while the action ran, and
+        /// afterwards until <paramref name="waitFor"/> is among it (at most ten seconds).
         /// </summary>
-        public string Printed(Action action)
+        public string Printed(Action action, string waitFor = null)
         {
             var console = Console.Out;
             var output = new StringWriter();
@@ -152,6 +153,11 @@ namespace BRIDATOR.FENREVO.Unterwegs.Tests
             try
             {
                 action();
+                var until = DateTime.UtcNow.AddSeconds(10);
+                while (waitFor != null && !output.ToString().Contains(waitFor) && DateTime.UtcNow < until)
+                {
+                    Device.Wait(TimeSpan.FromMilliseconds(100));
+                }
                 return output.ToString();
             }
             finally
@@ -169,7 +175,7 @@ namespace BRIDATOR.FENREVO.Unterwegs.Tests
             {
                 Assert.True(Device.Tap(tap), tap + " is not on screen");
                 Device.Wait(TimeSpan.FromSeconds(1));
-            });
+            }, "[device] ");
         }
 
         /// <summary>

@@ -23,11 +23,11 @@ namespace BRIDATOR.FENREVO.Unterwegs.Tests
             Assert.Equal(5, Stations(model).Count);
 
             app.Device.Tap("IconButtonBase");
-            app.ShowWhen("50 kW and more", 3);
+            app.ShowWhen("50 kW and more");
             app.Device.Tap("50 kW and more");
             TapBefore(app, "label: Connector type");
 
-            Assert.Contains("No charging stations available.", app.ShowWhen("No charging stations available.", 5));
+            Assert.Contains("No charging stations available.", app.ShowWhen("No charging stations available."));
             Assert.DoesNotContain("Ladestation Wien-Erdberg", Stations(model));
             Assert.Equal(4, Stations(model).Count);
         }
@@ -38,7 +38,7 @@ namespace BRIDATOR.FENREVO.Unterwegs.Tests
             using var app = OpenChargingMap();
 
             app.Device.Tap("EChargingStation");
-            var screen = app.ShowWhen("Stadtstrom Beispiel AG", 5);
+            var screen = app.ShowWhen("Stadtstrom Beispiel AG");
 
             Assert.Contains("[ChargingStationDetailsPage]", screen);
             Assert.Contains("label: Mon–Sat 6am–10pm", screen);

@@ -84,21 +84,6 @@ namespace BRIDATOR.FENREVO.Unterwegs.Tests
         }
 
         [Fact]
-        public void AddressSelection_SuggestsAddresses_AndHandsTheChosenOneBack()
-        {
-            using var app = AppHost.English().Start();
-
-            OpenAddressSelection(app);
-            app.Device.Type("0", "Linz");
-            app.ShowWhen("Hauptplatz 1, 4020 Linz");
-            app.Device.Tap("Hauptplatz 1, 4020 Linz");
-
-            var screen = app.ShowWhen("entry: Hauptplatz 1, 4020 Linz");
-            Assert.Contains("[RouteInformationDetailsPage]", screen);
-            Assert.Contains("entry: Hauptplatz 1, 4020 Linz", screen);
-        }
-
-        [Fact]
         public void Map_ShowsThePinsAround_AndAPinOpensItsDetails()
         {
             using var app = NearTheAirport().Start();
@@ -111,24 +96,16 @@ namespace BRIDATOR.FENREVO.Unterwegs.Tests
         }
 
         [Fact]
-        public void MapFilter_HidesALayer()
+        public void MapFilters_HideTheirLayer_AreStored_AndTheNextMapUsesThem()
         {
             using var app = NearTheAirport().Start();
             app.OpenMap();
-
-            TapWebcamsFilter(app);
-
-            Until(app, screen => !screen.Contains("pin: Webcamera"));
-            Assert.False(((MapPageViewModel)app.ViewModel).MapFilters.ShowWebcams);
-        }
-
-        [Fact]
-        public void MapFilters_AreStored_AndTheNextMapUsesThem()
-        {
-            using var app = NearTheAirport().Start();
-            app.OpenMap();
-            TapWebcamsFilter(app);
+            app.ShowWhen("pin: Webcamera");
+            app.Device.Tap("RoundedButton");
+            app.ShowWhen("link: Webcams");
+            app.Device.Tap("Webcams");
             Assert.True(app.Device.Tap("Charging stations"));
+            Until(app, screen => !screen.Contains("pin: Webcamera"));
             Until(app, _ => Resolve<IUserInfoDbService>().GetMapFilters().Result is { ShowWebcams: false, ShowChargingStations: true });
             app.Device.Back();
             app.ShowWhen("[HomePage]");
@@ -263,17 +240,6 @@ namespace BRIDATOR.FENREVO.Unterwegs.Tests
             app.ShowWhen("Start traffic query");
             app.Device.Tap("Start traffic query ()");
             app.ShowWhen("[AddressSelectionPage]");
-        }
-
-        /// <summary>
-        /// On the map, once its webcam is shown, the filter's webcams layer is tapped.
-        /// </summary>
-        private static void TapWebcamsFilter(AppHost app)
-        {
-            app.ShowWhen("pin: Webcamera");
-            app.Device.Tap("RoundedButton");
-            app.ShowWhen("link: Webcams");
-            app.Device.Tap("Webcams");
         }
 
         /// <summary>

@@ -86,9 +86,9 @@ namespace BRIDATOR.FENREVO.Unterwegs.Tests
             Assert.Contains("label: " + typeof(WebCamModel), page);
             app.Device.Type(Regex.Match(page, @"^\[(\d+)\] entry: 40 ", RegexOptions.Multiline).Groups[1].Value, "24");
             app.Device.Tap("Save");
-            app.Device.Wait(TimeSpan.FromSeconds(1));
 
             var provider = ContainerLocator.Container.Resolve<IMapPinInformationProvider>();
+            app.ShowWhen(_ => provider.SmallIconDiameter.Value == 24);
             Assert.Equal(24, provider.SmallIconDiameter.Value);
             var smallIcon = provider.GetForType(typeof(WebCamModel)).MapIconRangeDefinitions.Last().Item2;
             Assert.Equal(24, BinaryPrimitives.ReadInt32BigEndian(smallIcon.AsSpan(16)));
@@ -143,7 +143,7 @@ namespace BRIDATOR.FENREVO.Unterwegs.Tests
             {
                 app.Device.Tap("Share");
                 app.Device.Wait(TimeSpan.FromSeconds(1));
-            });
+            }, "Share.RequestAsync");
         }
 
         private static DestinationViewModel Block(AppHost app)

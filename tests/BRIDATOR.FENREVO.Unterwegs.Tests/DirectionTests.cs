@@ -154,14 +154,14 @@ namespace BRIDATOR.FENREVO.Unterwegs.Tests
             {
                 app.Device.Tap("MenuPage");
                 app.Device.Tap(Index(app.ShowWhen("link: Routenplaner"), "link: Routenplaner"));
-                app.Device.Wait(TimeSpan.FromMilliseconds(300));
-            });
+            }, "launch route planner library");
 
             Assert.Contains("launch route planner library", printed);
             HeadlessDevice.Main.InvokeAsync(() => ContainerLocator.Container.Resolve<INavigationService>().NavigateAsync("RoutePlannerPage"));
             app.ShowWhen("[RoutePlannerPage]");
-            var planner = Assert.IsType<RoutePlannerPageViewModel>(app.ViewModel);
-            Assert.Equal(ContainerLocator.Container.Resolve<ISettings>().Global().RouteplanerUrl, planner.RouteplanerUrl);
+            string shown = null;
+            HeadlessDevice.Main.InvokeAsync(() => shown = (AppHost.Descendants(Screen.VisiblePage()).OfType<Xamarin.Forms.WebView>().Single().Source as Xamarin.Forms.UrlWebViewSource)?.Url).Wait();
+            Assert.Equal(ContainerLocator.Container.Resolve<ISettings>().Global().RouteplanerUrl, shown);
         }
 
         #endregion

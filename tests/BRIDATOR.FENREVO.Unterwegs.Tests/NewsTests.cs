@@ -36,8 +36,8 @@ namespace BRIDATOR.FENREVO.Unterwegs.Tests
             Assert.Equal(NewestFirst.Take(3), NewestFirst.Take(3).OrderBy(title => screen.IndexOf(title)));
             Assert.DoesNotContain("Tunnel open again", screen);
 
-            app.Device.Wait(TimeSpan.FromSeconds(2));
             var carousel = Carousel();
+            app.ShowWhen(_ => carousel.NewsCount == 3 && !carousel.IsLoadingActivityIndicatorRunning);
             Assert.Equal(3, carousel.NewsCount);
             Assert.False(carousel.IsLoadingActivityIndicatorRunning);
         }
@@ -49,7 +49,7 @@ namespace BRIDATOR.FENREVO.Unterwegs.Tests
             app.ShowWhen("tab: MenuPage", 10);
             Xamarin.Essentials.Preferences.Set("device.network", "None");
             OpenNews(app);
-            var screen = app.ShowWhen("No data available.", 5);
+            var screen = app.ShowWhen("No data available.");
             app.Device.Wait(TimeSpan.FromSeconds(1));
 
             Assert.Contains("No data available.", screen);
@@ -61,9 +61,9 @@ namespace BRIDATOR.FENREVO.Unterwegs.Tests
         {
             app.ShowWhen("tab: MenuPage", 10);
             app.Device.Tap("MenuPage");
-            app.ShowWhen("link: News", 5);
+            app.ShowWhen("link: News");
             app.Device.Tap("News");
-            app.ShowWhen("[NewsPage]", 5);
+            app.ShowWhen("[NewsPage]");
         }
 
         /// <summary>

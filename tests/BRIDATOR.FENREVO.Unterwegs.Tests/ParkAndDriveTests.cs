@@ -67,7 +67,7 @@ namespace BRIDATOR.FENREVO.Unterwegs.Tests
             app.ShowWhen("Parkplatz: 120");
 
             app.Device.Tap("Navigation starten");
-            Assert.Contains("Für diese Strecke wurde keine Route gefunden.", app.ShowWhen("keine Route gefunden", 5));
+            Assert.Contains("Für diese Strecke wurde keine Route gefunden.", app.ShowWhen("keine Route gefunden"));
         }
 
         #endregion

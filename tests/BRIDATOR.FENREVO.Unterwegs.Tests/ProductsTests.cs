@@ -28,7 +28,7 @@ namespace BRIDATOR.FENREVO.Unterwegs.Tests
             Assert.DoesNotContain("Annual toll pass", screen);
 
             app.Device.Tap("10-day toll pass");
-            Assert.Contains("T-2000-0002", app.ShowWhen("T-2000-0002", 5));
+            Assert.Contains("T-2000-0002", app.ShowWhen("T-2000-0002"));
         }
 
         [Fact]
@@ -45,7 +45,7 @@ namespace BRIDATOR.FENREVO.Unterwegs.Tests
             Assert.Contains("Section toll card S6", screen);
 
             app.Device.Tap("Annual toll pass");
-            app.ShowWhen("Save to wallet", 5);
+            app.ShowWhen("Save to wallet");
             var opened = app.PrintedOnTap("Save to wallet");
             Assert.Contains($"[device] Browser.OpenAsync {AppHost.BackendUrl}/divi/api/mobile/v17/passbook?ticketId=ticket-1&token=", opened);
         }
@@ -93,7 +93,7 @@ namespace BRIDATOR.FENREVO.Unterwegs.Tests
         {
             app.ShowWhen("Log in now", 10);
             app.Device.Tap("Log in now to see your routes and products.");
-            var lines = app.ShowWhen("Manage customer account", 5).Split('\n');
+            var lines = app.ShowWhen("Manage customer account").Split('\n');
             var shopLogin = lines.Last(l => l.EndsWith("link: Log in"));
             app.Device.Tap(shopLogin.Substring(1, shopLogin.IndexOf(']') - 1));
             app.ShowWhen("Log out", 10);

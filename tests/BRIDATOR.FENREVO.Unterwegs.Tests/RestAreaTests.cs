@@ -43,7 +43,7 @@ namespace BRIDATOR.FENREVO.Unterwegs.Tests
         }
 
         [Fact]
-        public void ByRoad_ListsTheRoadsRestAreas_AndOneOpensItsDetails()
+        public void ByRoad_DetailsShowFacilitiesAndTruckParking_NavigateStepAndShowOnMap()
         {
             using var app = OpenRoad();
             var items = app.Device.Show();
@@ -51,23 +51,11 @@ namespace BRIDATOR.FENREVO.Unterwegs.Tests
             Assert.Contains("link: Seewiese", items);
 
             app.Device.Tap("Hügelblick");
-            Assert.Contains("[RestAreaDetailsPage]", app.ShowWhen("label: km 60.00"));
-        }
-
-        [Fact]
-        public void Details_ShowFacilitiesAndTruckParking_NavigateStepAndShowOnMap()
-        {
-            using var app = OpenRoad();
-            app.Device.Tap("Hügelblick");
             var details = app.ShowWhen("Tankstelle: Tankstelle Beispiel, 00:00-24:00");
+            Assert.Contains("label: km 60.00", details);
             Assert.Contains("Hotel: Motel Rastblick, Unbekannt", details);
             Assert.EndsWith("CheckFull.svg", ((RestAreaDetailsPageViewModel)app.ViewModel).TruckAvailableIconSource);
-            Assert.Contains("Launcher.OpenAsync", app.Printed(() =>
-            {
-                app.Device.Tap("Navigation starten");
-                HeadlessDevice.Main.InvokeAsync(() => { }).Wait();
-                System.Threading.Thread.Sleep(500);
-            }));
+            Assert.Contains("Launcher.OpenAsync", app.Printed(() => app.Device.Tap("Navigation starten"), "Launcher.OpenAsync"));
 
             app.Device.Tap("Nächste Webcam");
             app.ShowWhen("Raststation Seewiese");

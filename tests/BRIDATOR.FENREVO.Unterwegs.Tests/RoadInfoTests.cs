@@ -20,15 +20,15 @@ namespace BRIDATOR.FENREVO.Unterwegs.Tests
         {
             using var app = AppHost.English().Start();
             OpenFromMenu(app, "Vignette and toll");
-            Assert.Contains("Buy a vignette", app.ShowWhen("Buy a vignette", 5));
+            Assert.Contains("Buy a vignette", app.ShowWhen("Buy a vignette"));
 
             app.Device.Tap("Vehicle over 3.5 t");
-            var screen = app.ShowWhen("GO-Box sales", 5);
+            var screen = app.ShowWhen("GO-Box sales");
             Assert.DoesNotContain("Buy a vignette", screen);
             Assert.Contains("[device] Browser.OpenAsync https://www.motorway-operator.example/godirect", app.PrintedOnTap("GO Direct"));
 
             app.Device.Tap("GO-Box sales");
-            Assert.Contains("[SalesLocationStartPage]", app.ShowWhen("[SalesLocationStartPage]", 5));
+            Assert.Contains("[SalesLocationStartPage]", app.ShowWhen("[SalesLocationStartPage]"));
             var filters = ((SalesLocationStartPageViewModel)app.ViewModel).FilterItems;
             Assert.Equal(new[] { "SalesLocationFilterGo" }, filters.Where(f => f.IsSelected).Select(f => f.TranslationKey));
         }
@@ -38,10 +38,10 @@ namespace BRIDATOR.FENREVO.Unterwegs.Tests
         {
             using var app = AppHost.English().Start();
             OpenFromMenu(app, "Phone numbers", more: true);
-            app.ShowWhen("48.2082", 5);
+            app.ShowWhen("48.2082");
 
             app.Device.Tap("Emergency call");
-            app.ShowWhen("112", 3);
+            app.ShowWhen("112");
             Assert.Contains("[device] PhoneDialer.Open 112", app.PrintedOnTap("112"));
             Assert.Contains("[device] Share.RequestAsync 48.2082  /  16.3738", app.PrintedOnTap("Share location"));
         }
@@ -51,12 +51,12 @@ namespace BRIDATOR.FENREVO.Unterwegs.Tests
         {
             using var app = AppHost.English().Start();
             OpenFromMenu(app, "Road rules", more: true);
-            Assert.Contains("0.5 per mille", app.ShowWhen("0.5 per mille", 5));
+            Assert.Contains("0.5 per mille", app.ShowWhen("0.5 per mille"));
             Assert.Contains("[device] Browser.OpenAsync https://www.motorway-operator.example/tunnel", app.PrintedOnTap("More on tunnel safety"));
 
             app.Device.Back();
             OpenFromMenu(app, "Car pooling", more: false);
-            Assert.Contains("Find car pools in Upper Austria.", app.ShowWhen("Find car pools", 5));
+            Assert.Contains("Find car pools in Upper Austria.", app.ShowWhen("Find car pools"));
             Assert.Contains("[device] Browser.OpenAsync https://www.nahallo.at", app.PrintedOnTap("www.nahallo.at"));
         }
 
@@ -69,7 +69,7 @@ namespace BRIDATOR.FENREVO.Unterwegs.Tests
             ContainerLocator.Container.Resolve<IUserInfoService>().PredefinedLocation = new LocationModel { Latitude = 47.0707, Longitude = 15.4395 };
 
             OpenFromMenu(app, "Phone numbers", more: true);
-            app.ShowWhen("Emergency call", 5);
+            app.ShowWhen("Emergency call");
             app.Device.Wait(TimeSpan.FromSeconds(1));
 
             Assert.False(((ImportantPhoneNumbersPageViewModel)app.ViewModel).IsLocationEnabled);
@@ -83,12 +83,12 @@ namespace BRIDATOR.FENREVO.Unterwegs.Tests
         {
             app.ShowWhen("tab: MenuPage", 10);
             app.Device.Tap("MenuPage");
-            app.ShowWhen("Show ", 5);
+            app.ShowWhen("Show ");
             if (more)
             {
                 app.Device.Tap("Show more");
             }
-            app.ShowWhen(entry, 5);
+            app.ShowWhen(entry);
             app.Device.Tap(entry);
             app.Device.Wait(TimeSpan.FromSeconds(1));
         }

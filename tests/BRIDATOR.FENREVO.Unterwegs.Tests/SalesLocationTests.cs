@@ -26,12 +26,12 @@ namespace BRIDATOR.FENREVO.Unterwegs.Tests
             Assert.Contains("link: Your location", app.Device.Show());
 
             app.Device.Tap("Your location");
-            app.ShowWhen("Choose destination", 5);
+            app.ShowWhen("Choose destination");
             app.Device.Type("0", "Graz");
-            app.ShowWhen("Hauptplatz 1, 8010 Graz", 5);
+            app.ShowWhen("Hauptplatz 1, 8010 Graz");
             app.Device.Tap("Hauptplatz 1, 8010 Graz");
 
-            Assert.Contains("link: Hauptplatz 1, 8010 Graz", app.ShowWhen("link: Hauptplatz 1, 8010 Graz", 5));
+            Assert.Contains("link: Hauptplatz 1, 8010 Graz", app.ShowWhen("link: Hauptplatz 1, 8010 Graz"));
             Assert.Equal(47.0711, model.Position.Value.Latitude, 3);
         }
 
@@ -41,7 +41,7 @@ namespace BRIDATOR.FENREVO.Unterwegs.Tests
             using var app = OpenSalesMap();
 
             app.Device.Tap("Sales location");
-            var screen = app.ShowWhen("Verkaufsstelle Wien Nord", 5);
+            var screen = app.ShowWhen("Verkaufsstelle Wien Nord");
 
             Assert.Contains("[SalesLocationDetailsPage]", screen);
             Assert.Contains("Brünner Straße 10, 1210 Wien", screen);
@@ -98,7 +98,7 @@ namespace BRIDATOR.FENREVO.Unterwegs.Tests
             var app = AppHost.English().Start();
             app.Device.Tap("MenuPage");
             app.Device.Tap("Vignette and toll");
-            app.ShowWhen("Vehicle over 3.5 t", 5);
+            app.ShowWhen("Vehicle over 3.5 t");
             app.Device.Tap("Vehicle over 3.5 t");
             app.Device.Tap("GO-Box sales");
             app.ShowWhen("pin: Sales location", 10);

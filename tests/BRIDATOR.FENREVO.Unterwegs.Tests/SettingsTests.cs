@@ -79,11 +79,7 @@ namespace BRIDATOR.FENREVO.Unterwegs.Tests
             Assert.True(Resolve<ISettings>().Onboarding().UseAccessibilityButtons);
             Assert.Equal(OSAppTheme.Light, Application.Current.UserAppTheme);
 
-            var printed = app.Printed(() =>
-            {
-                app.Device.Tap(Regex.Match(app.Device.Show(), @"\[(\d+)\] link: ").Groups[1].Value);
-                app.Device.Wait(TimeSpan.FromMilliseconds(300));
-            });
+            var printed = app.Printed(() => app.Device.Tap(Regex.Match(app.Device.Show(), @"\[(\d+)\] link: ").Groups[1].Value), "Browser.OpenAsync");
             Assert.Contains("[device] Browser.OpenAsync http", printed);
         }
 

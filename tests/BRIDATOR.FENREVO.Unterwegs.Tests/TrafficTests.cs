@@ -36,7 +36,12 @@ namespace BRIDATOR.FENREVO.Unterwegs.Tests
             app.Device.Tap("Baustellen");
             Assert.Contains("A4 Wien – Nickelsdorf", app.ShowWhen("A4 Wien – Nickelsdorf"));
             app.Device.Tap("Wartezeit");
-            Assert.Contains("Wartezeit Grenze Nickelsdorf – Grenze Hegyeshalom", app.ShowWhen("Wartezeit Grenze"));
+            var waitingTimes = app.ShowWhen("Reisezeit Wien-Auhof");
+            Assert.Contains("Wartezeit Grenze Nickelsdorf – Grenze Hegyeshalom", waitingTimes);
+            Assert.Contains("label: 20 min", waitingTimes);
+            Assert.Contains("label: 32 min", waitingTimes);
+            Assert.Contains("label: 41 min", waitingTimes);
+            Assert.Contains("Wartezeiten an den Grenzübergängen", waitingTimes);
         }
 
         [Fact]
@@ -133,21 +138,6 @@ namespace BRIDATOR.FENREVO.Unterwegs.Tests
         }
 
         [Fact]
-        public void WaitingTimes_ShowTheTimeOfEachDirection()
-        {
-            using var app = Start();
-            app.Device.Tap("Verkehr");
-            app.ShowWhen("Mautpass");
-            app.Device.Tap("Wartezeit");
-
-            var screen = app.ShowWhen("Reisezeit Wien-Auhof");
-            Assert.Contains("label: 20 min", screen);
-            Assert.Contains("label: 32 min", screen);
-            Assert.Contains("label: 41 min", screen);
-            Assert.Contains("Wartezeiten an den Grenzübergängen", screen);
-        }
-
-        [Fact]
         public void HomeTab_ShowsEmergencyNotice_AndTheUpdateTileUntilClosed()
         {
             using var app = Start();
@@ -158,7 +148,7 @@ namespace BRIDATOR.FENREVO.Unterwegs.Tests
             screen = app.ShowWhen("Dies ist ein Testsystem");
             Assert.DoesNotContain("Eine neue Version der App ist verfügbar.", screen);
 
-            var printed = app.Printed(() => app.Device.Tap("Weiterlesen"));
+            var printed = app.Printed(() => app.Device.Tap("Weiterlesen"), "https://motorway-operator.example/status");
             Assert.Contains("https://motorway-operator.example/status", printed);
         }
 
