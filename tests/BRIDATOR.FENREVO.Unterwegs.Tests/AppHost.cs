@@ -132,13 +132,27 @@ namespace BRIDATOR.FENREVO.Unterwegs.Tests
         /// </summary>
         public string ShowWhen(Func<string, bool> condition, double seconds = 10)
         {
+            string screen = null;
+            Until(() => condition(screen = Device.Show()), seconds);
+            return screen;
+        }
+
+        /// <summary>
+        /// Lets the app run until the condition holds, for at most the given time; whether it came
+        /// to hold.
+        /// </summary>
+        public bool Until(Func<bool> condition, double seconds = 10)
+        {
             var until = DateTime.UtcNow.AddSeconds(seconds);
-            string screen;
-            while (!condition(screen = Device.Show()) && DateTime.UtcNow < until)
+            while (!condition())
             {
+                if (DateTime.UtcNow >= until)
+                {
+                    return false;
+                }
                 Device.Wait(TimeSpan.FromMilliseconds(250));
             }
-            return screen;
+            return true;
         }
 
         /// <summary>
@@ -153,11 +167,7 @@ namespace BRIDATOR.FENREVO.Unterwegs.Tests
             try
             {
                 action();
-                var until = DateTime.UtcNow.AddSeconds(10);
-                while (waitFor != null && !output.ToString().Contains(waitFor) && DateTime.UtcNow < until)
-                {
-                    Device.Wait(TimeSpan.FromMilliseconds(100));
-                }
+                Until(() => waitFor == null || output.ToString().Contains(waitFor));
                 return output.ToString();
             }
             finally
@@ -203,11 +213,7 @@ namespace BRIDATOR.FENREVO.Unterwegs.Tests
                 map.PinsSource = null;
                 ((System.Windows.Input.ICommand)map.ConfirmFilterCommand).Execute(null);
             }).Wait();
-            var until = DateTime.UtcNow.AddSeconds(5);
-            while (map.PinsSource == null && DateTime.UtcNow < until)
-            {
-                Device.Wait(TimeSpan.FromMilliseconds(100));
-            }
+            Until(() => map.PinsSource != null, 5);
         }
 
         /// <summary>
@@ -258,11 +264,7 @@ namespace BRIDATOR.FENREVO.Unterwegs.Tests
             }
             var state = Prism.Ioc.ContainerLocator.Container.Resolve<Common.Interfaces.IBootstrapper>().AppInitState;
             var flags = state.GetType().GetProperties().Where(p => p.PropertyType == typeof(bool)).ToList();
-            var until = DateTime.UtcNow.AddSeconds(15);
-            while (!flags.All(p => (bool)p.GetValue(state)) && DateTime.UtcNow < until)
-            {
-                Device.Wait(TimeSpan.FromMilliseconds(200));
-            }
+            Until(() => flags.All(p => (bool)p.GetValue(state)), 15);
             Device.Stop();
             if (_culture != null)
             {

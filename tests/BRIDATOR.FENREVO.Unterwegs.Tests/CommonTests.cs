@@ -247,12 +247,7 @@ namespace BRIDATOR.FENREVO.Unterwegs.Tests
         /// </summary>
         private static void Until(AppHost app, Func<string, bool> condition, double seconds = 15)
         {
-            var until = DateTime.UtcNow.AddSeconds(seconds);
-            while (!condition(app.Device.Show()))
-            {
-                Assert.True(DateTime.UtcNow < until, "The condition did not come true in time:\n" + app.Device.Show());
-                app.Device.Wait(TimeSpan.FromMilliseconds(250));
-            }
+            Assert.True(app.Until(() => condition(app.Device.Show()), seconds), "The condition did not come true in time:\n" + app.Device.Show());
         }
 
         /// <summary>

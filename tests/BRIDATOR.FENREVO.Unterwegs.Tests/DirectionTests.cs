@@ -380,10 +380,7 @@ namespace BRIDATOR.FENREVO.Unterwegs.Tests
         private static void WaitForPushRegistration(AppHost app)
         {
             var users = ContainerLocator.Container.Resolve<IUserInfoService>();
-            for (var i = 0; i < 40 && string.IsNullOrEmpty(users.RegistrationId); i++)
-            {
-                app.Device.Wait(TimeSpan.FromMilliseconds(250));
-            }
+            app.Until(() => !string.IsNullOrEmpty(users.RegistrationId));
         }
 
         /// <summary>

@@ -139,17 +139,15 @@ namespace BRIDATOR.FENREVO.Unterwegs.Tests
         private static string[] RestAreasOnMap(AppHost app, int count)
         {
             string[] names = null;
-            var until = DateTime.UtcNow.AddSeconds(15);
-            do
+            app.Until(() =>
             {
-                app.Device.Wait(TimeSpan.FromMilliseconds(250));
                 HeadlessDevice.Main.InvokeAsync(() =>
                 {
                     var model = AppHost.Descendants(Screen.VisiblePage()).Select(e => e.BindingContext).OfType<RestAreasCloseByPageViewModel>().First();
                     names = model.PinsSource.Select(p => p.Model).OfType<ParkingInfoModel>().Select(m => m.Name).ToArray();
                 }).Wait();
-            }
-            while (names.Length != count && DateTime.UtcNow < until);
+                return names.Length == count;
+            }, 15);
             return names;
         }
 

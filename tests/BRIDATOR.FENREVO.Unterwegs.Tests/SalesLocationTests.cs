@@ -69,11 +69,7 @@ namespace BRIDATOR.FENREVO.Unterwegs.Tests
         {
             using var app = AppHost.Onboarded().Start();
             var filter = ContainerLocator.Container.Resolve<ISalesLocationsFilter>();
-            var until = DateTime.UtcNow.AddSeconds(10);
-            while (!filter.GetAsync("all", 0, 0).Result.Any() && DateTime.UtcNow < until)
-            {
-                app.Device.Wait(TimeSpan.FromMilliseconds(250));
-            }
+            app.Until(() => filter.GetAsync("all", 0, 0).Result.Any());
 
             // From Stephansplatz: Wien Nord lies 8 km away, Wien Süd 10 km; from Salzburg, Rosenheim
             // (67 km) is more than 0.4° of longitude away and never measured.
