@@ -10,13 +10,7 @@ namespace BRIDATOR.FENREVO.Unterwegs.Common.Enums
         RefreshRequired,
         Initial,
         Offline,
-        Running,
-        Background,
-        Closed,
-        WebCamStreetList,
         AllRoutes,
-        RouteInfo,
-        SoldProducts,
-        PendingPayments
+        RouteInfo
     }
 }

@@ -71,6 +71,5 @@ namespace BRIDATOR.FENREVO.Unterwegs.Common.Enums
         DistanceCalculationParkAndDrive_OD,
         ShowAllProductsInAllProductsPage,
         SalesLocationFilter,
-        WebcamsLocal,
     }
 }

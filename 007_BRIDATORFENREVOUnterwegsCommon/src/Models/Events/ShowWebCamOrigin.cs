@@ -12,7 +12,6 @@ namespace BRIDATOR.FENREVO.Unterwegs.Common.Models.Events
         DetailsPageRestAreas,
         MapPage,
         DetailsPageTraffic,
-        DetailsPageConstructionSite,
-        InvalidOrigin
+        DetailsPageConstructionSite
     }
 }

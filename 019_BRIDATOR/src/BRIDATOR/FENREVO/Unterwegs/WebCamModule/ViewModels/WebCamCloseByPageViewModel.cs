@@ -215,15 +215,15 @@ namespace BRIDATOR.FENREVO.Unterwegs.WebCamModule.ViewModels
                     Position = new Position(location.Location.Latitude, location.Location.Longitude);
                 }
 
-                // WebcamsLocal spans the cache load, the filtering and the pin building. It stops
-                // only after PinsSource is assigned.
+                // WebCamsCloseByFindObjectsInSurroundingArea_OD spans the cache load, the filtering
+                // and the pin building. It stops only after PinsSource is assigned.
                 _performanceManager.Start(PerformanceMetric.WebCamsCloseByFindObjectsInSurroundingArea_OD);
 
                 // The null first argument and the true flag are passed through to the manager
                 // unchanged; this call reads webcams from the cache only.
                 var webcams = await _webCamManager.GetAllWebCamsFromCacheAsync(null, true);
 
-                // WebcamsCalculation is nested inside WebcamsLocal and times only the radius
+                // DistanceCalculationWebCameras_OD is nested inside it and times only the radius
                 // search.
                 _performanceManager.Start(PerformanceMetric.DistanceCalculationWebCameras_OD);
 
