@@ -64,13 +64,6 @@ namespace DryIoc
         /// <inheritdoc/>
         public void RegisterInstance<T>(T instance) => RegisterInstance(typeof(T), instance);
 
-        /// <summary>
-        /// Tells whether <paramref name="serviceType"/> has a registration.
-        /// </summary>
-        /// <param name="serviceType">The type asked for.</param>
-        /// <returns>True when registered.</returns>
-        public bool IsRegistered(Type serviceType) => _registrations.ContainsKey(serviceType);
-
         /// <inheritdoc/>
         public T Resolve<T>() => (T)Resolve(typeof(T), null);
 

@@ -1,7 +1,6 @@
 // Stands in for Plugin.Media.Abstractions: IMedia, MediaFile and the option types of its signatures.
 using System;
 using System.Collections.Generic;
-using System.IO;
 using System.Threading;
 using System.Threading.Tasks;
 
@@ -38,9 +37,6 @@ namespace Plugin.Media.Abstractions
 
         /// <summary>The file's path.</summary>
         public string Path { get; }
-
-        /// <summary>Opens the file for reading.</summary>
-        public Stream GetStream() => File.OpenRead(Path);
 
         /// <summary>Releases the file (nothing is held open).</summary>
         public void Dispose()

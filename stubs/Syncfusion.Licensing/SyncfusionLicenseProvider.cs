@@ -10,16 +10,10 @@ namespace Syncfusion.Licensing
     public static class SyncfusionLicenseProvider
     {
         /// <summary>
-        /// False: no registered key has made the app licensed.
-        /// </summary>
-        internal static bool IsLicensed { get; private set; }
-
-        /// <summary>
-        /// Refuses <paramref name="licenseKey"/> and records the app as unlicensed.
+        /// Refuses <paramref name="licenseKey"/>: the app stays unlicensed.
         /// </summary>
         public static void RegisterLicense(string licenseKey)
         {
-            IsLicensed = false;
             Debug.WriteLine("Syncfusion licence key refused: the app runs unlicensed.");
         }
     }

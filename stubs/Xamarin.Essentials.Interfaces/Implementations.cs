@@ -12,13 +12,7 @@ namespace Xamarin.Essentials.Implementation
         public string Name => AppInfo.Name;
 
         /// <inheritdoc />
-        public string PackageName => AppInfo.PackageName;
-
-        /// <inheritdoc />
         public string VersionString => AppInfo.VersionString;
-
-        /// <inheritdoc />
-        public string BuildString => AppInfo.BuildString;
     }
 
     /// <summary>Forwards to <see cref="Xamarin.Essentials.Browser"/>.</summary>
@@ -59,16 +53,6 @@ namespace Xamarin.Essentials.Implementation
 
         /// <inheritdoc />
         public Version Version => DeviceInfo.Version;
-    }
-
-    /// <summary>Forwards to <see cref="Xamarin.Essentials.Geolocation"/>.</summary>
-    public class GeolocationImplementation : IGeolocation
-    {
-        /// <inheritdoc />
-        public Task<Location> GetLastKnownLocationAsync() => Geolocation.GetLastKnownLocationAsync();
-
-        /// <inheritdoc />
-        public Task<Location> GetLocationAsync() => Geolocation.GetLocationAsync();
     }
 
     /// <summary>Forwards to <see cref="Xamarin.Essentials.Launcher"/>.</summary>

@@ -10,14 +10,8 @@ namespace Xamarin.Essentials.Interfaces
         /// <summary>The app's display name.</summary>
         string Name { get; }
 
-        /// <summary>The app's package name.</summary>
-        string PackageName { get; }
-
         /// <summary>The app's version as text.</summary>
         string VersionString { get; }
-
-        /// <summary>The app's build number as text.</summary>
-        string BuildString { get; }
     }
 
     /// <summary>Opens web pages (<see cref="Xamarin.Essentials.Browser"/>).</summary>
@@ -58,16 +52,6 @@ namespace Xamarin.Essentials.Interfaces
 
         /// <summary>The operating system version.</summary>
         Version Version { get; }
-    }
-
-    /// <summary>The device's position (<see cref="Xamarin.Essentials.Geolocation"/>).</summary>
-    public interface IGeolocation
-    {
-        /// <summary>The last known position, or null.</summary>
-        Task<Location> GetLastKnownLocationAsync();
-
-        /// <summary>The current position, or null.</summary>
-        Task<Location> GetLocationAsync();
     }
 
     /// <summary>Opens URIs (<see cref="Xamarin.Essentials.Launcher"/>).</summary>

@@ -12,14 +12,8 @@ namespace Xamarin.Essentials
         /// <summary>The app's display name.</summary>
         public static string Name => "Unterwegs";
 
-        /// <summary>The app's package name.</summary>
-        public static string PackageName => "at.unterwegs.headless";
-
         /// <summary>The app's version as text.</summary>
         public static string VersionString => "1.7.1";
-
-        /// <summary>The app's build number as text.</summary>
-        public static string BuildString => "1";
 
         /// <summary>The app's version.</summary>
         public static Version Version => Version.Parse(VersionString);
@@ -44,7 +38,7 @@ namespace Xamarin.Essentials
         public static string CurrentVersion => AppInfo.VersionString;
 
         /// <summary>The running build.</summary>
-        public static string CurrentBuild => AppInfo.BuildString;
+        public static string CurrentBuild => "1";
 
         private static void Record(string key, string value)
         {

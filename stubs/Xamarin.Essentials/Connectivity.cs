@@ -34,23 +34,6 @@ namespace Xamarin.Essentials
         WiFi = 4
     }
 
-    /// <summary>The new state of the connection.</summary>
-    public class ConnectivityChangedEventArgs : EventArgs
-    {
-        /// <summary>Creates the arguments.</summary>
-        public ConnectivityChangedEventArgs(NetworkAccess access, IEnumerable<ConnectionProfile> connectionProfiles)
-        {
-            NetworkAccess = access;
-            ConnectionProfiles = connectionProfiles;
-        }
-
-        /// <summary>The new network access.</summary>
-        public NetworkAccess NetworkAccess { get; }
-
-        /// <summary>The new connection profiles.</summary>
-        public IEnumerable<ConnectionProfile> ConnectionProfiles { get; }
-    }
-
     /// <summary>
     /// The device's network state.
     /// </summary>
@@ -62,8 +45,5 @@ namespace Xamarin.Essentials
 
         /// <summary>The active connection profiles: WiFi.</summary>
         public static IEnumerable<ConnectionProfile> ConnectionProfiles => new[] { ConnectionProfile.WiFi };
-
-        /// <summary>Raised when the connection changes (the headless phone stays connected).</summary>
-        public static event EventHandler<ConnectivityChangedEventArgs> ConnectivityChanged;
     }
 }

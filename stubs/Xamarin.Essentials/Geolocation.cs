@@ -36,9 +36,6 @@ namespace Xamarin.Essentials
         /// <summary>The preference key holding the device's longitude.</summary>
         internal const string LongitudeKey = "device.longitude";
 
-        /// <summary>The last known position, or null when the device has none.</summary>
-        public static Task<Location> GetLastKnownLocationAsync() => GetLocationAsync();
-
         /// <summary>The current position, or null when the device has none.</summary>
         public static Task<Location> GetLocationAsync()
         {

@@ -4,8 +4,7 @@ using System;
 namespace Xamarin.Forms.Maps
 {
     /// <summary>
-    /// A marked place on a map; the host reports taps on it through <see cref="SendMarkerClick"/>
-    /// and <see cref="SendInfoWindowClick"/>.
+    /// A marked place on a map; the host reports taps on it through <see cref="SendMarkerClick"/>.
     /// </summary>
     public class Pin : Element
     {
@@ -27,9 +26,6 @@ namespace Xamarin.Forms.Maps
 
         /// <summary>Raised when the pin's marker is tapped.</summary>
         public event EventHandler<PinClickedEventArgs> MarkerClicked;
-
-        /// <summary>Raised when the pin's info window is tapped.</summary>
-        public event EventHandler<PinClickedEventArgs> InfoWindowClicked;
 
         /// <summary>Title of the pin.</summary>
         public string Label
@@ -66,16 +62,6 @@ namespace Xamarin.Forms.Maps
         {
             var args = new PinClickedEventArgs();
             MarkerClicked?.Invoke(this, args);
-            return args.HideInfoWindow;
-        }
-
-        /// <summary>
-        /// Reports a tap on the info window; returns whether a handler asked to hide it.
-        /// </summary>
-        public bool SendInfoWindowClick()
-        {
-            var args = new PinClickedEventArgs();
-            InfoWindowClicked?.Invoke(this, args);
             return args.HideInfoWindow;
         }
     }
