@@ -157,18 +157,25 @@ namespace BRIDATOR.FENREVO.Unterwegs.Tests
         }
 
         [Fact]
-        public void Roads_AreAskedWithTheStoredToken_SoAnUnchangedListIsNotSentAgain()
+        public async System.Threading.Tasks.Task Lists_AreAskedWithTheStoredToken_SoAnUnchangedListIsNotSentAgain_AndTheStoredRowsStay()
         {
             using var app = AppHost.English().Start();
             var state = Resolve<IBootstrapper>().AppInitState;
             Until(app, _ => state.RoadsInitialized);
             var odo = Resolve<BackendServices>().Odo;
+            var sites = Resolve<IConstructionSitesManager>();
 
-            var withToken = odo.GetRoadsAsync(true).Result;
-            var withoutToken = odo.GetRoadsAsync(false).Result;
+            var withToken = await odo.GetRoadsAsync(true);
+            var withoutToken = await odo.GetRoadsAsync(false);
+            var stored = (await sites.GetConstructionSitesAsync()).Select(s => s.KmFrom).OrderBy(km => km).ToList();
+            var unchanged = await odo.GetConstructionSitesAsync(true);
+            var kept = (await sites.GetConstructionSitesAsync()).Select(s => s.KmFrom).OrderBy(km => km);
 
             Assert.Equal(HttpStatusCode.NotModified, withToken.StatusCode);
             Assert.Equal(Served("roads", "road_id").Length, withoutToken.Data.Count);
+            Assert.Equal(HttpStatusCode.NotModified, unchanged.StatusCode);
+            Assert.NotEmpty(stored);
+            Assert.Equal(stored, kept);
         }
 
         [Fact]
@@ -215,10 +222,8 @@ namespace BRIDATOR.FENREVO.Unterwegs.Tests
 
             Assert.Empty(context.Database.GetPendingMigrations());
             Assert.False(context.Database.HasPendingModelChanges());
-            foreach (var table in context.Model.GetEntityTypes().Select(e => e.GetTableName()).Distinct())
-            {
-                context.Database.ExecuteSqlRaw($"SELECT 1 FROM \"{table}\" LIMIT 1");
-            }
+            var tables = context.Database.SqlQuery<string>($"SELECT name AS Value FROM sqlite_master WHERE type = {"table"}").ToHashSet();
+            Assert.Subset(tables, context.Model.GetEntityTypes().Select(e => e.GetTableName()).ToHashSet());
             Assert.Equal(Served("roads", "road_id").Length, context.Roads.Count());
         }
 

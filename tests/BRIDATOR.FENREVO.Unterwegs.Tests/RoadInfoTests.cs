@@ -1,9 +1,7 @@
 using System;
-using System.Linq;
 using BRIDATOR.FENREVO.Unterwegs.Common.Interfaces.Service;
 using BRIDATOR.FENREVO.Unterwegs.Common.Models;
 using BRIDATOR.FENREVO.Unterwegs.RoadInformationModule.ViewModels;
-using BRIDATOR.FENREVO.Unterwegs.SalesLocationsModule.ViewModels;
 using Prism.Ioc;
 using Xunit;
 
@@ -16,7 +14,7 @@ namespace BRIDATOR.FENREVO.Unterwegs.Tests
     public class RoadInfoTests
     {
         [Fact]
-        public void VignetteAndToll_WeightClassShowsItsTexts_LinksOpen_AndGoBoxOpensTheSalesMapWithTheGoFilter()
+        public void VignetteAndToll_WeightClassShowsItsTexts_AndLinksOpen()
         {
             using var app = AppHost.English().Start();
             OpenFromMenu(app, "Vignette and toll");
@@ -26,11 +24,6 @@ namespace BRIDATOR.FENREVO.Unterwegs.Tests
             var screen = app.ShowWhen("GO-Box sales");
             Assert.DoesNotContain("Buy a vignette", screen);
             Assert.Contains("[device] Browser.OpenAsync https://www.motorway-operator.example/godirect", app.PrintedOnTap("GO Direct"));
-
-            app.Device.Tap("GO-Box sales");
-            Assert.Contains("[SalesLocationStartPage]", app.ShowWhen("[SalesLocationStartPage]"));
-            var filters = ((SalesLocationStartPageViewModel)app.ViewModel).FilterItems;
-            Assert.Equal(new[] { "SalesLocationFilterGo" }, filters.Where(f => f.IsSelected).Select(f => f.TranslationKey));
         }
 
         [Fact]

@@ -138,7 +138,7 @@ namespace BRIDATOR.FENREVO.Unterwegs.Tests
         }
 
         [Fact]
-        public void HomeTab_ShowsEmergencyNotice_AndTheUpdateTileUntilClosed()
+        public void HomeTab_ShowsEmergencyNotice_AndTheUpdateTileUntilClosed_OrTheAppVersionChanges()
         {
             using var app = Start();
 
@@ -150,6 +150,13 @@ namespace BRIDATOR.FENREVO.Unterwegs.Tests
 
             var printed = app.Printed(() => app.Device.Tap("Weiterlesen"), "https://motorway-operator.example/status");
             Assert.Contains("https://motorway-operator.example/status", printed);
+            app.Device.Tap("Verkehr");
+            app.Device.Tap("Start");
+            Assert.DoesNotContain("Eine neue Version", app.ShowWhen("Dies ist ein Testsystem"));
+            ContainerLocator.Container.Resolve<ISettings>().Global().LastAppVersion = "0.9";
+            app.Device.Tap("Verkehr");
+            app.Device.Tap("Start");
+            Assert.Contains("Eine neue Version", app.ShowWhen("Eine neue Version"));
         }
 
         [Fact]
@@ -202,23 +209,6 @@ namespace BRIDATOR.FENREVO.Unterwegs.Tests
         }
 
         [Fact]
-        public void UpdateTile_StaysClosed_UntilTheAppVersionChanges()
-        {
-            using var app = Start();
-            app.ShowWhen("Dies ist ein Testsystem");
-            app.Device.Tap("Close");
-            var global = ContainerLocator.Container.Resolve<ISettings>().Global();
-
-            app.Device.Tap("Verkehr");
-            app.Device.Tap("Start");
-            Assert.DoesNotContain("Eine neue Version", app.ShowWhen("Dies ist ein Testsystem"));
-            global.LastAppVersion = "0.9";
-            app.Device.Tap("Verkehr");
-            app.Device.Tap("Start");
-            Assert.Contains("Eine neue Version", app.ShowWhen("Eine neue Version"));
-        }
-
-        [Fact]
         public void NearbyMap_WithoutLocation_OffersToEditTheLocation()
         {
             using var app = new AppHost().With("OnboardingDone", true).HandBackTexts();
@@ -232,19 +222,6 @@ namespace BRIDATOR.FENREVO.Unterwegs.Tests
             Assert.Contains("Kein Standort festgelegt", app.ShowWhen("Kein Standort festgelegt"));
             app.Device.Tap("Standort ändern");
             Assert.Contains("[LocationPage]", app.ShowWhen("[LocationPage]"));
-        }
-
-        [Fact]
-        public async System.Threading.Tasks.Task Roadworks_AnUnchangedAnswer_KeepsTheStoredSites()
-        {
-            using var app = Start();
-            var manager = ContainerLocator.Container.Resolve<IConstructionSitesManager>();
-
-            var first = (await manager.GetConstructionSitesAsync()).ToList();
-            var again = (await manager.GetConstructionSitesAsync()).ToList();
-
-            Assert.NotEmpty(first);
-            Assert.Equal(first.Select(s => s.KmFrom).OrderBy(km => km), again.Select(s => s.KmFrom).OrderBy(km => km));
         }
 
         [Fact]

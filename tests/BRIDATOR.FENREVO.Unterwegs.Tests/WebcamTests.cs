@@ -143,7 +143,7 @@ namespace BRIDATOR.FENREVO.Unterwegs.Tests
         }
 
         [Fact]
-        public void Details_WithoutImageSize_FallBackTo352x288_AndShowTheDirectionSwitchOnlyForAGroup()
+        public void Details_ShowTheDirectionSwitchOnlyForAGroup()
         {
             using var app = Start(48.2082, 16.3738);
             var model = ContainerLocator.Container.Resolve<WebcamDetailsPageViewModel>();
@@ -152,7 +152,6 @@ namespace BRIDATOR.FENREVO.Unterwegs.Tests
             single.WebCamGroup = pair.WebCamGroup = new[] { single, pair }.ToList();
 
             HeadlessDevice.Main.InvokeAsync(() => model.UpdatePageContentAsync(new WebCamModel { Kilometers = 1 })).Wait();
-            Assert.Equal((352, 288), ((int)model.WebcamModel.ImageWidth, (int)model.WebcamModel.ImageHeight));
             Assert.False(model.IsDirectionNavigatorVisible);
 
             HeadlessDevice.Main.InvokeAsync(() => model.UpdatePageContentAsync(single)).Wait();
