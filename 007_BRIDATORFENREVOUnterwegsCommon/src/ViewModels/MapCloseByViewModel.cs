@@ -710,10 +710,6 @@ namespace BRIDATOR.FENREVO.Unterwegs.Common.ViewModels
         }
 
         /// <summary>
-        /// Called from the constructor, so the templates are read from settings once per view model
-        /// instance.
-        /// </summary>
-        /// <summary>
         /// Loads the traffic messages and construction sites within the search radius of the
         /// current location, nearest first, and shows both in the announcement list.
         /// </summary>
@@ -732,6 +728,10 @@ namespace BRIDATOR.FENREVO.Unterwegs.Common.ViewModels
             });
         }
 
+        /// <summary>
+        /// Called from the constructor, so the templates are read from settings once per view model
+        /// instance.
+        /// </summary>
         private void InitMapTemplates()
         {
             MapTileUrlTemplates = new List<string>()
