@@ -6,6 +6,7 @@ using System.Threading;
 using System.Threading.Tasks;
 using BRIDATOR.FENREVO.Unterwegs.Common.Enums;
 using BRIDATOR.FENREVO.Unterwegs.Common.Implementations;
+using BRIDATOR.FENREVO.Unterwegs.Common.Implementations.BackendServices;
 using BRIDATOR.FENREVO.Unterwegs.Common.Interfaces;
 using BRIDATOR.FENREVO.Unterwegs.Common.Interfaces.Manager;
 using BRIDATOR.FENREVO.Unterwegs.Common.Interfaces.PushNotificaitons;
@@ -16,6 +17,7 @@ using BRIDATOR.FENREVO.Unterwegs.DirectionModule.ViewModels;
 using BRIDATOR.FENREVO.Unterwegs.Headless;
 using Prism.Ioc;
 using Prism.Navigation;
+using Xamarin.Essentials.Interfaces;
 using Xunit;
 
 namespace BRIDATOR.FENREVO.Unterwegs.Tests
@@ -99,6 +101,25 @@ namespace BRIDATOR.FENREVO.Unterwegs.Tests
         }
 
         [Fact]
+        public async Task AddRoute_SignedIn_ToANewAddress_PutsTheAddressAndTheRouteOnTheAccount()
+        {
+            using var app = Start();
+            Assert.True(await ContainerLocator.Container.Resolve<ICiviManager>().LoginThroughBrowserAsync());
+            app.Device.Tap("MenuPage");
+            app.Device.Tap(Index(app.ShowWhen("link: Benachrichtigung"), "link: Benachrichtigung"));
+            app.Device.Tap(Index(app.ShowWhen("button: Route hinzufügen"), "button: Route hinzufügen"));
+            app.Device.Tap(Index(app.ShowWhen("button: Stephansplatz 1, 1010 Wien"), "button: Stephansplatz 1, 1010 Wien"));
+            ChooseEnd(app, "(Ziel wählen)", "Graz", "Hauptplatz 1, 8010 Graz");
+            SaveWithoutNotification(app);
+            app.ShowWhen(s => s.Contains("[HomePage]") && s.Contains("link: Hauptplatz 1, 8010 Graz"), 30);
+
+            var civi = ContainerLocator.Container.Resolve<BackendServices>().Civi;
+            var token = "MobileApi " + await ContainerLocator.Container.Resolve<ISecureStorage>().GetAsync("CiviToken");
+            var graz = Assert.Single((await civi.GetDestinationsAsync(token)).Data, d => d.Address.Id == "place-3");
+            Assert.Contains((await civi.GetRoutesAsync(token)).Data, r => r.LocationFinishId == graz.Id);
+        }
+
+        [Fact]
         public void NotificationSettings_FromTheMenu_EditAndDeleteWithUndo()
         {
             using var app = Start();
@@ -172,13 +193,7 @@ namespace BRIDATOR.FENREVO.Unterwegs.Tests
         public void AddRoute_ByJunctions_OffersOnlyTheOtherEndsRoad_AndPreviewsTheTrip()
         {
             using var app = Start();
-            app.Device.Tap(Index(app.ShowWhen("Route anlegen"), "link: Route anlegen"));
-            app.Device.Tap(Index(app.ShowWhen("(Start wählen)"), "(Start wählen)"));
-            app.Device.Tap(Index(app.ShowWhen("link: Autobahn"), "link: Autobahn"));
-            app.Device.Tap(Index(app.ShowWhen("button: Schnellstraße"), "button: Autobahn", 1));
-            app.Device.Tap(Index(app.ShowWhen("button: A2"), "button: A1"));
-            app.Device.Tap(Index(app.ShowWhen("button: Salzburg Nord"), "button: Linz"));
-            app.Device.Tap(Index(app.ShowWhen("(Ziel wählen)"), "(Ziel wählen)"));
+            StartAJunctionRouteAtLinz(app);
 
             var junctions = app.ShowWhen("button: Salzburg Nord");
             Assert.DoesNotContain("button: Linz", junctions);
@@ -213,14 +228,21 @@ namespace BRIDATOR.FENREVO.Unterwegs.Tests
             SaveRoute(Vienna, Linz);
             OpenEditOfTheRoute(app);
 
-            app.Device.Tap("Route löschen");
-            app.ShowWhen("dialog-button: Ja, löschen");
-            app.Device.Tap("Ja, löschen");
-            var home = app.ShowWhen(s => s.Contains("Noch keine Routen angelegt.") && s.Contains("Änderungen verwerfen"), 20);
-            Assert.Contains("Route wurde gelöscht", home);
-            app.Device.Tap("Änderungen verwerfen");
-            ReturnToHome(app);
+            DeleteAndUndo(app);
             Assert.Contains("link: Hauptplatz 1, 4020 Linz", app.ShowWhen("link: Hauptplatz 1, 4020 Linz", 20));
+        }
+
+        [Fact]
+        public void DeleteRoute_ByJunctions_IsUndoneFromTheSnackbar_WithItsJunctionsAndRoads()
+        {
+            using var app = Start();
+            StartAJunctionRouteAtLinz(app);
+            app.Device.Tap(Index(app.ShowWhen("button: Salzburg Nord"), "button: Salzburg Nord"));
+            SaveWithoutNotification(app);
+            OpenEditOfTheRoute(app);
+
+            DeleteAndUndo(app);
+            Assert.Contains("link: Salzburg Nord", app.ShowWhen("link: Salzburg Nord", 20));
         }
 
         [Fact]
@@ -355,6 +377,45 @@ namespace BRIDATOR.FENREVO.Unterwegs.Tests
             app.ShowWhen("button: Bearbeiten", 20);
             app.Device.Tap("Bearbeiten");
             app.ShowWhen("button: Route löschen", 20);
+        }
+
+        /// <summary>
+        /// From Home, starts a route by junctions at A1 Linz and opens the junctions for its end.
+        /// </summary>
+        private static void StartAJunctionRouteAtLinz(AppHost app)
+        {
+            app.Device.Tap(Index(app.ShowWhen("Route anlegen"), "link: Route anlegen"));
+            app.Device.Tap(Index(app.ShowWhen("(Start wählen)"), "(Start wählen)"));
+            app.Device.Tap(Index(app.ShowWhen("link: Autobahn"), "link: Autobahn"));
+            app.Device.Tap(Index(app.ShowWhen("button: Schnellstraße"), "button: Autobahn", 1));
+            app.Device.Tap(Index(app.ShowWhen("button: A2"), "button: A1"));
+            app.Device.Tap(Index(app.ShowWhen("button: Salzburg Nord"), "button: Linz"));
+            app.Device.Tap(Index(app.ShowWhen("(Ziel wählen)"), "(Ziel wählen)"));
+        }
+
+        /// <summary>
+        /// On the route configuration with both ends chosen, goes on once the trip shows and saves
+        /// the route without a notification.
+        /// </summary>
+        private static void SaveWithoutNotification(AppHost app)
+        {
+            app.Device.Tap(Index(app.ShowWhen("button: Weiter", 20), "button: Weiter"));
+            app.Device.Tap(Index(app.ShowWhen("Ohne Benachrichtigung speichern"), "Ohne Benachrichtigung speichern"));
+        }
+
+        /// <summary>
+        /// On the route's configuration, deletes the route, then undoes it from Home's snackbar
+        /// and goes back to Home.
+        /// </summary>
+        private static void DeleteAndUndo(AppHost app)
+        {
+            app.Device.Tap("Route löschen");
+            app.ShowWhen("dialog-button: Ja, löschen");
+            app.Device.Tap("Ja, löschen");
+            var home = app.ShowWhen(s => s.Contains("Noch keine Routen angelegt.") && s.Contains("Änderungen verwerfen"), 20);
+            Assert.Contains("Route wurde gelöscht", home);
+            app.Device.Tap("Änderungen verwerfen");
+            ReturnToHome(app);
         }
 
         /// <summary>

@@ -1005,7 +1005,11 @@ namespace BRIDATOR.FENREVO.Unterwegs.DirectionModule.ViewModels
                     this.IsTripLoading = true;
                 });
 
-                var routes = await _tripManager.GetTripAsync(this.LocationFrom, this.LocationTo, TravelType.Lorry);
+                // Both ends are saved as the user's destinations (signed in, also on the account)
+                // unless an end is the user's current location.
+                var routes = await _tripManager.GetTripAsync(this.LocationFrom, this.LocationTo, TravelType.Lorry,
+                updateDestinationFrom: !LocationFrom.IsCurrentUserLocation,
+                updateDestinationTo: !LocationTo.IsCurrentUserLocation);
                 // A null result means no trip could be fetched and shows the error card; an empty
                 // list instead leaves Trip null without an error.
                 if (routes == null)

@@ -58,6 +58,10 @@ namespace BRIDATOR.FENREVO.Unterwegs.Common.Implementations.Manager
             await _civiManager.SyncRoutesWithBackendAsync();
             await _pushNotificationsManager.DeletePushDefinitionsAsync(model);
             await _routeDbService.DeleteRouteAsync(model.RouteId);
+            // The route's road sections are deleted with it, and so are a junction route's
+            // destinations below: the model's copies lose their database ids, so saving the
+            // model again (the undo) stores them anew.
+            model.RoadSections?.ForEach(section => section.RoadSectionId = 0);
 
             // Only junction-based routes have their two destinations removed along with them;
             // other route types leave their destinations stored.
@@ -65,6 +69,7 @@ namespace BRIDATOR.FENREVO.Unterwegs.Common.Implementations.Manager
             {
                 await _destinationDbService.RemoveAsync(model.DestinationFrom.ToEntity());
                 await _destinationDbService.RemoveAsync(model.DestinationTo.ToEntity());
+                model.DestinationFrom.DatabaseId = model.DestinationTo.DatabaseId = 0;
             }
 
             await _routeDbService.DeleteTripInfosAsync(model.ExternalId);
