@@ -35,6 +35,9 @@ namespace BRIDATOR.FENREVO.Unterwegs.Headless
         /// </summary>
         public static HeadlessDevice Start(string dataDirectory, string backendUrl)
         {
+            // The app's start begins here, as a phone's process starts: the launch metric counts
+            // from this time of day.
+            Common.CommonModule.ApplicationInitializationOffsetTimeStamp = DateTime.Now.TimeOfDay;
             Environment.SetEnvironmentVariable("UNTERWEGS_DATA_DIR", dataDirectory);
             System.IO.Directory.CreateDirectory(dataDirectory);
             if (_main == null)

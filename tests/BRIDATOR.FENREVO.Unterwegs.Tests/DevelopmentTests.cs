@@ -51,6 +51,7 @@ namespace BRIDATOR.FENREVO.Unterwegs.Tests
         [Fact]
         public void PerformanceMetrics_ShowTheMeasuredTimesAsCsv_WhichAreShared()
         {
+            var started = DateTime.Now;
             using var app = DeveloperDevice().Start();
             OpenMenu(app);
             app.Device.Tap("Performance metrics");
@@ -58,6 +59,8 @@ namespace BRIDATOR.FENREVO.Unterwegs.Tests
             var screen = app.ShowWhen("entry: PerformanceMetric;Platform;OsVersion;AppVersion;DeviceModel;AdditionalInfo;ExecutionTimeInMs");
             Assert.Contains("[PerformanceMetricsReaderPage]", screen);
             Assert.Contains("MainPageLoading_FX;", screen);
+            var splash = Regex.Match(screen, @"SplashScreenLoading_FX;(?:[^;]*;){5}(\d+)").Groups[1].Value;
+            Assert.InRange(double.Parse(splash), 0, (DateTime.Now - started).TotalMilliseconds);
             Assert.Contains("PerformanceMetric;Platform", Shared(app));
         }
 
