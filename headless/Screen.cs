@@ -5,6 +5,7 @@ using System.Collections.Generic;
 using System.Linq;
 using System.Runtime.CompilerServices;
 using System.Text;
+using System.Text.RegularExpressions;
 using System.Threading.Tasks;
 using BRIDATOR.FENREVO.Unterwegs.Common.Controls;
 using BRIDATOR.FENREVO.Unterwegs.Common.Models;
@@ -304,6 +305,11 @@ namespace BRIDATOR.FENREVO.Unterwegs.Headless
                     return;
                 case Label label:
                     var text = label.Text ?? label.FormattedText?.ToString();
+                    if (label.TextType == TextType.Html && text != null)
+                    {
+                        // A phone shows an HTML label's text without its markup.
+                        text = System.Net.WebUtility.HtmlDecode(Regex.Replace(text.Replace("<br>", "\n"), "<[^>]+>", string.Empty));
+                    }
                     if (!string.IsNullOrWhiteSpace(text))
                     {
                         Add(TapTarget(label) != null ? "link" : "label", text, _ => Tapped(label));

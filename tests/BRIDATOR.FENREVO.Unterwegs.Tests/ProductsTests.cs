@@ -28,7 +28,9 @@ namespace BRIDATOR.FENREVO.Unterwegs.Tests
             Assert.DoesNotContain("Annual toll pass", screen);
 
             app.Device.Tap("10-day toll pass");
-            Assert.Contains("T-2000-0002", app.ShowWhen("T-2000-0002"));
+            var details = app.ShowWhen("T-2000-0002");
+            Assert.Contains("T-2000-0002", details);
+            Assert.Matches(@"label: Vignette valid for \d+ more days\n", details);
         }
 
         [Fact]

@@ -118,7 +118,7 @@ namespace BRIDATOR.FENREVO.Unterwegs.Common.Controls
         {
             var image = new CustomImage { WidthRequest = 48, HeightRequest = 48 };
             image.SetBinding(CustomImage.IconSourceProperty, new Binding(nameof(ImageSource), source: this));
-            var text = new Label();
+            var text = new Label { TextType = TextType.Html };
             text.SetBinding(Label.TextProperty, new Binding(nameof(Text), source: this));
             text.SetBinding(MarginProperty, new Binding(nameof(TextMargin), source: this));
             text.SetBinding(Label.FontSizeProperty, new Binding(nameof(FontSize), source: this));
