@@ -37,6 +37,8 @@ namespace BRIDATOR.FENREVO.Unterwegs.Tests
             Assert.Contains("label: • km 58.00", details);
             Assert.Contains("label: WLAN", details);
             Assert.Contains("label: Bushaltestelle", details);
+            Assert.Contains("label: 26 Plätze frei", details);
+            Assert.Contains("label: Fahrrad", details);
             Assert.Contains("pin: Park & Drive St. Pölten", details);
         }
 
