@@ -5,9 +5,9 @@ using System.Collections.Generic;
 using System.Linq;
 using System.Runtime.CompilerServices;
 using System.Text;
-using System.Text.RegularExpressions;
 using System.Threading.Tasks;
 using BRIDATOR.FENREVO.Unterwegs.Common.Controls;
+using BRIDATOR.FENREVO.Unterwegs.Common.Helpers;
 using BRIDATOR.FENREVO.Unterwegs.Common.Models;
 using Xamarin.Forms;
 using Xamarin.Forms.Internals;
@@ -308,7 +308,7 @@ namespace BRIDATOR.FENREVO.Unterwegs.Headless
                     if (label.TextType == TextType.Html && text != null)
                     {
                         // A phone shows an HTML label's text without its markup.
-                        text = System.Net.WebUtility.HtmlDecode(Regex.Replace(text.Replace("<br>", "\n"), "<[^>]+>", string.Empty));
+                        text = text.CleanString();
                     }
                     if (!string.IsNullOrWhiteSpace(text))
                     {
