@@ -222,6 +222,27 @@ namespace BRIDATOR.FENREVO.Unterwegs.Tests
         }
 
         [Fact]
+        public async Task EditRoute_SignedIn_ToANewAddress_KeepsTheRouteAndTheAddressIdThroughTheNextSync()
+        {
+            using var app = Start();
+            Assert.True(await ContainerLocator.Container.Resolve<ICiviManager>().LoginThroughBrowserAsync());
+            OpenEditOfTheRoute(app);
+            app.Device.Tap(Index(app.Device.Show(), "(Ziel wählen)"));
+            app.ShowWhen("[AddressSelectionPage]");
+            Pick(app, "Graz", "Hauptplatz 1, 8010 Graz");
+            app.ShowWhen("pin: Hauptplatz 1, 8010 Graz", 20);
+            app.Device.Tap(Index(app.ShowWhen("button: Fertig", 20), "button: Fertig"));
+            app.ShowWhen(s => s.Contains("[HomePage]") && s.Contains("link: Hauptplatz 1, 8010 Graz"), 30);
+            ReturnToHome(app);
+            app.ShowWhen(s => s.Contains("[HomePage]") && s.Contains("link: Hauptplatz 1, 8010 Graz"), 30);
+
+            var route = Assert.Single(await ContainerLocator.Container.Resolve<IRouteManager>().GetRoutesAsync(), r => r.DestinationTo.LocationId == "place-3");
+            var civi = ContainerLocator.Container.Resolve<BackendServices>().Civi;
+            var token = "MobileApi " + await ContainerLocator.Container.Resolve<ISecureStorage>().GetAsync("CiviToken");
+            Assert.Equal(route.DestinationTo.ExternalId, Assert.Single((await civi.GetDestinationsAsync(token)).Data, d => d.Address.Id == "place-3").Id);
+        }
+
+        [Fact]
         public void DeleteRoute_FromItsConfiguration_IsUndoneFromTheSnackbar()
         {
             using var app = Start();

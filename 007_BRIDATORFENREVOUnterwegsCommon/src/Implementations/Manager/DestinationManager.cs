@@ -185,9 +185,10 @@ namespace BRIDATOR.FENREVO.Unterwegs.Common.Implementations.Manager
             _logger.Debug($"Save destination into the DB ({destination})");
             var entity = destination.ToEntity();
             await _destinationDbService.AddOrUpdateAsync(entity);
-            // The id is read after the write so that a new destination takes the id the database
-            // gave it.
+            // The ids are read after the write so that a new destination takes the id the database
+            // gave it and keeps the ExternalId that ToEntity made for it.
             destination.DatabaseId = entity.Id;
+            destination.ExternalId = entity.ExternalId;
             await RefreshCacheFromTheDatabaseAsync();
 
             await _civiManager.SetDestinationsAsync();
