@@ -185,8 +185,9 @@ namespace BRIDATOR.FENREVO.Unterwegs.Common.Implementations.Manager
             _logger.Debug($"Save destination into the DB ({destination})");
             var entity = destination.ToEntity();
             await _destinationDbService.AddOrUpdateAsync(entity);
-            // The ids are read after the write so that a new destination takes the id the database
-            // gave it and keeps the ExternalId that ToEntity made for it.
+            // The id is read after the write so that a new destination takes the id the database
+            // gave it.
+            // Its ExternalId is kept too, so a later save of the model writes the same one.
             destination.DatabaseId = entity.Id;
             destination.ExternalId = entity.ExternalId;
             await RefreshCacheFromTheDatabaseAsync();
