@@ -114,7 +114,7 @@ namespace BRIDATOR.FENREVO.Unterwegs.Tests
             app.ShowWhen(s => s.Contains("[HomePage]") && s.Contains("link: Hauptplatz 1, 8010 Graz"), 30);
 
             var civi = ContainerLocator.Container.Resolve<BackendServices>().Civi;
-            var token = "MobileApi " + await ContainerLocator.Container.Resolve<ISecureStorage>().GetAsync("CiviToken");
+            var token = await AccountTokenAsync();
             var graz = Assert.Single((await civi.GetDestinationsAsync(token)).Data, d => d.Address.Id == "place-3");
             Assert.Contains((await civi.GetRoutesAsync(token)).Data, r => r.LocationFinishId == graz.Id);
         }
@@ -238,7 +238,7 @@ namespace BRIDATOR.FENREVO.Unterwegs.Tests
 
             var route = Assert.Single(await ContainerLocator.Container.Resolve<IRouteManager>().GetRoutesAsync(), r => r.DestinationTo.LocationId == "place-3");
             var civi = ContainerLocator.Container.Resolve<BackendServices>().Civi;
-            var token = "MobileApi " + await ContainerLocator.Container.Resolve<ISecureStorage>().GetAsync("CiviToken");
+            var token = await AccountTokenAsync();
             Assert.Equal(route.DestinationTo.ExternalId, Assert.Single((await civi.GetDestinationsAsync(token)).Data, d => d.Address.Id == "place-3").Id);
         }
 
@@ -457,6 +457,15 @@ namespace BRIDATOR.FENREVO.Unterwegs.Tests
         {
             app.Device.Type("0", text);
             app.Device.Tap(Index(app.ShowWhen("link: " + address), "link: " + address));
+        }
+
+        /// <summary>
+        /// The signed-in account's token as the app sends it to the backend (CiviManager's
+        /// GetToken is private).
+        /// </summary>
+        private static async Task<string> AccountTokenAsync()
+        {
+            return "MobileApi " + await ContainerLocator.Container.Resolve<ISecureStorage>().GetAsync("CiviToken");
         }
 
         private static void WaitForPushRegistration(AppHost app)
