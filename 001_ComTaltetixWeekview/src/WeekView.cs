@@ -2571,10 +2571,11 @@ namespace Com.Taltetix.Weekview {
 			set {
 				var impl = ImplMonthChange;
 				if (impl is null) {
-					// The new implementor is stored but not handed to the Java view here; nothing
-					// in this setter registers it as the month change listener.
+					// The new implementor is stored and handed to the Java view as the month change
+					// listener, so Java holds a strong reference to it.
 					impl = new global::Com.Taltetix.Weekview.MonthLoader.IMonthChangeListenerImplementor ();
 					ImplMonthChange = impl;
+					MonthChangeListener = impl;
 				}
 				impl.Handler = value;
 			}
