@@ -97,6 +97,7 @@ namespace BRIDATOR.FENREVO.CommonLibraries.ApiClient
                 // Without an HTTP response (for example a connection failure) the status is set to
                 // 306, which HttpStatusCode names Unused.
                 response.StatusCode = (HttpStatusCode) (ex.Response is HttpWebResponse httpWebResponse ? (int) httpWebResponse.StatusCode : 306);
+                ex.Response?.Dispose();
                 // A 304 Not Modified arrives as a WebException; it is kept in the response but not
                 // logged as an error.
                 if (response.StatusCode != HttpStatusCode.NotModified)
