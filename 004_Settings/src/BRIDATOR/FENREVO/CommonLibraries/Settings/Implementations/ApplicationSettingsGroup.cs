@@ -180,7 +180,7 @@ namespace BRIDATOR.FENREVO.CommonLibraries.Settings.Implementations
             // "C:\src\AppSettings.cs" with "Theme" gives "AppSettings.Theme". A path with only
             // forward slashes does not match, and the key is then just the property name. Renaming
             // the file or the property changes the key and leaves stored values behind.
-            var classNameMatch = Regex.Match(propertyPath, @"(?<=\\)(\w*)(?=.cs)");
+            var classNameMatch = Regex.Match(propertyPath, @"(?<=\\)(\w*)(?=\.cs$)");
             var sb = new StringBuilder();
             if (classNameMatch.Success)
             {
