@@ -95,8 +95,8 @@ namespace BRIDATOR.FENREVO.Unterwegs
                 logger.Info("Application start");
                 this.Container.Resolve<IMatomoAnalyticsDecorator>().TrackEvent(MatomoCategory.Usage, MatomoAction.AppStarted);
 
-                // Awaited before navigation. If migration throws, no page is opened at all;
-                // control jumps straight to the catch.
+                // Awaited before navigation. If migration still fails after the database was
+                // removed, no page is opened at all; control jumps straight to the catch.
                 await this.DataBaseMigrationAsync(logger);
 
                 var settings = this.Container.Resolve<ISettings>();
@@ -156,7 +156,17 @@ namespace BRIDATOR.FENREVO.Unterwegs
             // Disposed asynchronously even when MigrateAsync throws.
             await using (CommonDbContext dbContext = contextFactory.Create())
             {
-                await dbContext.Database.MigrateAsync();
+                try
+                {
+                    await dbContext.Database.MigrateAsync();
+                }
+                catch (Exception ex)
+                {
+                    logger.Error(ex.Message, ex);
+                    await dbContext.Database.EnsureDeletedAsync();
+                    await dbContext.Database.MigrateAsync();
+                }
+
                 logger.Info("DB migration finished sucessfully");
             }
         }
