@@ -218,6 +218,7 @@ namespace BRIDATOR.FENREVO.Unterwegs.Common.Controls
                             if (!Control.IsVisible && IsOpen)
                             {
                                 await ExecuteAsync(OpenSheet);
+                                _tapGestureRecognizerTapped = false;
                             }
 
                             // An explicit height request wins; otherwise the content's current
