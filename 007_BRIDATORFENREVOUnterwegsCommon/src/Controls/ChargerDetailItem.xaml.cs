@@ -124,8 +124,10 @@ namespace BRIDATOR.FENREVO.Unterwegs.Common.Controls
 
                 case nameof(ChargerType):
                     _chargerTypeIcon.IconSource =
-                    ChargerIconHelper.GetCorrespondingIcon(ChargerType);
-                    _chargerTypeLabel.Text = FormatChargerTypeString(ChargerType);
+                    ChargerIconHelper.GetCorrespondingIcon(ChargerType ?? string.Empty);
+                    _chargerTypeLabel.Text = ChargerType == null
+                        ? string.Empty
+                        : FormatChargerTypeString(ChargerType);
                     break;
 
                 case nameof(PriceLink):
