@@ -20,6 +20,7 @@ namespace BRIDATOR.FENREVO.Unterwegs.Common.Controls
     {
         private readonly BackendServices _backendServices;
         private readonly ILoggerProxy _log;
+        private int _lookupVersion;
 
         public CustomEntryWithSuggestions()
         {
@@ -93,6 +94,7 @@ namespace BRIDATOR.FENREVO.Unterwegs.Common.Controls
                 base.OnCustomEntryTextChanged(sender, e);
 
                 addressText = e.NewTextValue;
+                var lookupVersion = ++_lookupVersion;
 
                 // Setting Text from a picked suggestion raises this handler again. Returning here
                 // keeps that pick and bridator list from being cleared and queried a second time.
@@ -109,6 +111,9 @@ namespace BRIDATOR.FENREVO.Unterwegs.Common.Controls
                     return;
 
                 var result = await Task.Run(async () => await _backendServices.Rodis.GetLocationAsync(addressText));
+
+                if (lookupVersion != _lookupVersion)
+                    return;
 
                 if (result?.IsSuccess != true || !(result.Data?.Any()??false))
                     return;
