@@ -50,7 +50,7 @@ namespace BRIDATOR.FENREVO.Unterwegs.Common.Controls
             // not keep the control alive.
             _reloadImageToken = _eventAggregator.GetEvent<CustomImageReloadEvent>().Subscribe(() =>
             {
-                if (NewColor != default && !string.IsNullOrWhiteSpace(IconSource))
+                if (NewColor != default && !string.IsNullOrWhiteSpace(IconSource) && ReplaceStringMap != null)
                 {
                     // Uses a fresh copy so the value differs by reference. Assigning the same
                     // dictionary would count as unchanged and trigger no redraw.
