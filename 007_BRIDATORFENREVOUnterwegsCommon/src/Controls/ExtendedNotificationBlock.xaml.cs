@@ -281,16 +281,17 @@ namespace BRIDATOR.FENREVO.Unterwegs.Common.Controls
         }
 
         /// <summary>
-        /// Both ends share one visibility rule, taken from the type of whichever destination was
-        /// set last. For example, a junction start followed by a plain-place end shows the place
-        /// controls on both sides.
+        /// Each end shows the control kind matching its own destination type. An end without a
+        /// destination follows the type of whichever destination was set last.
         /// </summary>
         private void SetVisibility(DestinationType type)
         {
-            _locationFromControl.IsVisible = type != DestinationType.Junction;
-            _locationToControl.IsVisible = type != DestinationType.Junction;
-            _junctionFromControl.IsVisible = type == DestinationType.Junction;
-            _junctionToControl.IsVisible = type == DestinationType.Junction;
+            bool fromJunction = (DestinationFrom?.Type ?? type) == DestinationType.Junction;
+            bool toJunction = (DestinationTo?.Type ?? type) == DestinationType.Junction;
+            _locationFromControl.IsVisible = !fromJunction;
+            _locationToControl.IsVisible = !toJunction;
+            _junctionFromControl.IsVisible = fromJunction;
+            _junctionToControl.IsVisible = toJunction;
         }
         #endregion
     }
