@@ -31,6 +31,9 @@ namespace BRIDATOR.FENREVO.Unterwegs.Common.Controls
         public static readonly BindableProperty ResetCommandProperty = BindableProperty.Create(nameof(ResetCommand), typeof(ICommand), typeof(FilterView), default(object), BindingMode.OneWay);
         public static readonly BindableProperty SelectCommandProperty = BindableProperty.Create(nameof(SelectCommand), typeof(ICommand), typeof(FilterView), default(object), BindingMode.OneWay);
 
+        private TapGestureRecognizer _confirmTap;
+        private TapGestureRecognizer _cancelTap;
+
         public FilterView()
         {
             InitializeComponent();
@@ -143,20 +146,24 @@ namespace BRIDATOR.FENREVO.Unterwegs.Common.Controls
 
             switch (propertyName)
             {
-                case nameof(ConfirmCommand) when ConfirmCommand != null:
+                case nameof(ConfirmCommand):
                     // The cancel and confirm icons are images, so they are made tappable through
                     // gesture recognizers rather than a Command property.
-                    _confirm.GestureRecognizers.Add(new TapGestureRecognizer()
+                    if (_confirmTap == null)
                     {
-                        Command = ConfirmCommand
-                    });
+                        _confirmTap = new TapGestureRecognizer();
+                        _confirm.GestureRecognizers.Add(_confirmTap);
+                    }
+                    _confirmTap.Command = ConfirmCommand;
                     break;
 
-                case nameof(CancelCommand) when CancelCommand != null:
-                    _cancel.GestureRecognizers.Add(new TapGestureRecognizer()
+                case nameof(CancelCommand):
+                    if (_cancelTap == null)
                     {
-                        Command = CancelCommand
-                    });
+                        _cancelTap = new TapGestureRecognizer();
+                        _cancel.GestureRecognizers.Add(_cancelTap);
+                    }
+                    _cancelTap.Command = CancelCommand;
                     break;
 
                 case nameof(ResetCommand) when ResetCommand != null:
