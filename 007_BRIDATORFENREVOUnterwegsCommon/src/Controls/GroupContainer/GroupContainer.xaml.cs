@@ -166,23 +166,38 @@ namespace BRIDATOR.FENREVO.Unterwegs.Common.Controls.GroupContainer
                 SetInheritedBindingContext(RightContentShape, BindingContext);
         }
 
+        private ColumnDefinition? _leftColumn;
+        private ColumnDefinition? _rightColumn;
+
         protected override void OnPropertyChanged([CallerMemberName] string? propertyName = null)
         {
             base.OnPropertyChanged(propertyName);
-            // Each width change appends a new column rather than replacing one, so the order of
-            // changes decides column positions: LeftWidth then RightWidth gives columns 0 and 1.
+            // The first change of each width appends a column and later changes update it, so the order of
+            // first changes decides column positions: LeftWidth then RightWidth gives columns 0 and 1.
             if (LeftWidthProperty.PropertyName == propertyName)
             {
                 // Columns may have been set to null from outside, so a new collection is created
                 // before adding.
                 Columns ??= new ColumnDefinitionCollection();
-                Columns.Add(new ColumnDefinition { Width = LeftWidth });
+                if (_leftColumn != null && Columns.Contains(_leftColumn))
+                    _leftColumn.Width = LeftWidth;
+                else
+                {
+                    _leftColumn = new ColumnDefinition { Width = LeftWidth };
+                    Columns.Add(_leftColumn);
+                }
             }
 
             if (RightWidthProperty.PropertyName == propertyName)
             {
                 Columns ??= new ColumnDefinitionCollection();
-                Columns.Add(new ColumnDefinition { Width = RightWidth });
+                if (_rightColumn != null && Columns.Contains(_rightColumn))
+                    _rightColumn.Width = RightWidth;
+                else
+                {
+                    _rightColumn = new ColumnDefinition { Width = RightWidth };
+                    Columns.Add(_rightColumn);
+                }
             }
         }
     }
