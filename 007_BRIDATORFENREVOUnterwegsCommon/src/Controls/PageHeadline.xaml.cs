@@ -133,7 +133,7 @@ namespace BRIDATOR.FENREVO.Unterwegs.Common.Controls
             else if (propertyName == ButtonContainerProperty.PropertyName)
             {
                 // A null container adds nothing to the grid.
-                if (ButtonContainer != null)
+                if (ButtonContainer != null && !_grid.Children.Contains(ButtonContainer))
                 {
                     // End and Center keep the container at the right end of the row, vertically
                     // centred.
