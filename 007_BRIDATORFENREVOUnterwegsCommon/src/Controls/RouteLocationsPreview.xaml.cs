@@ -351,8 +351,14 @@ namespace BRIDATOR.FENREVO.Unterwegs.Common.Controls
 
         private static void AssignDestinationToInputField(InputField inputField, DestinationModel destinationModel)
         {
-            // A null destination leaves the field's text and highway name as they were.
-            if (destinationModel is null || inputField is null) return;
+            // A null destination clears the field's text and highway name.
+            if (inputField is null) return;
+            if (destinationModel is null)
+            {
+                inputField.Text = string.Empty;
+                inputField.HighwayName = string.Empty;
+                return;
+            }
 
             // Without a junction the field shows the address, or an empty string when the address
             // is null, and the highway name is cleared. With a junction it shows the junction
