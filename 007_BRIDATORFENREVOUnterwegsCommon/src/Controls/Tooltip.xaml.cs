@@ -68,8 +68,8 @@ public partial class Tooltip : ContentView
     public Tooltip()
     {
         InitializeComponent();
-        // Starts transparent, so nothing shows until the IsVisible branch below runs the fade-in.
-        Opacity = 0;
+        // Starts opaque while visible; the IsVisible branch below fades it in on each later show.
+        Opacity = IsVisible ? 1 : 0;
     }
 
     public string Text
