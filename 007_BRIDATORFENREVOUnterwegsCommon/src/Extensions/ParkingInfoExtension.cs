@@ -38,6 +38,7 @@ namespace BRIDATOR.FENREVO.Unterwegs.Common.Extensions
                 Km = model.Km,
                 Direction = model.Direction,
                 DirectionTxt = model.DirectionTxt,
+                Road = model.Road,
                 RoadExternalId = model.RoadExternalId,
                 Type = model.Type,
                 Name = model.Name,
