@@ -103,9 +103,9 @@ namespace BRIDATOR.FENREVO.Unterwegs.Common.Implementations
                     mapUrl = "https://maps.google.com/?";
                 }
 
-                // Addresses are inserted without URL encoding, so spaces and commas go into the
-                // URL as given.
-                string q = $"saddr={sourceAddress}&daddr={destinationAddress}";
+                // Addresses are URL encoded, so characters such as spaces, commas, '&' and '#'
+                // stay part of the address value.
+                string q = $"saddr={Uri.EscapeDataString(sourceAddress)}&daddr={Uri.EscapeDataString(destinationAddress)}";
 
                 return mapUrl + q;
             }
