@@ -33,10 +33,10 @@ namespace BRIDATOR.FENREVO.Unterwegs.Common.Implementations.BackendServices.Rodi
         public string DirectionTxt { get; set; }
 
         /// <summary>
-        /// Not nullable, unlike the other models: a JSON null here makes Json.NET throw during
-        /// Populate, and a missing field leaves false.
+        /// Not nullable, unlike the other models: a JSON null here is ignored, and like a
+        /// missing field leaves false.
         /// </summary>
-        [JsonProperty("electric")]
+        [JsonProperty("electric", NullValueHandling = NullValueHandling.Ignore)]
         public bool Electric { get; set; }
 
         [JsonProperty("electric50_kw")]
