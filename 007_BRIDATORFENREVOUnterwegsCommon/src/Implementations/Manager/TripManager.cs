@@ -231,9 +231,9 @@ namespace BRIDATOR.FENREVO.Unterwegs.Common.Implementations.Manager
             // Yields null when the trip has no legs; the query is lazy, so it runs only when the
             // caller enumerates it.
             return legs?.SelectMany(x => x.PointsOfInterest)
-                        .Where(x => x.Type == PointOfInterestType.MotorwayStation ||
-                                    x.Type == PointOfInterestType.TruckStop ||
-                                    x.Type == PointOfInterestType.ChargingStation)
+                        .Where(x => x?.Type == PointOfInterestType.MotorwayStation ||
+                                    x?.Type == PointOfInterestType.TruckStop ||
+                                    x?.Type == PointOfInterestType.ChargingStation)
                         .Select(x => x.ToParkingInfoModel());
         }
 
@@ -248,7 +248,7 @@ namespace BRIDATOR.FENREVO.Unterwegs.Common.Implementations.Manager
             // Each webcam point is cast to WebCam to read WcsId, so a Webcam-typed point of
             // another class throws here.
             var webCamsIds = legs?.SelectMany(x => x.PointsOfInterest)
-                                 .Where(x => x.Type == PointOfInterestType.Webcam)
+                                 .Where(x => x?.Type == PointOfInterestType.Webcam)
                                  .Select(x => ((WebCam)x).WcsId);
             return await _webCamManager.GetWebCamsByIdsAsync(webCamsIds, true);
         }

@@ -86,6 +86,7 @@ namespace BRIDATOR.FENREVO.Unterwegs.Common.Implementations.BackendServices.Rodi
         {
             // The whole object is buffered first because "type" may come after other fields and
             // must be read before any subtype can be built.
+            if (reader.TokenType == JsonToken.Null) { return null; }
             JObject item = JObject.Load(reader);
             JToken typeAsString = item.GetValue("type");
             foreach (KnownTypeAttribute subTypes in Attribute.GetCustomAttributes(objectType).OfType<KnownTypeAttribute>())
