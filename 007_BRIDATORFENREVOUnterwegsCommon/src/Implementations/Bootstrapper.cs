@@ -134,15 +134,22 @@ namespace BRIDATOR.FENREVO.Unterwegs.Common.Implementations
         }
 
         /// <summary>
-        /// async void event handler: exceptions here are not caught by the caller and can crash the
-        /// app.
+        /// async void event handler: exceptions are not seen by the caller, so they are caught and
+        /// logged here.
         /// </summary>
         private async void CiviManagerOnLoggedIn(object sender, bool success)
         {
             if (success)
             {
-                // Sends the external ids of all stored routes to the push service after login.
-                await _pushNotificationsManager.SynchronizePushNotificationsWithRoutesAsync((await _routeManager.GetRoutesAsync()).Select(r => r.ExternalId));
+                try
+                {
+                    // Sends the external ids of all stored routes to the push service after login.
+                    await _pushNotificationsManager.SynchronizePushNotificationsWithRoutesAsync((await _routeManager.GetRoutesAsync()).Select(r => r.ExternalId));
+                }
+                catch (Exception e)
+                {
+                    _logger.Error(e.Message, e);
+                }
             }
         }
         /// <summary>
