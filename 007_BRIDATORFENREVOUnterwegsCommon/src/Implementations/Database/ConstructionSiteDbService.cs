@@ -63,9 +63,10 @@ namespace BRIDATOR.FENREVO.Unterwegs.Common.Implementations.Database
                 }
 
                 await using (var context = _commonDbContextFactory.Create())
+                await using (var transaction = await context.Database.BeginTransactionAsync())
                 {
-                    // Delete and insert are separate bulk calls without a shared transaction here,
-                    // so a failed insert can leave the table empty.
+                    // Delete and insert run in one transaction, so a failed insert leaves the
+                    // existing rows in place.
                     if (context.ConstructionSites.Any())
                     {
                         await context.BulkDeleteAsync(context.ConstructionSites.ToList());
@@ -76,6 +77,7 @@ namespace BRIDATOR.FENREVO.Unterwegs.Common.Implementations.Database
                     // Bulk operations bypass the change tracker; this call has nothing tracked to
                     // save.
                     await context.SaveChangesAsync();
+                    await transaction.CommitAsync();
                 }
             }
             catch (Exception e)
