@@ -44,7 +44,7 @@ namespace BRIDATOR.FENREVO.Unterwegs.Common.Implementations.Database
                 // than add a duplicate.
                 if (existingEntity != null) destination.Id = existingEntity.Id;
 
-                if (destination.Id != 0)
+                if (existingEntity != null)
                 {
                     // The matched row is already tracked by this context, so it is detached first;
                     // tracking a second instance with the same key would make Update fail.
@@ -75,9 +75,9 @@ namespace BRIDATOR.FENREVO.Unterwegs.Common.Implementations.Database
                 IQueryable<DestinationEntity> query = context.Destinations
                     .Include(d => d.Junction)
                     .ThenInclude(j => j.Road);
-                if (func != null)
-                    query = query.Where(e => func(e));
                 var destinationEntities = await query.ToListAsync();
+                if (func != null)
+                    destinationEntities = destinationEntities.Where(func).ToList();
                 return destinationEntities;
             }
             catch (Exception e)
