@@ -33,9 +33,9 @@ namespace BRIDATOR.FENREVO.Unterwegs.Common.Implementations.Database
                 await using var context = _commonDbContext.Create();
                 IQueryable<EChargingStationEntity> query = context.EChargingStations
                     .Include(w => w.ChargingPoints);
-                if (func != null)
-                    query = query.Where(e => func(e));
                 var chargingPoints = await query.ToListAsync();
+                if (func != null)
+                    chargingPoints = chargingPoints.Where(func).ToList();
 
                 return chargingPoints;
             }
@@ -51,8 +51,9 @@ namespace BRIDATOR.FENREVO.Unterwegs.Common.Implementations.Database
             try
             {
                 await using var context = _commonDbContext.Create();
+                await using var transaction = await context.Database.BeginTransactionAsync();
                 // Clears the table before inserting, so the new set replaces everything; a failure
-                // after this point leaves the table empty or partly filled.
+                // after this point rolls the whole replacement back.
                 if (context.EChargingStations.Any())
                     await context.BulkDeleteAsync(context.EChargingStations.ToList());
 
@@ -85,6 +86,7 @@ namespace BRIDATOR.FENREVO.Unterwegs.Common.Implementations.Database
                 await context.BulkInsertAsync(chargingPoints);
 
                 await context.SaveChangesAsync();
+                await transaction.CommitAsync();
             }
             catch (Exception e)
             {
