@@ -61,7 +61,7 @@ namespace BRIDATOR.FENREVO.Unterwegs.Common.Implementations.Database
                     if (func != null)
                     {
                         // The filter is a delegate, not an expression.
-                        var result = await context.HomeBlocks.Where(e => func(e)).ToListAsync();
+                        var result = (await context.HomeBlocks.ToListAsync()).Where(func).ToList();
                         return result;
                     }
                     else
