@@ -36,7 +36,7 @@ namespace BRIDATOR.FENREVO.Unterwegs.Common.Implementations.Database
 
                     if (func != null)
                     {
-                        var result = await model.Where(e => func(e)).ToListAsync();
+                        var result = (await model.ToListAsync()).Where(func).ToList();
                         return result;
                     }
                     else
@@ -66,6 +66,7 @@ namespace BRIDATOR.FENREVO.Unterwegs.Common.Implementations.Database
                 }
 
                 await using (var context = _commonDbContextFactory.Create())
+                await using (var transaction = await context.Database.BeginTransactionAsync())
                 {
                     // Missing roads are only logged; those junctions are still inserted.
                     CheckRoads(context, entities);
@@ -79,6 +80,7 @@ namespace BRIDATOR.FENREVO.Unterwegs.Common.Implementations.Database
 
                     await context.BulkInsertAsync(entities.ToList());
                     await context.SaveChangesAsync();
+                    await transaction.CommitAsync();
                 }
             }
             catch (Exception exception)
