@@ -58,16 +58,18 @@ namespace BRIDATOR.FENREVO.Unterwegs.Common.Implementations.Database
                 }
 
                 await using var context = _commonDbContextFactory.Create();
+                await using var transaction = await context.Database.BeginTransactionAsync();
 
                 if (context.News.Any())
                 {
-                    // Delete and insert are separate bulk operations, so a failed insert can leave
-                    // the table empty.
+                    // Delete and insert are separate bulk operations in one transaction, so a failed
+                    // insert rolls back the delete.
                     await context.BulkDeleteAsync(context.News.ToList());
                 }
 
                 await context.BulkInsertAsync(news.ToList());
                 await context.SaveChangesAsync();
+                await transaction.CommitAsync();
             }
             catch (Exception e)
             {
