@@ -61,16 +61,18 @@ namespace BRIDATOR.FENREVO.Unterwegs.Common.Implementations.Database
                 }
 
                 await using var context = _commonDbContextFactory.Create();
+                await using var transaction = await context.Database.BeginTransactionAsync();
 
                 if (context.ParkAndRide.Any())
                 {
-                    // Rows are deleted before inserting, so a failed insert can leave no sites
-                    // stored.
+                    // Rows are deleted before inserting inside one transaction, so a failed insert
+                    // rolls back and keeps the stored sites.
                     await context.BulkDeleteAsync(context.ParkAndRide.ToList());
                 }
 
                 await context.BulkInsertAsync(parkAndDriveEntities.ToList());
                 await context.SaveChangesAsync();
+                await transaction.CommitAsync();
             }
             catch (Exception e)
             {
