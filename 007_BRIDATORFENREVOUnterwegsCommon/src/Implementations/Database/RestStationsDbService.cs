@@ -49,12 +49,11 @@ namespace BRIDATOR.FENREVO.Unterwegs.Common.Implementations.Database
                     context
                         .ParkingInfos
                         .Include(pi => pi.Road);
-                // The filter is an opaque delegate, so EF Core cannot translate it to SQL; it must
-                // be evaluated on the client, where it may run for every row or be rejected at
-                // query time.
-                result = await
-                    (func != null ? query.Where(e => func(e)) : query)
-                        .ToListAsync();
+                // The filter is an opaque delegate, so EF Core cannot translate it to SQL; it is
+                // evaluated on the client after all rows have been loaded.
+                result = func != null
+                    ? (await query.ToListAsync()).Where(func).ToList()
+                    : await query.ToListAsync();
             }
             catch (Exception ex)
             {
@@ -80,13 +79,13 @@ namespace BRIDATOR.FENREVO.Unterwegs.Common.Implementations.Database
                 }
 
                 await using CommonDbContext context = _commonDbContextFactory.Create();
+                await using var transaction = await context.Database.BeginTransactionAsync();
                 // The existing rows are loaded into memory in full and then bulk deleted, so the
                 // delete costs grow with the table size.
                 if (context.ParkingInfos.Any())
                 {
-                    // The delete and insert are not wrapped in one transaction here; if the insert
-                    // throws after the delete, the table can be left empty and the error is only
-                    // logged.
+                    // The delete and insert run in one transaction; if the insert throws after the
+                    // delete, the transaction is rolled back and the error is only logged.
                     await context.BulkDeleteAsync(context.ParkingInfos.ToList());
                 }
 
@@ -94,6 +93,7 @@ namespace BRIDATOR.FENREVO.Unterwegs.Common.Implementations.Database
                 // following SaveChangesAsync has no tracked changes from them.
                 await context.BulkInsertAsync(parkingInfos.ToList());
                 await context.SaveChangesAsync();
+                await transaction.CommitAsync();
             }
             catch (Exception ex)
             {
