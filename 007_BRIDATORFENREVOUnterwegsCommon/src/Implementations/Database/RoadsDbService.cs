@@ -104,7 +104,7 @@ namespace BRIDATOR.FENREVO.Unterwegs.Common.Implementations.Database
                 IQueryable<RoadModel> query = context.Roads;
                 // The delegate filter cannot be translated to SQL, so it is evaluated on the
                 // client rather than in the database.
-                result = await (func != null ? query.Where(e => func(e)) : query).ToListAsync();
+                result = func != null ? (await query.ToListAsync()).Where(func).ToList() : await query.ToListAsync();
             }
             catch (Exception ex)
             {
