@@ -39,9 +39,12 @@ namespace BRIDATOR.FENREVO.Unterwegs.Common.Implementations.Database
             {
                 await using var context = _commonDbContextFactory.Create();
                 // The filter is an opaque delegate, not an expression, so EF Core cannot translate
-                // it to SQL. Whether it runs on the client or throws depends on the EF Core
-                // version.
-                var result = await (func != null ? context.SalesLocations.Where(e => func(e)) : context.SalesLocations).ToListAsync();
+                // it to SQL. The rows are loaded first and the filter is applied on the client.
+                var result = await context.SalesLocations.ToListAsync();
+                if (func != null)
+                {
+                    result = result.Where(func).ToList();
+                }
 
                 return result;
             }
@@ -69,11 +72,12 @@ namespace BRIDATOR.FENREVO.Unterwegs.Common.Implementations.Database
                 }
 
                 await using var context = _commonDbContextFactory.Create();
+                await using var transaction = await context.Database.BeginTransactionAsync();
                 if (context.SalesLocations.Any())
                 {
                     // The bulk delete and insert run outside the change tracker and each writes
-                    // directly. No transaction is opened here, so a failed insert after the delete
-                    // can leave the table empty.
+                    // directly. Both run in one transaction, so a failed insert after the delete
+                    // rolls the delete back.
                     await context.BulkDeleteAsync(context.SalesLocations.ToList());
                 }
 
@@ -81,6 +85,7 @@ namespace BRIDATOR.FENREVO.Unterwegs.Common.Implementations.Database
                 // The bulk calls do not register tracked changes, so this save has nothing to
                 // write from them.
                 await context.SaveChangesAsync();
+                await transaction.CommitAsync();
             }
             catch (Exception ex)
             {
