@@ -44,13 +44,11 @@ namespace BRIDATOR.FENREVO.Unterwegs.Common.Implementations.Database
             {
                 await using var context = _commonDbContextFactory.Create();
 
-                // A Func predicate cannot be translated to SQL, so EF Core evaluates it on the
+                // A Func predicate cannot be translated to SQL, so it is evaluated on the
                 // client against every loaded message.
-                var traffics = await (func != null
-                    ? context.TrafficMessages.Include(t => t.Road).Where(e => func(e)).ToListAsync()
-                    : context.TrafficMessages.Include(t => t.Road).ToListAsync());
+                var traffics = await context.TrafficMessages.Include(t => t.Road).ToListAsync();
 
-                return traffics;
+                return func != null ? traffics.Where(func).ToList() : traffics;
             }
             catch (Exception ex)
             {
@@ -71,9 +69,10 @@ namespace BRIDATOR.FENREVO.Unterwegs.Common.Implementations.Database
                 }
 
                 await using var context = _commonDbContextFactory.Create();
+                await using var transaction = await context.Database.BeginTransactionAsync();
 
-                // Delete and insert are separate bulk operations; if the insert fails the table is
-                // left empty.
+                // Delete and insert run in one transaction; if the insert fails the delete is
+                // rolled back.
                 if (context.TrafficMessages.Any())
                 {
                     await context.BulkDeleteAsync(context.TrafficMessages.ToList());
@@ -81,6 +80,7 @@ namespace BRIDATOR.FENREVO.Unterwegs.Common.Implementations.Database
 
                 await context.BulkInsertAsync(traffics.ToList());
                 await context.SaveChangesAsync();
+                await transaction.CommitAsync();
             }
             catch (Exception ex)
             {
