@@ -313,10 +313,11 @@ namespace BRIDATOR.FENREVO.Unterwegs.Common.Implementations.Manager
                 IEnumerable<DestinationModel> destinationsCiam = await GetDestinationsFromBackendAsync() ?? throw new NullReferenceException(nameof(destinationsCiam));
                 IEnumerable<DestinationModel> destinationsDb = await GetDestinationsFromDbAsync() ?? throw new NullReferenceException(nameof(destinationsDb));
 
-                // ToDictionary throws on a null or duplicate ExternalId. The catch below then logs
-                // the error and abandons the whole sync, so nothing is removed locally.
+                // ToDictionary throws on a duplicate ExternalId or a null one from the backend; local
+                // rows without one are left out. The catch below then logs the error and abandons the
+                // whole sync, so nothing is removed locally.
                 var destinationsCiamLookup = destinationsCiam.ToDictionary(x => x.ExternalId);
-                var destinationsDbLookup = destinationsDb.ToDictionary(x => x.ExternalId);
+                var destinationsDbLookup = destinationsDb.Where(x => x.ExternalId != null).ToDictionary(x => x.ExternalId);
 
                 foreach (var destination in destinationsCiam)
                 {
@@ -391,7 +392,7 @@ namespace BRIDATOR.FENREVO.Unterwegs.Common.Implementations.Manager
                 IEnumerable<RouteModel> routesDb = await GetRoutesFromDbAsync() ?? throw new NullReferenceException(nameof(routesDb));
 
                 var routesCiamLookup = routesCiam.ToDictionary(x => x.ExternalId);
-                var routesDbLookup = routesDb.ToDictionary(x => x.ExternalId);
+                var routesDbLookup = routesDb.Where(x => x.ExternalId != null).ToDictionary(x => x.ExternalId);
 
                 foreach (var route in routesCiam)
                 {
@@ -463,7 +464,7 @@ namespace BRIDATOR.FENREVO.Unterwegs.Common.Implementations.Manager
             }
 
             var destinations = await GetDestinationsFromDbAsync();
-            var destinationsLookup = destinations?.ToDictionary(d => d.ExternalId);
+            var destinationsLookup = destinations?.Where(d => d.ExternalId != null).ToDictionary(d => d.ExternalId);
             // Routes returned without any local destinations to resolve against are a failure, not
             // an empty result. Throwing here aborts the route sync before the removal pass can
             // delete every local route.
