@@ -50,7 +50,7 @@ namespace BRIDATOR.FENREVO.Unterwegs.Common.Implementations.Manager
                     return null;
                 }
 
-                return ConvertAndFilter(response.Data);
+                return ConvertAndFilter(response.Data).ToList();
             }
             catch (Exception ex)
             {
