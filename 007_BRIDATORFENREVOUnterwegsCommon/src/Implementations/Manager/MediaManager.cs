@@ -69,9 +69,9 @@ namespace BRIDATOR.FENREVO.Unterwegs.Common.Implementations.Manager
                     // share one path.
                     string photoPath = Path.Combine(photosDir, photo.FileName);
                     using var stream = await photo.OpenReadAsync();
-                    // File.OpenWrite does not truncate, so a shorter photo written over a longer
-                    // file leaves old bytes at the end.
-                    using var newStream = File.OpenWrite(photoPath);
+                    // File.Create truncates an existing file, so a shorter photo written over a
+                    // longer file leaves no old bytes at the end.
+                    using var newStream = File.Create(photoPath);
                     // The using declarations dispose both streams at the end of the try block,
                     // after the copy has finished.
                     await stream.CopyToAsync(newStream);
