@@ -55,15 +55,14 @@ namespace BRIDATOR.FENREVO.Unterwegs.Common.Implementations.Performance
 
         private void StartMonitoring(TimeSpan? offsetTimeStamp = null)
         {
-            // A running watch is zeroed before restarting; a stopped one is only started again and
-            // keeps counting from bridator previous elapsed time.
+            // The watch is zeroed before restarting, whether it was running or already stopped.
             if (this._stopwatch.IsRunning)
             {
                 this._stopwatch?.Reset();
             }
 
 
-            this._stopwatch?.Start();
+            this._stopwatch?.Restart();
             // Replaces any earlier offset, so a Reset without an offset drops the previous one.
             this._offsetTimeStamp = offsetTimeStamp;
         }
