@@ -242,9 +242,11 @@ namespace BRIDATOR.FENREVO.Unterwegs.Common.Implementations.PushNotifications
             }
 
             var pushDefinition = routeNotificationModel.ToPushDefinition(_userInfoService.RegistrationId, platform);
-            // Duplicate GIP links are removed before sending. With the null-conditional operator,
-            // a null link list stays null.
-            pushDefinition.RelevantGipLinks = await pushDefinition.RelevantGipLinks?.Distinct().ToListInBackgroundAsync();
+            // Duplicate GIP links are removed before sending. A null link list stays null.
+            if (pushDefinition.RelevantGipLinks is not null)
+            {
+                pushDefinition.RelevantGipLinks = await pushDefinition.RelevantGipLinks.Distinct().ToListInBackgroundAsync();
+            }
 
             return pushDefinition;
         }
@@ -480,7 +482,7 @@ namespace BRIDATOR.FENREVO.Unterwegs.Common.Implementations.PushNotifications
             _logger.Info("Updating expiration dates for push definitions");
 
             var pushDefinitions = await GetPushDefinitionsFromBackendAsync<PushDefinitionRead>();
-            foreach (var pd in pushDefinitions)
+            foreach (var pd in pushDefinitions ?? Enumerable.Empty<PushDefinitionRead>())
             {
                 var expirationDate = expirationTime.ToBackendFormat();
                 // A point-based definition is only rewritten when bridator formatted expiry differs
@@ -493,7 +495,7 @@ namespace BRIDATOR.FENREVO.Unterwegs.Common.Implementations.PushNotifications
             }
 
             var highwayPushDefinitions = await GetPushDefinitionsFromBackendAsync<HighwayPushDefinition>();
-            foreach (var pd in highwayPushDefinitions)
+            foreach (var pd in highwayPushDefinitions ?? Enumerable.Empty<HighwayPushDefinition>())
             {
                 pd.ExpirationDate = expirationTime.ToBackendFormat();
                 _ = await WritePushDefinitionOnBackendAsync(pd);
