@@ -56,6 +56,11 @@ namespace BRIDATOR.FENREVO.Unterwegs.Common.Implementations.Service
             var iconHeight = desiredSize / 2;
 
             var svgIcon = SvgToPngToByteArray(iconPath, iconWidth, iconHeight);
+            if (svgIcon == null)
+            {
+                iconPath = defaultIconPath;
+                svgIcon = SvgToPngToByteArray(iconPath, iconWidth, iconHeight);
+            }
 
             using (var iconBitmap = SKBitmap.Decode(svgIcon))
             using (var destinationBitmap = new SKBitmap(desiredSize, desiredSize, false))
