@@ -3,6 +3,7 @@ using BRIDATOR.FENREVO.Unterwegs.Common.Enums;
 using BRIDATOR.FENREVO.Unterwegs.Common.Implementations;
 using BRIDATOR.FENREVO.Unterwegs.Common.Interfaces;
 using BRIDATOR.FENREVO.Unterwegs.Common.Interfaces.Manager;
+using BRIDATOR.FENREVO.Unterwegs.Common.Models;
 using BRIDATOR.FENREVO.Unterwegs.Headless;
 using BRIDATOR.FENREVO.Unterwegs.TrafficModule.ViewModels;
 using BRIDATOR.FENREVO.Unterwegs.TrafficModule.Views;
@@ -236,6 +237,7 @@ namespace BRIDATOR.FENREVO.Unterwegs.Tests
             Assert.Equal(ColoredLabelState.Red, nickelsdorf.ColoredLabelState1);
             Assert.Equal(ColoredLabelState.Green, nickelsdorf.ColoredLabelState2);
             Assert.Equal(ColoredLabelState.Default, inzersdorf.ColoredLabelState2);
+            Assert.Equal(ColoredLabelState.Default, new TravelTimeModel { Direction1Text = "20 min" }.ColoredLabelState2);
             Assert.True(nickelsdorf.IsBorder && inzersdorf.IsStandard);
         }
 

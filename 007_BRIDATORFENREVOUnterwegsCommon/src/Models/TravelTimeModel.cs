@@ -33,9 +33,9 @@ namespace BRIDATOR.FENREVO.Unterwegs.Common.Models
         {
             get
             {
-                // Default when the text has no data. A null Direction1Text is not "no data" and
-                // throws on Replace.
-                if (!this.HasNoDataText1)
+                // Default when the text has no data. A null Direction1Text also gets the default
+                // colour.
+                if (!this.HasNoDataText1 && this.Direction1Text != null)
                 {
                     // Spaces are stripped first so "< 5 min" and "<5min" both count as short and
                     // show green; any other text with data shows red.
@@ -55,7 +55,7 @@ namespace BRIDATOR.FENREVO.Unterwegs.Common.Models
         {
             get
             {
-                if (!this.HasNoDataText2)
+                if (!this.HasNoDataText2 && this.Direction2Text != null)
                 {
                     // Same rule as direction 1, applied to the second direction.
                     if (this.Direction2Text.Replace(" ", "").StartsWith("<5"))
