@@ -522,7 +522,7 @@ namespace BRIDATOR.FENREVO.Unterwegs.Common.ViewModels
                 // cleared whenever the field holds fewer than 3 characters.
                 if (!Suggestions.IsEmptyOrNull() && EntryText.Length < 3)
                 {
-                    Suggestions = new ObservableCollection<LocationModel>();
+                    Device.BeginInvokeOnMainThread(() => { Suggestions = new ObservableCollection<LocationModel>(); });
                 }
 
                 // Setting null raises a change, but OnPropertyChanged only navigates back for a
