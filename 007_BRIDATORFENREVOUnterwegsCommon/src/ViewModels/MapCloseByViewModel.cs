@@ -879,7 +879,8 @@ namespace BRIDATOR.FENREVO.Unterwegs.Common.ViewModels
                 // compares by reference, so changing the same instance would raise no
                 // PropertyChanged. The assignment is marshalled to the main thread because callers
                 // run inside Task.Run.
-                Device.BeginInvokeOnMainThread(() => CustomPins = new ObservableCollection<CustomPin>(_allPins));
+                var pinsSnapshot = new ObservableCollection<CustomPin>(_allPins);
+                Device.BeginInvokeOnMainThread(() => CustomPins = pinsSnapshot);
             }
         }
 
