@@ -829,7 +829,17 @@ namespace BRIDATOR.FENREVO.Unterwegs.Common.ViewModels
                     // The pin load runs in the background without being awaited, so UpdateMapAsync
                     // returns once the main-thread settings are applied and does not wait for the
                     // pins.
-                    await UpdatePinsOnMapAsync(_cancellationTokenSource.Token);
+                    try
+                    {
+                        await UpdatePinsOnMapAsync(_cancellationTokenSource.Token);
+                    }
+                    catch (OperationCanceledException)
+                    {
+                    }
+                    catch (Exception e)
+                    {
+                        _log.Error(e.Message, e);
+                    }
                 }, _cancellationTokenSource.Token);
             }
             catch (Exception e)
