@@ -362,7 +362,7 @@ namespace BRIDATOR.FENREVO.Unterwegs.Common.ViewModels
             // This must run before SetItemsNotFoundText, which reads HasNoResults.
             // ExtendedRoadItems is never null here because SetExtendedRoadItemsAsync always
             // assigns it. It usually holds at least one entry, such as the tile.
-            HasNoResults = !RoadItems.Any() && !ExtendedRoadItems.Any();
+            HasNoResults = !RoadItems.Any() && (IsItemsCollectionVisible || !ExtendedRoadItems.Any());
 
             SetItemsNotFoundText(nameof(TranslationKeys.StreetDataLoadingFailed));
             // The metric counts the shown items. When RoadItems is empty it falls back to the
