@@ -291,7 +291,7 @@ namespace BRIDATOR.FENREVO.Unterwegs.Common.ViewModels
                     }
 
                     // Same lookup as in SelectCountry, keyed by the localized country name.
-                    CountryRoads = Items.TryGetValue(SelectedCountry.CountryName, out var group) ? group : new ObservableCollection<StreetNavGroupedList<T>>();
+                    CountryRoads = SelectedCountry != null && Items.TryGetValue(SelectedCountry.CountryName, out var group) ? group : new ObservableCollection<StreetNavGroupedList<T>>();
 
                     HasNoResults = !CountryRoads.Any();
 
