@@ -92,6 +92,8 @@ namespace BRIDATOR.FENREVO.Unterwegs.Common.Views
 
 		protected override void OnPropertyChanged ([CallerMemberName] string propertyName = null)
 		{
+			base.OnPropertyChanged(propertyName);
+
 			if (propertyName is null)
 			{
 				return;
