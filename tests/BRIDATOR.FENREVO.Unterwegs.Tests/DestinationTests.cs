@@ -150,6 +150,31 @@ namespace BRIDATOR.FENREVO.Unterwegs.Tests
             Assert.Contains(Stored(), d => d.Id == "graz");
         }
 
+        [Fact]
+        public void DestinationsBar_ChevronsAfterTheListShrinks_StayWithinIt()
+        {
+            using var app = AppHost.Onboarded().With("UseAccessibilityButtons", true).Start();
+            var names = new[] { "Linz", "Graz", "Wels", "Steyr", "Enns" };
+            for (var i = 0; i < names.Length; i++)
+            {
+                // Apart, as destinations at the same coordinates are stored as one.
+                Seed(Destination(names[i].ToLower(), names[i], Linz, 48.3 + i, 14.3));
+            }
+            Refresh(app);
+            // The chevrons are the bar's two RoundedButtons, left then right.
+            var right = Index(app.ShowWhen("link: Enns"), "tappable", "RoundedButton", nth: 1);
+            for (var i = 0; i < 3; i++)
+            {
+                Assert.True(app.Device.Tap(right));
+            }
+
+            Delete(app, "Linz");
+            var screen = app.ShowWhen("link: " + T("UndoSnackBarMessage"));
+            Assert.True(app.Device.Tap(Index(screen, "tappable", "RoundedButton", nth: 1)));
+            Assert.True(app.Device.Tap(Index(screen, "tappable", "RoundedButton")));
+            Assert.Equal(new[] { "Graz", "Wels", "Steyr", "Enns" }, Block(app).Destinations.Select(d => d.Name));
+        }
+
         #region -- Helpers --
 
         private static string T(string key) => LocalizationResourceManager.Current.GetValue(key);

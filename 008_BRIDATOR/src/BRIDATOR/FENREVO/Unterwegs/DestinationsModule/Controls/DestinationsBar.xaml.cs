@@ -290,9 +290,10 @@ namespace BRIDATOR.FENREVO.Unterwegs.DestinationsModule.Controls
 
         private void InitNavigationItemsIndex()
         {
-            // Sets the window only while both indices are still -1; later rebuilds of the list
-            // keep the current window.
-            if ((!_destinations?.Any() ?? true) || _firstVisibleItemIndex != -1 || _lastVisibleItemIndex != -1)
+            // Sets the window while both indices are still -1 or the window runs past the end
+            // of the list; other rebuilds of the list keep the current window.
+            if ((!_destinations?.Any() ?? true) ||
+                ((_firstVisibleItemIndex != -1 || _lastVisibleItemIndex != -1) && _lastVisibleItemIndex < _destinations.Count))
                 return;
 
             _firstVisibleItemIndex = 0;
