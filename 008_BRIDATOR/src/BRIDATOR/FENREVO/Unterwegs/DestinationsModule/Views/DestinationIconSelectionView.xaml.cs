@@ -132,9 +132,9 @@ namespace BRIDATOR.FENREVO.Unterwegs.DestinationsModule.Views
         {
             foreach (var colorButton in _colorButtons)
             {
-                // Compares against BorderColor, so the button currently marked active (grey
-                // border) is matched by grey's hex rather than bridator own colour.
-                if (colorButton.BorderColor.ToHex().Equals(colorHex, StringComparison.OrdinalIgnoreCase))
+                // Compares against the fill Color, so the highlight border of the active button
+                // does not affect which button matches.
+                if (colorButton.Color.ToHex().Equals(colorHex, StringComparison.OrdinalIgnoreCase))
                 {
                     SetActiveColorButton(colorButton);
                     return;
