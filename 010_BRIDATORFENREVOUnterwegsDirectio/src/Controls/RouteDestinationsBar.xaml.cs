@@ -215,7 +215,13 @@ namespace BRIDATOR.FENREVO.Unterwegs.DirectionModule.Controls
         private void InitNavigationItemsIndex()
         {
             // Sets the paging window only once. After the indices leave -1, later rebuilds keep
-            // the current window even if the list has shrunk.
+            // the current window unless it no longer fits inside the list.
+            if (_destinations != null && _lastVisibleItemIndex >= _destinations.Count)
+            {
+                _firstVisibleItemIndex = -1;
+                _lastVisibleItemIndex = -1;
+            }
+
             if (_destinations == null || !_destinations.Any() || _firstVisibleItemIndex != -1 || _lastVisibleItemIndex != -1)
             {
                 return;
