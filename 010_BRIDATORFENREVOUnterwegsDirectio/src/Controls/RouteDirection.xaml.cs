@@ -207,9 +207,9 @@ namespace BRIDATOR.FENREVO.Unterwegs.DirectionModule.Controls
                     }
                     break;
             }
-            // Visibility of both columns follows the type of the destination set last, so both
-            // ends always share one style, icon or road sign.
-            SetVisibility(destination.Type);
+            // Visibility of each column follows the type of its own destination, so each end
+            // shows its own icon or road sign.
+            SetVisibility(destination.Type, direction);
         }
 
         private void SetAccessibilityText()
@@ -260,14 +260,20 @@ namespace BRIDATOR.FENREVO.Unterwegs.DirectionModule.Controls
             control.IconSource = destination.ImageSource;
         }
 
-        private void SetVisibility(DestinationType type)
+        private void SetVisibility(DestinationType type, Direction direction)
         {
             // Junctions are shown as road signs and all other types as icon buttons. The two kinds
             // share a grid cell, so exactly one is visible per side.
-            RouteFrom.IsVisible = type != DestinationType.Junction;
-            RouteTo.IsVisible = type != DestinationType.Junction;
-            RouteFromStreets.IsVisible = type == DestinationType.Junction;
-            RouteToStreets.IsVisible = type == DestinationType.Junction;
+            if (direction == Direction.From)
+            {
+                RouteFrom.IsVisible = type != DestinationType.Junction;
+                RouteFromStreets.IsVisible = type == DestinationType.Junction;
+            }
+            else
+            {
+                RouteTo.IsVisible = type != DestinationType.Junction;
+                RouteToStreets.IsVisible = type == DestinationType.Junction;
+            }
         }
 
         /// <summary>
