@@ -224,6 +224,10 @@ namespace BRIDATOR.FENREVO.Unterwegs.DirectionModule.Controls
                 // The arrival title reaches the child only through this forwarding.
                 TrafficInformationBoxWithData.DrivingInformationTitle = ArrivalTitle;
             }
+            else if (propertyName == ErrorTextProperty.PropertyName)
+            {
+                ErrorLabel.Text = ErrorText;
+            }
         }
 
         void InitDelay()
@@ -247,7 +251,7 @@ namespace BRIDATOR.FENREVO.Unterwegs.DirectionModule.Controls
             {
                 TrafficInformationBoxWithData.IsVisible = false;
                 TrafficInformationBoxWithOutData.IsVisible = true;
-                // ErrorText is read at the moment the card switches to the warning view.
+                // ErrorText is read when the card switches to the warning view and whenever it changes.
                 ErrorLabel.Text = ErrorText;
             }
         }
