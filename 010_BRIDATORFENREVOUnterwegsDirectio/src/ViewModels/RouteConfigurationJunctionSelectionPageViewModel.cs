@@ -409,7 +409,7 @@ namespace BRIDATOR.FENREVO.Unterwegs.DirectionModule.ViewModels
 
             // Keeps only the digits of the short text, for example "A10" gives 10. A null road or
             // short text gives 0, which sorts before every numbered road.
-            return int.Parse( new string( road.RoadShortTxt.Where( char.IsDigit ).ToArray() ) );
+            return int.TryParse( new string( road.RoadShortTxt.Where( char.IsDigit ).ToArray() ), out var number ) ? number : 0;
         }
 
         public override void OnAppearing()
