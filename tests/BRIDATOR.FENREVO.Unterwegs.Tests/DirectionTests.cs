@@ -205,20 +205,27 @@ namespace BRIDATOR.FENREVO.Unterwegs.Tests
         }
 
         [Fact]
-        public void EditRoute_FromItsDetails_ChangesAnEnd_AndCompletes()
+        public async Task EditRoute_FromItsDetails_ChangesAnEnd_AndCompletes_DroppingTheOldEndsPushDefinition()
         {
             using var app = Start();
-            SaveRoute(Vienna, Linz);
+            WaitForPushRegistration(app);
+            SaveRoute(Vienna, Linz, WeekdayMorningNotification());
+            var push = ContainerLocator.Container.Resolve<IPushNotificationsManager>();
+            var oldEnds = RouteModel.Create();
+            oldEnds.DestinationFrom = Vienna;
+            oldEnds.DestinationTo = Linz;
+            var oldDefinition = Assert.Single(await push.GetPushDefinitionsAsync(oldEnds)).RouteNotificationId;
             OpenEditOfTheRoute(app);
 
             app.Device.Tap(Index(app.Device.Show(), "(Ziel wählen)"));
             Assert.Contains("entry: Hauptplatz 1, 4020 Linz", app.ShowWhen("[AddressSelectionPage]"));
             Pick(app, "Graz", "Hauptplatz 1, 8010 Graz");
             app.ShowWhen("pin: Hauptplatz 1, 8010 Graz", 20);
-            app.Device.Tap("Fertig");
+            app.Device.Tap(Index(app.ShowWhen("button: Fertig", 20), "button: Fertig"));
 
             var home = app.ShowWhen(s => s.Contains("[HomePage]") && s.Contains("link: Hauptplatz 1, 8010 Graz"), 30);
             Assert.DoesNotContain("Hauptplatz 1, 4020 Linz", home);
+            Assert.DoesNotContain(await push.GetPushDefinitionsAsync(oldEnds), d => d.RouteNotificationId == oldDefinition);
         }
 
         [Fact]
@@ -318,16 +325,7 @@ namespace BRIDATOR.FENREVO.Unterwegs.Tests
             var route = RouteModel.Create();
             route.DestinationFrom = Vienna;
             route.DestinationTo = Linz;
-            route.Notifications = new List<RouteNotificationModel>
-            {
-                new RouteNotificationModel
-                {
-                    Days = RouteDays.Weekdays, TimeFrom = TimeSpan.FromHours(6), TimeTo = TimeSpan.FromHours(9),
-                    DestinationFromLatitude = 48.2085, DestinationFromLongitude = 16.3721,
-                    DestinationToLatitude = 48.3059, DestinationToLongitude = 14.2862,
-                    RouteGipLinkIds = new List<string> { "gip-1-0-152" }
-                }
-            };
+            route.Notifications = new List<RouteNotificationModel> { WeekdayMorningNotification() };
             var reverse = RouteModel.Create();
             reverse.DestinationFrom = Linz;
             reverse.DestinationTo = Vienna;
@@ -356,6 +354,17 @@ namespace BRIDATOR.FENREVO.Unterwegs.Tests
             Xamarin.Essentials.Preferences.Set("ApplicationLanguage", "de");
             return app.Start();
         }
+
+        /// <summary>
+        /// A notification on weekday mornings for a route from Vienna to Linz.
+        /// </summary>
+        private static RouteNotificationModel WeekdayMorningNotification() => new RouteNotificationModel
+        {
+            Days = RouteDays.Weekdays, TimeFrom = TimeSpan.FromHours(6), TimeTo = TimeSpan.FromHours(9),
+            DestinationFromLatitude = 48.2085, DestinationFromLongitude = 16.3721,
+            DestinationToLatitude = 48.3059, DestinationToLongitude = 14.2862,
+            RouteGipLinkIds = new List<string> { "gip-1-0-152" }
+        };
 
         private static DestinationModel Place(string id, string address, double latitude, double longitude) => new DestinationModel
         {
@@ -393,8 +402,8 @@ namespace BRIDATOR.FENREVO.Unterwegs.Tests
         private static void OpenEditOfTheRoute(AppHost app)
         {
             ReturnToHome(app);
-            var home = app.ShowWhen(s => Regex.IsMatch(s, @"link: 0[1-9]:\d\d"), 30);
-            app.Device.Tap(Regex.Match(home, @"0[1-9]:\d\d").Value);
+            var time = new Regex(@"link: (0[1-9]:\d\d)$", RegexOptions.Multiline);
+            app.Device.Tap(time.Match(app.ShowWhen(s => time.IsMatch(s), 30)).Groups[1].Value);
             app.ShowWhen("button: Bearbeiten", 20);
             app.Device.Tap("Bearbeiten");
             app.ShowWhen("button: Route löschen", 20);

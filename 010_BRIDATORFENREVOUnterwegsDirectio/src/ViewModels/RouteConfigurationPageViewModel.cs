@@ -681,7 +681,7 @@ namespace BRIDATOR.FENREVO.Unterwegs.DirectionModule.ViewModels
                 // endpoint changes can be detected when saving.
                 if (route != null)
                 {
-                    _originalRoute = route;
+                    _originalRoute = route.CopyObject();
                     await this.HandleRouteAsync(route);
                     return;
                 }
@@ -1390,9 +1390,10 @@ namespace BRIDATOR.FENREVO.Unterwegs.DirectionModule.ViewModels
                 if (_originalRoute?.DestinationFrom == null || _originalRoute?.DestinationTo == null)
                     return;
 
-                // Endpoints are compared by destination Id, so picking a different destination
-                // with the same address still counts as an edit.
-                if (_route.DestinationFrom.Id != _originalRoute.DestinationFrom.Id || _route.DestinationTo.Id != _originalRoute.DestinationTo.Id)
+                // Endpoints are compared as instances: ends picked here carry no Id, and each pick
+                // gives a new instance, so picking a destination with the same address still
+                // counts as an edit.
+                if (_route.DestinationFrom != _originalRoute.DestinationFrom || _route.DestinationTo != _originalRoute.DestinationTo)
                 {
                     await _pushNotificationsManager.DeletePushDefinitionsAsync(_originalRoute);
                 }
