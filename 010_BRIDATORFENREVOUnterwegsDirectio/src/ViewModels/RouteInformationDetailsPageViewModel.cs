@@ -180,9 +180,8 @@ namespace BRIDATOR.FENREVO.Unterwegs.DirectionModule.ViewModels
                 }
                 catch (Exception exception)
                 {
+                    // Only logged; an exception leaving this async void lambda would crash the app.
                     _log.Error(exception.Message, exception);
-                    // Rethrown after logging, so the failure still reaches the command's caller.
-                    throw;
                 }
             });
             OpenNotificationSettings = new DelegateCommand(() =>
@@ -253,10 +252,12 @@ namespace BRIDATOR.FENREVO.Unterwegs.DirectionModule.ViewModels
             });
             ShowOriginalRouteCommand = new DelegateCommand(async () =>
             {
+                IsOriginalRouteSelected = true;
                 await UpdateSelectedRouteAsync();
             });
             ShowFastestRouteCommand = new DelegateCommand(async () =>
             {
+                IsOriginalRouteSelected = false;
                 await UpdateSelectedRouteAsync();
             });
             PinClickedCommand = new DelegateCommand<CustomPin>((pin) =>
@@ -1466,6 +1467,8 @@ namespace BRIDATOR.FENREVO.Unterwegs.DirectionModule.ViewModels
             bool case2 = !IsTollRequired && isSpecialTollRequired;
             bool case3 = IsTollRequired && isSpecialTollRequired;
 
+            UserNeedsTolls = false;
+
             if (isSpecialTollRequired == false && IsTollRequired == false)
             {
                 InformationBoxText = TranslationHelper.GetResource(TranslationKeys.GoodToKnowNoTollRequired);
@@ -1482,6 +1485,7 @@ namespace BRIDATOR.FENREVO.Unterwegs.DirectionModule.ViewModels
                 var soldProductModels = new List<SoldProductModel>();
                 var vignettes = new List<SoldProductModel>();
                 var specialTollsProducts = new List<SoldProductModel>();
+                ActiveFlexSubscriptions.Clear();
 
                 // The product request runs off the main thread. Flex subscriptions and the Has*
                 // flags are set back on the main thread because they are bound.
@@ -1621,11 +1625,11 @@ namespace BRIDATOR.FENREVO.Unterwegs.DirectionModule.ViewModels
             catch (Exception exception)
             {
                 _log.Error(exception.Message, exception);
-                IsErrorCardVisible = true;
+                Device.BeginInvokeOnMainThread(() => IsErrorCardVisible = true);
             }
             finally
             {
-                IsRouteLoading = false;
+                Device.BeginInvokeOnMainThread(() => IsRouteLoading = false);
             }
         }
 
