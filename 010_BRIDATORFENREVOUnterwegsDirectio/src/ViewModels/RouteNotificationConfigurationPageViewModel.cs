@@ -87,7 +87,8 @@ namespace BRIDATOR.FENREVO.Unterwegs.DirectionModule.ViewModels
                 catch (Exception e)
                 {
                     // Any failure from saving or navigating ends up here; IsSaveButtonEnabled, set
-                    // to false in SaveRouteAsync, is not set back.
+                    // to false in SaveRouteAsync, is set back so the save can be tried again.
+                    Device.BeginInvokeOnMainThread(() => IsSaveButtonEnabled = true);
                     this.HandleSnackBarMessage(_localizationResourceManager.GetValue(TranslationKeys.RouteStoringError), null, null, true);
                     _log.Error(e.Message, e);
                 }
@@ -523,6 +524,14 @@ namespace BRIDATOR.FENREVO.Unterwegs.DirectionModule.ViewModels
 
                         route.RouteId = 0;
                         route.ExternalId = RouteModel.GenerateExternalId();
+
+                        foreach (var notification in route.Notifications)
+                        {
+                            (notification.DestinationFromLatitude, notification.DestinationToLatitude) = (notification.DestinationToLatitude, notification.DestinationFromLatitude);
+                            (notification.DestinationFromLongitude, notification.DestinationToLongitude) = (notification.DestinationToLongitude, notification.DestinationFromLongitude);
+                            (notification.KilometerFrom, notification.KilometerTo) = (notification.KilometerTo, notification.KilometerFrom);
+                            notification.RouteNotificationId = default;
+                        }
 
                         _matomoAnalytics.TrackEvent(MatomoCategory.Route, MatomoAction.ItemCreated,
                             $"Route, Travel Type: {route.TravelType}, Activated Push-Notifications: {route.Notifications.Any()}");
