@@ -17,6 +17,8 @@ namespace BRIDATOR.FENREVO.Unterwegs.DirectionModule.Views {
     [XamlCompilation(XamlCompilationOptions.Compile)]
     public partial class RouteInformationDetailsPage : BaseContentPage {
 
+        private EventHandler entrySizeChangedHandler;
+
         /// <summary>
         /// Slides the header, labels and entry up by the shared translate constants and moves the
         /// end pin. Returns early without a view model or a current trip, so nothing moves.
@@ -26,9 +28,10 @@ namespace BRIDATOR.FENREVO.Unterwegs.DirectionModule.Views {
             if (!(BindingContext is RouteInformationDetailsPageViewModel rideViewModel)) return;
             if (!(rideViewModel.CurrentTrip is TripModel trip)) return;
             double extraMarginTopValue = 20.0;
-            // A new handler is attached on every click and never detached. Each later size change
-            // re-translates the header, so repeated clicks stack handlers.
-            entryDestination.SizeChanged+= (_, __) =>
+            // The previous handler is detached before a new one is attached. Each later size change
+            // re-translates the header until the back click detaches it.
+            if (entrySizeChangedHandler != null) entryDestination.SizeChanged -= entrySizeChangedHandler;
+            entrySizeChangedHandler = (_, __) =>
             {
                  // Tall entries (over 50) and landscape phones keep the 20 margin; portrait phones
                  // halve it to 10. The iPad branch multiplies by one, so it keeps 20 too.
@@ -41,6 +44,7 @@ namespace BRIDATOR.FENREVO.Unterwegs.DirectionModule.Views {
                             : extraMarginTopValue * 0.5;
                 _ = gridHeader.TranslateTo(0.0, -UnterwegsConstants.TopGridSpaceToTranslate + extraMarginTopValue, 50);
             };
+            entryDestination.SizeChanged += entrySizeChangedHandler;
 
             // Uses the margin as it stands now, 20, since the size handler has not run yet.
             _ = contentView.TranslateTo(0.0,
@@ -70,6 +74,11 @@ namespace BRIDATOR.FENREVO.Unterwegs.DirectionModule.Views {
             // partly moved.
             try
             {
+                if (entrySizeChangedHandler != null)
+                {
+                    entryDestination.SizeChanged -= entrySizeChangedHandler;
+                    entrySizeChangedHandler = null;
+                }
                 gridHeader.TranslateTo(0.0, 0.0, 50);
 
                 _ = entryDestination.TranslateTo(0.0, 0.0, length: 50);
