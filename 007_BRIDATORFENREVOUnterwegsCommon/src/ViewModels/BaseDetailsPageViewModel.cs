@@ -510,8 +510,8 @@ namespace BRIDATOR.FENREVO.Unterwegs.Common.ViewModels
         protected string GetCountryImage(string countryCode)
         {
             // The code is lower-cased to match the embedded flag resource name, so "DE" and "de"
-            // resolve to the same file. A null code throws here.
-            return $"BRIDATOR.FENREVO.Unterwegs.Common.Resources.Flags.{countryCode.ToLower()}.svg";
+            // resolve to the same file. A null code gives a name that matches no flag.
+            return $"BRIDATOR.FENREVO.Unterwegs.Common.Resources.Flags.{countryCode?.ToLower()}.svg";
         }
 
         /// <summary>
