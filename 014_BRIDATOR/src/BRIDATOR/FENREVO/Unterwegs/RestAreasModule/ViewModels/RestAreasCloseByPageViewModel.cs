@@ -224,6 +224,7 @@ namespace BRIDATOR.FENREVO.Unterwegs.RestAreasModule.ViewModels
                         // The snack bar action lets the traveller open the location editor when no
                         // valid location is available.
                         HandleSnackBarMessage(_localizationResourceManager.GetValue(TranslationKeys.NoLocationDefinedLabel), _localizationResourceManager.GetValue((TranslationKeys.EditLocation)), () => EditLocationCommand?.Execute(null));
+                        if (locationResult == null) return;
                     }
 
                     // The position is set only from a valid location, so Position stays null
