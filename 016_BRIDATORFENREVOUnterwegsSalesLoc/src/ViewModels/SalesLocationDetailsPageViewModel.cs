@@ -296,8 +296,8 @@ namespace BRIDATOR.FENREVO.Unterwegs.SalesLocationsModule.ViewModels
 
         private void SetFaxText(string faxNumber)
         {
-            // Null keeps the current text. Empty or whitespace-only input is shown as "/".
-            if (faxNumber is null) return;
+            // Null, empty or whitespace-only input is shown as "/".
+            if (faxNumber is null) faxNumber = string.Empty;
             FaxNumberText = string.IsNullOrWhiteSpace(faxNumber) ? "/" : faxNumber;
         }
 
@@ -332,8 +332,8 @@ namespace BRIDATOR.FENREVO.Unterwegs.SalesLocationsModule.ViewModels
 
         private void SetPhoneText(string phoneNumber)
         {
-            // Null keeps the current text. Empty or whitespace-only input is shown as "/".
-            if (phoneNumber is null) return;
+            // Null, empty or whitespace-only input is shown as "/".
+            if (phoneNumber is null) phoneNumber = string.Empty;
             PhoneNumberText = string.IsNullOrWhiteSpace(phoneNumber) ? "/" : phoneNumber;
         }
 
