@@ -583,7 +583,9 @@ namespace BRIDATOR.FENREVO.Unterwegs.SettingsModule.ViewModels
 
             // The field starts at 0, so this assignment raises a change. The real index is set in
             // OnNavigatedTo.
+            _propertiesInitialisation = true;
             SelectedLanguage = -1;
+            _propertiesInitialisation = false;
         }
         #endregion
 
