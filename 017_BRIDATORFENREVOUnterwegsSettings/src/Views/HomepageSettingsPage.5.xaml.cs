@@ -12,6 +12,7 @@ public partial class HomepageSettingsPage : BaseSettingsContentPage
 {
     public HomepageSettingsPage()
     {
+        InitializeComponent();
     }
 
     /// <summary>
