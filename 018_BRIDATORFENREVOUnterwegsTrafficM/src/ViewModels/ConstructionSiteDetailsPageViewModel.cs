@@ -223,9 +223,8 @@ namespace BRIDATOR.FENREVO.Unterwegs.TrafficModule.ViewModels
             {
                 SelectedConstructionSite = item;
 
-                // item.Road is dereferenced here without a null check, while ShapeSign below uses
-                // a null-conditional. A null Road therefore throws at this line.
-                CountryImage = GetCountryImage(item.Road.CountryCode);
+                // A missing road leaves the page without a country image.
+                CountryImage = item.Road != null ? GetCountryImage(item.Road.CountryCode) : null;
 
                 SetKilometerTexts(item.KmFrom, item.KmTo);
                 SetLocationText(item.BeginLocationText, item.EndLocationText);
