@@ -136,9 +136,9 @@ namespace BRIDATOR.FENREVO.Unterwegs.TrafficModule.ViewModels
                 }
             };
 
-            // Unlike the line above, Road is not null-checked here, so a message without a road
-            // throws.
-            CountryImage = GetCountryImage(SelectedTrafficMessage.Road.CountryCode);
+            // As for the sign shape above, a message without a road is allowed; it then gets no country
+            // image.
+            if (SelectedTrafficMessage.Road != null) CountryImage = GetCountryImage(SelectedTrafficMessage.Road.CountryCode);
             SetKilometerTexts(SelectedTrafficMessage.KmFrom, SelectedTrafficMessage.KmTo);
             // Example: "2023-04-05 14:03:09" becomes "05.04.2023 14:03:09"; unparsable input is
             // shown unchanged.
