@@ -672,8 +672,8 @@ namespace BRIDATOR.FENREVO.Unterwegs.TrafficModule.ViewModels
             // highlight but does not navigate.
             if (navRegion == "TrafficNavigationView" || navRegion == "TrafficCloseByView" || navRegion == "ConstrictionSitesNavigationView" || navRegion == "WaitingTimeView" || navRegion == "InformationMessagesPageView")
             {
-                // Tab taps never force a refresh. They also do not update _selectedRegionViewName,
-                // so a refresh or resume reloads the previously stored tab.
+                // Tab taps never force a refresh. The base NavigateInsideRegion stores the tab in
+                // _selectedRegionViewName, so a refresh or resume reloads the tab that is shown.
                 NavigateInsideRegion("TrafficRegion", trafficNavModel.RegionName, PrepareNavigationParameters(false));
             }
         }
