@@ -336,26 +336,34 @@ namespace BRIDATOR.FENREVO.Unterwegs.TrafficModule.ViewModels
                     // a navigation parameter.
                     Task.Run(async () =>
                     {
-                        //Try initial content
-                        var isOffline = _connectivity.NetworkAccess != Xamarin.Essentials.NetworkAccess.Internet;
-                        var vInfos = await _vInfoManager.GetVInfoAsync();
-                        var trafficMessages = await _trafficManager.GetPriorityTrafficMessagesAsync();
-                        // Offline always starts on the close-by tab. Online starts on information
-                        // messages when there is at least one VInfo or one priority traffic
-                        // message, and on close-by otherwise.
-                        if (!isOffline)
+                        try
                         {
-                            if ((vInfos?.Any() ?? false) || trafficMessages != null && trafficMessages.Any())
+                            //Try initial content
+                            var isOffline = _connectivity.NetworkAccess != Xamarin.Essentials.NetworkAccess.Internet;
+                            var vInfos = await _vInfoManager.GetVInfoAsync();
+                            var trafficMessages = await _trafficManager.GetPriorityTrafficMessagesAsync();
+                            // Offline always starts on the close-by tab. Online starts on information
+                            // messages when there is at least one VInfo or one priority traffic
+                            // message, and on close-by otherwise.
+                            if (!isOffline)
                             {
-                                _selectedRegionViewName = "InformationMessagesPageView";
+                                if ((vInfos?.Any() ?? false) || trafficMessages != null && trafficMessages.Any())
+                                {
+                                    _selectedRegionViewName = "InformationMessagesPageView";
+                                }
+                                else
+                                {
+                                    _selectedRegionViewName = "TrafficCloseByView";
+                                }
                             }
                             else
                             {
                                 _selectedRegionViewName = "TrafficCloseByView";
                             }
                         }
-                        else
+                        catch (Exception ex)
                         {
+                            _log.Error(ex.Message, ex);
                             _selectedRegionViewName = "TrafficCloseByView";
                         }
 
