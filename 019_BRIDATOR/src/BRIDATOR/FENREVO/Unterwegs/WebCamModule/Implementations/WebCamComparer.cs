@@ -29,8 +29,8 @@ namespace BRIDATOR.FENREVO.Unterwegs.WebCamModule.Implementations
 				return 1;
 			}
 
-			string countryXCode = !string.IsNullOrEmpty(x.Road?.CountryCode) ? x.Road?.CountryCode : Guid.NewGuid().ToString();
-			string countryYCode = !string.IsNullOrEmpty(y.Road?.CountryCode) ? y.Road?.CountryCode : Guid.NewGuid().ToString();
+			string countryXCode = !string.IsNullOrEmpty(x.Road?.CountryCode) ? x.Road?.CountryCode : string.Empty;
+			string countryYCode = !string.IsNullOrEmpty(y.Road?.CountryCode) ? y.Road?.CountryCode : string.Empty;
 			int countryComparison = string.Compare(countryXCode, countryYCode, StringComparison.Ordinal);
 			if (countryComparison != 0)
 			{
@@ -51,8 +51,8 @@ namespace BRIDATOR.FENREVO.Unterwegs.WebCamModule.Implementations
 
 			// The road number is RoadTxt without bridator first character, compared ordinally as text.
 			// For example, "A10" gives "10" and "A9" gives "9", so A10 sorts before A9.
-			string roadXNumber = x.Road?.RoadTxt.Length > 1 ? x.Road?.RoadTxt.Substring(1, x.Road.RoadTxt.Length - 1) : Guid.NewGuid().ToString();
-			string roadYNumber = y.Road?.RoadTxt.Length > 1 ? y.Road?.RoadTxt.Substring(1, y.Road.RoadTxt.Length - 1) : Guid.NewGuid().ToString();
+			string roadXNumber = x.Road?.RoadTxt.Length > 1 ? x.Road?.RoadTxt.Substring(1, x.Road.RoadTxt.Length - 1) : string.Empty;
+			string roadYNumber = y.Road?.RoadTxt.Length > 1 ? y.Road?.RoadTxt.Substring(1, y.Road.RoadTxt.Length - 1) : string.Empty;
 			int roadNumberComparison = string.Compare(roadXNumber, roadYNumber, StringComparison.Ordinal);
 			if (roadNumberComparison != 0)
 			{
