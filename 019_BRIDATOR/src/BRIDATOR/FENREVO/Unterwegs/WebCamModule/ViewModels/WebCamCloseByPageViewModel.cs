@@ -207,6 +207,7 @@ namespace BRIDATOR.FENREVO.Unterwegs.WebCamModule.ViewModels
                     HandleSnackBarMessage(_localizationResourceManager.GetValue(TranslationKeys.NoLocationDefinedLabel),
                                 _localizationResourceManager.GetValue(TranslationKeys.EditLocation),
                                 () => EditLocationCommand?.Execute(null));
+                    return;
                 }
 
                 if (location.Location.IsValid)
