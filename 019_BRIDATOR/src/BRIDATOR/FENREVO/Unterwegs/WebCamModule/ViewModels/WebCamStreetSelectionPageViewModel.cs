@@ -157,14 +157,14 @@ namespace BRIDATOR.FENREVO.Unterwegs.WebCamModule.ViewModels
 				{
 					if (webCam is not null)
 					{
-						// Null entries are skipped here but stay in the list.
+						// Null entries are skipped here and left out of the sorted sequence below.
 						webCam.HeaderText = webCam.Text;
 					}
 				}
 
 				// OrderBy is deferred, so the sort by kilometre runs again each time the sequence
 				// is enumerated. It works on the copied list, not on the cache result.
-				_webCamModels = webCams.OrderBy(x => x.Kilometers);
+				_webCamModels = webCams.Where(x => x is not null).OrderBy(x => x.Kilometers);
 				// Marks the street data as loaded, so later calls reuse _webCamModels until the
 				// state becomes RefreshRequired again.
 				_applicationStateManager.Fire(ApplicationStateTrigger.WebCamerasStreetListRefreshed);
