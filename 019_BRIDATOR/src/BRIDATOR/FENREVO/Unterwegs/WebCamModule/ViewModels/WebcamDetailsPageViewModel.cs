@@ -96,13 +96,23 @@ namespace BRIDATOR.FENREVO.Unterwegs.WebCamModule.ViewModels
                   }
 
                   // The flag is flipped and the star redrawn before the server call, so the icon
-                  // responds at once. If the call throws, the exception is only logged and the
-                  // flipped flag stays.
-                  WebcamModel.IsFavorite = !WebcamModel.IsFavorite;
+                  // responds at once. If the call throws, the flag and star are set back and the
+                  // exception is logged.
+                  WebCamModel webcam = WebcamModel;
+                  webcam.IsFavorite = !webcam.IsFavorite;
 
                   UpdateStarIconSource();
 
-                  await webCamManager.UpdateFavoriteWebCamAsync(WebcamModel);
+                  try
+                  {
+                      await webCamManager.UpdateFavoriteWebCamAsync(webcam);
+                  }
+                  catch
+                  {
+                      webcam.IsFavorite = !webcam.IsFavorite;
+                      UpdateStarIconSource();
+                      throw;
+                  }
 
                   // The snackbar text comes from the tracking helper, and it uses the
                   // already-toggled IsFavorite value.
