@@ -109,14 +109,14 @@ namespace BRIDATOR.FENREVO.Unterwegs.Tests
             app.Device.Tap(Index(app.ShowWhen("link: Benachrichtigung"), "link: Benachrichtigung"));
             app.Device.Tap(Index(app.ShowWhen("button: Route hinzufügen"), "button: Route hinzufügen"));
             app.Device.Tap(Index(app.ShowWhen("button: Stephansplatz 1, 1010 Wien"), "button: Stephansplatz 1, 1010 Wien"));
-            ChooseEnd(app, "(Ziel wählen)", "Graz", "Hauptplatz 1, 8010 Graz");
+            ChooseEnd(app, "(Ziel wählen)", "Salzburg", "Südtiroler Platz 1, 5020 Salzburg");
             SaveWithoutNotification(app);
-            app.ShowWhen(s => s.Contains("[HomePage]") && s.Contains("link: Hauptplatz 1, 8010 Graz"), 30);
+            app.ShowWhen(s => s.Contains("[HomePage]") && s.Contains("link: Südtiroler Platz 1, 5020 Salzburg"), 30);
 
             var civi = ContainerLocator.Container.Resolve<BackendServices>().Civi;
             var token = await AccountTokenAsync();
-            var graz = Assert.Single((await civi.GetDestinationsAsync(token)).Data, d => d.Address.Id == "place-3");
-            Assert.Contains((await civi.GetRoutesAsync(token)).Data, r => r.LocationFinishId == graz.Id);
+            var salzburg = Assert.Single((await civi.GetDestinationsAsync(token)).Data, d => d.Address.Id == "place-2");
+            Assert.Contains((await civi.GetRoutesAsync(token)).Data, r => r.LocationFinishId == salzburg.Id);
         }
 
         [Fact]
