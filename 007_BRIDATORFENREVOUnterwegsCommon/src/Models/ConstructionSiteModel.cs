@@ -4,8 +4,8 @@ using System.ComponentModel.DataAnnotations.Schema;
 using BRIDATOR.FENREVO.Unterwegs.Common.Enums;
 using BRIDATOR.FENREVO.Unterwegs.Common.Helpers;
 using BRIDATOR.FENREVO.Unterwegs.Common.Interfaces;
+using BRIDATOR.FENREVO.Unterwegs.Common.RESX;
 using Xamarin.Forms.Maps;
-using Privacy = BRIDATOR.FENREVO.Unterwegs.Common.RESX.TranslationKeys;
 
 namespace BRIDATOR.FENREVO.Unterwegs.Common.Models
 {
@@ -41,7 +41,7 @@ namespace BRIDATOR.FENREVO.Unterwegs.Common.Models
         /// The resource's {0} gets KmFrom rounded to one decimal. Literal "\n" sequences in the
         /// resource become platform newlines.
         /// </summary>
-        [NotMapped] public string KmFromText => string.Format(TranslationHelper.GetResource(Privacy.TrafficEventAtKilometer), System.Math.Round(KmFrom, 1)).Replace("\\n", System.Environment.NewLine);
+        [NotMapped] public string KmFromText => string.Format(TranslationHelper.GetResource(TranslationKeys.TrafficEventAtKilometer), System.Math.Round(KmFrom, 1)).Replace("\\n", System.Environment.NewLine);
 
         public Position KmFromPosition { get; set; }
 
@@ -61,7 +61,7 @@ namespace BRIDATOR.FENREVO.Unterwegs.Common.Models
                 // 10.05 give 0.03, which is raised to 0.1.
                 if (length < 0.1) length = 0.1;
 
-                string firstPartOnly = $"{TranslationHelper.GetResource(Privacy.WordFor)} {System.Math.Round(length, 1)} km";
+                string firstPartOnly = $"{TranslationHelper.GetResource(TranslationKeys.WordFor)} {System.Math.Round(length, 1)} km";
 
                 // Only a site whose from, to and center are all equal is shown as a single km
                 // point. KmFrom = KmTo = 5 with KmCenter 5.2 still gives the length text.
@@ -72,7 +72,7 @@ namespace BRIDATOR.FENREVO.Unterwegs.Common.Models
         }
 
         [NotMapped]
-        public string OnRampText => RoadworkOnRamp ? $"{TranslationHelper.GetResource(Privacy.Ramp)} " : "";
+        public string OnRampText => RoadworkOnRamp ? $"{TranslationHelper.GetResource(TranslationKeys.Ramp)} " : "";
 
         public string PhaseEndTime { get; set; }
         public string PhaseStartTime { get; set; }
