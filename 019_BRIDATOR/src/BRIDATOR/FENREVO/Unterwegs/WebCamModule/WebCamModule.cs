@@ -48,7 +48,7 @@ namespace BRIDATOR.FENREVO.Unterwegs.WebCamModule
         {
             // The logger is resolved outside the try block, so a failure here propagates to the
             // caller instead of being logged.
-            var l = Prism.Ioc.ContainerLocator.Container.Resolve<ILoggerProxy>();
+            var logger = Prism.Ioc.ContainerLocator.Container.Resolve<ILoggerProxy>();
 
             try
             {
@@ -73,14 +73,14 @@ namespace BRIDATOR.FENREVO.Unterwegs.WebCamModule
             }
             catch (Exception ex)
             {
-                l.Error(ex.Message, ex);
+                logger.Error(ex.Message, ex);
             }
 
         }
 
         private void RegisterWebCameraCarouselStateMachine()
         {
-            var l = Prism.Ioc.ContainerLocator.Container.Resolve<ILoggerProxy>();
+            var logger = Prism.Ioc.ContainerLocator.Container.Resolve<ILoggerProxy>();
 
             try
             {
@@ -111,7 +111,7 @@ namespace BRIDATOR.FENREVO.Unterwegs.WebCamModule
             }
             catch (Exception ex)
             {
-                l.Error(ex.Message, ex);
+                logger.Error(ex.Message, ex);
             }
         }
         #endregion
