@@ -797,12 +797,12 @@ namespace BRIDATOR.FENREVO.Unterwegs.Common.ViewModels
             {
                 return;
             }
-            var lind = location.Location?.Latitude ?? 0.0d;
-            var long1 = location.Location?.Longitude ?? 0.0d;
+            var latitude = location.Location?.Latitude ?? 0.0d;
+            var longitude = location.Location?.Longitude ?? 0.0d;
             // As with the point of interest, values of zero or below leave the position unchanged.
-            if (lind > 0 && long1 > 0)
+            if (latitude > 0 && longitude > 0)
             {
-                Position = new Position(lind, long1);
+                Position = new Position(latitude, longitude);
             }
         }
 
