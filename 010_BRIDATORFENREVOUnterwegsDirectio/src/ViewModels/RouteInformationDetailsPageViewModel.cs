@@ -1461,11 +1461,10 @@ namespace BRIDATOR.FENREVO.Unterwegs.DirectionModule.ViewModels
             var specialTolls = await Task.Run(() => GetRouteIdsAsIntegerList(CurrentTrip?.TollStations?.Select(x => x.RouteId)));
             bool isSpecialTollRequired = specialTolls.Any();
 
-            // case1 means vignette only, case2 special toll only, case3 both. The case with
-            // neither returns just below with the no-toll text.
-            bool case1 = IsTollRequired && !isSpecialTollRequired;
-            bool case2 = !IsTollRequired && isSpecialTollRequired;
-            bool case3 = IsTollRequired && isSpecialTollRequired;
+            // The case with neither returns just below with the no-toll text.
+            bool vignetteOnly = IsTollRequired && !isSpecialTollRequired;
+            bool specialTollOnly = !IsTollRequired && isSpecialTollRequired;
+            bool vignetteAndSpecialToll = IsTollRequired && isSpecialTollRequired;
 
             UserNeedsTolls = false;
 
@@ -1531,7 +1530,7 @@ namespace BRIDATOR.FENREVO.Unterwegs.DirectionModule.ViewModels
 
                 // Flex subscriptions are hidden for vignette-only routes, because
                 // AreFlexTicketsVisible depends on HasFlexSubscription.
-                if (case1)
+                if (vignetteOnly)
                 {
                     HasFlexSubscription = false;
 
@@ -1546,7 +1545,7 @@ namespace BRIDATOR.FENREVO.Unterwegs.DirectionModule.ViewModels
                         UserNeedsTolls = true;
                     }
                 }
-                else if (case2)
+                else if (specialTollOnly)
                 {
                     // Here a flex subscription counts as covering the special toll even without a
                     // matching sold product. ActiveTolls may then be empty.
@@ -1562,7 +1561,7 @@ namespace BRIDATOR.FENREVO.Unterwegs.DirectionModule.ViewModels
                         UserNeedsTolls = true;
                     }
                 }
-                else if (case3)
+                else if (vignetteAndSpecialToll)
                 {
                     ActiveTolls.Init(soldProductModels.Where(soldProduct => soldProduct.IsVignette || specialTolls.Contains(soldProduct.RouteId.GetValueOrDefault())));
 
@@ -1583,15 +1582,15 @@ namespace BRIDATOR.FENREVO.Unterwegs.DirectionModule.ViewModels
             {
                 UserNeedsTolls = true;
 
-                if (case1)
+                if (vignetteOnly)
                 {
                     InformationBoxText = string.Format(TranslationHelper.GetResource(TranslationKeys.GoodToKnowVariant1), TranslationHelper.GetResource(TranslationKeys.GoodToKnowVignette));
                 }
-                else if (case2)
+                else if (specialTollOnly)
                 {
                     InformationBoxText = string.Format(TranslationHelper.GetResource(TranslationKeys.GoodToKnowVariant1), TranslationHelper.GetResource(TranslationKeys.GoodToKnowSpecialToll));
                 }
-                else if (case3)
+                else if (vignetteAndSpecialToll)
                 {
                     InformationBoxText = string.Format(TranslationHelper.GetResource(TranslationKeys.GoodToKnowVariant1), TranslationHelper.GetResource(TranslationKeys.GoodToKnowVignetteAndToll));
                 }
