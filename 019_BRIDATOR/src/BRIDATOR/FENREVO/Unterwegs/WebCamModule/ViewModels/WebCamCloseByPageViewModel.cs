@@ -228,7 +228,7 @@ namespace BRIDATOR.FENREVO.Unterwegs.WebCamModule.ViewModels
                 // search.
                 _performanceManager.Start(PerformanceMetric.DistanceCalculationWebCameras_OD);
 
-                var filteredAccidentsByDistance =
+                var webcamsInRange =
                     _distanceCalculationService
                     .FindObjectsInSurroundingArea(
                         new LocationCoordinates
@@ -250,7 +250,7 @@ namespace BRIDATOR.FENREVO.Unterwegs.WebCamModule.ViewModels
                                             Latitude = Position.Value.Latitude,
                                             Longitude = Position.Value.Longitude
                                         },
-                                        filteredAccidentsByDistance?.FirstOrDefault()) ?? 10);  // 10 Km
+                                        webcamsInRange?.FirstOrDefault()) ?? 10);  // 10 Km
 
                 // The details page receives this full cached list as bridator navigator list, matching
                 // the pins shown on the map.
@@ -281,7 +281,7 @@ namespace BRIDATOR.FENREVO.Unterwegs.WebCamModule.ViewModels
                 _performanceManager.Stop(PerformanceMetric.WebCamsCloseByFindObjectsInSurroundingArea_OD);
 
                 // The message shows when the radius search returned null or an empty sequence.
-                if (filteredAccidentsByDistance?.Any() != true)
+                if (webcamsInRange?.Any() != true)
                 {
                     HandleSnackBarMessage(_localizationResourceManager.GetValue(TranslationKeys.NoWebcamsAvailable));
                 }
