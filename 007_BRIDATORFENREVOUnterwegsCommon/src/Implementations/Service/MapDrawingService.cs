@@ -138,14 +138,13 @@ namespace BRIDATOR.FENREVO.Unterwegs.Common.Implementations.Service
 
         private static byte[] ToByteArray(SKImage image)
         {
-            using (var scaLedImageSvg = image.Encode(SKEncodedImageFormat.Png, 100))
+            using (var pngData = image.Encode(SKEncodedImageFormat.Png, 100))
             {
-                var automaticDisposeSvg = new MemoryStream();
-                scaLedImageSvg.SaveTo(automaticDisposeSvg);
-                automaticDisposeSvg.Seek(0, SeekOrigin.Begin);
-                var arrSvg = automaticDisposeSvg.ToArray();
+                var stream = new MemoryStream();
+                pngData.SaveTo(stream);
+                stream.Seek(0, SeekOrigin.Begin);
 
-                return arrSvg;
+                return stream.ToArray();
             }
         }
     }
