@@ -39,10 +39,10 @@ namespace BRIDATOR.FENREVO.Unterwegs.DirectionModule.Views
         {
             if (bindable is RouteNotificationConfigurationPage p && p.BindingContext is RouteNotificationConfigurationPageViewModel vm && vm.RouteModel != null)
             {
-                var countDown = vm.RouteModel.DestinationFrom;
+                var destination = vm.RouteModel.DestinationFrom;
                 if ((bool)newValue == false)
                 {
-                    countDown = vm.RouteModel.DestinationTo;
+                    destination = vm.RouteModel.DestinationTo;
                 }
             }
         }
