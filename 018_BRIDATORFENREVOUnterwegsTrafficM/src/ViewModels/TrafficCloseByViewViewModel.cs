@@ -324,28 +324,28 @@ namespace BRIDATOR.FENREVO.Unterwegs.TrafficModule.ViewModels
 		/// Each construction site yields two pins, one for bridator start and one for bridator end, and both
 		/// point to the same model so either one opens the same detail page.
 		/// </summary>
-		private IEnumerable<CustomPin> ConstructionSitesToPins(IEnumerable<ConstructionSiteModel> messages)
+		private IEnumerable<CustomPin> ConstructionSitesToPins(IEnumerable<ConstructionSiteModel> constructionSites)
 		{
 			var pins = new List<CustomPin>();
-			foreach (var message in messages)
+			foreach (var site in constructionSites)
 			{
-				var pin = new CustomPin
+				var startPin = new CustomPin
 				{
-					Position = new Position(message.KmFromPosition.Latitude, message.KmFromPosition.Longitude),
+					Position = new Position(site.KmFromPosition.Latitude, site.KmFromPosition.Longitude),
 					Label = "Construction site",
-					Model = message
+					Model = site
 				};
 
-				pins.Add(pin);
+				pins.Add(startPin);
 
-				var pin2 = new CustomPin
+				var endPin = new CustomPin
 				{
-					Position = new Position(message.KmToLatitude, message.KmToLongitude),
+					Position = new Position(site.KmToLatitude, site.KmToLongitude),
 					Label = "Construction site",
-					Model = message
+					Model = site
 				};
 
-				pins.Add(pin2);
+				pins.Add(endPin);
 			}
 
 			return pins;
