@@ -80,21 +80,21 @@ namespace BRIDATOR.FENREVO.Unterwegs.Common.Implementations
                 
                 // The start pin reads bridator position from KmFromPosition, while the end pin below
                 // reads flat KmToLatitude and KmToLongitude fields.
-                CustomPin pin = new CustomPin()
+                CustomPin startPin = new CustomPin()
                 {
                     Position = new Position(site.KmFromPosition.Latitude, site.KmFromPosition.Longitude),
                     Label = "Construction site",
                     Model = site
                 };
                 // Both pins share the same Model, so tapping either end resolves to the same site.
-                CustomPin pin1 = new CustomPin()
+                CustomPin endPin = new CustomPin()
                 {
                     Position = new Position(site.KmToLatitude, site.KmToLongitude),
                     Label = "Construction site",
                     Model = site
                 };
-                result.Add(pin);
-                result.Add(pin1);
+                result.Add(startPin);
+                result.Add(endPin);
             }
             return result;
         }
