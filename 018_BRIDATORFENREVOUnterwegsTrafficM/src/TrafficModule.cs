@@ -57,14 +57,14 @@ namespace BRIDATOR.FENREVO.Unterwegs.TrafficModule
                 // The machine starts in RefreshRequired, so the first visit loads the map; the
                 // close-by view fires TrafficCloseByRefreshed once loaded, and a location change
                 // requires a reload again.
-                StateMachine<ApplicationMachineState, ApplicationStateTrigger> traficCbMachine = new StateMachine<ApplicationMachineState, ApplicationStateTrigger>(ApplicationMachineState.RefreshRequired);
-                traficCbMachine.Configure(ApplicationMachineState.InIdle)
+                StateMachine<ApplicationMachineState, ApplicationStateTrigger> trafficCloseByMachine = new StateMachine<ApplicationMachineState, ApplicationStateTrigger>(ApplicationMachineState.RefreshRequired);
+                trafficCloseByMachine.Configure(ApplicationMachineState.InIdle)
                                 .Permit(ApplicationStateTrigger.LocationChanged, ApplicationMachineState.RefreshRequired);
-                traficCbMachine.Configure(ApplicationMachineState.RefreshRequired)
+                trafficCloseByMachine.Configure(ApplicationMachineState.RefreshRequired)
                                 .Permit(ApplicationStateTrigger.TrafficCloseByRefreshed, ApplicationMachineState.InIdle);
                 // Registration failures are logged and swallowed, so module setup continues
                 // without this machine.
-                appStateManager.RegisterStateMachine("TrafficCloseBy", traficCbMachine, true);
+                appStateManager.RegisterStateMachine("TrafficCloseBy", trafficCloseByMachine, true);
             }
             catch (Exception e)
             {
