@@ -108,12 +108,12 @@ namespace BRIDATOR.FENREVO.Unterwegs.SettingsModule.ViewModels
 
                 for (int x = 0; x < ItemsShown.Count; x++)
                 {
-                    HomeBlockItemModel aux = ItemsShown.ElementAt(x);
+                    HomeBlockItemModel shownItem = ItemsShown.ElementAt(x);
                     // Only the hovered block, and never the dragged block itself, is marked. Up
                     // means the dragged block came from below the target, and down means it came
                     // from above.
-                    aux.IsBeingDraggedOverUp = (item == aux && item != currentItem && _currentItemIndex > _itemDraggingOverIndex);
-                    aux.IsBeingDraggedOverDown = (item == aux && item != currentItem && _currentItemIndex < _itemDraggingOverIndex);
+                    shownItem.IsBeingDraggedOverUp = (item == shownItem && item != currentItem && _currentItemIndex > _itemDraggingOverIndex);
+                    shownItem.IsBeingDraggedOverDown = (item == shownItem && item != currentItem && _currentItemIndex < _itemDraggingOverIndex);
                 }
             });
 
