@@ -274,10 +274,9 @@ namespace BRIDATOR.FENREVO.Unterwegs.Common.Implementations.Manager
                 return null;
             }
 
-            foreach (var pie in parkingInfoEntity)
+            foreach (var entity in parkingInfoEntity)
             {
-                var pi = pie.ToModel();
-                parkingInfoModels.Add(pi);
+                parkingInfoModels.Add(entity.ToModel());
             }
 
             return parkingInfoModels;
