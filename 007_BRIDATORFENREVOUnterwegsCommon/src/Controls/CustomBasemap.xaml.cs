@@ -490,20 +490,20 @@ namespace BRIDATOR.FENREVO.Unterwegs.Common.Controls
         {
             return Task.Run(async () =>
             {
-                var c = 0;
+                var pinsSinceDelay = 0;
 
                 foreach (var pin in pins)
                 {
                     // Pins are added in bursts of 36: the check runs before each add, so the pause
-                    // comes after c reaches 36. With 100 pins that is 36, a 75 ms pause, 36,
-                    // another pause, then 28.
-                    if (c > DEFAULT_PINS_BEFORE_TIMEOUT)
+                    // comes after pinsSinceDelay reaches 36. With 100 pins that is 36, a 75 ms
+                    // pause, 36, another pause, then 28.
+                    if (pinsSinceDelay > DEFAULT_PINS_BEFORE_TIMEOUT)
                     {
                         // Cancellation is seen only here and at the ThrowIfCancellationRequested
                         // calls. Adds already queued to the main thread still run after a newer
                         // update cancels this one.
                         await Task.Delay(DEFAULT_RENDER_TIMEOUT, cancellationToken);
-                        c = 0;
+                        pinsSinceDelay = 0;
                     }
 
                     Device.BeginInvokeOnMainThread(() =>
@@ -511,7 +511,7 @@ namespace BRIDATOR.FENREVO.Unterwegs.Common.Controls
                         Pins.Add(pin);
                     });
 
-                    c++;
+                    pinsSinceDelay++;
                 }
             }, cancellationToken);
         }
