@@ -216,9 +216,9 @@ namespace BRIDATOR.FENREVO.Unterwegs.ChargingStationModule.ViewModels
 				HandleSnackBarMessage(TranslationHelper.GetResource(TranslationKeys.BadRouteErrorMessage));
 
 			}
-			catch (Exception e2)
+			catch (Exception e)
 			{
-				_log.Error(e2.Message, e2);
+				_log.Error(e.Message, e);
 			}
 			finally
 			{

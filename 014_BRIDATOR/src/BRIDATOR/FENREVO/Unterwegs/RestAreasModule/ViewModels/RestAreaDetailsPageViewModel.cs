@@ -372,9 +372,9 @@ namespace BRIDATOR.FENREVO.Unterwegs.RestAreasModule.ViewModels
 
                 await _appNavigationService.StartNavigationAsync(currentLocation?.Latitude, currentLocation?.Longitude, parkingInfoModel?.Latitude, parkingInfoModel?.Longitude);
             }
-            catch (BadLocationException bleE)
+            catch (BadLocationException ex)
             {
-                _log.Error(bleE.Message, bleE);
+                _log.Error(ex.Message, ex);
                 HandleSnackBarMessage(TranslationHelper.GetResource(TranslationKeys.BadRouteErrorMessage));
             }
             catch (Exception e)
