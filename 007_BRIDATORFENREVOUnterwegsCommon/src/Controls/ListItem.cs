@@ -39,7 +39,7 @@ namespace BRIDATOR.FENREVO.Unterwegs.Common.Controls
         /// </summary>
         public object ClickCommandParameter
         {
-            get => (object)GetValue(ClickCommandParameterProperty);
+            get => GetValue(ClickCommandParameterProperty);
             set => SetValue(ClickCommandParameterProperty, value);
         }
 

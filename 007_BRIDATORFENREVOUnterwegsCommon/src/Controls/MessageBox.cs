@@ -86,7 +86,7 @@ namespace BRIDATOR.FENREVO.Unterwegs.Common.Controls
         /// </summary>
         public object LinkButtonCommandParameter
         {
-            get => (object)GetValue(LinkButtonCommandParameterProperty);
+            get => GetValue(LinkButtonCommandParameterProperty);
             set => SetValue(LinkButtonCommandParameterProperty, value);
         }
 

@@ -38,7 +38,7 @@ namespace BRIDATOR.FENREVO.Unterwegs.Common.Controls
         /// </summary>
         public object CommandParameter
         {
-            get => (object)GetValue(CommandParameterProperty);
+            get => GetValue(CommandParameterProperty);
             set => SetValue(CommandParameterProperty, value);
         }
 

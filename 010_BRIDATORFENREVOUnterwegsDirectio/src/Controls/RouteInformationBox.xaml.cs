@@ -185,7 +185,7 @@ namespace BRIDATOR.FENREVO.Unterwegs.DirectionModule.Controls
 
         public object OpenDetailsCommandParameter
         {
-            get => (object)GetValue(OpenDetailsCommandParameterProperty);
+            get => GetValue(OpenDetailsCommandParameterProperty);
             set
             {
                 if (Equals(OpenDetailsCommandParameter, value))
