@@ -42,7 +42,7 @@ namespace Xamarin.Essentials
 
         private static void Record(string key, string value)
         {
-            var history = Preferences.Get(key, (string)null)?.Split('|').ToList() ?? new System.Collections.Generic.List<string>();
+            var history = Preferences.Get(key, null)?.Split('|').ToList() ?? new System.Collections.Generic.List<string>();
             if (!history.Contains(value))
             {
                 history.Add(value);

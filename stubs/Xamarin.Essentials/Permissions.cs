@@ -47,7 +47,7 @@ namespace Xamarin.Essentials
             /// <summary>The current status: the stored setting, else Granted.</summary>
             public virtual Task<PermissionStatus> CheckStatusAsync()
             {
-                var stored = Preferences.Get(PreferencePrefix + GetType().Name, (string)null);
+                var stored = Preferences.Get(PreferencePrefix + GetType().Name, null);
                 return Task.FromResult(stored != null && Enum.TryParse(stored, true, out PermissionStatus status) ? status : PermissionStatus.Granted);
             }
 
