@@ -224,7 +224,7 @@ namespace BRIDATOR.FENREVO.Unterwegs.Tests
             string url = null;
             HeadlessDevice.Main.InvokeAsync(() =>
             {
-                var page = (Page)Screen.VisiblePage();
+                var page = Screen.VisiblePage();
                 url = (page.FindByName<WebView>("WebViewControl")?.Source as UrlWebViewSource)?.Url;
             }).Wait();
             return url;
