@@ -191,7 +191,7 @@ namespace BRIDATOR.FENREVO.Unterwegs.Common.ViewModels
             {
                 // Collections are compared by reference, so changing an existing instance in place
                 // raises no change notification. Assign a new instance instead.
-                if (object.Equals((object)this.Announcements, (object)value))
+                if (object.Equals(this.Announcements, value))
                 {
                     return;
                 }
@@ -229,7 +229,7 @@ namespace BRIDATOR.FENREVO.Unterwegs.Common.ViewModels
 
             set
             {
-                if (object.Equals((object)this.ConstructionSites, (object)value))
+                if (object.Equals(this.ConstructionSites, value))
                 {
                     return;
                 }
@@ -247,7 +247,7 @@ namespace BRIDATOR.FENREVO.Unterwegs.Common.ViewModels
 
             set
             {
-                if (object.Equals((object)this.CustomPins, (object)value))
+                if (object.Equals(this.CustomPins, value))
                 {
                     return;
                 }
@@ -337,7 +337,7 @@ namespace BRIDATOR.FENREVO.Unterwegs.Common.ViewModels
 
             set
             {
-                if (object.Equals((object)this.MapModeCommand, (object)value))
+                if (object.Equals(this.MapModeCommand, value))
                 {
                     return;
                 }
@@ -355,7 +355,7 @@ namespace BRIDATOR.FENREVO.Unterwegs.Common.ViewModels
 
             set
             {
-                if (object.Equals((object)this.MapTileUrlTemplates, (object)value))
+                if (object.Equals(this.MapTileUrlTemplates, value))
                 {
                     return;
                 }
@@ -373,7 +373,7 @@ namespace BRIDATOR.FENREVO.Unterwegs.Common.ViewModels
 
             set
             {
-                if (object.Equals((object)this.OnTrafficChipTappedCommand, (object)value))
+                if (object.Equals(this.OnTrafficChipTappedCommand, value))
                 {
                     return;
                 }
@@ -409,7 +409,7 @@ namespace BRIDATOR.FENREVO.Unterwegs.Common.ViewModels
 
             set
             {
-                if (object.Equals((object)this.ShowConstructionSitesDetailsCommand, (object)value))
+                if (object.Equals(this.ShowConstructionSitesDetailsCommand, value))
                 {
                     return;
                 }
@@ -445,7 +445,7 @@ namespace BRIDATOR.FENREVO.Unterwegs.Common.ViewModels
 
             set
             {
-                if (object.Equals((object)this.ShowTrafficDetailsCommand, (object)value))
+                if (object.Equals(this.ShowTrafficDetailsCommand, value))
                 {
                     return;
                 }
@@ -463,7 +463,7 @@ namespace BRIDATOR.FENREVO.Unterwegs.Common.ViewModels
 
             set
             {
-                if (object.Equals((object)this.TrafficChips, (object)value))
+                if (object.Equals(this.TrafficChips, value))
                 {
                     return;
                 }
@@ -481,7 +481,7 @@ namespace BRIDATOR.FENREVO.Unterwegs.Common.ViewModels
 
             set
             {
-                if (object.Equals((object)this.TrafficMessages, (object)value))
+                if (object.Equals(this.TrafficMessages, value))
                 {
                     return;
                 }
