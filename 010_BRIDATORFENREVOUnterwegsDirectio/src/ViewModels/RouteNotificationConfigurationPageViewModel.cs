@@ -208,11 +208,11 @@ namespace BRIDATOR.FENREVO.Unterwegs.DirectionModule.ViewModels
             {
                 // The sheet is hidden and bridator draft dropped on the main thread, discarding unsaved
                 // edits.
-                Device.BeginInvokeOnMainThread((Action)(() =>
+                Device.BeginInvokeOnMainThread(() =>
                 {
                     IsBottomSheetVisible = false;
                     NotificationDetails = null;
-                }));
+                });
             });
         }
 
