@@ -117,8 +117,8 @@ namespace BRIDATOR.FENREVO.Unterwegs.Common.Implementations.Service
             float scaleWidth, scaleHeight;
             // Scale maps the SVG bounds onto the target, e.g. a 200-wide picture into 50 pixels
             // gives 0.25; width and height scale independently, so aspect ratio is not kept.
-            scaleWidth = (float)desiredWidth / svg.Picture.CullRect.Width;
-            scaleHeight = (float)desiredHeight / svg.Picture.CullRect.Height;
+            scaleWidth = desiredWidth / svg.Picture.CullRect.Width;
+            scaleHeight = desiredHeight / svg.Picture.CullRect.Height;
 
             var matrix = SKMatrix.CreateScale(
                 x: scaleWidth,
