@@ -16,7 +16,7 @@ namespace BRIDATOR.FENREVO.Unterwegs.DestinationsModule.Views
         /// without the binding having to ask for it; the default value is null until a source supplies
         /// an icon.
         /// </summary>
-        public static BindableProperty IconInformationProperty = BindableProperty.Create("IconInformation", typeof (IIconInformation), typeof (DestinationIconSelectionView), (object) null, BindingMode.TwoWay);
+        public static BindableProperty IconInformationProperty = BindableProperty.Create("IconInformation", typeof (IIconInformation), typeof (DestinationIconSelectionView), null, BindingMode.TwoWay);
 
         private const string DefaultIconSource = "BRIDATOR.FENREVO.Unterwegs.Common.Resources.LocationPin.svg";
         private readonly HashSet<RoundedButton> _colorButtons;
