@@ -62,8 +62,7 @@ namespace BRIDATOR.FENREVO.Unterwegs.Common.Implementations.Database
                 
                 // Because func is a compiled delegate rather than an expression, the filter cannot
                 // be translated to SQL and is evaluated per row after loading.
-                var final = func == null ? await context.WebCameras.Include(w => w.Road).ToListAsync() : (await context.WebCameras.Include(w => w.Road).ToListAsync()).Where(func).ToList();
-                return final;
+                return func == null ? await context.WebCameras.Include(w => w.Road).ToListAsync() : (await context.WebCameras.Include(w => w.Road).ToListAsync()).Where(func).ToList();
             }
             catch (Exception ex)
             {
