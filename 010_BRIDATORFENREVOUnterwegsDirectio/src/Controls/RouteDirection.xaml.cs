@@ -1,3 +1,4 @@
+using BRIDATOR.FENREVO.Unterwegs.Common.Constants;
 using BRIDATOR.FENREVO.Unterwegs.Common.Controls;
 using BRIDATOR.FENREVO.Unterwegs.Common.Enums;
 using BRIDATOR.FENREVO.Unterwegs.Common.Extensions;
@@ -172,7 +173,7 @@ namespace BRIDATOR.FENREVO.Unterwegs.DirectionModule.Controls
 
         private string FormatText(string text)
         {
-            return text.TruncateAndAppendDots(20);
+            return text.TruncateAndAppendDots(Constant.MaxDestinationNameDisplayLength);
         }
 
         private void InitializeDestination(DestinationModel destination, Direction direction)

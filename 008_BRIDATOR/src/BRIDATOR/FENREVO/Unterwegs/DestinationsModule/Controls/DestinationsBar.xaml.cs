@@ -3,6 +3,7 @@ using System.Collections;
 using System.Collections.Generic;
 using System.Linq;
 using System.Windows.Input;
+using BRIDATOR.FENREVO.Unterwegs.Common.Constants;
 using BRIDATOR.FENREVO.Unterwegs.Common.Controls;
 using BRIDATOR.FENREVO.Unterwegs.Common.Interfaces.Proxy;
 using BRIDATOR.FENREVO.Unterwegs.Common.Models;
@@ -417,7 +418,7 @@ namespace BRIDATOR.FENREVO.Unterwegs.DestinationsModule.Controls
             {
                 SelectedDestination.IconSource = SelectedDestinationItem.ImageSource;
                 SelectedDestination.Color = SelectedDestinationItem.Color;
-                SelectedDestination.Text = SelectedDestinationItem.Name.TruncateAndAppendDots(20);
+                SelectedDestination.Text = SelectedDestinationItem.Name.TruncateAndAppendDots(Constant.MaxDestinationNameDisplayLength);
 
                 NewDestination.IsVisible = false;
                 SelectedDestination.IsVisible = true;
