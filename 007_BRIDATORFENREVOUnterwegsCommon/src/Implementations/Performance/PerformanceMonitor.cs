@@ -56,12 +56,6 @@ namespace BRIDATOR.FENREVO.Unterwegs.Common.Implementations.Performance
         private void StartMonitoring(TimeSpan? offsetTimeStamp = null)
         {
             // The watch is zeroed before restarting, whether it was running or already stopped.
-            if (this._stopwatch.IsRunning)
-            {
-                this._stopwatch?.Reset();
-            }
-
-
             this._stopwatch?.Restart();
             // Replaces any earlier offset, so a Reset without an offset drops the previous one.
             this._offsetTimeStamp = offsetTimeStamp;
