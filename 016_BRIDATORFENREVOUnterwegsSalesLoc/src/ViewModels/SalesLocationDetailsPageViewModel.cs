@@ -297,7 +297,6 @@ namespace BRIDATOR.FENREVO.Unterwegs.SalesLocationsModule.ViewModels
         private void SetFaxText(string faxNumber)
         {
             // Null, empty or whitespace-only input is shown as "/".
-            if (faxNumber is null) faxNumber = string.Empty;
             FaxNumberText = string.IsNullOrWhiteSpace(faxNumber) ? "/" : faxNumber;
         }
 
@@ -333,7 +332,6 @@ namespace BRIDATOR.FENREVO.Unterwegs.SalesLocationsModule.ViewModels
         private void SetPhoneText(string phoneNumber)
         {
             // Null, empty or whitespace-only input is shown as "/".
-            if (phoneNumber is null) phoneNumber = string.Empty;
             PhoneNumberText = string.IsNullOrWhiteSpace(phoneNumber) ? "/" : phoneNumber;
         }
 
