@@ -246,7 +246,7 @@ namespace BRIDATOR.FENREVO.Unterwegs.RestAreasModule.ViewModels
 
                 // Builds an embedded resource name from the lower-cased country code, for example
                 // "DE" gives "...Resources.Flags.de.svg".
-                CountryImage = $"BRIDATOR.FENREVO.Unterwegs.Common.Resources.Flags.{item.Road?.CountryCode?.ToLower()}.svg";
+                CountryImage = GetCountryImage(item.Road?.CountryCode);
                 var roadShapeSig = item.Road?.ShapeSign;
                 // The comparison is ordinal and case-sensitive, so "Square" counts as not square.
                 // A missing road or shape sign falls back to square.
