@@ -218,7 +218,13 @@ namespace BRIDATOR.FENREVO.Unterwegs.Common.Implementations.Manager
                 return;
             }
 
+            // A failed sync or reload gives null; the flag stays unset, so the next call tries again.
             var routes = await GetRoutesAsync();
+            if (routes == null)
+            {
+                return;
+            }
+
             foreach (var route in routes)
             {
                 var pushDefinition = await _pushNotificationsManager.GetPushDefinitionsAsync(route);
