@@ -23,13 +23,12 @@ namespace BRIDATOR.FENREVO.Unterwegs.Common.Implementations.Service
 
             set
             {
-                // Listeners are notified before the field changes, so reading IsLoggedToDivi
-                // inside the handler still gives the old value; setting an equal value raises
-                // nothing.
+                // The field changes before listeners are notified, so reading IsLoggedToDivi
+                // inside the handler gives the new value; setting an equal value raises nothing.
                 if (_isLoggedToDivi != value)
                 {
-                    OnLoginStatusChanged?.Invoke(this, EventArgs.Empty);
                     _isLoggedToDivi = value;
+                    OnLoginStatusChanged?.Invoke(this, EventArgs.Empty);
                 }
             }
         }
