@@ -162,6 +162,7 @@ namespace BRIDATOR.FENREVO.Unterwegs.WebCamModule.Controls
                             WebcamCommand = WebCamModel.ShowDetailsCommand;
                         }
                         InitPreviewImage();
+                        UpdateFavoriteIcon(IsFavorite);
                         SetAccessibilityText();
                     }
                         
@@ -176,8 +177,8 @@ namespace BRIDATOR.FENREVO.Unterwegs.WebCamModule.Controls
                 }
                 case nameof(IsFavorite):
                 {
-                    // The icon is only refreshed once a model is present. A binding order that
-                    // sets IsFavorite first leaves the outlined star until then.
+                    // The icon is only refreshed once a model is present; setting the model
+                    // refreshes it from the flag set before.
                     if (WebCamModel != null)
                     {
                         UpdateFavoriteIcon(IsFavorite);
@@ -190,7 +191,12 @@ namespace BRIDATOR.FENREVO.Unterwegs.WebCamModule.Controls
 
         private void Grid_SizeChanged(object sender, EventArgs e)
         {
-            InitPreviewImage();
+            // The model may not be bound yet when the grid is first laid out; setting it sizes
+            // the image then.
+            if (WebCamModel != null)
+            {
+                InitPreviewImage();
+            }
         }
 
         private void InitPreviewImage()
